@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// First-payment dialog; it exposes only its root transform.
+/// </summary>
+public class ActivityFirstPayDialog : GUIDialog
+{
+    public Transform root;
+}

@@ -1,0 +1,16 @@
+using Model;
+using Net;
+using TABLE;
+using UnityEngine;
+
+
+
+/// <summary>
+/// Has no state or behaviour of its own.
+/// </summary>
+public class Actor {
+
+
+    public Actor() {
+    }
+}

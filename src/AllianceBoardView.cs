@@ -1,0 +1,13 @@
+using UnityEngine;
+using casino;
+using proto_api;
+using proto_structs;
+
+/// <summary>
+/// Holds the alliance list view; the serialized field is expected to be assigned in the scene or
+/// prefab.
+/// </summary>
+public class AllianceBoardView : GUIView
+{
+	public AllianceListView allianceListView;
+}

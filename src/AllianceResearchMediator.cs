@@ -1,0 +1,11 @@
+using UnityEngine;
+using SPFacade.Marvin.UI;
+using Crucible;
+using proto_structs;
+
+/// <summary>
+/// Has no members of its own and relies entirely on ShowHideMediator.
+/// </summary>
+public class AllianceResearchMediator : ShowHideMediator<AllianceResearchView>
+{
+}

@@ -1,0 +1,12 @@
+namespace BattleV3
+{
+  using NioServer.Message;
+
+  /// <summary>
+  /// TargetDeltaAttr must be set: InstructionFormatter calls Format on it unchecked.
+  /// </summary>
+  public class DamageInstruction : Instruction
+  {
+    public SkillContext TargetDeltaAttr;
+  }
+}

@@ -1,0 +1,16 @@
+public class FTETriggerGuide_desireGloryPvp : FTETriggerBaseTask
+{
+    public override void LoadFTEGDS()
+    {
+        base.LoadFTEGDS();
+        if (!App.SceneMgr.IsInMapScene)
+        {
+            // The map switch fires at build time, and only the 1.5 s wait is queued.
+            GameUtils.SwitchToMapScene();
+            _steps.Add(new FTEStepWait(1.5f));
+        }
+        _steps.Add(new FTEStepNPCShow(FTEMask.Position.LeftBottom, FTEStepNPCShow.NPCType.Assistant));
+        _steps.Add(new FTEStepNPCSpeak(FTEMask.Position.LeftBottom, new System.Collections.Generic.List<string> { DI18n.T("dialog.guide_book.desire_glory_attack_player.desc") }));
+        _steps.Add(new FTEStepNPCHide(FTEMask.Position.LeftBottom));
+    }
+}

@@ -1,0 +1,63 @@
+/// <summary>
+/// 新手指导埋点
+/// </summary>
+internal enum FTE_Event_Log_ID
+{
+    /// <summary>
+    /// Each step's value equals the number in its name, from 1 to 52. No member is 0, so
+    /// default(FTE_Event_Log_ID) is not a named step. A new step should keep its value matching its
+    /// name.
+    /// </summary>
+    Click_step1 = 1,
+    Click_step2 = 2,
+    Click_step3 = 3,
+    Click_step4 = 4,
+    Click_step5 = 5,
+    Click_step6 = 6,
+    Click_step7 = 7,
+    Click_step8 = 8,
+    Click_step9 = 9,
+    Click_step10 = 10,
+    Click_step11 = 11,
+    Click_step12 = 12,
+    Click_step13 = 13,
+    Click_step14 = 14,
+    Click_step15 = 15,
+    Click_step16 = 16,
+    Click_step17 = 17,
+    Click_step18 = 18,
+    Click_step19 = 19,
+    Click_step20 = 20,
+    Click_step21 = 21,
+    Click_step22 = 22,
+    Click_step23 = 23,
+    Click_step24 = 24,
+    Click_step25 = 25,
+    Click_step26 = 26,
+    Click_step27 = 27,
+    Click_step28 = 28,
+    Click_step29 = 29,
+    Click_step30 = 30,
+    Click_step31 = 31,
+    Click_step32 = 32,
+    Click_step33 = 33,
+    Click_step34 = 34,
+    Click_step35 = 35,
+    Click_step36 = 36,
+    Click_step37 = 37,
+    Click_step38 = 38,
+    Click_step39 = 39,
+    Click_step40 = 40,
+    Click_step41 = 41,
+    Click_step42 = 42,
+    Click_step43 = 43,
+    Click_step44 = 44,
+    Click_step45 = 45,
+    Click_step46 = 46,
+    Click_step47 = 47,
+    Click_step48 = 48,
+    Click_step49 = 49,
+    Click_step50 = 50,
+    Click_step51 = 51,
+    Click_step52 = 52,
+}

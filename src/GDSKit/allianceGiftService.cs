@@ -1,0 +1,9 @@
+using LuaInterface;
+using LuaTable = LuaInterface.LuaTable;
+
+namespace GDSKit
+{
+	public partial class allianceGiftService
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using InputKit;
+using UnityEngine;
+
+public class InputMgr
+{
+
+    public InputMgr()
+    {
+
+    }
+
+}

@@ -1,0 +1,10 @@
+public enum MapBlockType
+{
+    /// <summary>
+    /// Sea is zero and is the default for an unset block.
+    /// </summary>
+    Sea,
+    Mountain,
+    Forest,
+    Empty,
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using com.lanverel.protocol;
+
+public class PromptErrorMediator : Mediator<PromptErrorDialog>
+{
+    public override void OnOpen(object param)
+    {
+        // Any non-string param shows null text.
+        var p = param as string;
+        View.SetData(p);
+    }
+}

@@ -1,0 +1,5 @@
+public class RecordFileInfo
+{
+	public string path;
+	public int seconds;
+}

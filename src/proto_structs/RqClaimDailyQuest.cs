@@ -1,0 +1,43 @@
+using System;
+
+namespace proto_structs
+{
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"RqClaimDailyQuest")]
+    public partial class RqClaimDailyQuest : global::ProtoBuf.IExtensible
+    {
+        /// <summary>
+        /// Required request header.
+        /// </summary>
+        private RqData _rqData;
+
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = true, Name = @"rqData", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public RqData rqData
+        {
+            get { return _rqData; }
+            set { _rqData = value; }
+        }
+
+        /// <summary>
+        /// Numeric id here, whereas RqClaimEachActivityQuest uses a string questId.
+        /// </summary>
+        private uint _questId;
+
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = true, Name = @"questId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public uint questId
+        {
+            get { return _questId; }
+            set { _questId = value; }
+        }
+
+        /// <summary>
+        /// Preserves unknown fields from newer schemas.
+        /// </summary>
+        private global::ProtoBuf.IExtension extensionObject;
+
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        }
+    }
+
+}

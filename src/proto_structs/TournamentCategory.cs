@@ -1,0 +1,18 @@
+using ProtoBuf = global::ProtoBuf;
+
+namespace proto_structs
+{
+    /// <summary>
+    /// There is no zero member, so a default value is neither the player nor the alliance category.
+    /// </summary>
+    [ProtoBuf.ProtoContractAttribute(Name = @"TournamentCategory")]
+    public enum TournamentCategory
+    {
+
+        [global::ProtoBuf.ProtoEnum(Name = @"TOURNAMENT_CATEGORY_PLAYER", Value = 1)]
+        TOURNAMENT_CATEGORY_PLAYER = 1,
+            
+        [global::ProtoBuf.ProtoEnum(Name = @"TOURNAMENT_CATEGORY_ALLIANCE", Value = 2)]
+        TOURNAMENT_CATEGORY_ALLIANCE = 2
+    }
+}
