@@ -1,7 +1,5 @@
-using Proto;
 using proto_structs;
 using System;
-using Logger = Framework.Logger;
 
 /// <summary>
 /// Activity proxy for the arena event; open, notify and time values come from the Lua activity

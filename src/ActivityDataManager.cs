@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using GDSKit;
 using proto_structs;
-using CymeLix.Data.SimpleKeyValueDB;
 
-using CymeLix.Quest.Data;
-using proto_events;
 using SLua;
 
 /// <summary>
@@ -17,7 +14,7 @@ public class ActivityData
 {
     public string icon = null;
     public string name = null;
-    public GUIViewId subViewID = GUIViewId.NONE;
+    public GUIViewId subViewID = GUIViewId.None;
     public string layoutName = null;
     public bool checkNew = false;
     public ulong startTime = 0;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CymeLix.Console;
 
 public class ActivityDialog : GUIDialog
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using proto_structs;
-using gsproto;
 using GDSKit;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using proto_structs;
-using gsproto;
 
 /// <summary>
 /// Activity entry for the growth fund, registered as ActivityType.GrowthFund. Its quest state is

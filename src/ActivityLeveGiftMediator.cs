@@ -1,4 +1,3 @@
-using gsproto;
 using UnityEngine;
 using proto_structs;
 using GDSKit;

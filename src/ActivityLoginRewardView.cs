@@ -1,6 +1,4 @@
 using Mono.Data.Sqlite;
-using proto_http_service;
-using proto_http_service_structs;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System;
 using System.Data.Common;
-using proto_common;
-using SolbeLix;
 
 /// <summary>
 /// Loop-charge event entry. Open state, notify flag and times come from ActivityLuaManager for this

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SLua;
-using CymeLix.Console;
 
 
 /// <summary>

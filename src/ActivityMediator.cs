@@ -1,7 +1,4 @@
 using UnityEngine;
-using pbc = global::Google.ProtocolBuffers.Collections;
-using pb = global::Google.ProtocolBuffers;
-using pro = proto_common;
 
 public class ActivityMediator : Mediator<ActivityDialog>
 {

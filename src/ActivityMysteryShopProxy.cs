@@ -1,7 +1,5 @@
 using System;
 using System.Data.Common;
-using proto_common;
-using SolbeLix;
 
 /// <summary>
 /// Mystery shop event entry. State and times come from ActivityLuaManager for this type.

@@ -1,4 +1,3 @@
-using CalretorLogic;
 using proto_structs;
 using System;
 

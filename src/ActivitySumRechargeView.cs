@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PureMVC.Patterns;
 
 /// <summary>
 /// Scrollable list of top-up tiers with the remaining-time label.

@@ -1,10 +1,9 @@
 using UnityEngine;
-using Logic;
-using Logic.Reward;
 
 /// <summary>
 /// Values run on implicitly from NONE = 0. Lua_ActivityType writes the same numbers by hand, so
 /// reorder or insert in both.
+/// Values count up from NONE at 0, so inserting a member renumbers all later ones.
 /// </summary>
 public enum ActivityType
 {

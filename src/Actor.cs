@@ -1,6 +1,3 @@
-using Model;
-using Net;
-using TABLE;
 using UnityEngine;
 
 

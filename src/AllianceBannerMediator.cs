@@ -1,5 +1,4 @@
 using UnityEngine;
-using PureMVC.Patterns;
 
 public class AllianceBannerMediator : ShowHideMediator<AllianceBannerView>
 {

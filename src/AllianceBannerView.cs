@@ -1,5 +1,4 @@
 using System;
-using Dome.Cmd;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PureMVC.Patterns;
 
 /// <summary>
 /// Alliance screen switching between the live raid alarm list and the raid history list.

@@ -2,7 +2,6 @@ using UnityEngine;
 using EventKit;
 using proto_structs;
 using GDSKit;
-using Mediator;
 
 //联盟任命列表
 public class AllianceBoardMediator : ShowHideMediator<AllianceBoardView>
@@ -73,7 +72,7 @@ public class AllianceBoardMediator : ShowHideMediator<AllianceBoardView>
     {
         if (App.ProxyMgr.PlayerProxy.IsInAllianceSanction())
         {
-            this.App.GUIMgr.OpenConfirmation(DI18n.T("popup.alliance.cooldown_tip"));
+            App.GUIMgr.OpenConfirmation(DI18n.T("popup.alliance.cooldown_tip"));
             return;
         }
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using casino;
-using proto_api;
 using proto_structs;
 
 /// <summary>

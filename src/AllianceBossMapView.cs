@@ -1,5 +1,4 @@
 using proto_structs;
-using proto_cmds;
 using GDSKit;
 using System;
 using System.Collections;

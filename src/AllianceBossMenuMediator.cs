@@ -1,6 +1,5 @@
 using System;
 using proto_structs;
-using proto_cmds;
 using System.Collections.Generic;
 using GDSKit;
 using System.Collections;

@@ -1,9 +1,4 @@
-using Proto;
 using UnityEngine;
-using UITools;
-using SprotoPackage;
-using Data;
-using NetworkMessage;
 using proto_structs;
 
 

@@ -3,7 +3,6 @@ using System.Collections;
 using EventKit;
 using proto_structs;
 using GDSKit;
-using Mediator;
 
 /// <summary>
 /// 联盟召唤界面

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using casino;
-using proto_api;
 using proto_structs;
 public class AllianceChangeLanguageDialog : GUIDialog
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using EventKit;
 using proto_structs;
 using GDSKit;
-using Mediator;
 
 //联盟工作语言界面
 public class AllianceChangeLanguageMediator : Mediator<AllianceChangeLanguageDialog>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Profiling;
-using proto_structs.change_logo_color;
 
 /// <summary>
 /// Create-guild screen: name, tag and banner inputs with their validity markers, cost and VIP tips.

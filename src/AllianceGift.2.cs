@@ -1,10 +1,6 @@
 using UnityEngine;
 
-using JsonFx.Json;
-using Logic;
 
-using Module.Log;
-using Module.ValueAnim;
 using GDSKit;
 
 public partial class AllianceGift : MonoBehaviour

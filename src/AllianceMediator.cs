@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SPFacade.Marvin.UI;
 using proto_structs;
-using Crucible;
 
 public class AllianceMenuInfo
 {

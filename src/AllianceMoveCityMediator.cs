@@ -1,6 +1,4 @@
 using UnityEngine;
-using SPFacade.Marvin.UI;
-using Crucible;
 using System;
 using System.Collections.Generic;
 using proto_structs;

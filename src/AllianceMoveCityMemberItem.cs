@@ -1,10 +1,5 @@
 using UnityEngine;
 
-using Common.Models;
-using Common.ViewModels;
-using Models;
-using proto;
-using NestedSlime;
 
 /// <summary>
 /// One row in the relocation member list. SetData must run before OnItemClick, or the click handler

@@ -1,6 +1,4 @@
 using UnityEngine;
-using SPFacade.Marvin.UI;
-using Crucible;
 
 public class AllianceSanctionMediator : Mediator<AllianceSanctionDialog>
 {

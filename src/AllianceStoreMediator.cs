@@ -1,6 +1,4 @@
 using UnityEngine;
-using SPFacade.Marvin.UI;
-using Crucible;
 using proto_structs;
 
 /// <summary>

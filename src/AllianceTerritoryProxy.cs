@@ -9,8 +9,6 @@ using proto_structs;
 
 using UnityEngine;
 
-using common = proto_common;
-using proto_msgs;
 using proto_structs;
 
 /// <summary>

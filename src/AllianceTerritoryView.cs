@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using GDSKit;
-using Framework;
 using proto_structs;
 
 /// <summary>

@@ -2,11 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using NestedSlime;
-using Common.Models;
-using Common.ViewModels;
-using Models;
-using proto;
 using proto_structs;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using QFramework;
 using UnityEngine;
 using System.Collections;
 

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SGK;
 using GDSKit;
 
 /// <summary>

@@ -2,7 +2,6 @@ using EventKit;
 using System.Collections.Generic;
 using UnityEngine;
 using proto_structs;
-using clientcommunication;
 using System;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using proto_structs;
 using common;
 using UnityEngine;
-using SLCommon;
 
 /// <summary>
 /// Keeps the arena replies from the server and the player's arena teams. Team and power helpers

@@ -1,7 +1,5 @@
 using UnityEngine;
 using proto_structs;
-using proto_enums;
-using proto_msgs;
 
 public class ArenaRankItem : MonoBehaviour
 {

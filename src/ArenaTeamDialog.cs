@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System;
 using proto_structs;
 using GDSKit;
-using DataLookup;
-using proto_structs_client;
-using AssetKit;
 
 public class ArenaTeamDialog : GUIDialog
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DG.Tweening;
-using PureMVC.Patterns;
 
 public class ArenaTeamMediator : Mediator<ArenaTeamDialog> {
 

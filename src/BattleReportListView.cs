@@ -1,4 +1,3 @@
-using proto;
 using proto_structs;
 using System.Collections.Generic;
 using System;

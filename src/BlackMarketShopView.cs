@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using proto_structs;
-using Utils = UtilsKit.Utils;
 
 /// <summary>
 /// Mystery shop panel showing the item grid, the free refresh countdown, and paid refreshes whose

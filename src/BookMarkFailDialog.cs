@@ -1,6 +1,5 @@
 using UnityEngine;
 using proto_structs;
-using DataLookup;
 
 public class BookMarkFailDialog : GUIDialog {
 

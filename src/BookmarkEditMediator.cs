@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using com.zalririx.card;
-using DataLookup;
 using proto_structs;
 
 public class BookmarkEditMediator : Mediator<BookmarkEditView> {

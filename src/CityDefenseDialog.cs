@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using proto_structs;
-using proto_msgs;
 
 /// <summary>
 /// Dialog for the city wall: shows durability against its maximum, repair state and time, and swaps

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.lanverel.protocol;
 
 public class CommonTipInfoMediator : Mediator<CommonTipInfoDialog>
 {

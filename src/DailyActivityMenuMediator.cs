@@ -1,5 +1,4 @@
 using UnityEngine;
-using Data;
 
 public class DailyActivityMenuMediator : Mediator<DailyActivityMenu>
 {

@@ -1,4 +1,3 @@
-using App;
 using GDSKit;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using GDSKit;
-using SJ;
-using Kit.LOT;
 
 /// <summary>
 /// Chooses and starts the one-time feature tours unlocked by player level or by cleared stage, and

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using DG.Tweening;
-using SJ;
 using UnityEngine;
 using GDSKit;
-using Kit.LOT;
 /// <summary>
 /// Equipment tour: puts on an item in the general view, then goes to city slot 112 to show the worn
 /// gear and smelting.

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using DG.Tweening;
-using SJ;
 using UnityEngine;
 using GDSKit;
-using Kit.LOT;
 /// <summary>
 /// Plays the NPC lines set in game_level_fte for the current mission level, after a 0.5 s pause.
 /// </summary>

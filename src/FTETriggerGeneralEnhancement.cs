@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
-using SJ;
 using UnityEngine;
-using Kit.LOT;
 /// <summary>
 /// Decompose tour that leads on to enhancing. The two flags are set by click callbacks and read by
 /// the later steps.

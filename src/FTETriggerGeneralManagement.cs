@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
-using SJ;
 using UnityEngine;
-using Kit.LOT;
 public class FTETriggerGeneralManagement : FTETriggerBaseTask
 {
     public override void LoadFTEGDS()

@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
-using SJ;
 using UnityEngine;
-using Kit.LOT;
 /// <summary>
 /// Three intro lines, a click on UpgradeSkillButton, then one closing line.
 /// </summary>

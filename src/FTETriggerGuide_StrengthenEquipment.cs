@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using DG.Tweening;
-using SJ;
 using UnityEngine;
-using Kit.LOT;
 public class FTETriggerGuide_StrengthenEquipment : FTETriggerBaseTask
 {
     public override void LoadFTEGDS()

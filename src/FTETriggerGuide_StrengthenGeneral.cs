@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using DG.Tweening;
-using SJ;
 using UnityEngine;
-using Kit.LOT;
 /// <summary>
 /// Guide-book tour: opens the item shop, waits 1.5 s, has the player press the general channel,
 /// then opens the general_level page.

@@ -1,5 +1,4 @@
 using System.Security.Cryptography;
-using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;
 
 /// <summary>

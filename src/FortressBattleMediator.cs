@@ -1,4 +1,3 @@
-using puremvc.patterns.mediator;
 using UnityEngine;
 using proto_structs;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using puremvc.patterns.mediator;
 using proto_structs;
 
 /// <summary>

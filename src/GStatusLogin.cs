@@ -1,10 +1,8 @@
-using DarkTonic.MasterAudio;
 using common;
 using proto_structs;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Utility;
 
 public class GStatusLogin : GStatus
 {

@@ -1,7 +1,6 @@
 using Network;
 using proto_structs;
 using common;
-using message;
 using UnityEngine;
 
 public class GStatusRestart : GStatus

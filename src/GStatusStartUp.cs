@@ -4,7 +4,6 @@ using System.Collections;
 using Network;
 using proto_structs;
 using common;
-using message;
 using UnityEngine;
 using System.Text;
 using Newtonsoft.Json;

@@ -124,4 +124,12 @@ public enum GUIDialogId
     /// MapSceneGuide holds the highest value, 112, so the next dialog id continues at 113.
     /// </summary>
     MapSceneGuide = 112,
+    ChatPersonalInformation = 113,
+    MyInfoDialog = 114,
+    PlayerDetail = 115,
+    PlayerInfoDialog = 116,
+    PlayerInfoSelf = 117,
+    PlayerProfile = 118,
+    Rival = 119,
+    RivalSelf = 120,
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DataModel;
 using UnityEngine;
 
 public class GUIMgr : MonoBehaviour

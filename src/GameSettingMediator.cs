@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using common;
-using DG.Tweening;
 using GDSKit;
 using proto_structs;
 using UnityEngine;

@@ -3,7 +3,6 @@ using System.Linq;
 using GDSKit;
 using proto_structs;
 using common;
-using CustomLog;
 
 /// <summary>
 /// Client cache of owned hero fragments keyed by fragment name, plus a per-fragment composable flag

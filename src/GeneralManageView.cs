@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Ixrivik.MVC.View;
 using UnityEngine;
-using Game.UI;
 using proto_structs;
-using com.ixrivik.adventure.logic;
-using com.ixrivik.DataType;
-using DataType;
 
 /// <summary>
 /// Hero management screen. Tabs that need a player level are gated here, one content prefab is

@@ -3,9 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using GDSKit;
 using UnityEngine;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
-using PureMVC.Observer;
 
 public class IllustrationMediator : Mediator<IllustrationView>
 {

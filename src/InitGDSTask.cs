@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using DashFire;
 
 public class InitGDSTask : Task
 {

@@ -1,6 +1,5 @@
 using proto_structs;
 using Newtonsoft.Json;
-using MiscUtils;
 
 /// <summary>
 /// Wraps one server job record. The meaning of args depends on Type: a slot id for buildings, a

@@ -171,6 +171,7 @@ public class LoadingLogProxy : Proxy
         RequestReLogin = 136, // 开始玩家重登
         ReLoginSuccess = 137, // 玩家重登成功
         ReLoginError = 138, // 玩家重登失败
+        ENTER_THE_NEW_FTE_PVE_SCENE = 139,
     }
 
     public enum QuitReason

@@ -1,6 +1,5 @@
 using UnityEngine;
 using proto_structs;
-using ProProxy;
 
 public class MailMediator : Mediator<MailDialog>
 {

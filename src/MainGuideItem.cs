@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Hospital;
 using GDSKit;
 /// <summary>
 /// Top-level category row. SecondGuideItem.SetData adds the child rows to childList, and

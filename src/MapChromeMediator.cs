@@ -1,4 +1,3 @@
-using PMessages;
 
 using Debug = UnityEngine.Debug;
 

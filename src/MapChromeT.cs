@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using PMessages;
 
 public class MapChromeT : Chrome
 {

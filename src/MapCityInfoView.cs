@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using GameDataEditor;
 using proto_structs;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Datas;
 using proto_structs;
-using Utils;
 
 /// <summary>
 /// Holds at most CACHE_SIZE map blocks keyed by block id, plus the last block read so repeated

@@ -1,4 +1,3 @@
-using ext;
 using UnityEngine;
 
 public class MapLocateMediator : Mediator<MapLocateDialog> {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using DarkConvert;
-using IxnelixGameCommon.Service.Data;
 using UnityEngine;
 
 public class MapMenu : ChromeIconsMenu

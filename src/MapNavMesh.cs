@@ -1,4 +1,4 @@
-using Utils;
+using UnityEngine.AI;
 using System.Collections.Generic;
 using UnityEngine;
 

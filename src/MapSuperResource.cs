@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using PureMVC.Interfaces;
-using Google2u;
-using Datas;
 using proto_structs;
 
 public class MapSuperResource

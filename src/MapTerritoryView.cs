@@ -10,7 +10,6 @@ using System.Collections;
 
 using UnityEngine;
 
-using SGK;
 
 /// <summary>
 /// Map panel for one alliance territory. SetData must run before any refresh, because every refresh

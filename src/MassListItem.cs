@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using uiframe;
 using proto_structs;
 
 public class MassListItem : MonoBehaviour

@@ -1,9 +1,7 @@
-using SocketLib;
 using System.Collections.Generic;
 using UnityEngine;
 using EventKit;
 using proto_structs;
-using CustomizedTypes;
 using GDSKit;
 
 /// <summary>

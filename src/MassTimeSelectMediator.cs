@@ -2,7 +2,6 @@ using EventKit;
 using proto_structs;
 using UnityEngine;
 using System.Collections.Generic;
-using SocketLib;
 
 /// <summary>
 /// Mediator for the wait time dialog. It lists the configured times, computes the march time and
@@ -28,7 +27,7 @@ public class MassTimeSelectMediator : Mediator<MassTimeSelectDialog>
 		base.OnOpen (param);
 		// param must be a Tupple<Coord,string> holding the target coordinate and the march team
 		// id.
-		var p = param as CustomizedTypes.Tupple<Coord,string>;
+		var p = param as Tupple<Coord,string>;
 		mTargetCoord = p.Item1;
 		mMarchTeamId = p.Item2;
 

@@ -1,5 +1,4 @@
 using System;
-using Data;
 
 /// <summary>
 /// Shown only when both the data check and the caller (dragging, Visible) allow it.

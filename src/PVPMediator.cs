@@ -1,7 +1,6 @@
 using UnityEngine;
 using proto_structs;
 using GDSKit;
-using GDSCore;
 
 public class PVPMediator : Mediator<PVPView>
 {

@@ -1,4 +1,3 @@
-using DarkConvert;
 using UnityEngine;
 
 

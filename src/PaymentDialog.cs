@@ -1,6 +1,5 @@
 using UnityEngine;
 using GDSKit;
-using GDSCore;
 using System.Collections.Generic;
 using System;
 

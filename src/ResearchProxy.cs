@@ -224,8 +224,8 @@ public class ResearchProxy : Proxy, IEventListener
 		vo.cityId = App.ProxyMgr.CityProxy.city.id;
 		vo.name = name;
 		
-		// The payload is the same; isInstant only switches to H_RESEARCH_NOW.
-		RequestId requestId = isInstant ? RequestId.H_RESEARCH_NOW : RequestId.H_RESEARCH_UPGRADE;
+		// The payload is the same; isInstant only switches to H_INSTANCE_UPGRADE_RESEARCH.
+		RequestId requestId = isInstant ? RequestId.H_INSTANCE_UPGRADE_RESEARCH : RequestId.H_UPGRADE_RESEARCH;
 		App.SocketMgr.SendProto(requestId, vo.rqData.seqNum, vo, true, sc, null);
 	}
 	

@@ -1,4 +1,3 @@
-using IxnelixGameCenterPlugin;
 using UnityEngine;
 
 /// <summary>

@@ -183,7 +183,7 @@ public class ResourceReportView : GUIView
 
         lblPlayerName.text = allianceTag + playerInfo.playerName;
         lblPlayerlevel.text = playerInfo.playerLevel.ToString();
-        sprPlayerIcon.spriteName = this.App.ProxyMgr.PlayerInfoProxy.GetPlayerIconSpriteName(
+        sprPlayerIcon.spriteName = App.ProxyMgr.PlayerInfoProxy.GetPlayerIconSpriteName(
             PlayerIconType.Head, playerInfo.playerIcon);
         // The camp value indexes CampIcon directly, so it must lie within that array.
         sprPlayerCamp.spriteName = RankListProxy.CampIcon[(int) playerInfo.camp];
@@ -338,13 +338,13 @@ public class ResourceReportView : GUIView
         // coordinate.
         coord.onClickHandler = delegate(Coord toCoord)
         {
-            this.App.GUIMgr.MainChrome.consoleMenu.OnExpandClick();
+            App.GUIMgr.MainChrome.consoleMenu.OnExpandClick();
             GUIMgr.GUIDialogCloseRequest closeRequest = new GUIMgr.GUIDialogCloseRequest();
             closeRequest.dialogId = GUIDialogId.Report;
             closeRequest.ignoreCloseCallback = true;
-            this.App.GUIMgr.CloseDialog(closeRequest);
-            this.App.GUIMgr.MainChrome.ResumeFromHide();
-            this.App.ProxyMgr.MapProxy.MoveTo(toCoord);
+            App.GUIMgr.CloseDialog(closeRequest);
+            App.GUIMgr.MainChrome.ResumeFromHide();
+            App.ProxyMgr.MapProxy.MoveTo(toCoord);
         };
         return coord;
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SLua;
-using UdpLib;
 using UnityEngine;
 using ProtoBuf;
 using proto_structs;

@@ -1,5 +1,4 @@
 using SLua;
-using UdpLib;
 using UnityEngine;
 using ProtoBuf;
 using proto_structs;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using SLua;
-using UdpLib;
 using UnityEngine;
 using ProtoBuf;
 using proto_structs;

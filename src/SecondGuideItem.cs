@@ -1,5 +1,4 @@
 using UnityEngine;
-using Hospital;
 using System;
 using GDSKit;
 /// <summary>

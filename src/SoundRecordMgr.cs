@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using proto_structs;
-using TMPro;
 using System;
 
 /// <summary>

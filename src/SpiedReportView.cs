@@ -76,13 +76,13 @@ public class SpiedReportView : GUIView
 
             _headerSpyCoord.onClickHandler = delegate(Coord c)
             {
-                this.App.GUIMgr.MainChrome.consoleMenu.OnExpandClick();
+                App.GUIMgr.MainChrome.consoleMenu.OnExpandClick();
                 GUIMgr.GUIDialogCloseRequest closeRequest = new GUIMgr.GUIDialogCloseRequest();
                 closeRequest.dialogId = GUIDialogId.Report;
                 closeRequest.ignoreCloseCallback = true;
-                this.App.GUIMgr.CloseDialog(closeRequest);
-                this.App.GUIMgr.MainChrome.ResumeFromHide();
-                this.App.ProxyMgr.MapProxy.MoveTo(c);
+                App.GUIMgr.CloseDialog(closeRequest);
+                App.GUIMgr.MainChrome.ResumeFromHide();
+                App.ProxyMgr.MapProxy.MoveTo(c);
             };
         }
 
@@ -95,9 +95,9 @@ public class SpiedReportView : GUIView
     /// </summary>
     void OnPlayerIconClicked(string playerId)
     {
-        if (this.App.ProxyMgr.PlayerProxy.playerId != playerId)
+        if (App.ProxyMgr.PlayerProxy.playerId != playerId)
         {
-            this.App.GUIMgr.OpenDialog(GUIDialogId.PlayerOperate, playerId);
+            App.GUIMgr.OpenDialog(GUIDialogId.PlayerOperate, playerId);
         }
     }
 }

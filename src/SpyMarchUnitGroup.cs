@@ -1,4 +1,3 @@
-using gnGlobal;
 using proto_structs;
 using System.Collections.Generic;
 using UnityEngine;

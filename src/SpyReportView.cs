@@ -248,9 +248,9 @@ public class SpyReportView : GUIView
                 GUIMgr.GUIDialogCloseRequest closeRequest = new GUIMgr.GUIDialogCloseRequest();
                 closeRequest.dialogId = GUIDialogId.Report;
                 closeRequest.ignoreCloseCallback = true;
-                this.App.GUIMgr.CloseDialog(closeRequest);
-                this.App.GUIMgr.MainChrome.ResumeFromHide();
-                this.App.ProxyMgr.MapProxy.MoveTo(c);
+                App.GUIMgr.CloseDialog(closeRequest);
+                App.GUIMgr.MainChrome.ResumeFromHide();
+                App.ProxyMgr.MapProxy.MoveTo(c);
             };
         }
 
@@ -313,9 +313,9 @@ public class SpyReportView : GUIView
 
     void OnPlayerIconClicked(string playerId)
     {
-        if (this.App.ProxyMgr.PlayerProxy.playerId != playerId)
+        if (App.ProxyMgr.PlayerProxy.playerId != playerId)
         {
-            this.App.GUIMgr.OpenDialog(GUIDialogId.PlayerOperate, playerId);
+            App.GUIMgr.OpenDialog(GUIDialogId.PlayerOperate, playerId);
         }
     }
     /// <summary>

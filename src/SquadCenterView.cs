@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using System;
 using proto_structs;
-using packet;
 
 /// <summary>
 /// Squad screen dialog. Squad slots are kept in _squadUnitList in creation order; the team position

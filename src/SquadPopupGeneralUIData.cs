@@ -1,4 +1,3 @@
-using proto;
 
 class SquadPopupGeneralUIData
 {

@@ -1,4 +1,3 @@
-using proto;
 using System;
 
 public class SquadPopupMediator : Mediator<SquadPopupView>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using proto_structs;
-using ErlangLib;
 
 public class SuperResourceInfoItem : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using proto_structs;
 using System;
 using System.Collections.Generic;
 using EventKit;
-using EveryplayUnityWarp;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using proto_structs;
-using PureMVC.Patterns;
 
 public class UnlockMediator : Mediator<UnlockDialog>
 {

@@ -1,7 +1,5 @@
 using System;
-using PureMVC.Patterns;
 using proto_structs;
-using com.proto;
 
 public class UpgradeHintFunc
 {

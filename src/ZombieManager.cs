@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Common.RetCode;
-using proto_rsp;
 using proto_structs;
 
 /// <summary>

@@ -2,7 +2,6 @@ namespace BattleV3
 {
   using System;
   using System.Collections.Generic;
-  using NioServer.Message;
   using proto_structs;
   using UnityEngine;
 

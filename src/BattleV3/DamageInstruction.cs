@@ -1,6 +1,5 @@
 namespace BattleV3
 {
-  using NioServer.Message;
 
   /// <summary>
   /// TargetDeltaAttr must be set: InstructionFormatter calls Format on it unchecked.

@@ -2,7 +2,6 @@ namespace BattleV3
 {
   using System;
   using System.Collections.Generic;
-  using NioServer.Message;
 
   /// <summary>
   /// Builds log text only. Instruction types not listed get a placeholder text instead of an

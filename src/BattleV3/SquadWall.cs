@@ -1,4 +1,3 @@
-using BattleV3.Interface;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using TableConfig;
-using projectQ;
 using System.Xml.Serialization;
 
 namespace BattleV3

@@ -4,40 +4,6 @@ using System.Collections.Generic;
 namespace GamePlatform
 {
 	/// <summary>
-	/// Dialog data kept until the native result comes back; tagId doubles as the key that matches
-	/// the result to its callbacks.
-	/// </summary>
-	public struct NativeAlertDlgParam
-	{
-		int mTagId;
-		string mTitle;
-		string mMessage;
-		string mConfirmString;
-		string mCancelString;
-		System.Action mConfirmCallback;
-		System.Action mCancelCallback;
-		
-		public NativeAlertDlgParam(string title, string message, int confirmType, string confirmString, System.Action confirmCB, string cancelStr, System.Action cancelCB)
-		{
-			mTagId = confirmType;
-			mTitle = title;
-			mMessage = message;
-			mConfirmString = confirmString;
-			mConfirmCallback = confirmCB;
-			mCancelString = cancelStr;
-			mCancelCallback = cancelCB;
-		}
-		
-		public int tagId { get{ return mTagId; } }
-		public string title { get { return mTitle; } }
-		public string message  { get { return mMessage; } }
-		public string confirmStr  { get { return mConfirmString; } }
-		public System.Action confirmCallback { get { return mConfirmCallback; } }
-		public string cancelStr { get { return mCancelString; } }
-		public System.Action cancelCallback { get { return mCancelCallback; } }
-	}
-	
-	/// <summary>
 	/// Java activity bridge; subclasses supply the activity class and instance that every call goes
 	/// through.
 	/// </summary>

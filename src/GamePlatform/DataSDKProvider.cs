@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using System.Security.Cryptography;
-using StringTable;
-using GameFramework;
 
 namespace GamePlatform
 {

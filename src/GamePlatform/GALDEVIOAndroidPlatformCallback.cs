@@ -112,7 +112,7 @@ namespace GamePlatform
 							// Before the game state is reached, the new account simply replaces
 							// the saved login and loading continues. Once in game, the client
 							// restarts.
-							if (GStatusMgr.Instant.CurrentStatus >= GameStatus.Game)
+							if (GStatusMgr.Instant.CurrentStatus >= GStatusId.Fte)
 							{
 								PlatformManager.Instance.DataSDK.RecordPlayerLogout();
 								App.Restart(LoadingLogProxy.RestartReason.SwitchAccount);

@@ -172,7 +172,7 @@ namespace GamePlatform
                 mUtils.CallNative("gaeaplatformPerformSwitchAccount");
 
                 // 准备重启游戏
-                if (GStatusMgr.Instant.CurrentStatus >= EGStatus.RunLoop)
+                if (GStatusMgr.Instant.CurrentStatus >= GStatusId.Fte)
                 {
                     App.Restart(LoadingLogProxy.RestartReason.SwitchAccount);
                 }

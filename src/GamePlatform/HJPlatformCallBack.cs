@@ -116,7 +116,7 @@ namespace GamePlatform
                     App.TaskMgr.AddMainThreadTasks (() => {
                         mPlatformSDK.SavePlatformLoginData (channel, userId, userToken, appId, appExt);
                         // 如果进入游戏了，就重启
-                        if (GStatusMgr.Instant.CurrentStatus >= EGStatus.RunLoop)
+                        if (GStatusMgr.Instant.CurrentStatus >= GStatusId.Fte)
                         {
                             PlatformManager.Instance.DataSDK.RecordPlayerLogout();
                             App.Restart(LoadingLogProxy.RestartReason.SwitchAccount);

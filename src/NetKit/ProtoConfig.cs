@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using proto_structs;
 using common;
 using Newtonsoft.Json;
-using Common.Define;
 using UnityEngine;
 
 namespace NetKit

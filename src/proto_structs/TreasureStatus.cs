@@ -1,4 +1,3 @@
-using ProtoBuf = global::ProtoBuf;
 
 namespace proto_structs
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using ProtoBuf;
-using proto_enums;
 namespace proto_structs
 {
   /// <summary>
