@@ -8,7 +8,7 @@ public class AllianceBossRankMediator : Mediator<AllianceBossRankDialog> {
 
 	public override void OnRegister() {
 		base.OnRegister ();
-		AddListener (EventId.AllianceBossRankRecv, new EventHandler (OnRecvRank));
+		AddListener (EventId.AllianceBossRankRecv, new EventKit.EventHandler (OnRecvRank));
 	}
 
 	/// <summary>

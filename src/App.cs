@@ -419,6 +419,7 @@ public static class App
             {
                 _newFileMgr.Update();
             }
+            GStatusMgr.Instant.Update();
         }
 
         public static void LateUpdate()

@@ -17,12 +17,12 @@ public class CommentProxy : Proxy {
 	
 	public override void DoInit ()
 	{
-		App.SocketMgr.AddListener(proto_structs.common.ResponseId.RATE_REWARD, OnRateReward);
+		App.SocketMgr.AddListener(common.ResponseId.RATE_REWARD, OnRateReward);
 	}
 	
 	public override void DoDestroy ()
 	{
-		App.SocketMgr.RmListener(proto_structs.common.ResponseId.RATE_REWARD, OnRateReward);
+		App.SocketMgr.RmListener(common.ResponseId.RATE_REWARD, OnRateReward);
 	}
 
     void OnRateReward(object rp)
@@ -48,7 +48,7 @@ public class CommentProxy : Proxy {
     public void RequestRateReward()
     {
         proto_structs.RqData data = RequestVO.CreateEmpty();
-        App.SocketMgr.SendProto(proto_structs.common.RequestId.H_CLAIM_RATE_REWARD, data.seqNum, data);
+        App.SocketMgr.SendProto(common.RequestId.H_CLAIM_RATE_REWARD, data.seqNum, data);
     }
 
     /// <summary>

@@ -8,13 +8,13 @@ using EventKit;
 /// </summary>
 public class GBaseStatus : IEventListener 
 {
-    private Dictionary<int, EventHandler> _router = new Dictionary<int, EventHandler>();  
+    private Dictionary<int, EventKit.EventHandler> _router = new Dictionary<int, EventKit.EventHandler>();  
 
     public GBaseStatus()
     { 
     }
 
-    protected void AddListener(EventId eventId, EventHandler handler)
+    protected void AddListener(EventId eventId, EventKit.EventHandler handler)
     {
         int key = (int)eventId;
         Utils.AssertNotNull(handler);
@@ -29,7 +29,7 @@ public class GBaseStatus : IEventListener
     {
         // Unregisters every routed event before clearing, so the event manager stops calling this
         // status after teardown.
-        foreach(KeyValuePair<int, EventHandler> item in _router)
+        foreach(KeyValuePair<int, EventKit.EventHandler> item in _router)
         {
             App.EventMgr.Remove((EventId)item.Key, this);
         }

@@ -101,7 +101,7 @@ public class GStatusDownLoad : GStatus
     System.Collections.IEnumerator GetResourceCo(HttpWebUploadFormTask uploadTask)
     {
         yield return uploadTask.Exec();
-        if (uploadTask.State == TaskState.Failed)
+        if (uploadTask.State == HttpWebUploadFormTask.TaskState.Failed)
         {
             AssertStatus(DownLoadStatusId.GetResource, () =>
             {

@@ -345,7 +345,7 @@ public class LoginProxy : Proxy
 
     private void RequestClientRandomKey()
     {
-        this.timeCompensationStamp = Utils.UnixTimeMS;
+        this.timeCompensationStamp = (long)Utils.UnixTimeMS;
         App.ProxyMgr.LoadingLogProxy.PostLoginLog(this.mReqLoginStep);
         App.ProxyMgr.LoginProxy.RequestRandomKey();
     }
@@ -353,7 +353,7 @@ public class LoginProxy : Proxy
     public void OnRandomKeyReceived(object rp)
     {
         App.ProxyMgr.LoadingLogProxy.PostLoginLog(this.mReturnLoginStep);
-        long timeCompensationEnd = Utils.UnixTimeMS;
+        long timeCompensationEnd = (long)Utils.UnixTimeMS;
         long timeCompensationDelta = timeCompensationEnd - this.timeCompensationStamp;
         // Only a round trip in (0, 2000] ms is trusted. Otherwise the key and time are requested
         // again until one fits.

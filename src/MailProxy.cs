@@ -1161,4 +1161,6 @@ public class MailProxy : Proxy
 public class Tupple<T, T2> {
     public T Item1;
     public T2 Item2;
+    public Tupple() { }
+    public Tupple(T item1, T2 item2) { Item1 = item1; Item2 = item2; }
 }

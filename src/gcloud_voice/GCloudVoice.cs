@@ -57,4 +57,19 @@ namespace gcloud_voice
 		ANCHOR = 1,
 		AUDIENCE
 	}
+
+	// Stand-in for the voice SDK's entry point: one engine per process, here the local GCloudVoiceEngine.
+	public class GCloudVoice
+	{
+		private static IGCloudVoice instance;
+
+		public static IGCloudVoice GetEngine()
+		{
+			if (instance == null)
+			{
+				instance = new GCloudVoiceEngine();
+			}
+			return instance;
+		}
+	}
 }

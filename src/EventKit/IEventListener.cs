@@ -1,0 +1,10 @@
+namespace EventKit
+{
+    /// <summary>
+    /// Receives the events it was registered for with EventMgr.Register.
+    /// </summary>
+    public interface IEventListener
+    {
+        void OnEvent(EventId eventId, object param);
+    }
+}

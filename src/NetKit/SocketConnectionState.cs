@@ -1,0 +1,12 @@
+using System;
+
+namespace NetKit
+{
+    public enum SocketConnectionState
+    {
+        UnInit,
+        Connecting,
+        Connected,
+        Closed,
+    }
+}

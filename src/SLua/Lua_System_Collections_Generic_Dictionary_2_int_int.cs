@@ -1,0 +1,10 @@
+using System;
+using LuaInterface;
+using SLua;
+
+public class Lua_System_Collections_Generic_Dictionary_2_int_int : LuaObject {
+	static public void reg(IntPtr l) {
+		getTypeTable(l,"Dictionary_int_int");
+		createTypeMetatable(l,null, typeof(System.Collections.Generic.Dictionary<System.Int32,System.Int32>));
+	}
+}

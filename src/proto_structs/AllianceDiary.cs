@@ -1,0 +1,30 @@
+using ProtoBuf;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+namespace proto_structs
+{
+    [Serializable, ProtoContract(Name="AllianceDiary")]
+    public class AllianceDiary : IExtensible
+    {
+        private string _Id = "";
+        private IExtension extensionObject;
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+        }
+
+        [DefaultValue(""), ProtoMember(1, IsRequired=false, Name="Id", DataFormat=DataFormat.Default)]
+        public string Id
+        {
+            get
+            {
+                return this._Id;
+            }
+            set
+            {
+                this._Id = value;
+            }
+        }
+    }
+}

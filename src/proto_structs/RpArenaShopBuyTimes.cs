@@ -1,0 +1,40 @@
+using ProtoBuf;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+namespace proto_structs
+{
+    [Serializable, ProtoContract(Name="RpArenaShopBuyTimes")]
+    public class RpArenaShopBuyTimes : IExtensible
+    {
+        private RpData _rpData;
+        private readonly List<ArenaShopRecord> _records = new List<ArenaShopRecord>();
+        private IExtension extensionObject;
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+        }
+
+        [DefaultValue((string) null), ProtoMember(1, IsRequired=false, Name="rpData", DataFormat=DataFormat.Default)]
+        public RpData rpData
+        {
+            get
+            {
+                return this._rpData;
+            }
+            set
+            {
+                this._rpData = value;
+            }
+        }
+
+        [ProtoMember(2, Name="records", DataFormat=DataFormat.Default)]
+        public List<ArenaShopRecord> records
+        {
+            get
+            {
+                return this._records;
+            }
+        }
+    }
+}

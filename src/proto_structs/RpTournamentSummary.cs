@@ -1,0 +1,30 @@
+using ProtoBuf;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+namespace proto_structs
+{
+    [Serializable, ProtoContract(Name="RpTournamentSummary")]
+    public class RpTournamentSummary : IExtensible
+    {
+        private RpData _rpData;
+        private IExtension extensionObject;
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+        }
+
+        [DefaultValue((string) null), ProtoMember(1, IsRequired=false, Name="rpData", DataFormat=DataFormat.Default)]
+        public RpData rpData
+        {
+            get
+            {
+                return this._rpData;
+            }
+            set
+            {
+                this._rpData = value;
+            }
+        }
+    }
+}

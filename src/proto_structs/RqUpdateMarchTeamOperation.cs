@@ -1,0 +1,72 @@
+using ProtoBuf;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+namespace proto_structs
+{
+    [Serializable, ProtoContract(Name="RqUpdateMarchTeamOperation")]
+    public class RqUpdateMarchTeamOperation : IExtensible
+    {
+        private RqData _rqData;
+        private uint _cityId;
+        private uint _marchTeamId;
+        private MarchTeamOperation _operation;
+        private IExtension extensionObject;
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+        }
+
+        [ProtoMember(1, IsRequired=true, Name="rqData", DataFormat=DataFormat.Default)]
+        public RqData rqData
+        {
+            get
+            {
+                return this._rqData;
+            }
+            set
+            {
+                this._rqData = value;
+            }
+        }
+
+        [DefaultValue(0L), ProtoMember(2, IsRequired=false, Name="cityId", DataFormat=DataFormat.TwosComplement)]
+        public uint cityId
+        {
+            get
+            {
+                return this._cityId;
+            }
+            set
+            {
+                this._cityId = value;
+            }
+        }
+
+        [DefaultValue(0L), ProtoMember(3, IsRequired=false, Name="marchTeamId", DataFormat=DataFormat.TwosComplement)]
+        public uint marchTeamId
+        {
+            get
+            {
+                return this._marchTeamId;
+            }
+            set
+            {
+                this._marchTeamId = value;
+            }
+        }
+
+        [ProtoMember(4, IsRequired=false, Name="operation", DataFormat=DataFormat.TwosComplement)]
+        public MarchTeamOperation operation
+        {
+            get
+            {
+                return this._operation;
+            }
+            set
+            {
+                this._operation = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,45 @@
+// Stand-in for NGUI's EventDelegate: a callback kept in a widget's list and run when the widget fires.
+using System.Collections.Generic;
+
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    Callback mCallback;
+
+    public EventDelegate(Callback call)
+    {
+        mCallback = call;
+    }
+
+    public bool isValid { get { return mCallback != null; } }
+
+    public bool Execute()
+    {
+        if (mCallback == null) return false;
+        mCallback();
+        return true;
+    }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        // A copy, so a callback may add or remove delegates while the list runs.
+        foreach (EventDelegate del in list.ToArray())
+        {
+            if (del != null) del.Execute();
+        }
+    }
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+    {
+        if (list == null) return null;
+        foreach (EventDelegate del in list)
+        {
+            if (del != null && del.mCallback == callback) return del;
+        }
+        EventDelegate ed = new EventDelegate(callback);
+        list.Add(ed);
+        return ed;
+    }
+}

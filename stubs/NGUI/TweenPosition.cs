@@ -1,0 +1,27 @@
+// Stand-in for NGUI's TweenPosition: tweens an object's local position.
+using UnityEngine;
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    public Vector3 value
+    {
+        get { return transform.localPosition; }
+        set { transform.localPosition = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = from * (1f - factor) + to * factor;
+    }
+
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+    {
+        TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
+        comp.from = comp.value;
+        comp.to = pos;
+        return comp;
+    }
+}

@@ -1,0 +1,183 @@
+// Stand-in for NGUI's UICamera: delivers input to UI objects as NGUI messages; here the start program's typed taps and text.
+using System;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+    // The state of the one touch being processed.
+    public class MouseOrTouch
+    {
+        public Vector2 pos;
+        public Vector2 lastPos;
+        public Vector2 delta;
+        public GameObject current;
+        public GameObject pressed;
+        public float pressTime;
+    }
+
+    // Local addition: every NGUI event (object, message name, argument) is handed here too.
+    public static Action<GameObject, string, object> hdlNGUIInput;
+
+    // Local addition: when set, only objects it accepts respond to input.
+    public static Func<GameObject, bool> hdlGenericResponseChecker;
+
+    // Local addition: the shortest time between two clicks; a click sooner than that is dropped.
+    public static float clickIntervalTime = 0f;
+
+    public static Vector3 lastWorldPosition = Vector3.zero;
+    public static Vector2 lastTouchPosition = Vector2.zero;
+    public static RaycastHit lastHit;
+    public static MouseOrTouch currentTouch = null;
+    public static GameObject hoveredObject;
+
+    static GameObject mSelected;
+    static float mLastClickTime = float.MinValue;
+    static int mNotifying = 0;
+
+    Camera mCam;
+
+    public Camera cachedCamera
+    {
+        get
+        {
+            if (mCam == null) mCam = GetComponent<Camera>();
+            return mCam;
+        }
+    }
+
+    // The object holding input focus (an input field being typed into); changing it sends OnSelect.
+    public static GameObject selectedObject
+    {
+        get { return mSelected; }
+        set
+        {
+            if (mSelected == value) return;
+            GameObject old = mSelected;
+            mSelected = value;
+            if (old != null) Notify(old, "OnSelect", false);
+            if (value != null) Notify(value, "OnSelect", true);
+        }
+    }
+
+    // Local addition: whether an object may receive input now.
+    public static bool IsResponsive(GameObject go)
+    {
+        if (hdlGenericResponseChecker == null) return true;
+        return hdlGenericResponseChecker(go);
+    }
+
+    // Sends an NGUI message to an object's components and reports it through hdlNGUIInput.
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (mNotifying > 10) return;
+        if (go == null || !go.activeInHierarchy) return;
+        ++mNotifying;
+        try
+        {
+            go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+            if (hdlNGUIInput != null) hdlNGUIInput(go, funcName, obj);
+        }
+        finally
+        {
+            --mNotifying;
+        }
+    }
+
+    // Whether a touch on this object would hit it: active, with its collider (if any) enabled,
+    // and accepted by the response checker. A disabled button turns its collider off.
+    static bool CanHit(GameObject go)
+    {
+        if (go == null || !go.activeInHierarchy) return false;
+        Collider col = go.GetComponent<Collider>();
+        if (col != null && !col.enabled) return false;
+        foreach (UIButton button in go.GetComponents<UIButton>())
+        {
+            if (!button.isEnabled) return false;
+        }
+        return IsResponsive(go);
+    }
+
+    static void BeginTouch(GameObject go)
+    {
+        UIWidget w = go.GetComponent<UIWidget>();
+        Vector3 world = w != null ? w.worldCenter : go.transform.position;
+        lastWorldPosition = world;
+        Vector2 screen = world;
+        foreach (UICamera uc in FindObjectsOfType<UICamera>())
+        {
+            if (uc.enabled && uc.cachedCamera != null)
+            {
+                screen = uc.cachedCamera.WorldToScreenPoint(world);
+                break;
+            }
+        }
+        lastTouchPosition = screen;
+        currentTouch = new MouseOrTouch();
+        currentTouch.pos = screen;
+        currentTouch.lastPos = screen;
+        currentTouch.current = go;
+        currentTouch.pressed = go;
+        currentTouch.pressTime = RealTime.time;
+        hoveredObject = go;
+    }
+
+    static void EndTouch()
+    {
+        currentTouch = null;
+        hoveredObject = null;
+    }
+
+    // A click on an object, as a finger on the screen gives it: press, focus, release, click.
+    // Returns false if the object cannot be hit now or the click came too soon after the last one.
+    public static bool Tap(GameObject go)
+    {
+        if (!CanHit(go)) return false;
+        BeginTouch(go);
+        bool clicked = false;
+        try
+        {
+            Notify(go, "OnPress", true);
+            selectedObject = go;
+            Notify(go, "OnPress", false);
+            float now = RealTime.time;
+            if (now - mLastClickTime >= clickIntervalTime)
+            {
+                mLastClickTime = now;
+                Notify(go, "OnClick", null);
+                clicked = true;
+            }
+        }
+        finally
+        {
+            EndTouch();
+        }
+        return clicked;
+    }
+
+    // Typing into the input field on an object (or its parents): tapping it to focus, then the
+    // text as the keyboard enters it, then the keyboard's done key, which submits and leaves focus.
+    // On a pop-up list, the text is the item chosen.
+    public static bool Type(GameObject go, string text)
+    {
+        if (go == null) return false;
+        UIInput input = NGUITools.FindInParents<UIInput>(go);
+        if (input != null)
+        {
+            if (!CanHit(input.gameObject)) return false;
+            Tap(input.gameObject);
+            if (!input.isSelected) selectedObject = input.gameObject;
+            input.value = text;
+            input.Submit();
+            selectedObject = null;
+            return true;
+        }
+        UIPopupList popup = NGUITools.FindInParents<UIPopupList>(go);
+        if (popup != null && CanHit(popup.gameObject) && popup.items.Contains(text))
+        {
+            Tap(popup.gameObject);
+            popup.value = text;
+            return true;
+        }
+        return false;
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for NGUI's UIRoot: the top of the UI tree, scaled so the screen is activeHeight pixels tall.
+using UnityEngine;
+
+public class UIRoot : MonoBehaviour
+{
+    public int manualHeight = 720;
+
+    public int activeHeight
+    {
+        get { return manualHeight; }
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for GoKit's GoEaseType: the easing curves the game names.
+public enum GoEaseType
+{
+    Linear,
+    BackOut
+}

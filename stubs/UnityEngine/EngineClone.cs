@@ -1,0 +1,139 @@
+// Stand-in for the Unity engine's native Instantiate: copies an object tree with its components' fields.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static partial class Engine
+    {
+        static readonly Dictionary<Type, FieldInfo[]> copyFields = new Dictionary<Type, FieldInfo[]>();
+        static readonly HashSet<string> standInAssemblies = new HashSet<string> { "UnityEngine", "NGUI", "Plugins", "SLua" };
+
+        // The fields Instantiate copies: the serialized ones (public or [SerializeField], not [NonSerialized]) of script types;
+        // every field of the stand-ins' own component types, whose state is not marked for serialization.
+        internal static FieldInfo[] CopyFields(Type type)
+        {
+            FieldInfo[] r;
+            lock (copyFields) { if (copyFields.TryGetValue(type, out r)) return r; }
+            List<FieldInfo> l = new List<FieldInfo>();
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(Transform); t = t.BaseType)
+            {
+                bool standIn = standInAssemblies.Contains(t.Assembly.GetName().Name);
+                foreach (FieldInfo f in t.GetFields(InstanceAll))
+                {
+                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                    if (standIn || IsSerialized(f)) l.Add(f);
+                }
+            }
+            r = l.ToArray();
+            lock (copyFields) copyFields[type] = r;
+            return r;
+        }
+
+        internal static bool IsSerialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
+            return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+        }
+
+        internal static Object Clone(Object original)
+        {
+            if (!Object.IsAlive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject srcGo = original as GameObject;
+            if (srcGo == null && original is Component) srcGo = ((Component)original).go;
+            if (srcGo == null)
+            {
+                Object copy = original.CloneShallow();
+                copy.name = original.name + "(Clone)";
+                if (copy is ScriptableObject) { CallMessage(copy, "Awake"); CallMessage(copy, "OnEnable"); }
+                return copy;
+            }
+
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
+            bool wasBuilding = buildingAsset;
+            buildingAsset = false;
+            GameObject root;
+            try { root = CloneNode(srcGo, map, pairs); }
+            finally { buildingAsset = wasBuilding; }
+            root.name = srcGo.name + "(Clone)";
+
+            foreach (KeyValuePair<Component, Component> p in pairs)
+            {
+                foreach (FieldInfo f in CopyFields(p.Key.GetType()))
+                    f.SetValue(p.Value, Remap(f.GetValue(p.Key), map));
+                Behaviour b = p.Key as Behaviour;
+                if (b != null) ((Behaviour)p.Value).enabledFlag = b.enabledFlag;
+            }
+
+            if (!buildingAsset && root.activeInHierarchy)
+            {
+                List<GameObject> nodes = new List<GameObject>();
+                CollectActiveSubtree(root, nodes);
+                foreach (GameObject n in nodes)
+                    foreach (Component c in n.components.ToArray())
+                        if (c is MonoBehaviour && !c.destroyed) Activate((MonoBehaviour)c);
+            }
+
+            Object result;
+            return map.TryGetValue(original, out result) ? result : root;
+        }
+
+        static GameObject CloneNode(GameObject src, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
+        {
+            GameObject g = new GameObject(src.name);
+            g.activeFlag = src.activeFlag;
+            g.layer = src.layer;
+            g.tag = src.tag;
+            map[src] = g;
+            Transform st = src.transform, gt = g.transform;
+            gt.localPosition = st.localPosition; gt.localRotation = st.localRotation; gt.localScale = st.localScale;
+            map[st] = gt;
+            foreach (Component c in src.components)
+            {
+                if (c.destroyed || c is Transform) continue;
+                Component copy;
+                GameObject before = constructing;
+                constructing = g;
+                try { copy = (Component)Activator.CreateInstance(c.GetType(), true); }
+                finally { constructing = before; }
+                copy.go = g;
+                g.components.Add(copy);
+                if (copy is MonoBehaviour) behaviours.Add((MonoBehaviour)copy);
+                map[c] = copy;
+                pairs.Add(new KeyValuePair<Component, Component>(c, copy));
+            }
+            foreach (Transform ch in st.children)
+            {
+                GameObject cc = CloneNode(ch.go, map, pairs);
+                cc.transform.parentTr = gt;
+                gt.children.Add(cc.transform);
+            }
+            return g;
+        }
+
+        static object Remap(object value, Dictionary<Object, Object> map)
+        {
+            Object o = value as Object;
+            if (o != null) { Object m; return map.TryGetValue(o, out m) ? m : value; }
+            Array arr = value as Array;
+            if (arr != null && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+            {
+                Array copy = Array.CreateInstance(arr.GetType().GetElementType(), arr.Length);
+                for (int i = 0; i < arr.Length; i++) copy.SetValue(Remap(arr.GetValue(i), map), i);
+                return copy;
+            }
+            IList list = value as IList;
+            if (list != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)
+                && typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+            {
+                IList copy = (IList)Activator.CreateInstance(value.GetType());
+                foreach (object e in list) copy.Add(Remap(e, map));
+                return copy;
+            }
+            return value;
+        }
+    }
+}
