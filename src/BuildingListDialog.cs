@@ -199,7 +199,7 @@ public class BuildingListDialog : GUIDialog
     /// </summary>
     public void SetMenuStatus(BuildingListMenuStatus status)
     {
-        if (status == BuildingListMenuStatus.MAINCITY)
+        if (status == BuildingListMenuStatus.MainCity)
         {
             isMainCity = true;
         }

@@ -919,7 +919,7 @@ public class BuildingManager
                 {
                     int outerCityIndex = int.Parse(_buildingName.Substring(_buildingName.LastIndexOf("_") + 1));
                     var type = App.ProxyMgr.OuterCityProxy.GetCityType(outerCityIndex);
-                    if (type == proto_structs.SatelliteCityType.CITY_TYPE_INVALID)
+                    if (type == proto_structs.SatelliteCityType.CITY_TYPE_NONE)
                     {
                         OuterCityProxy.OuterCityState state = App.ProxyMgr.OuterCityProxy.GetOuterCityState(outerCityIndex);
                         if (state == OuterCityProxy.OuterCityState.Locked)

@@ -90,7 +90,7 @@ public class ConsoleNavigationMenu : MonoBehaviour
 	
 	public void AttachToPreview(GameObject go)
 	{
-		Utils.AddChildAndReset(previewGo, go, registerUIEvent: true, parentIsRoot: true);
+		Utils.AddChildAndReset(previewGo, go, true, true);
 		Utils.SetActive(defaultPreviewGo, false);
 	}
 	

@@ -530,8 +530,8 @@ public class ConsoleNavigationTeamMenuItem : MonoBehaviour
 		task.animTask = HideSubMenusCo (task, true);
 		// The same slot queues a raise behind its hide and rejects a second hide. Any other slot's
 		// task interrupts this one.
-		task.checkConflictHandler = delegate(System.Object conflictPara) {
-			Tupple<uint, bool> para = conflictPara as Tupple<uint, bool>;
+		task.checkConflictHandler = delegate(System.Object otherPara) {
+			Tupple<uint, bool> para = otherPara as Tupple<uint, bool>;
 			uint thisPosition = para.Item1;
 			bool showOrHide = para.Item2;
 			if (thisPosition == teamPosition) {
@@ -561,8 +561,8 @@ public class ConsoleNavigationTeamMenuItem : MonoBehaviour
 		UIAnimTask task = new UIAnimTask (UIAnimTask.UIAnimType.ConsoleMenuMarchTeamRaiseUp);
 		task.animTask = PopupSubMenuAndCloseOthersCo (task);
 		// Any second request for the same slot is rejected while this raise is pending.
-		task.checkConflictHandler = delegate (System.Object conflictPara) {
-			Tupple<uint, bool> para = conflictPara as Tupple<uint, bool>;
+		task.checkConflictHandler = delegate (System.Object otherPara) {
+			Tupple<uint, bool> para = otherPara as Tupple<uint, bool>;
 			uint thisPosition = para.Item1;
 			if (thisPosition == teamPosition) {
 				return UIAnimTask.UIAnimConflictType.Reject;

@@ -582,7 +582,7 @@ public class FTEMask : SingleInstanceComponent<FTEMask>
         }
     }
 
-    public static void AddTrigger(string triggerName, GameObject go, int efFlowIndex, Vector3 ef_offset = new Vector3(), Vector3 arrow_offset = new Vector3())
+    public static void AddTrigger(string triggerName, GameObject go, int efFlowIndex = 0, Vector3 ef_offset = new Vector3(), Vector3 arrow_offset = new Vector3())
     {
         FTEMask inst = SingleInstanceComponent<FTEMask>.Get();
         // Does nothing when no FTEMask exists yet. GetOrAddComponent reuses a trigger already on

@@ -39,7 +39,7 @@ public class FTEStepPve : FTEStepBase
         // The branches differ only in the dialogue key: WEI and SHU use FTE_DIALOG_MAGICARMY, and
         // every other camp uses FTE_DIALOG_MINION. The line is non-blocking, so the second load
         // starts once it has finished speaking.
-        if (_myCamp == CampType.WEI)
+        if (_myCamp == (int)proto_structs.CampType.CAMP_TYPE_W)
         {
             // 闯关前对话
             _steps.Add(new FTEStepNPCSpeak(FTEMask.Position.Right, DI18n.Get("FTE_DIALOG_MAGICARMY"), false));
@@ -48,7 +48,7 @@ public class FTEStepPve : FTEStepBase
             _steps.Add(new FTEStepLoadMap(getCoord, false));
 
         }
-        else if (_myCamp == CampType.SHU)
+        else if (_myCamp == (int)proto_structs.CampType.CAMP_TYPE_S)
         {
             // 闯关前对话
             _steps.Add(new FTEStepNPCSpeak(FTEMask.Position.Right, DI18n.Get("FTE_DIALOG_MAGICARMY"), false));
@@ -72,7 +72,7 @@ public class FTEStepPve : FTEStepBase
         _steps.Add(new FTEStepWait(.5f));
 
         _steps.Add(new FTEStepUIClick_Trigger("MapPVESpaceInfoViewAttackButton", false, 
-            () =>
+            _ =>
             {
                 FTETrigger trigger = SingleInstanceComponent<FTEMask>.Get().GetTrigger("MapPVESpaceInfoViewAttackButton");
                 // The arrow is placed 250 pixels left of the attack trigger. The hollow is at the
@@ -142,7 +142,7 @@ public class FTEStepPve : FTEStepBase
 
         //战斗
         _steps.Add(new FTEStepUIClick_Trigger("PveSpaceInfoDialogAttackButton", false,
-    () =>
+    _ =>
     {
         FTETrigger trigger = SingleInstanceComponent<FTEMask>.Get().GetTrigger("PveSpaceInfoDialogAttackButton");
         // The hollow is placed at the trigger plus (120, -20).

@@ -1334,15 +1334,16 @@ public class GUIMgr : MonoBehaviour
     /// </summary>
     private float _toasterDur = 0.1f;
 
-    public void ShowTextToaster(string desc, float duration = -1, bool showImmediately = false)
+    public void ShowTextToaster(string desc, float duration = -1, bool showImmediately = false, bool hasBubble = true)
     {
         var tost = new TextToaster.TextToasterInfo();
         tost.desc = desc;
         tost.showDur = duration;
+        tost.hasBubble = hasBubble;
         ShowToaster(tost, showImmediately);
     }
 
-    public void ShowToaster(Toaster.ToasterInfo info, bool showImmediately = false)
+    public void ShowToaster(Toaster.ToasterInfo info, bool showImmediately = false, bool queuingAllowed = true)
     {
         // These types go through the quest reward queue, a chain separate from the blocked and
         // non-blocked queues.
@@ -1352,7 +1353,15 @@ public class GUIMgr : MonoBehaviour
             || info.toasterType == Toaster.ToasterType.Effect
             || info.toasterType == Toaster.ToasterType.OnlineGift)
         {
-            ShowQuestRewardToaster(info);
+            // Without queuing, a toaster that would have to wait is dropped.
+            if (queuingAllowed || !questRewardToasterShow)
+            {
+                ShowQuestRewardToaster(info);
+            }
+            return;
+        }
+        if (!queuingAllowed && _toasterShowing)
+        {
             return;
         }
 

@@ -165,7 +165,7 @@ public class HUDMediator : Mediator<HUDView>
                         proto_structs.SatelliteCityType type = App.ProxyMgr.OuterCityProxy.GetCityType (loc);
                         // The entrance badge appears only for satellite cities with something
                         // built, and it sits at zero offset.
-                        if (type != proto_structs.SatelliteCityType.SATELLITE_CITY_NO_BUILD){
+                        if (type != proto_structs.SatelliteCityType.CITY_TYPE_NONE){
                             View.DistriubuteOuterCityEntranceHUD(bldCbsList[0], new Vector2(0f,0f),0);
                         }
                         // map outer city name into translate key  

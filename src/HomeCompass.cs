@@ -94,7 +94,7 @@ public class HomeCompass : MonoBehaviour
             Vector3 correctPos = MapView.Current.Layout.ScreenPos2WorldPos(MapView.Current.MapCamera, new Vector2(mOriginP.x, mOriginP.y));
 
             // Alpha 0 hides the arrow without deactivating it, so drag updates keep running.
-            panel.alpha = ((screenPos.x < 0 || screenPos.y < 0 || screenPos.x > Screen.width || screenPos.y > Screen.height) && MapView.Current.State == MapView.ViewState.Normal) ? 1 : 0;
+            panel.alpha = ((screenPos.x < 0 || screenPos.y < 0 || screenPos.x > Screen.width || screenPos.y > Screen.height) && MapView.Current.State == MapView.LodState.Lod0) ? 1 : 0;
 
             Vector3 d = cityPos - correctPos;
 

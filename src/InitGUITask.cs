@@ -394,6 +394,14 @@ public class InitGUITask : Task
         playerInfo.topOfAll = true;
         playerInfo.hasCloseButton = true;
         App.GUIMgr.RegisterDialog(playerInfo);
+        App.GUIMgr.RegisterDialog(new GUIMgr.GUIDialogInfo { dialogId = GUIDialogId.ChatPersonalInformation, templateId = playerInfo.templateId, mediatorType = playerInfo.mediatorType, prefabName = playerInfo.prefabName, topOfAll = playerInfo.topOfAll });
+        App.GUIMgr.RegisterDialog(new GUIMgr.GUIDialogInfo { dialogId = GUIDialogId.MyInfoDialog, templateId = playerInfo.templateId, mediatorType = playerInfo.mediatorType, prefabName = playerInfo.prefabName, topOfAll = playerInfo.topOfAll });
+        App.GUIMgr.RegisterDialog(new GUIMgr.GUIDialogInfo { dialogId = GUIDialogId.PlayerDetail, templateId = playerInfo.templateId, mediatorType = playerInfo.mediatorType, prefabName = playerInfo.prefabName, topOfAll = playerInfo.topOfAll });
+        App.GUIMgr.RegisterDialog(new GUIMgr.GUIDialogInfo { dialogId = GUIDialogId.PlayerInfoDialog, templateId = playerInfo.templateId, mediatorType = playerInfo.mediatorType, prefabName = playerInfo.prefabName, topOfAll = playerInfo.topOfAll });
+        App.GUIMgr.RegisterDialog(new GUIMgr.GUIDialogInfo { dialogId = GUIDialogId.PlayerInfoSelf, templateId = playerInfo.templateId, mediatorType = playerInfo.mediatorType, prefabName = playerInfo.prefabName, topOfAll = playerInfo.topOfAll });
+        App.GUIMgr.RegisterDialog(new GUIMgr.GUIDialogInfo { dialogId = GUIDialogId.PlayerProfile, templateId = playerInfo.templateId, mediatorType = playerInfo.mediatorType, prefabName = playerInfo.prefabName, topOfAll = playerInfo.topOfAll });
+        App.GUIMgr.RegisterDialog(new GUIMgr.GUIDialogInfo { dialogId = GUIDialogId.Rival, templateId = playerInfo.templateId, mediatorType = playerInfo.mediatorType, prefabName = playerInfo.prefabName, topOfAll = playerInfo.topOfAll });
+        App.GUIMgr.RegisterDialog(new GUIMgr.GUIDialogInfo { dialogId = GUIDialogId.RivalSelf, templateId = playerInfo.templateId, mediatorType = playerInfo.mediatorType, prefabName = playerInfo.prefabName, topOfAll = playerInfo.topOfAll });
 
         GUIMgr.GUIDialogInfo playerRename = new GUIMgr.GUIDialogInfo();
         playerRename.dialogId = GUIDialogId.PlayerRename;

@@ -1,5 +1,6 @@
 using ProtoBuf;
 using proto_structs;
+using common;
 using System.Collections.Generic;
 using System.Text;
 using System.Security.Cryptography;

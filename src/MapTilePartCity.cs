@@ -22,7 +22,7 @@ public class MapTilePartCity : MonoBehaviour
             {
                 cityIcon.SetShow(false);
             }
-            else if (satellityCities[index].satelliteCityType == proto_structs.SatelliteCityType.SATELLITE_CITY_TYPE_NONE)
+            else if (satellityCities[index].satelliteCityType == proto_structs.SatelliteCityType.CITY_TYPE_NONE)
             {
                 i--;
             }

@@ -286,7 +286,7 @@ public class MassListMediator : Mediator<MassListDialog>,IEventListener
 					GameUtils.SwitchToMapScene (new SceneMap.EnterArg()
 						{ action = SceneMap.EnterArg.Action.FocusOnTile, coord = coord}, null, moveToCastleComplete);
 				}
-				else if (MapView.Current.State != MapView.MapState.Lod0)
+				else if (MapView.Current.State != MapView.LodState.Lod0)
 				{
 					MapView.Current.SwithToLod0ByCoord (coord, moveToCastleComplete);
 				}

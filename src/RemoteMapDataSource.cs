@@ -210,7 +210,7 @@ public class TileData
     public MapBossSummonStrongHold allianceBossData;
     public MapTreasure treasureData;
     public MapAllianceTerritory allianceTerritoryData;
-    public MapSuperResource superResourceData;
+    public proto_structs.MapSuperResource superResourceData;
     public MapBossPve bossPveData;
 
     /// <summary>

@@ -5,6 +5,15 @@ using UnityEngine;
 /// </summary>
 public class ShowHideMediator<T> : Mediator<T>, IShowHideMediator where T : Component {
 
+    public ShowHideMediator() {
+    }
+
+    /// <summary>
+    /// The report screens name their prefab and layer; GUIMgr's registration of the view places them.
+    /// </summary>
+    public ShowHideMediator(string uiName, UILayerType layerType) {
+    }
+
     public void Show() {
         // The activeSelf guard means OnShow runs only on a real hidden-to-shown change, never
         // twice in a row.

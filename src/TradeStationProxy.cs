@@ -27,14 +27,14 @@ public class TradeStationProxy : Proxy
         // Each reply replaces the cached index. A reply that is not RpTradePortIndex leaves it
         // null.
         _tradeportIndex = _rp;
-        App.EventMgr.Post(EventKit.EventId.TradePortIndexUpdate, null);
+        App.EventMgr.Post(EventId.TradePortIndexUpdate, null);
     }
 
     void OnTradePortDraw(object rp)
     {
         RpDrawTradePortResult _rp = rp as RpDrawTradePortResult;
         // Only the multiple is forwarded; listeners pair it with the resource they asked for.
-        App.EventMgr.Post(EventKit.EventId.TradePortDraw, (int)_rp.multiple);
+        App.EventMgr.Post(EventId.TradePortDraw, (int)_rp.multiple);
     }
 
     public void RequestGetTradePortIndex()

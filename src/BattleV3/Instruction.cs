@@ -4,6 +4,19 @@ namespace BattleV3
   using System.Collections.Generic;
 
   /// <summary>
+  /// One step of the battle script's result: at Tick (1/30 s) the fighter SelfID enters
+  /// SelfState (None keeps its state) at Position (zero for no position).
+  /// </summary>
+  public class Instruction
+  {
+    public int Uid;
+    public long Tick;
+    public int SelfID;
+    public FighterState SelfState;
+    public UnityEngine.Vector2 Position;
+  }
+
+  /// <summary>
   /// Builds log text only. Instruction types not listed get a placeholder text instead of an
   /// exception.
   /// </summary>

@@ -193,7 +193,7 @@ namespace BattleV3
                     MissileConfigData misData = new MissileConfigData();
                     // An archer's skill creates a missile that carries the instant-damage effect.
                     // Zombie arrows are curse arrows, fly higher and are drawn larger.
-                    misData.missileActorType = isHuman ? MissileConfigData.MissileActorType.ARROW : MissileConfigData.MissileActorType.CURSE_ARROW;
+                    misData.missileActorType = isHuman ? MissileConfigData.MissileActorType.Arrow : MissileConfigData.MissileActorType.PosionBubble;
                     misData.heightFactor = isHuman ? 0.08f : 0.25f;
                     misData.speed = SquadImplementSwitcher.arrowSpeed;
                     misData.scale =  isHuman? new Vector3(0.3f, 0.3f, 0.3f) : new Vector3(0.4f, 0.4f, 0.4f);

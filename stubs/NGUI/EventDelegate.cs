@@ -12,16 +12,14 @@ public class EventDelegate
         mCallback = call;
     }
 
-    public bool isValid { get { return mCallback != null; } }
-
-    public bool Execute()
+    internal bool Execute()
     {
         if (mCallback == null) return false;
         mCallback();
         return true;
     }
 
-    public static void Execute(List<EventDelegate> list)
+    internal static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;
         // A copy, so a callback may add or remove delegates while the list runs.

@@ -8,7 +8,7 @@ public class UIAtlas : MonoBehaviour
     [SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
     [SerializeField] float mPixelSize = 1f;
 
-    public Material spriteMaterial
+    internal Material spriteMaterial
     {
         get { return material; }
         set { material = value; }
@@ -19,16 +19,9 @@ public class UIAtlas : MonoBehaviour
         get { return material != null ? material.mainTexture : null; }
     }
 
-    public float pixelSize
+    internal float pixelSize
     {
         get { return mPixelSize; }
-        set { mPixelSize = value; }
-    }
-
-    public List<UISpriteData> spriteList
-    {
-        get { return mSprites; }
-        set { mSprites = value; }
     }
 
     public UISpriteData GetSprite(string name)

@@ -45,11 +45,8 @@ public abstract class UIBasicSprite : UIWidget
     protected Rect mInnerUV = new Rect();
     protected Rect mOuterUV = new Rect();
 
-    public AdvancedType centerType = AdvancedType.Sliced;
     public AdvancedType leftType = AdvancedType.Sliced;
     public AdvancedType rightType = AdvancedType.Sliced;
-    public AdvancedType bottomType = AdvancedType.Sliced;
-    public AdvancedType topType = AdvancedType.Sliced;
 
     public virtual Type type
     {

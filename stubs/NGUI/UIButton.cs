@@ -2,21 +2,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIButton : MonoBehaviour
+public class UIButton : UIButtonColor
 {
-    enum State
-    {
-        Normal,
-        Disabled,
-    }
-
     // Local addition: the label showing the button's caption.
     public UILabel title;
 
-    public GameObject tweenTarget;
-    public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
-    public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
-    public Color disabledColor = Color.grey;
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
     [SerializeField] string mNormalSprite;
@@ -24,47 +14,25 @@ public class UIButton : MonoBehaviour
     [SerializeField] string mPressedSprite;
     [SerializeField] string mDisabledSprite;
 
-    Color mDefaultColor;
-    bool mInitDone;
     bool mEnabledNoCollider = true;
-    State mState = State.Normal;
 
-    UIWidget targetWidget
+    protected override void OnInit()
     {
-        get
-        {
-            GameObject t = tweenTarget != null ? tweenTarget : gameObject;
-            return t.GetComponent<UIWidget>();
-        }
-    }
-
-    void Init()
-    {
-        if (mInitDone) return;
-        mInitDone = true;
-        UIWidget w = targetWidget;
-        mDefaultColor = w != null ? w.color : Color.white;
-        UISprite sp = w as UISprite;
+        base.OnInit();
+        UISprite sp = targetWidget as UISprite;
         if (sp != null && string.IsNullOrEmpty(mNormalSprite)) mNormalSprite = sp.spriteName;
-    }
-
-    public Color defaultColor
-    {
-        get { Init(); return mDefaultColor; }
-        set
-        {
-            Init();
-            mDefaultColor = value;
-            if (mState == State.Normal) ApplyState();
-        }
     }
 
     public string normalSprite
     {
-        get { Init(); return mNormalSprite; }
+        get
+        {
+            if (!mInitDone) OnInit();
+            return mNormalSprite;
+        }
         set
         {
-            Init();
+            if (!mInitDone) OnInit();
             mNormalSprite = value;
             if (mState == State.Normal) ApplyState();
         }
@@ -115,23 +83,13 @@ public class UIButton : MonoBehaviour
 
     void Start()
     {
-        Init();
         SetState(isEnabled ? State.Normal : State.Disabled);
     }
 
-    void SetState(State state)
+    protected override void ApplyState()
     {
-        Init();
-        mState = state;
-        ApplyState();
-    }
-
-    void ApplyState()
-    {
-        UIWidget w = targetWidget;
-        if (w == null) return;
-        w.color = mState == State.Disabled ? disabledColor : mDefaultColor;
-        UISprite sp = w as UISprite;
+        base.ApplyState();
+        UISprite sp = targetWidget as UISprite;
         if (sp != null)
         {
             string name = mState == State.Disabled && !string.IsNullOrEmpty(mDisabledSprite) ? mDisabledSprite : mNormalSprite;

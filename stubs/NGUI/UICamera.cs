@@ -8,11 +8,8 @@ public class UICamera : MonoBehaviour
     public class MouseOrTouch
     {
         public Vector2 pos;
-        public Vector2 lastPos;
-        public Vector2 delta;
         public GameObject current;
         public GameObject pressed;
-        public float pressTime;
     }
 
     // Local addition: every NGUI event (object, message name, argument) is handed here too.
@@ -46,7 +43,7 @@ public class UICamera : MonoBehaviour
     }
 
     // The object holding input focus (an input field being typed into); changing it sends OnSelect.
-    public static GameObject selectedObject
+    internal static GameObject selectedObject
     {
         get { return mSelected; }
         set
@@ -114,10 +111,8 @@ public class UICamera : MonoBehaviour
         lastTouchPosition = screen;
         currentTouch = new MouseOrTouch();
         currentTouch.pos = screen;
-        currentTouch.lastPos = screen;
         currentTouch.current = go;
         currentTouch.pressed = go;
-        currentTouch.pressTime = RealTime.time;
         hoveredObject = go;
     }
 

@@ -5,7 +5,7 @@ public class UICenterOnChild : MonoBehaviour
 {
     public delegate void OnCenterCallback(GameObject centeredObject);
 
-    public float springStrength = 8f;
+    [SerializeField] float springStrength = 8f;
     public OnCenterCallback onCenter;
 
     UIScrollView mScrollView;

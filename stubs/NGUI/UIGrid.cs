@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIGrid : MonoBehaviour
+public class UIGrid : UIWidgetContainer
 {
     public enum Arrangement
     {
@@ -21,14 +21,13 @@ public class UIGrid : MonoBehaviour
 
     public delegate void OnReposition();
 
-    public Arrangement arrangement = Arrangement.Horizontal;
     public Sorting sorting = Sorting.None;
-    public int maxPerLine = 0;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool hideInactive = true;
-    public OnReposition onReposition;
-    public System.Comparison<Transform> onCustomSort;
+
+    [SerializeField] Arrangement arrangement = Arrangement.Horizontal;
+    [SerializeField] int maxPerLine = 0;
+    [SerializeField] bool hideInactive = true;
 
     bool mReposition = false;
 
@@ -57,7 +56,6 @@ public class UIGrid : MonoBehaviour
         if (sorting == Sorting.Alphabetic) Stable(list, (a, b) => string.CompareOrdinal(a.name, b.name));
         else if (sorting == Sorting.Horizontal) Stable(list, (a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
         else if (sorting == Sorting.Vertical) Stable(list, (a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
-        else if (sorting == Sorting.Custom && onCustomSort != null) Stable(list, onCustomSort);
         return list;
     }
 
@@ -125,6 +123,5 @@ public class UIGrid : MonoBehaviour
                 ++y;
             }
         }
-        if (onReposition != null) onReposition();
     }
 }

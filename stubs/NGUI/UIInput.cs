@@ -98,7 +98,7 @@ public class UIInput : MonoBehaviour
         return len;
     }
 
-    public void Submit()
+    internal void Submit()
     {
         EventDelegate.Execute(onSubmit);
     }

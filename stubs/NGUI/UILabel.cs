@@ -40,7 +40,6 @@ public class UILabel : UIWidget
 
     NumShowType mNumberShowType = NumShowType.Full;
     bool mNumberShowTypeSet;
-    string mProcessedText = "";
     Vector2 mPrintedSize = Vector2.zero;
     readonly List<string> mLines = new List<string>();
 
@@ -148,9 +147,7 @@ public class UILabel : UIWidget
         }
     }
 
-    // The text as printed (wrapped, markup kept) and its size in pixels.
-    public string processedText { get { return mProcessedText; } }
-
+    // The size of the printed text in pixels.
     public Vector2 printedSize { get { return mPrintedSize; } }
 
     float lineHeight { get { return mFontSize + mSpacingY; } }
@@ -166,7 +163,6 @@ public class UILabel : UIWidget
     {
         bool freely = mOverflow == Overflow.ResizeFreely;
         NGUIText.WrapLines(mText, mFontSize, freely ? 0f : mWidth, mMaxLineCount, mLines);
-        mProcessedText = string.Join("\n", mLines.ToArray());
         float w = 0f;
         foreach (string line in mLines) w = Mathf.Max(w, NGUIText.Width(NGUIText.StripSymbols(line), mFontSize));
         mPrintedSize = new Vector2(w, mLines.Count * lineHeight - mSpacingY);

@@ -6,7 +6,6 @@ public class UIPanel : UIRect
     public delegate void OnGeometryUpdated();
     public delegate void OnClippingMoved(UIPanel panel);
 
-    public OnGeometryUpdated onGeometryUpdated;
     public OnClippingMoved onClipMove;
 
     [SerializeField] float mAlpha = 1f;
@@ -71,8 +70,6 @@ public class UIPanel : UIRect
         }
     }
 
-    public bool hasClipping { get { return mClipping != UIDrawCall.Clipping.None; } }
-
     // Clip centre and size (x, y, width, height) before the clip offset.
     public Vector4 baseClipRegion
     {
@@ -101,7 +98,7 @@ public class UIPanel : UIRect
     }
 
     // The clip region as it is used: centre moved by the clip offset.
-    public Vector4 finalClipRegion
+    internal Vector4 finalClipRegion
     {
         get { return new Vector4(mClipRange.x + mClipOffset.x, mClipRange.y + mClipOffset.y, mClipRange.z, mClipRange.w); }
     }
@@ -129,6 +126,7 @@ public class UIPanel : UIRect
         return Mathf.Abs(p.x - r.x) <= r.z * 0.5f && Mathf.Abs(p.y - r.y) <= r.w * 0.5f;
     }
 
+    // Nothing is drawn: a change only marks the panel for the rebuild that drawing would do.
     public void SetDirty()
     {
         mDirty = true;
@@ -137,20 +135,15 @@ public class UIPanel : UIRect
     public void Refresh()
     {
         SetDirty();
-        LateUpdate();
     }
 
     public void RebuildAllDrawCalls()
     {
         SetDirty();
-        LateUpdate();
     }
 
-    // The geometry would be rebuilt here; nothing is drawn, so the listeners hear of it.
     void LateUpdate()
     {
-        if (!mDirty) return;
         mDirty = false;
-        if (onGeometryUpdated != null) onGeometryUpdated();
     }
 }

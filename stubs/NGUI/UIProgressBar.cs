@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIProgressBar : MonoBehaviour
+public class UIProgressBar : UIWidgetContainer
 {
     public delegate void OnDragFinished();
 
@@ -45,7 +45,7 @@ public class UIProgressBar : MonoBehaviour
     }
 
     // Shows the value: a filled foreground is filled that far; the thumb sits at that point of the foreground.
-    public virtual void ForceUpdate()
+    protected virtual void ForceUpdate()
     {
         UIBasicSprite sprite = mFG as UIBasicSprite;
         if (sprite != null && sprite.type == UIBasicSprite.Type.Filled)

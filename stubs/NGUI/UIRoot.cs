@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-    public int manualHeight = 720;
+    [SerializeField] int manualHeight = 720;
 
     public int activeHeight
     {

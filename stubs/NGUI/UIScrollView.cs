@@ -15,7 +15,7 @@ public class UIScrollView : MonoBehaviour
 
     public Movement movement = Movement.Horizontal;
     public bool restrictWithinPanel = true;
-    public float momentumAmount = 35f;
+    [SerializeField] float momentumAmount = 35f;
     public Vector3 currentMomentum = Vector3.zero;
 
     public OnDragNotification onDragStarted;
@@ -90,7 +90,7 @@ public class UIScrollView : MonoBehaviour
         mPanel = GetComponent<UIPanel>();
     }
 
-    public void InvalidateBounds()
+    void InvalidateBounds()
     {
         mCalculatedBounds = false;
     }

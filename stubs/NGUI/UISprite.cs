@@ -51,7 +51,7 @@ public class UISprite : UIBasicSprite
         }
     }
 
-    public UISpriteData GetAtlasSprite()
+    UISpriteData GetAtlasSprite()
     {
         if (mSprite == null && mAtlas != null) mSprite = mAtlas.GetSprite(mSpriteName);
         return mSprite;

@@ -19,12 +19,13 @@ public class UITable : MonoBehaviour
         Custom,
     }
 
-    public int columns = 0;
-    public Direction direction = Direction.Down;
-    public Sorting sorting = Sorting.None;
-    public bool hideInactive = true;
-    public Vector2 padding = Vector2.zero;
     public System.Comparison<Transform> onCustomSort;
+
+    [SerializeField] int columns = 0;
+    [SerializeField] Direction direction = Direction.Down;
+    [SerializeField] Sorting sorting = Sorting.None;
+    [SerializeField] bool hideInactive = true;
+    [SerializeField] Vector2 padding = Vector2.zero;
 
     bool mReposition = false;
 

@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIToggle : MonoBehaviour
+public class UIToggle : UIWidgetContainer
 {
     static readonly List<UIToggle> list = new List<UIToggle>();
 
@@ -10,7 +10,7 @@ public class UIToggle : MonoBehaviour
 
     public int group = 0;
     public bool startsActive = false;
-    public bool optionCanBeNone = false;
+    [SerializeField] bool optionCanBeNone = false;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     bool mIsActive = true;

@@ -6,7 +6,7 @@ public abstract class UITweener : MonoBehaviour
 {
     public float delay = 0f;
     public float duration = 1f;
-    public bool ignoreTimeScale = true;
+    [SerializeField] bool ignoreTimeScale = true;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     bool mStarted;

@@ -28,7 +28,6 @@ public class UIWidget : UIRect
 
     public OnDimensionsChanged onChange;
     public OnPostFillCallback onPostFill;
-    public HitCheck hitCheck;
     public bool autoResizeBoxCollider = false;
 
     protected bool mChanged = true;
@@ -99,10 +98,10 @@ public class UIWidget : UIRect
         set { SetDimensions(mWidth, value); }
     }
 
-    public void SetDimensions(int w, int h)
+    internal void SetDimensions(int w, int h)
     {
-        w = Mathf.Max(w, minWidth);
-        h = Mathf.Max(h, minHeight);
+        w = Mathf.Max(w, 2);
+        h = Mathf.Max(h, 2);
         if (mWidth == w && mHeight == h) return;
         mWidth = w;
         mHeight = h;
@@ -111,11 +110,8 @@ public class UIWidget : UIRect
         if (onChange != null) onChange();
     }
 
-    public virtual int minWidth { get { return 2; } }
-    public virtual int minHeight { get { return 2; } }
-
     // Keeps a BoxCollider on this object the widget's size.
-    public void ResizeCollider()
+    void ResizeCollider()
     {
         BoxCollider box = GetComponent<BoxCollider>();
         if (box != null)
@@ -127,7 +123,7 @@ public class UIWidget : UIRect
     }
 
     // The pivot as a point in 0..1 of the rectangle (x to the right, y up).
-    public Vector2 pivotOffset
+    internal Vector2 pivotOffset
     {
         get
         {
@@ -137,7 +133,7 @@ public class UIWidget : UIRect
     }
 
     // The rectangle in local space as (left, bottom, right, top).
-    public Vector4 localRect
+    internal Vector4 localRect
     {
         get
         {
@@ -151,7 +147,7 @@ public class UIWidget : UIRect
     public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
     // Corners bottom-left, top-left, top-right, bottom-right.
-    public Vector3[] localCorners
+    internal Vector3[] localCorners
     {
         get
         {
@@ -163,7 +159,7 @@ public class UIWidget : UIRect
         }
     }
 
-    public Vector3[] worldCorners
+    internal Vector3[] worldCorners
     {
         get
         {
@@ -173,7 +169,7 @@ public class UIWidget : UIRect
         }
     }
 
-    public Vector3 localCenter
+    Vector3 localCenter
     {
         get
         {

@@ -17,7 +17,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        PlayerHost.Init(null, null);
+        PlayerHost.Init();
         Console.Out.WriteLine("Player: data " + Application.dataPath + ", persistent " + Application.persistentDataPath);
 
         Type startup = FindStartup();
@@ -120,8 +120,9 @@ public static class Program
                 GameObject g = PlayerHost.FindPath(rest);
                 if (g == null) { Console.Out.WriteLine("> tap: no object " + rest); return 0; }
                 Console.Out.WriteLine("> tap " + Path(g.transform));
-                if (PlayerHost.Tap != null) PlayerHost.Tap(g);
-                else g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                MethodInfo tap = UICameraMethod("Tap", typeof(GameObject));
+                if (tap == null) g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                else if (Equals(tap.Invoke(null, new object[] { g }), false)) Console.Out.WriteLine("> tap: " + rest + " took no click");
                 return 0;
             }
             case "type":
@@ -138,14 +139,26 @@ public static class Program
                 }
                 if (g == null) { Console.Out.WriteLine("> type: no object in " + rest); return 0; }
                 Console.Out.WriteLine("> type " + Path(g.transform) + " " + text);
-                if (PlayerHost.Type != null) PlayerHost.Type(g, text);
-                else if (!SetValue(g, text)) Console.Out.WriteLine("> type: " + path + " takes no text");
+                MethodInfo type = UICameraMethod("Type", typeof(GameObject), typeof(string));
+                bool taken = type != null ? !Equals(type.Invoke(null, new object[] { g, text }), false) : SetValue(g, text);
+                if (!taken) Console.Out.WriteLine("> type: " + path + " took no text");
                 return 0;
             }
             default:
                 Console.Out.WriteLine("> unknown command: " + line + " (tap <path>, type <path> <text>, show [path], wait <seconds>, quit)");
                 return 0;
         }
+    }
+
+    // The UI toolkit's event camera delivers taps and typing as a finger and keyboard would (UICamera.Tap/Type).
+    static MethodInfo UICameraMethod(string name, params Type[] args)
+    {
+        try
+        {
+            Type t = Assembly.Load("NGUI").GetType("UICamera", false);
+            return t == null ? null : t.GetMethod(name, BindingFlags.Public | BindingFlags.Static, null, args, null);
+        }
+        catch (Exception) { return null; }
     }
 
     static bool SetValue(GameObject g, string text)

@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly object logLock = new object();
         [ThreadStatic] static bool inLog;
 
-        public static string dataPath { get { if (data == null) data = FindAssets(); return data; } internal set { data = value; } }
+        public static string dataPath { get { if (data == null) data = FindAssets(); return data; } }
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
         public static string persistentDataPath
         {
@@ -33,10 +33,8 @@ namespace UnityEngine
                 Directory.CreateDirectory(persistent);
                 return persistent;
             }
-            internal set { persistent = value; }
         }
-        /// <summary>Environment variable that sets persistentDataPath.</summary>
-        public const string PersistentDataPathVariable = "GAME_PERSISTENT_DATA_PATH";
+        const string PersistentDataPathVariable = "GAME_PERSISTENT_DATA_PATH";
 
         public static bool isPlaying { get { return true; } }
         public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
@@ -96,7 +94,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum RuntimePlatform { Android = 11 }
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-    public enum UserAuthorization { WebCam = 1, Microphone = 2 }
+    public enum UserAuthorization { Microphone = 2 }
 }

@@ -446,10 +446,15 @@ namespace UnityEngine
             g.transform.root.go.dontDestroy = true;
         }
 
-        internal static void DestroyScene()
+        internal static void DestroyScene() { DestroyRoots(false); }
+
+        // At quit Unity destroys everything, DontDestroyOnLoad objects included.
+        internal static void DestroyAll() { DestroyRoots(true); }
+
+        static void DestroyRoots(bool all)
         {
             foreach (GameObject g in new List<GameObject>(LiveGameObjects()))
-                if (!g.destroyed && g.transform.parentTr == null && !g.dontDestroy) DestroyNow(g);
+                if (!g.destroyed && g.transform.parentTr == null && (all || !g.dontDestroy)) DestroyNow(g);
             Compact();
         }
 

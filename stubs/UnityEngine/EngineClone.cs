@@ -23,7 +23,7 @@ namespace UnityEngine
                 bool standIn = standInAssemblies.Contains(t.Assembly.GetName().Name);
                 foreach (FieldInfo f in t.GetFields(InstanceAll))
                 {
-                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (standIn || IsSerialized(f)) l.Add(f);
                 }
             }
@@ -114,25 +114,32 @@ namespace UnityEngine
             return g;
         }
 
+        static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        // Objects inside the copied tree are remapped to their copies; arrays and lists are copied (with remapped elements),
+        // and plain [Serializable] class values are copied one level deep, as Unity's serialization copies them.
         static object Remap(object value, Dictionary<Object, Object> map)
         {
+            if (value == null) return null;
             Object o = value as Object;
             if (o != null) { Object m; return map.TryGetValue(o, out m) ? m : value; }
             Array arr = value as Array;
-            if (arr != null && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+            if (arr != null)
             {
+                if (arr.Rank != 1) return arr.Clone();
                 Array copy = Array.CreateInstance(arr.GetType().GetElementType(), arr.Length);
                 for (int i = 0; i < arr.Length; i++) copy.SetValue(Remap(arr.GetValue(i), map), i);
                 return copy;
             }
-            IList list = value as IList;
-            if (list != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)
-                && typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+            Type t = value.GetType();
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
-                IList copy = (IList)Activator.CreateInstance(value.GetType());
-                foreach (object e in list) copy.Add(Remap(e, map));
+                IList copy = (IList)Activator.CreateInstance(t);
+                foreach (object e in (IList)value) copy.Add(Remap(e, map));
                 return copy;
             }
+            if (t.IsClass && t.IsSerializable && t != typeof(string) && !typeof(Delegate).IsAssignableFrom(t) && !(value is IEnumerable))
+                return memberwiseClone.Invoke(value, null);
             return value;
         }
     }

@@ -16,7 +16,7 @@ namespace UnityEngine
         public HideFlags hideFlags { get; set; }
 
         public override int GetHashCode() { return instanceId; }
-        public override bool Equals(object other) { Object o = other as Object; if (other != null && o == null) return false; return this == o; }
+        public override bool Equals(object other) { Object o = other as Object; if (!ReferenceEquals(other, null) && ReferenceEquals(o, null)) return false; return this == o; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         internal Object CloneShallow()
@@ -45,7 +45,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) { return Engine.Clone(original); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
-
 
         public static Object FindObjectOfType(Type type) { foreach (Object o in Engine.FindObjects(type)) return o; return null; }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }

@@ -1,28 +1,18 @@
-// Stand-in for the Unity player's native side: what the start program (stubs/Player) drives: paths, scenes, frames, and the screen's input hooks.
+// Stand-in for the Unity player's native side that the start program (stubs/Player) drives: paths, scenes, frames, the object tree.
 using System;
 
 namespace UnityEngine
 {
     public static class PlayerHost
     {
-        /// <summary>Delivers a tap on an object, as the touch screen would (set by the UI toolkit stand-in).</summary>
-        public static Action<GameObject> Tap;
-        /// <summary>Delivers typed text to an input object (set by the UI toolkit stand-in).</summary>
-        public static Action<GameObject, string> Type;
-
-        public static void Init(string dataPath, string persistentDataPath)
-        {
-            Engine.SetMainThread();
-            if (dataPath != null) Application.dataPath = dataPath;
-            if (persistentDataPath != null) Application.persistentDataPath = persistentDataPath;
-        }
+        /// <summary>Makes the calling thread the main thread, the one that runs frames.</summary>
+        public static void Init() { Engine.SetMainThread(); }
 
         public static void RegisterScene(string name, Action build) { Scenes.Register(name, build); }
         public static void LoadScene(string name) { Scenes.Load(name); }
         public static void RunFrame() { Engine.Frame(); }
-        public static void Post(Action action) { Engine.Post(action); }
         public static bool QuitRequested { get { return Application.isQuitting; } }
-        public static void Shutdown() { PlayerPrefs.SaveIfLoaded(); }
+        public static void Shutdown() { Engine.DestroyAll(); PlayerPrefs.SaveIfLoaded(); }
 
         /// <summary>The live root objects, in creation order.</summary>
         public static GameObject[] Roots()

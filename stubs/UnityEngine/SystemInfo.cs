@@ -37,5 +37,5 @@ namespace UnityEngine
         }
     }
 
-    public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
+    public enum DeviceType { Handheld = 1 }
 }

@@ -1,0 +1,10 @@
+namespace BattleV3
+{
+    public enum FighterType
+    {
+        Troop,
+        Wall,
+        Tower,
+        Stronghold,
+    }
+}

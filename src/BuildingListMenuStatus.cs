@@ -1,0 +1,8 @@
+/// <summary>
+/// Which tab the building list opens on.
+/// </summary>
+public enum BuildingListMenuStatus
+{
+    MainCity,
+    OuterCity,
+}

@@ -1,0 +1,198 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using proto_structs;
+
+/// <summary>
+/// The first-time tutorial, played offline before the account exists. Started by
+/// FTEUtils.FTEStart, it fakes the account's state for the chosen save point
+/// (OfflineDataHooker.PrepareOfflineLaunch, LoginProxy.FteBeginSavePoint, NONE on a normal start),
+/// runs the tutorial's steps from that save point on, one after another, and then posts
+/// FteBeginConnectServer so GStatusFte connects and creates the user.
+/// Save point order: CHOOSECAMP (camp and comics), FIRSTSIEGE (the scripted siege), SHOWZOMBIEINCITY
+/// (zombie and its gift box), PUSHFIRSTLEVEL (first PvE), GETGENERALQUEST (quest reward with a
+/// general), FORMATIONGENERAL (lucky draw), BUILDFRAM (block 29), TRAINSOLDIER (infantry camp,
+/// block 11), PUSHSECONDLEVEL (second PvE).
+/// </summary>
+public class FTEModule : Module
+{
+    const int PveFirstLogId = 8;
+    const int LuckyDrawLogId = 21;
+    const int BuildingLogId = 30;
+    const int TrainingLogId = 33;
+    const int PveSecondLogId = 40;
+    const uint GainGeneralQuestId = 1;
+    const int GachaSlot = 100;
+    const int FarmSlot = 29;
+    const int InfantryCampSlot = 11;
+
+    private FTEStepBase curStep;
+
+    /// <summary>
+    /// Sends a tutorial progress event to the log server (the step is the id, with the sub-step
+    /// after an underscore when given). With saveLog the step is also recorded on the game server
+    /// when a session is up.
+    /// </summary>
+    public static void SendFteEventLog(int logId, int subStep = 0, bool saveLog = false)
+    {
+        string step = subStep == 0 ? logId.ToString() : logId + "_" + subStep;
+        App.ProxyMgr.LoadingLogProxy.PostFTEBILog(step);
+        if (saveLog && App.SocketMgr.SessionAvailable)
+        {
+            RqFteLog rq = RequestVO.Create<RqFteLog>();
+            rq.deviceId = PlatformManager.Instance.Utils.GetDeviceLogId();
+            rq.step = step;
+            App.SocketMgr.SendProto(common.RequestId.H_CREATE_FTE_LOG, rq.rqData.seqNum, rq, false);
+        }
+    }
+
+    void Start()
+    {
+        StartCoroutine(Run());
+    }
+
+    void OnDestroy()
+    {
+        App.EventMgr.PostHandler -= OnPost;
+    }
+
+    void OnPost(EventId eventId, object param)
+    {
+        if (curStep != null)
+        {
+            curStep.OnEvent(eventId, param);
+        }
+    }
+
+    IEnumerator Run()
+    {
+        FTEStepSavePoint save = App.ProxyMgr.LoginProxy.FteBeginSavePoint;
+        App.EventMgr.PostHandler += OnPost;
+        App.GUIMgr.CreateFTE(false);
+
+        if (save <= FTEStepSavePoint.CHOOSECAMP)
+        {
+            yield return RunStep(new FTEStepChooseCamp());
+            if ((int)App.ProxyMgr.LoginProxy.CurrentCampType >= 0)
+            {
+                FTEUtils.campType = App.ProxyMgr.LoginProxy.CurrentCampType;
+                FTEUtils.campInt = (int)FTEUtils.campType;
+            }
+        }
+
+        OfflineDataHooker.PrepareOfflineLaunch(save);
+
+        foreach (FTEStepBase step in BuildSteps(save))
+        {
+            yield return RunStep(step);
+        }
+
+        App.EventMgr.PostHandler -= OnPost;
+        curStep = null;
+        App.GUIMgr.DestroyFTE();
+        App.EventMgr.Post(EventId.FteBeginConnectServer);
+    }
+
+    IEnumerator RunStep(FTEStepBase step)
+    {
+        curStep = step;
+        yield return step.Exec();
+    }
+
+    List<FTEStepBase> BuildSteps(FTEStepSavePoint save)
+    {
+        var steps = new List<FTEStepBase>();
+        int camp = FTEUtils.campInt;
+
+        if (save <= FTEStepSavePoint.CHOOSECAMP)
+        {
+            steps.Add(new FTEStepComicsMaskShow());
+            steps.Add(new FTEStepComicsPictureShow(0, "fte_comics_0"));
+            steps.Add(new FTEStepNarrationTellSelectCamp());
+            steps.Add(new FTEStepComicsPictureHide(0));
+            steps.Add(new FTEStepComicsMaskHide());
+        }
+
+        steps.Add(new FTEStepLoadCity(true));
+
+        if (save <= FTEStepSavePoint.FIRSTSIEGE)
+        {
+            steps.Add(new FTEStepAction(() => { BattleV3.BattleViewNew.Instance.PrepareFTEBattle(); }));
+            steps.Add(new FTEStepBattle());
+        }
+
+        if (save <= FTEStepSavePoint.SHOWZOMBIEINCITY)
+        {
+            // The tutorial zombie walks in; once killed it drops the gift box.
+            steps.Add(new FTEStepAction(() => { CityView.Current.ZombieManagerFteCreateZombie(); }));
+            steps.Add(new FTEStepWaitEvent(EventId.DropZombieGiftBox));
+            steps.Add(new FTEStepCityBoxClick());
+        }
+
+        if (save <= FTEStepSavePoint.PUSHFIRSTLEVEL)
+        {
+            AddPve(steps, camp, PveFirstLogId, OfflineDataHooker.PlayFirstLevelBattle);
+        }
+
+        if (save <= FTEStepSavePoint.GETGENERALQUEST)
+        {
+            var claim = new FTEStepClaimQuestReward();
+            claim.questId = GainGeneralQuestId;
+            claim.nextQuestId = GainGeneralQuestId + 1;
+            claim.isGainGeneral = true;
+            steps.Add(claim);
+        }
+
+        if (save <= FTEStepSavePoint.FORMATIONGENERAL)
+        {
+            var draw = new FTEStepLuckyDraw();
+            draw.slotId = GachaSlot;
+            draw.step_logId = LuckyDrawLogId;
+            steps.Add(draw);
+        }
+
+        if (save <= FTEStepSavePoint.BUILDFRAM)
+        {
+            var building = new FTEStepBuilding();
+            building.slotId = FarmSlot;
+            building.buildingName = App.GDSMgr.Getcity_block(FarmSlot).building[0];
+            building.buildingLv = 1;
+            building.step_logId = BuildingLogId;
+            steps.Add(building);
+        }
+
+        if (save <= FTEStepSavePoint.TRAINSOLDIER)
+        {
+            var training = new FTEStepTraining();
+            training.slotId = InfantryCampSlot;
+            training.step_logId = TrainingLogId;
+            steps.Add(training);
+        }
+
+        if (save <= FTEStepSavePoint.PUSHSECONDLEVEL)
+        {
+            AddPve(steps, camp, PveSecondLogId, OfflineDataHooker.PlaySecondLevelBattle);
+        }
+        return steps;
+    }
+
+    /// <summary>
+    /// A PvE on the map, then its scripted battle (faked BATTLE_LIST), played until the game has
+    /// left the battle scene, then back to the city.
+    /// </summary>
+    void AddPve(List<FTEStepBase> steps, int camp, int logId, System.Action playBattle)
+    {
+        var pve = new FTEStepPve(camp);
+        pve.step_logId = logId;
+        pve.saveLog = true;
+        steps.Add(pve);
+        steps.Add(new FTEStepAction(() => { playBattle(); }));
+        steps.Add(new FTEStepWaitEvent(EventId.SceneSwitched, null, param =>
+        {
+            var switched = param as Tupple<SceneId, object>;
+            return switched != null && switched.Item1 != SceneId.scn_pvp_city && switched.Item1 != SceneId.scn_pve_wild
+                && switched.Item1 != SceneId.scn_pvp_wild && switched.Item1 != SceneId.scn_pvp_arena;
+        }));
+        steps.Add(new FTEStepLoadCity(true));
+    }
+}

@@ -1,0 +1,432 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The world map scene's view: the camera over the hex map (At is the tile in the middle of the
+/// screen), the near view of sub-maps (Lod0) and the overview (Lod1), tile highlights, and one
+/// MarchLine per march shown. MapMediator connects it to the data.
+/// </summary>
+public class MapView : MonoBehaviour
+{
+    public enum LodState
+    {
+        Lod0,
+        Lod1,
+        Lod0to1,
+        Lod1to0,
+        GoingToLod0,
+        GoingToLod1,
+    }
+
+    public enum MapShowState
+    {
+        Normal,
+        Changing,
+        Mark,
+    }
+
+    public static MapView Current = null;
+
+    /// <summary>
+    /// Screen point (in pixels from the bottom left) where a tile whose info panel is open is
+    /// shown.
+    /// </summary>
+    public static Vector2 MapInfoHighlightPos = new Vector2(Screen.width * 0.5f, Screen.height * 0.6f);
+
+    public Camera MapCamera;
+    public MapViewLod0 Lod0;
+    public MapViewLod1 Lod1;
+    public MapLayout Layout = new MapLayout(0.5f);
+
+    /// <summary>
+    /// Camera offset from the point it looks at.
+    /// </summary>
+    public Vector3 CameraOffset = new Vector3(0f, 12f, -7f);
+
+    /// <summary>
+    /// Depth along the camera's forward direction at which tile level labels keep scale 1.
+    /// </summary>
+    public float MapTileLevelScaleFact = 13.9f;
+
+    public Action<Coord> onClickHandler;
+    public Action<MarchLine> openMarchInfoHandler;
+    public Action<Coord> onClickBattlingHandler;
+    public Action<Coord> hdlCameraMoved;
+    public Action onDragUpdateHomecompass;
+    public Action onDragBeginHomecompass;
+    public Action onDragEndUpdateHomecompass;
+
+    public bool GestureEnabled = true;
+
+    private SceneMap.EnterArg enterArg;
+    private LodState state = LodState.Lod0;
+    private Coord at;
+    private string focusMarchId;
+    private HashSet<Coord> highlights = new HashSet<Coord>();
+    private Dictionary<string, MarchLine> marchLines = new Dictionary<string, MarchLine>();
+
+    public LodState State
+    {
+        get { return state; }
+    }
+
+    public Coord At
+    {
+        get { return at; }
+    }
+
+    public Vector3 CameraPos
+    {
+        get { return MapCamera.transform.position; }
+    }
+
+    public Dictionary<string, MarchLine> MarchLines
+    {
+        get { return marchLines; }
+    }
+
+    public string FocusMarchId
+    {
+        get { return focusMarchId; }
+    }
+
+    public HashSet<Coord> Highlights
+    {
+        get { return highlights; }
+    }
+
+    void Awake()
+    {
+        Current = this;
+        Lod0.MapCamera = MapCamera;
+        Lod0.Layout = Layout;
+        MapCamera.transform.rotation = Quaternion.Euler(60f, 0f, 0f);
+    }
+
+    /// <summary>
+    /// What SceneMap was entered for; carried out once the view is ready.
+    /// </summary>
+    public void SetEnterArg(SceneMap.EnterArg arg)
+    {
+        enterArg = arg;
+    }
+
+    IEnumerator Start()
+    {
+        yield return StartCoroutine(Lod0.Init());
+        Coord target = App.ProxyMgr.CityProxy.city != null ? VOExtension.Coord(App.ProxyMgr.CityProxy.city) : at;
+        if (enterArg != null && enterArg.action != SceneMap.EnterArg.Action.FocusOnMarch)
+        {
+            target = enterArg.coord;
+        }
+        MarchVO march = null;
+        if (enterArg != null && enterArg.action == SceneMap.EnterArg.Action.FocusOnMarch && enterArg.marchId != null
+            && App.ProxyMgr.MarchProxy.AllMarches.TryGetValue(enterArg.marchId, out march))
+        {
+            target = march.src;
+        }
+        GoTo(target);
+        Lod0.UpdateVisibleBlocks(true);
+        if (march != null)
+        {
+            SetFocusMarch(enterArg.marchId, true);
+        }
+        if (enterArg != null && enterArg.action == SceneMap.EnterArg.Action.BuildTerritoryOnTile)
+        {
+            var build = new Tupple<string, Coord>();
+            build.Item1 = enterArg.territoryBuildName;
+            build.Item2 = enterArg.coord;
+            App.EventMgr.Post(EventId.AllianceTerritoryStartBuild, build);
+        }
+        enterArg = null;
+        App.EventMgr.Post(EventId.MapViewUncoverCloud);
+    }
+
+    void OnDestroy()
+    {
+        foreach (var line in marchLines.Values)
+        {
+            if (line != null)
+            {
+                line.Arriving -= OnMarchArriving;
+            }
+        }
+        marchLines.Clear();
+        if (Current == this)
+        {
+            Current = null;
+        }
+    }
+
+    #region camera
+    /// <summary>
+    /// Puts the tile in the middle of the screen at once.
+    /// </summary>
+    public void GoTo(Coord c)
+    {
+        Vector3 prev = MapCamera.transform.position;
+        at = c;
+        MapCamera.transform.position = Layout.HexCenter(c) + CameraOffset;
+        Lod0.OnCameraMove(MapCamera.transform.position, prev);
+        if (hdlCameraMoved != null)
+        {
+            hdlCameraMoved(c);
+        }
+        if (onDragUpdateHomecompass != null)
+        {
+            onDragUpdateHomecompass();
+        }
+    }
+
+    /// <summary>
+    /// Brings the tile to the middle of the screen, then runs onDone.
+    /// </summary>
+    public void MoveTo(Coord c, Action onDone = null)
+    {
+        GoTo(c);
+        if (onDone != null)
+        {
+            onDone();
+        }
+    }
+
+    /// <summary>
+    /// Changes to the near view centred on the tile.
+    /// </summary>
+    public void SwithToLod0ByCoord(Coord c, Action onDone = null)
+    {
+        bool changed = state != LodState.Lod0;
+        state = LodState.Lod0;
+        GoTo(c);
+        if (changed)
+        {
+            Lod0.gameObject.SetActive(true);
+            if (Lod1 != null)
+            {
+                Lod1.gameObject.SetActive(false);
+            }
+            App.EventMgr.Post(EventId.SceneSwitchToLOD0);
+        }
+        if (onDone != null)
+        {
+            onDone();
+        }
+    }
+
+    /// <summary>
+    /// Changes to the overview of the whole map.
+    /// </summary>
+    public void SwithToLod1()
+    {
+        state = LodState.Lod1;
+        if (Lod1 != null)
+        {
+            Lod1.gameObject.SetActive(true);
+        }
+    }
+
+    public IEnumerator RelocateEffectCor(Coord c)
+    {
+        GoTo(c);
+        Lod0.RefreshSingleTile(c);
+        yield break;
+    }
+    #endregion
+
+    #region tiles
+    public void DoClickOnTile(Coord c)
+    {
+        if (App.ProxyMgr.MarchProxy.IsInBattle(c) && onClickBattlingHandler != null)
+        {
+            onClickBattlingHandler(c);
+            return;
+        }
+        ShowHighLight(c);
+        if (onClickHandler != null)
+        {
+            onClickHandler(c);
+        }
+    }
+
+    public void ShowHighLight(Coord c)
+    {
+        highlights.Add(c);
+    }
+
+    public void HideHighlight(Coord c)
+    {
+        highlights.Remove(c);
+    }
+
+    /// <summary>
+    /// New data for the block holding the given tile.
+    /// </summary>
+    public void OnMapDataUpdateEvent(Coord tile)
+    {
+        Lod0.OnMapDataUpdateEvent(MapBlockData.BlockId2SubMapCoord(MapBlockData.TileCoord2BlockId(tile.x, tile.y)));
+    }
+
+    public void OnTerritoryDataUpdate()
+    {
+        Lod0.UpdateTerritoryRenderData();
+    }
+
+    public void OnCityBroken(proto_structs.RpCityBroken rp)
+    {
+        Lod0.ShowCityBrokenEffect(rp);
+    }
+
+    public IEnumerator ShowDestroyTerritoyEffect(Coord c, string type)
+    {
+        Lod0.RefreshSingleTile(c);
+        yield break;
+    }
+
+    public void RefreshTileMarches()
+    {
+        Lod0.RefreshTileMarches();
+    }
+
+    public void RefreshPVECooldown()
+    {
+        Lod0.RefreshPVECooldown();
+    }
+
+    public void RefreshSelfCity()
+    {
+        if (App.ProxyMgr.CityProxy.city != null)
+        {
+            Lod0.RefreshSingleTile(VOExtension.Coord(App.ProxyMgr.CityProxy.city));
+        }
+    }
+
+    public void RefreshAllianceMembersPos()
+    {
+        Lod0.RefreshTileMarches();
+    }
+
+    /// <summary>
+    /// Shows everything again, e.g. after a reconnect: blocks are asked for anew.
+    /// </summary>
+    public void RefreshView()
+    {
+        Lod0.UpdateVisibleBlocks(true);
+        Lod0.RefreshTileMarches();
+    }
+    #endregion
+
+    #region marches
+    /// <summary>
+    /// Shows a march line along the march's path.
+    /// </summary>
+    public void CreateMarch(MarchVO vo)
+    {
+        string id = vo.MarchInfo.id;
+        FinishMarch(id);
+        GameObject go = ObjectPoolManager.Instance().GetObject(MarchLinePrefab(vo));
+        MarchLine line = go.GetComponent<MarchLine>();
+        Utils.AddChild(gameObject, go, false, true);
+        line.InitMarchLine(vo, PathCorners(vo), vo.IsMine());
+        if (vo.MarchInfo.jobParams != null)
+        {
+            line.UpdateMarchState(vo.MarchInfo.jobParams.endAt, vo.MarchInfo.jobParams.duration);
+        }
+        line.Arriving += OnMarchArriving;
+        marchLines[id] = line;
+    }
+
+    public void OnCalcNewPath(MarchVO vo)
+    {
+        MarchLine line;
+        if (marchLines.TryGetValue(vo.MarchInfo.id, out line))
+        {
+            line.SetMarchCorners(PathCorners(vo));
+        }
+    }
+
+    public void UpdateMarchState(string marchId, ulong endAt, uint duration)
+    {
+        MarchLine line;
+        if (marchLines.TryGetValue(marchId, out line))
+        {
+            line.UpdateMarchState(endAt, duration);
+        }
+    }
+
+    /// <summary>
+    /// Takes the march's line off the map.
+    /// </summary>
+    public void FinishMarch(string marchId)
+    {
+        MarchLine line;
+        if (marchId == null || !marchLines.TryGetValue(marchId, out line))
+        {
+            return;
+        }
+        marchLines.Remove(marchId);
+        if (line != null)
+        {
+            line.Arriving -= OnMarchArriving;
+            ObjectPoolManager.Instance().ReturnObject(line.gameObject.name, line.gameObject);
+        }
+        if (focusMarchId == marchId)
+        {
+            focusMarchId = null;
+        }
+    }
+
+    /// <summary>
+    /// Marks the march the player follows (null for none); with moveTo the camera goes to it.
+    /// </summary>
+    public void SetFocusMarch(string marchId, bool moveTo = false)
+    {
+        focusMarchId = marchId;
+        MarchLine line;
+        if (moveTo && marchId != null && marchLines.TryGetValue(marchId, out line))
+        {
+            GoTo(Layout.WorldPos2Coord(line.GetFocusPos()));
+        }
+    }
+
+    void OnMarchArriving(string marchId)
+    {
+        // The line returns itself to the pool after this.
+        MarchLine line;
+        if (marchLines.TryGetValue(marchId, out line))
+        {
+            line.Arriving -= OnMarchArriving;
+            marchLines.Remove(marchId);
+        }
+    }
+
+    Vector3[] PathCorners(MarchVO vo)
+    {
+        List<Coord> path = vo.Paths;
+        if (path == null || path.Count < 2)
+        {
+            return new Vector3[] { Layout.HexCenter(vo.src), Layout.HexCenter(vo.dst) };
+        }
+        var corners = new Vector3[path.Count];
+        for (int i = 0; i < path.Count; i++)
+        {
+            corners[i] = Layout.HexCenter(path[i]);
+        }
+        return corners;
+    }
+
+    static string MarchLinePrefab(MarchVO vo)
+    {
+        switch (vo.GetMarchLineModel())
+        {
+            case MarchVO.eMarchLineModel.eMLM_BattleWin: return MapPrefabDef.BATTLE_WIN_MARCH_LINE;
+            case MarchVO.eMarchLineModel.eMLM_ResourceFull: return MapPrefabDef.RESOURCE_FULL_MARCH_LINE;
+            case MarchVO.eMarchLineModel.eMLM_ResourceEmpty: return MapPrefabDef.RESOURCE_EMPTY_MARCH_LINE;
+            case MarchVO.eMarchLineModel.eMLM_MassMarch: return MapPrefabDef.MASS_MARCH_LINE;
+            case MarchVO.eMarchLineModel.eMLM_TransportArmy: return MapPrefabDef.TRANSPORT_TROOP_MARCH_LINE;
+            default: return MapPrefabDef.BATTLE_LOSE_MARCH_LINE;
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The route drawn as dashes (other players' marches).
+/// </summary>
+public class MarchLineMeshShort : MarchLineMeshBase
+{
+}
