@@ -122,6 +122,6 @@ public class ActivityOpenServerLevelProxy : Proxy, IActivityProxy
     {
         RqRankActivityInfo o = RequestVO.Create<RqRankActivityInfo>();
         o.actyp = RankActivityType.PlayerLevel;
-        App.SocketMgr.SendProto(common.RequestId.H_GET_RANK_ACTIVITY_INFO, o.rqData.seqNum, o, true, (Action<object>) null, null);
+        App.SocketMgr.SendProto(common.RequestId.H_GET_RANK_ACTIVITY_INFO, o.rqData.seqNum, o, true, null, null);
     }
 }

@@ -97,7 +97,7 @@ public class ActivityPlayerPowerRankProxy : Proxy, IActivityProxy
     {
         RqRankActivityInfo o = RequestVO.Create<RqRankActivityInfo>();
         o.actyp = RankActivityType.PlayerPower;
-        App.SocketMgr.SendProto(common.RequestId.H_GET_RANK_ACTIVITY_INFO, o.rqData.seqNum, o, true, (Action<object>) null, null);
+        App.SocketMgr.SendProto(common.RequestId.H_GET_RANK_ACTIVITY_INFO, o.rqData.seqNum, o, true, null, null);
     }
 
     private void OnPlayerPowerRankInfo(object param)

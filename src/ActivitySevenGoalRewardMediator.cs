@@ -49,7 +49,7 @@ public class ActivitySevenGoalRewardMediator : Mediator<ActivitySevenGoalRewardD
 
                 for ( int i = 0; i < seven_days_score_reward.seven_days_reward.Length; i++ ) {
                     GDSKit.seven_days_score_reward.composed_seven_days_reward item = seven_days_score_reward.seven_days_reward[ i ];
-                    DropItemVO dropItemVO = DropItemVO.CreatDropItemVO( ( proto_structs.ItemType )item.type, item.name, item.count, dropStyle : DropItemVO.DropStyle.CountBelowIcon, isAwake : true, isFrame : false );
+                    DropItemVO dropItemVO = DropItemVO.CreatDropItemVO( ( proto_structs.ItemType )item.type, item.name, item.count, dropStyle : DropItemVO.DropStyle.CountBelowIcon );
                     dropItemVOs.Add( dropItemVO );
                 }
 

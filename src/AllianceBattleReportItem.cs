@@ -55,7 +55,7 @@ public class AllianceBattleReportItem : MonoBehaviour
             defender = raidHistory.defender.playerName;
 
         // 战报结果对于进攻者 大部分判断还可根据进攻者防守者名字对比
-        if(raidHistory.result == proto_structs.BattleResult.ATTACKER_WIN)
+        if(raidHistory.result == proto_structs.BattleResult.BATTLE_RESULT_ATTACKER_WIN)
         {
             // The viewpoint is decided by whether the attacker is in the player's alliance.
             // Otherwise the line is read as a defence. "self_name" always holds our side.

@@ -446,7 +446,7 @@ public class AllianceBossListItem : MonoBehaviour
         ShowNeedCondition(list);
     }
 
-    private void SetBossHp(uint hp)
+    private void SetBossHp(ulong hp)
     {
         if (data == null)
         {
@@ -500,7 +500,7 @@ public class AllianceBossListItem : MonoBehaviour
         }
 
 
-        long creatTimeStamp = data.creatTimeStamp;
+        long creatTimeStamp = (long)data.creatTimeStamp;
         long durationTime = data.bossGds.alliance_boss_duration_time;
         // End time is creation plus the configured duration, e.g. created at 1,000 with 3,600
         // seconds gives 4,600.

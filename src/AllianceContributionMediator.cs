@@ -97,7 +97,7 @@ public class AllianceContributionMediator : Mediator<AllianceContributionView>
                 if (vo.scoreInfos[i].playerId == myId)
                 {
                     vo.myRank = i + 1;
-                    vo.myScore = (ulong)vo.scoreInfos[i].donateScore;
+                    vo.myScore = (ulong)vo.scoreInfos[i].score;
                     break;
                 }
             }

@@ -230,6 +230,15 @@ public partial class AllianceManagementView : GUIView
 
 
 
+    public void RefreshDisbandTime(proto_structs.AllianceInfo allianceInfo)
+    {
+        // 解散倒计时: shown only while a disband is pending (dismissAt still ahead of server time).
+        ulong now = App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+        bool pending = allianceInfo != null && allianceInfo.dismissAt > now;
+        Utils.SetActive(lblRemainTime.gameObject, pending);
+        lblRemainTime.text = pending ? TimeFormatter.FormatH2M2S2Trim(allianceInfo.dismissAt - now) : string.Empty;
+    }
+
     private void onJoinConditionChange(bool autoJoin)
     {
         if (hdlJoinConditionChange != null)

@@ -58,9 +58,9 @@ public class AllianceSuperResourceItem : MonoBehaviour {
 	public GetAttackMarch hdlGetAttackMarch;
 
 	private  GDSKit.super_resource_tile _tileConf;
-	private MapSuperResource mapData;
+	private proto_structs.MapSuperResource mapData;
 
-	public void UpdateItem (MapSuperResource mapData)
+	public void UpdateItem (proto_structs.MapSuperResource mapData)
 	{
 
 		// A null entry leaves the previous data and labels in place.
@@ -148,7 +148,7 @@ public class AllianceSuperResourceItem : MonoBehaviour {
 	}
 
 
-	private void SetResourceInfo(GDSKit.super_resource_tile conf,MapSuperResource mapData)
+	private void SetResourceInfo(GDSKit.super_resource_tile conf,proto_structs.MapSuperResource mapData)
 	{
 		lbRefreshPrefix.text = DI18n.T("dialog.super_resource_tile.refresh_time");
 		lbRefreshTime.gameObject.GetComponent<GUIAnchor>().SetDirty();
@@ -298,7 +298,7 @@ public class AllianceSuperResourceItem : MonoBehaviour {
 	
 	
 	
-	private string GetResourceBuildTex(MapSuperResource mapData)
+	private string GetResourceBuildTex(proto_structs.MapSuperResource mapData)
 	{
 		string tex_name = string.Empty;
 		

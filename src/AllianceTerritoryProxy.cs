@@ -400,7 +400,7 @@ public class AllianceTerritoryProxy : Proxy, IEventListener
 	/// </summary>
 	public float GetCompletePercent(float total, float construction, long updateAt, float buff10K)
 	{
-		float delta = (App.ProxyMgr.ApplicationProxy.CurrentServerTimeMS - updateAt * 1000) / 1000f;
+		float delta = ((long)App.ProxyMgr.ApplicationProxy.CurrentServerTimeMS - updateAt * 1000) / 1000f;
 		float percent = construction / 100f * total + delta * (buff10K / 10000f);
 		percent = percent / total;
 		return percent;
@@ -412,7 +412,7 @@ public class AllianceTerritoryProxy : Proxy, IEventListener
 	/// </summary>
 	public int GetCompleteBuildNeedTime(float total, float construction, long updateAt, float buff10K)
 	{
-		long serverTime = App.ProxyMgr.ApplicationProxy.CurrentServerTimeMS;
+		long serverTime = (long)App.ProxyMgr.ApplicationProxy.CurrentServerTimeMS;
 		float delta = (serverTime - updateAt * 1000) / 1000f;
 		float left = total * (1 - construction / 100f) / (buff10K / 10000f) - delta;
 		left = left > 0 ? left : 0;
@@ -426,7 +426,7 @@ public class AllianceTerritoryProxy : Proxy, IEventListener
 	/// </summary>
 	public int GetCurrEndsure(int maxEndsure, int endsure, long updateAt, int buff10k, int recover)
 	{
-		long serverTime = App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+		long serverTime = (long)App.ProxyMgr.ApplicationProxy.CurrentServerTime;
 		float delta = serverTime - updateAt;
 		int endureNow = (int) (endsure + recover * (buff10k / 10000f) * (delta / 60f));
 		if (endureNow > maxEndsure)
@@ -442,7 +442,7 @@ public class AllianceTerritoryProxy : Proxy, IEventListener
 	/// </summary>
 	public int GetEndsureFullNeedTime(int maxEndsure, int endSure, long updateAt, int buff10K, int recover)
 	{
-		long delta = App.ProxyMgr.ApplicationProxy.CurrentServerTime - updateAt;
+		long delta = (long)App.ProxyMgr.ApplicationProxy.CurrentServerTime - updateAt;
 		float left = (maxEndsure - endSure) / ((buff10K / 10000f) * ((float) recover / 60)) - delta;
 		int time = (int) left;
 		time = time < 0 ? 0 : time;

@@ -13,7 +13,7 @@ public class AllianceTerritoryStatusItem : MonoBehaviour
 	public void UpdateItem(AllianceTerritoryView.TerritoryStatusListData data)
 	{
 		// Row types other than text and Buff leave both labels unchanged.
-		if (data.data_type == AllianceTerritoryView.TerritoryStatusListDataType.text)
+		if (data.data_type == AllianceTerritoryView.TerritoryStatusListDataType.Status)
 		{
 			desc.text = "[c4b596]" + data.desc + "[-]";
 			value.text = data.value;

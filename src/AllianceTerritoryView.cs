@@ -99,7 +99,7 @@ public class AllianceTerritoryView : GUIView
     public GameObject status_item_tmp;
     public GameObject item_tmp;
 
-    private List<MapSuperResource> superResourceList = new List<MapSuperResource>();
+    private List<proto_structs.MapSuperResource> superResourceList = new List<proto_structs.MapSuperResource>();
 
     private Queue<GameObject> super_resource_pool = new Queue<GameObject>();
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using proto_structs;
 
 public class ArenaTeamMediator : Mediator<ArenaTeamDialog> {
 

@@ -15,16 +15,15 @@ public class AttackersMenu : ChromeIconsMenu
         UIEventListener.Get(btnIcon).onClick = OnIconClicked;
     }
 
-    public override void InitMenu(Chrome chrome)
-    {
-        base.InitMenu(chrome);
-        Refresh();
-    }
-
     public void Refresh()
     {
-        var marches = App.ProxyMgr.MarchProxy.VisibleAttackersMarches();
-        int count = marches == null ? 0 : marches.Count;
+        // The sentry is consulted only when some march is coming, as the main chrome does.
+        int count = 0;
+        if (App.ProxyMgr.MarchProxy.AttackerMarches.Count > 0)
+        {
+            var marches = App.ProxyMgr.MarchProxy.VisibleAttackersMarches();
+            count = marches == null ? 0 : marches.Count;
+        }
         lblCount.text = count.ToString();
         Utils.SetActive(gameObject, count > 0);
     }

@@ -44,7 +44,7 @@ public class BattleReportSideInfo
     public bool isAllianceBoss = false;
     public float pveBossAttackPowerPer = 0;
 
-    public BattleReportSideInfo(BattleType type, string id, string name, uint camp, string playerIco, uint level, int power, Coord cityCoord, string plAllianceId, string plAllianceFlag, string plAllianceTag, bool isPvePoint, string peName, uint peLevel, TroopInfo troopInfo, List<SimpleUnit> remains, List<UnitStatics> staticInfo)
+    public BattleReportSideInfo(BattleType type, string id, string name, uint camp, string playerIco, uint level, int power, Coord cityCoord, string plAllianceId, string plAllianceFlag, string plAllianceTag, bool isPvePoint, string peName, uint peLevel, proto_structs.TroopInfo troopInfo, List<SimpleUnit> remains, List<UnitStatics> staticInfo)
     {
         this.type = type;
         playerId = id;
@@ -221,7 +221,7 @@ public class BattleReport
                     general.level = group.hero_level;
                     general.unitType = group.unit_name;
                     general.unitLevel = group.unit_level;
-                    general.unitQty = group.unit_qty;
+                    general.unitQty = (ulong)group.unit_qty;
                     general.teamPosition = group.pos;
                     massPveBattleTeam.generalList.Add(general);
                 }
@@ -268,7 +268,7 @@ public class BattleReport
                     general.level = group.hero_level;
                     general.unitType = group.unit_name;
                     general.unitLevel = group.unit_level;
-                    general.unitQty = group.unit_qty;
+                    general.unitQty = (ulong)group.unit_qty;
                     general.teamPosition = group.pos;
                     startTeam.generalList.Add(general);
 
@@ -280,7 +280,7 @@ public class BattleReport
                     general2.level = group.hero_level;
                     general2.unitType = group.unit_name;
                     general2.unitLevel = group.unit_level;
-                    general2.unitQty = soldier.quantity;
+                    general2.unitQty = (ulong)soldier.quantity;
                     general2.teamPosition = group.pos;
                     restTeam.generalList.Add(general2);
                 }

@@ -37,7 +37,7 @@ public class BookmarkEditView : GUIDialog
     private Coord _coord;
 
     private Dictionary<int, UIToggle> categoryDic = new Dictionary<int, UIToggle>();
-    private List<BookmarkCategory> categoryList = new List<BookmarkCategory>();
+    private List<proto_structs.BookmarkCategory> categoryList = new List<proto_structs.BookmarkCategory>();
 
     public void SetData(Bookmark bookmark)
     {
@@ -63,7 +63,7 @@ public class BookmarkEditView : GUIDialog
     {
         _bookmark = bookmark;
 
-        if (BookmarkProxy.BookMarkEditMode.New == editMode)
+        if (BookmarkProxy.BookMarkEditMode.Create == editMode)
         {
             btnDelete.SetActive(false);
             btnConfirm.SetActive(false);
@@ -91,14 +91,14 @@ public class BookmarkEditView : GUIDialog
         categoryDic.Clear();
         categoryList.Clear();
 
-        categoryDic.Add((int)BookmarkCategory.ENEMY, tglEnemy);
-        categoryDic.Add((int)BookmarkCategory.FRIEND, tglFriend);
-        categoryDic.Add((int)BookmarkCategory.FAVOR, tglFavor);
+        categoryDic.Add((int)proto_structs.BookmarkCategory.ENEMY, tglEnemy);
+        categoryDic.Add((int)proto_structs.BookmarkCategory.FRIEND, tglFriend);
+        categoryDic.Add((int)proto_structs.BookmarkCategory.FAVOR, tglFavor);
 
 
-        categoryList.Add(BookmarkCategory.ENEMY);
-        categoryList.Add(BookmarkCategory.FRIEND);
-        categoryList.Add(BookmarkCategory.FAVOR);
+        categoryList.Add(proto_structs.BookmarkCategory.ENEMY);
+        categoryList.Add(proto_structs.BookmarkCategory.FRIEND);
+        categoryList.Add(proto_structs.BookmarkCategory.FAVOR);
         InitStaticLabels();
     }
 
@@ -116,7 +116,7 @@ public class BookmarkEditView : GUIDialog
 
     void SetTile(BookmarkProxy.BookMarkEditMode mode)
     {
-        if (BookmarkProxy.BookMarkEditMode.New == mode)
+        if (BookmarkProxy.BookMarkEditMode.Create == mode)
         {
             lbTitle.text = DI18n.T("dialog.bookmark.new.title");
         }
@@ -146,7 +146,7 @@ public class BookmarkEditView : GUIDialog
     /// The first switched-on toggle in ENEMY, FRIEND, FAVOR order wins. If none is on, the result
     /// is FAVOR.
     /// </summary>
-    private BookmarkCategory GetCategory()
+    private proto_structs.BookmarkCategory GetCategory()
     {
         for (var i = 0; i < categoryList.Count; i++)
         {
@@ -159,14 +159,14 @@ public class BookmarkEditView : GUIDialog
             }
         }
 
-        return BookmarkCategory.FAVOR;
+        return proto_structs.BookmarkCategory.FAVOR;
     }
 
 
     /// <summary>
     /// Turns on only the toggle that matches cate and turns off the others.
     /// </summary>
-    private void SetCategory(BookmarkCategory cate)
+    private void SetCategory(proto_structs.BookmarkCategory cate)
     {
         for (var i = 0; i < categoryList.Count; i++)
         {

@@ -52,15 +52,15 @@ public class BookmarkProxy : Proxy
 	}
 
 	public List<Bookmark> Favorites() {
-		return FindAll (obj => obj.category == BookmarkCategory.FAVOR);
+		return FindAll (obj => obj.category == proto_structs.BookmarkCategory.FAVOR);
 	}
 
 	public List<Bookmark> Friends() {
-		return FindAll (obj => obj.category == BookmarkCategory.FRIEND);
+		return FindAll (obj => obj.category == proto_structs.BookmarkCategory.FRIEND);
 	}
 
 	public List<Bookmark> Enemies() {
-		return FindAll (obj => obj.category == BookmarkCategory.ENEMY);
+		return FindAll (obj => obj.category == proto_structs.BookmarkCategory.ENEMY);
 	}
 
 	/// <summary>
@@ -80,10 +80,10 @@ public class BookmarkProxy : Proxy
 	/// Builds a fresh dictionary on every read, with one key per BookmarkCategory value even when
 	/// that category holds no bookmarks.
 	/// </summary>
-	public Dictionary<BookmarkCategory, List<Bookmark>> Categories {
+	public Dictionary<proto_structs.BookmarkCategory, List<Bookmark>> Categories {
 		get {
-            Dictionary<BookmarkCategory, List<Bookmark>> dict = new Dictionary<BookmarkCategory, List<Bookmark>>();
-			foreach(BookmarkCategory cat in Enum.GetValues(typeof(BookmarkCategory))) {
+            Dictionary<proto_structs.BookmarkCategory, List<Bookmark>> dict = new Dictionary<proto_structs.BookmarkCategory, List<Bookmark>>();
+			foreach(proto_structs.BookmarkCategory cat in Enum.GetValues(typeof(proto_structs.BookmarkCategory))) {
 				dict.Add (cat, FindAll(obj => obj.category == cat));
 			}
 
@@ -215,7 +215,7 @@ public class BookmarkProxy : Proxy
 			if (_bookmarks.Count == 0)
 			{
 				Bookmark bm = new Bookmark ();
-				bm.category = BookmarkCategory.ENEMY;
+				bm.category = proto_structs.BookmarkCategory.ENEMY;
 				bm.x = 123;
 				bm.y = 456;
 				bm.desc = "try to create one";
@@ -274,14 +274,14 @@ public class BookmarkProxy : Proxy
 				if (_bookmarks.Count == 2)
 				{
 					Bookmark bm = _bookmarks [0];
-					bm.category = BookmarkCategory.FRIEND;
+					bm.category = proto_structs.BookmarkCategory.FRIEND;
 					bm.desc = "i'm updated";
 					UpdateBookmark (bm);
 				}
 				else if (_bookmarks.Count == 1)
 				{
 					Bookmark bm = new Bookmark ();
-					bm.category = BookmarkCategory.ENEMY;
+					bm.category = proto_structs.BookmarkCategory.ENEMY;
 					bm.x = 777;
 					bm.y = 888;
 					bm.desc = "try to create the second";
@@ -531,7 +531,7 @@ public class BookmarkProxy : Proxy
 	/// </summary>
 	public static Bookmark GenerateBookMark(Coord c) {
 		return  new Bookmark () {
-			category = BookmarkCategory.ENEMY, 
+			category = proto_structs.BookmarkCategory.ENEMY, 
 			x = (uint)c.x, 
 			y = (uint)c.y, 
 			desc = GetCoordDes(c)

@@ -1030,7 +1030,7 @@ public class BuildingManager
     {
         App.EventMgr.Post(EventId.SceneClick, SceneClickType.CityBuildingDonotPopupCityInfo);
 
-        App.GUIMgr.OpenDialog(GUIDialogId.AllianceReinforce, null, onDialogClosed: null, waitBefore: null,
+        App.GUIMgr.OpenDialog(GUIDialogId.AllianceReinforce, null, afterClosing: null, beforeOpening: null,
             waitOption: GUIMgr.GUIDialogWaitOption.Inherited);
     }
 
@@ -1080,12 +1080,12 @@ public class BuildingManager
             Dictionary<string, object> para = new Dictionary<string, object>();
             para.Add("player_level", GDSKit.function_unlock.GetInstance("secondary_city"+ index).player_level);
             var str = DI18n.T("popup.secondary_city.unlock", para);
-            App.GUIMgr.OpenDialog(GUIDialogId.Confirmation, str, onDialogClosed: null, waitBefore: null,
+            App.GUIMgr.OpenDialog(GUIDialogId.Confirmation, str, afterClosing: null, beforeOpening: null,
                 waitOption: GUIMgr.GUIDialogWaitOption.Inherited);
         }
         else if (state == OuterCityProxy.OuterCityState.UnlockUnCreated)
         {
-            App.GUIMgr.OpenDialog(GUIDialogId.OuterCityCreate, index, onDialogClosed: null, waitBefore: null,
+            App.GUIMgr.OpenDialog(GUIDialogId.OuterCityCreate, index, afterClosing: null, beforeOpening: null,
                 waitOption: GUIMgr.GUIDialogWaitOption.Inherited);
         }
         else
@@ -1096,7 +1096,7 @@ public class BuildingManager
 
     private static void OnBuildingUnlockClicked()
     {
-        App.GUIMgr.OpenDialog(GUIDialogId.UnlockDialog, null, onDialogClosed: null, waitBefore: null,
+        App.GUIMgr.OpenDialog(GUIDialogId.UnlockDialog, null, afterClosing: null, beforeOpening: null,
             waitOption: GUIMgr.GUIDialogWaitOption.Inherited);
     }
 
@@ -1124,7 +1124,7 @@ public class BuildingManager
     {
         if(App.ProxyMgr.ArenaProxy.HasUnLock())
         {
-            App.GUIMgr.OpenDialog(GUIDialogId.Arena, null, onDialogClosed: null, waitBefore: null, waitOption: GUIMgr.GUIDialogWaitOption.Inherited);
+            App.GUIMgr.OpenDialog(GUIDialogId.Arena, null, afterClosing: null, beforeOpening: null, waitOption: GUIMgr.GUIDialogWaitOption.Inherited);
         }
         else
         {
@@ -1148,8 +1148,8 @@ public class BuildingManager
         {
             var dialogParam = new Tupple<EquipmentDialog.SourceType, string, string>();
             dialogParam.Item1 = EquipmentDialog.SourceType.FromSmith;
-            App.GUIMgr.OpenDialog(GUIDialogId.Equipment, dialogParam, onDialogClosed: null,
-                waitBefore: null, waitOption: GUIMgr.GUIDialogWaitOption.Inherited);
+            App.GUIMgr.OpenDialog(GUIDialogId.Equipment, dialogParam, afterClosing: null,
+                beforeOpening: null, waitOption: GUIMgr.GUIDialogWaitOption.Inherited);
         }
     }
 
@@ -1328,7 +1328,7 @@ public class BuildingManager
                 param.Item1 = building.slot;
                 param.Item2 = false;
                 App.GUIMgr.OpenDialog(GUIDialogId.BuildingDetail, param, 
-                    onDialogClosed: null, waitBefore: AfterOpenBuildingDetail(),
+                    afterClosing: null, beforeOpening: AfterOpenBuildingDetail(),
                     waitOption: GUIMgr.GUIDialogWaitOption.Inherited);
                 return;
             }
@@ -1361,7 +1361,7 @@ public class BuildingManager
         else
         {
             App.EventMgr.Post(EventId.SceneClick, SceneClickType.CityBuildingDonotPopupCityInfo);
-            App.GUIMgr.OpenDialog(dispVo.customMenuDID, onDialogClosed: null, waitBefore: null,
+            App.GUIMgr.OpenDialog(dispVo.customMenuDID, afterClosing: null, beforeOpening: null,
                 waitOption: GUIMgr.GUIDialogWaitOption.Inherited);
         }
     }
@@ -1428,7 +1428,7 @@ public class BuildingManager
         }
 
         CityBuildingMediator mediator = App.Game.AttachMediator(GetMediatorType(cityBuilding.building), cityBuilding.gameObject,
-            slotId: slotId) as CityBuildingMediator;
+            param: slotId) as CityBuildingMediator;
         _childrenMediators[slotId] = mediator;
     }
 

@@ -8,9 +8,9 @@ using UnityEngine;
 /// </summary>
 public class ChatSettingDialog : GUIDialog
 {
-    public UILabel[] lblChannels;
-    public UIToggle[] tglChannels;
-    public UIToggle[] tglVoiceChannels;
+    public UILabel[] lblChannels = new UILabel[0];
+    public UIToggle[] tglChannels = new UIToggle[0];
+    public UIToggle[] tglVoiceChannels = new UIToggle[0];
     public UIToggle tglWifiAutoPlay;
     public UIButton btnConfirm;
     public UILabel lblBtnConfirm;

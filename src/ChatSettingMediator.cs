@@ -21,15 +21,17 @@ public class ChatSettingMediator : Mediator<ChatSettingDialog>
 
     void OnConfirm()
     {
-        int filter = 0;
-        int voiceFilter = 0;
+        var proxy = App.ProxyMgr.ChatProxy;
+        // Bits of channels the dialog has no toggle for keep their current value.
+        int filter = proxy.GetChannelFilter();
+        int voiceFilter = proxy.GetVoiceChannelFilter();
         for (int i = 0; i < ChatSettingDialog.Channels.Length; i++)
         {
             int bit = (int)ChatSettingDialog.Channels[i];
-            if (i < View.tglChannels.Length && View.tglChannels[i].value) filter |= bit;
-            if (i < View.tglVoiceChannels.Length && View.tglVoiceChannels[i].value) voiceFilter |= bit;
+            if (i < View.tglChannels.Length) filter = View.tglChannels[i].value ? filter | bit : filter & ~bit;
+            if (i < View.tglVoiceChannels.Length) voiceFilter = View.tglVoiceChannels[i].value ? voiceFilter | bit : voiceFilter & ~bit;
         }
-        App.ProxyMgr.ChatProxy.SetAllChannelFilter(filter, voiceFilter, View.tglWifiAutoPlay.value ? 1 : 0);
+        proxy.SetAllChannelFilter(filter, voiceFilter, View.tglWifiAutoPlay.value ? 1 : 0);
         View.CloseSelf();
     }
 }

@@ -362,7 +362,7 @@ public class ChatShareUtils
             BattleShareInfo info2 = new BattleShareInfo();
             info2.sharePlayerId = info.sharePlayerId;
             App.ProxyMgr.BattleShareProxy.battleShareInfo = info2;
-            App.SocketMgr.SendProto<RqGetReportContent>(common.RequestId.H_GET_REPORT_CONTENT, rq.rqData.seqNum, rq, true);
+            App.SocketMgr.SendProto(common.RequestId.H_GET_REPORT_CONTENT, rq.rqData.seqNum, rq, true);
         }
         else if (info.type == ChatMsgType.SHARE_ARENAREPORT)
         {
@@ -378,7 +378,7 @@ public class ChatShareUtils
                 App.ProxyMgr.BattleShareProxy.battleShareInfo = info2;
                 GameUtils.PlaybackArenaBattle(App.ProxyMgr.ArenaProxy.arenaFightInfo, true);
             };
-            App.SocketMgr.SendProto<RqArenaBattleInfo>(common.RequestId.H_GET_ARENA_BATTLE_INFO, rq.rqData.seqNum, rq, true, onSuccess, null);
+            App.SocketMgr.SendProto(common.RequestId.H_GET_ARENA_BATTLE_INFO, rq.rqData.seqNum, rq, true, onSuccess, null);
         }
         else if (info.type == ChatMsgType.SHARE_EQUIPMENT)
         {

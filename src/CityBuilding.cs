@@ -19,6 +19,7 @@ public class CityBuilding : MonoBehaviour {
     public BoxCollider collider;
     [HideInInspector]
     public GameObject levelUpFlag;
+    public GameObject icon_upgrade;
     public GameObject HUDMountPoint;
 	public GameObject HUDMountPoint2;
 

@@ -96,7 +96,7 @@ public class CityDefenseDialog:GUIDialog
 
             labelRepairLeftTime.text = TimeFormatter.FormatH2M2S2Trim(App.ProxyMgr.CityProxy.GetDefenseRecoverNeedTime());
         }
-        else if (App.ProxyMgr.CityProxy.GetCityStatus() == CityStatusType.CITYSTATUS_NORMAL)
+        else if (App.ProxyMgr.CityProxy.GetCityStatus() == CityStatusType.CITYSTATUS_NONE)
         {
             Utils.SetActive(buttonRepair.gameObject, true);
             Utils.SetActive(buttonFastRepair.gameObject, true);

@@ -369,7 +369,7 @@ public class CityProxy : Proxy {
 	/// the configured newbie protection time. If defenseUntil is outside that window, newbie
 	/// protection returns false, even while ordinary protection is active.
 	/// </summary>
-	public bool IsUnderProtection(bool isNewbieProtection)
+	public bool IsUnderProtection(bool isNewbieProtection = false)
 	{
 		long now = System.Convert.ToInt64(App.ProxyMgr.ApplicationProxy.CurrentServerTime);
 		if (!isNewbieProtection)

@@ -179,7 +179,7 @@ public class CityView : MonoBehaviour
     {
         // Fire is shown only in Normal status with defense below max, e.g. 800 of 1000. Any other
         // status clears it.
-        if (App.ProxyMgr.CityProxy.city.cityStatus == CityProxy.CityStatus.Normal)
+        if (App.ProxyMgr.CityProxy.city.cityStatus == proto_structs.CityStatusType.CITYSTATUS_NONE)
         {
             if (App.ProxyMgr.CityProxy.GetCityNowDefense() < App.ProxyMgr.CityProxy.GetCityMaxDefense())
             {

@@ -42,7 +42,7 @@ public class CityWarProxy : Proxy
 		App.SocketMgr.SendProto(RequestId.H_PUT_CREATE_CITYWAR_BUFF_MARCH, rq.rqData.seqNum, rq, true, cb, null);
 	}
 
-	public void RequestTileDetailInfo(uint x, uint y, SocketMgr.SuccessCallback cb)
+	public void RequestTileDetailInfo(uint x, uint y, SocketMgr.SuccessCallback cb = null)
 	{
 		var rq = RequestVO.Create<RqTile>();
 		rq.x = x;

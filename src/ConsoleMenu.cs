@@ -33,8 +33,6 @@ public class ConsoleMenu : ChromeIconsMenu
     public override void InitMenu(Chrome chrome)
     {
         base.InitMenu(chrome);
-        btnMail.InitAnimData(0.1f, 0.3f, false);
-        btnReport.InitAnimData(0.1f, 0.3f, false);
         Utils.SetActive(expandedContent, false);
     }
 

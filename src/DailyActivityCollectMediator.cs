@@ -79,7 +79,7 @@ public class DailyActivityCollectMediator : Mediator<DailyActivityCollectDialog>
         // "claim", collected is disabled "claimed". Any other state leaves the button as it was.
         var state = App.ProxyMgr.DailyKingdomQuestProxy.GetRewardState(currentRewardKey);
 
-        if (state == DailyKingdomQuestProxy.RewardState.UNFINISHI)
+        if (state == DailyKingdomQuestProxy.RewardState.UNFINISH)
         {
             View.btnClickButton.isEnabled = false;
             View.lblButtonText.text = DI18n.T("button.claim");

@@ -41,7 +41,7 @@ public class DailyActivityRewardItem : MonoBehaviour
         effectM.gameObject.SetActive(false);
         effectL.gameObject.SetActive(false);
 
-        if (state == DailyActivityData.RewardState.NOTREACH)
+        if (state == DailyActivityData.RewardState.UNFINISH)
         {
             lblScore.color = Nomal_Text_Color;
             sprRewardIcon.spriteName = GdsInfo.dailyactivity_reward_icon;

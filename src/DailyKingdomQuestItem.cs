@@ -116,7 +116,7 @@ public class DailyKingdomQuestItem : MonoBehaviour
 
         progressJob.gameObject.SetActive(questData.status == DailyKingdomQuestStatus.DAILY_KINGDOM_QUEST_STATUS_UNFINISHED);
         // Remaining time is clamped at zero, so an overdue job shows 0 instead of a negative time.
-        int time = (int)(questData.runAt - App.ProxyMgr.ApplicationProxy.CurrentServerTime);
+        int time = (int)(questData.runAt - (long)App.ProxyMgr.ApplicationProxy.CurrentServerTime);
         if (time < 0)
             time = 0;
         progressJob.value = time * 1000f / qualityInfo.auto_finish_time ;

@@ -32,7 +32,7 @@ public class DailyKingdomQuestRewardItem : MonoBehaviour
         effectM.gameObject.SetActive(false);
         effectL.gameObject.SetActive(false);
 
-        if (state == DailyKingdomQuestProxy.RewardState.NOTREACH)
+        if (state == DailyKingdomQuestProxy.RewardState.UNFINISH)
         {
             sprRewardIcon.spriteName = GdsInfo.quest_stars_reward_icon;
             sprRewardIcon.gameObject.SetActive(true);

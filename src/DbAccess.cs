@@ -122,7 +122,7 @@ public class DbAccess
     /// <param name="sqlQuery"></param>
     /// <param name="parameters"></param>
     /// <returns></returns>
-    public int ExecuteNonQuery(string sqlQuery, SqliteParameter[] parameters)
+    public int ExecuteNonQuery(string sqlQuery, SqliteParameter[] parameters = null)
     {
         this.queryCommand = new SqliteCommand(this.dbConnection);
         //success = 1

@@ -351,7 +351,7 @@ public class DropItemVO
         return resultItem;
     }
 
-    public static DropItemVO CreatDropItemVO(Reward reward, DropStyle dropStyle, bool isShowCount = true, bool isShowName = false)
+    public static DropItemVO CreatDropItemVO(Reward reward, DropStyle dropStyle = DropStyle.CountBelowIcon, bool isShowCount = true, bool isShowName = false)
     {
         return CreatDropItemVO(reward.type, reward.name, (int)reward.num, dropStyle, isShowCount, isShowName);
     }

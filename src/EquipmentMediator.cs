@@ -108,7 +108,7 @@ public class EquipmentMediator : Mediator<EquipmentDialog>
             {
                 var newEquip = newList[i];
                 // The name comes from quality and position. Each forged item counts as one.
-                string equipName = proxy.GetEquipmentName((EquipmentQuality)newEquip.quality, (int)newEquip.position);
+                string equipName = proxy.GetEquipmentName((int)newEquip.quality, (int)newEquip.position);
                 var vo = DropItemVO.CreatDropItemVO(ItemType.ITEM_EQUIPMENT, equipName, 1,
                     DropItemVO.DropStyle.CountBelowIcon, true, false);
                 vos.Add(vo);

@@ -9,8 +9,8 @@ using UnityEngine;
 /// </summary>
 public class EquipmentSortDialog : GUIDialog
 {
-    public UIToggle[] tglSortings;
-    public UILabel[] lblOrders;
+    public UIToggle[] tglSortings = new UIToggle[0];
+    public UILabel[] lblOrders = new UILabel[0];
     public UIButton btnConfirm;
     public UILabel lblBtnConfirm;
 

@@ -227,7 +227,7 @@ public class EventCenterHUD : BuildingSingleHUD, EventKit.IEventListener {
 			}else if(ActivityType.TurnTable == activity.type){
 				App.EventMgr.PostLuaEvent("gotoLuckyTurnTable",null);
 			}else if(ActivityType.EliteBoss == activity.type){
-				GameUtils.SwitchToMapScene (0, 0, false, false, false);
+				GameUtils.SwitchToMapScene ();
 			}
 			// 国战入口
 			else if (activity.type == ActivityType.BorderFortress) {

@@ -9,7 +9,7 @@ using proto_structs;
 /// (OfflineDataHooker.PrepareOfflineLaunch, LoginProxy.FteBeginSavePoint, NONE on a normal start),
 /// runs the tutorial's steps from that save point on, one after another, and then posts
 /// FteBeginConnectServer so GStatusFte connects and creates the user.
-/// Save point order: CHOOSECAMP (camp and comics), FIRSTSIEGE (the scripted siege), SHOWZOMBIEINCITY
+/// Save point order: CHOOSECAMP (camp, when none is chosen yet, and comics), FIRSTSIEGE (the scripted siege), SHOWZOMBIEINCITY
 /// (zombie and its gift box), PUSHFIRSTLEVEL (first PvE), GETGENERALQUEST (quest reward with a
 /// general), FORMATIONGENERAL (lucky draw), BUILDFRAM (block 29), TRAINSOLDIER (infantry camp,
 /// block 11), PUSHSECONDLEVEL (second PvE).
@@ -70,7 +70,10 @@ public class FTEModule : Module
         App.EventMgr.PostHandler += OnPost;
         App.GUIMgr.CreateFTE(false);
 
-        if (save <= FTEStepSavePoint.CHOOSECAMP)
+        // The camp is asked for only when none was chosen for this device and realm yet.
+        int chosenCamp = ChooseCampMediator.GetCurrentSelectedCamp(App.ProxyMgr.ApplicationProxy.mobileId,
+            App.ProxyMgr.LoginProxy.CurrentCreatingRealmId);
+        if (save <= FTEStepSavePoint.CHOOSECAMP && (chosenCamp < 0 || chosenCamp >= 4))
         {
             yield return RunStep(new FTEStepChooseCamp());
             if ((int)App.ProxyMgr.LoginProxy.CurrentCampType >= 0)

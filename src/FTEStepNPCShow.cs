@@ -13,7 +13,7 @@ public class FTEStepNPCShow : FTEStepBase
     private NPCType npcType;
     private string spineName;
 
-    public FTEStepNPCShow(FTEMask.Position position, NPCType npcType, string spineName = "")
+    public FTEStepNPCShow(FTEMask.Position position, NPCType npcType = NPCType.Assistant, string spineName = "")
     {
         this.npcType = npcType;
         this.position = position;

@@ -262,7 +262,7 @@ public class FTEStepLoadCity : FTEStepBase
     System.Action beforeUncover;
     System.Action afterUncovered;
     private bool needCloud = true;
-    public FTEStepLoadCity(bool needCloud, System.Action beforeUncover = null, System.Action afterUncovered = null)
+    public FTEStepLoadCity(bool needCloud = true, System.Action beforeUncover = null, System.Action afterUncovered = null)
     {
         this.needCloud = needCloud;
         this.beforeUncover = beforeUncover;

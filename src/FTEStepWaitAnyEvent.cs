@@ -13,7 +13,7 @@ public class FTEStepWaitAnyEvent : FTEStepBase
     /// <summary>
     /// The ids are copied, so later changes to the caller's sequence do not affect the step.
     /// </summary>
-    public FTEStepWaitAnyEvent(IEnumerable<EventId> eventIds,Action action)
+    public FTEStepWaitAnyEvent(IEnumerable<EventId> eventIds,Action action = null)
     {
         this.actionEventIds = new List<EventId>();
         this.actionEventIds.AddRange(eventIds);

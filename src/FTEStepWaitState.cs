@@ -26,7 +26,7 @@ public class FTEStepWaitState<T> : FTEStepBase
     private EventId responseEventId;
     private Action<object> hdlResponseEvent;
 
-    public FTEStepWaitState(IsFinishState checkFinishHdl, T checkParamDefuatValue, EventId responseEventId = EventId.None, Action<object> hdlResponseEvent = null)
+    public FTEStepWaitState(IsFinishState checkFinishHdl, T checkParamDefuatValue = default(T), EventId responseEventId = EventId.None, Action<object> hdlResponseEvent = null)
     {
         this.checkHdl = checkFinishHdl;
         this.checkParam = checkParamDefuatValue;

@@ -25,7 +25,7 @@ public class FTETriggerGeneralEnhancement : FTETriggerBaseTask
             SingleInstanceComponent<FTEMask>.Get().SetMask(false);
             // Only the closing of GeneralDecomposeView ends the wait; other closed dialogs are
             // ignored.
-            steps.Add(new FTEStepWaitEvent(EventId.DialogClosed, null, (param) => ((DialogViewId)param == DialogViewId.GeneralDecomposeView)));
+            steps.Add(new FTEStepWaitEvent(EventId.DialogClosed, null, (param) => ((GUIDialogId)param == GUIDialogId.FragmentDecompose)));
             steps.Add(new FTEStepAction(delegate
             {
                 SingleInstanceComponent<FTEMask>.Get().SetMask(true);

@@ -106,7 +106,7 @@ public class FortressBattleMediator : Mediator<FortressBattleDialog>
 					// Setting this stops all later polling once the close has started.
 					isClosing = true;
 					View.CloseSelf (GUIMgr.GUIDialogWaitOption.WaitForAnimLockOnly, null);
-				} else if (state == FortressState.STATE_UNKNOW ||  
+				} else if (state == FortressState.UNKNOWN ||  
 					state == FortressState.WAITING) {
 					var curTime = App.ProxyMgr.ApplicationProxy.CurrentServerTime;
 					// Waiting state polls at most once every intervalNoMatch seconds, measured

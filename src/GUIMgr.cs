@@ -293,7 +293,7 @@ public class GUIMgr : MonoBehaviour
     }
 
     
-    public void OpenDialog(GUIDialogId dialogId, object param, IEnumerator beforeOpening = null, IEnumerator afterClosing = null, GUIDialogWaitOption waitOption = GUIDialogWaitOption.Inherited)
+    public void OpenDialog(GUIDialogId dialogId, object param = null, IEnumerator beforeOpening = null, IEnumerator afterClosing = null, GUIDialogWaitOption waitOption = GUIDialogWaitOption.Inherited)
     {
         // While payments are closed, a confirmation message is shown in place of the payment
         // dialog.

@@ -103,7 +103,7 @@ public class GameLevelProxy : Proxy, IEventListener
     {
         // While the unlock tutorial runs, no pop-up is shown and the stored reward stays until
         // cleared or the next challenge.
-        if (!FTETriggerCondition.CheckForGameLevelUnlockFTE())
+        if (!FTETriggerCondition.CheckForGameLevelUnlockFTE(true))
         {
             CheckPopupChallengeMissilon();
         }

@@ -309,7 +309,7 @@ public static class GameUtils
 		}
 	}
 
-	public static void ShowLuckDraw(bool param)
+	public static void ShowLuckDraw(bool param = true)
 	{
 		App.EventMgr.PostLuaEvent("luckyDrawShow",param);
 	}

@@ -795,7 +795,7 @@ public class GeneralProxy : Proxy
 		for (int i = 1; i <= general.level; ++i) {
 			exp += (ulong)(general_level.GetInstance(i).general_exp);
 		}
-		exp += general.curexp;
+		exp += (ulong)general.curexp;
 		exp = (ulong)Mathf.Floor((exp * gdsRebornRate.general_reborn_exp_multiply));
 
 		// growth

@@ -122,7 +122,7 @@ public class GeneralSkillItem : MonoBehaviour
             {
                 // Percentage effects are stored as fractions, so 0.15 is shown as "15.00" with the
                 // {0:F} format.
-                float multiplier = ((info.effectInfoList[i].valueType == GDSKit.general_skill_effect.EffectType.Percentage) ? 100 : 1);
+                float multiplier = ((info.effectInfoList[i].valueType == SkillFinalInfoDef.ValueType.Percentage) ? 100 : 1);
                 paraList[i] = new Tupple<string, string, Color>("skill_value" + (i == 0 ? string.Empty : (i + 1).ToString()),
                     string.Format("{0:F}", info.effectInfoList[i].value * multiplier),
                     skillAvailable ? skillBuffValueColor : Color.gray);

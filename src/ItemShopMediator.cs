@@ -313,7 +313,7 @@ public class ItemShopMediator : Mediator<ItemShopView>
             ItemOperationVO vo = new ItemOperationVO();
             vo.opType = ItemOperationType.Use;
             vo.Item = itemVO;
-            if (itemVO.item.item_type == (int)ItemType.Lucky_Stone)
+            if (itemVO.item.item_type == (int)PlayerItemType.ITEM_TYPE_LUCKY_STONE)
             {
                 // For lucky stones "use" means selling. The tip shows parameter_1 times the chosen
                 // count, so parameter_1 = 50 with 3 stones shows 150.
@@ -332,7 +332,7 @@ public class ItemShopMediator : Mediator<ItemShopView>
         {
             switch (itemVO.item.item_type)
             {
-                case (int)ItemType.Random_Relocation:
+                case (int)PlayerItemType.ITEM_TYPE_RANDOM_RELOCATE:
                     {
                         SocketMgr.SuccessCallback scb = () =>
                         {
@@ -342,7 +342,7 @@ public class ItemShopMediator : Mediator<ItemShopView>
                         ItemUseFunc.DoRandomRelocateCity(scb);
                     }
                     break;
-                case (int)ItemType.Ally_RelocationPermit:
+                case (int)PlayerItemType.ITEM_TYPE_ALLIANCE_MOVECITY:
                     {
                         SocketMgr.SuccessCallback scb = () =>
                         {
@@ -352,29 +352,29 @@ public class ItemShopMediator : Mediator<ItemShopView>
                         ItemUseFunc.DoBeginAllianceMoveCity(scb);
                     }
                     break;
-                case (int)ItemType.Defensive_Weapon:
+                case (int)PlayerItemType.ITEM_TYPE_DEFENSE:
                     ItemUseFunc.DoUseDefenseItem(itemVO.item.item_name);
                     break;
-                case (int)ItemType.Resource_Package:
-                    ItemUseFunc.UseResourceItem(itemVO.item);
+                case (int)PlayerItemType.ITEM_TYPE_RESOURCE_BUNDLE:
+                    ItemUseFunc.UseResourceItem(itemVO.item, 1);
                     break;
-                case (int)ItemType.Leader_Exp:
-                    ItemUseFunc.UseGeneralExpItem(itemVO.item);
+                case (int)PlayerItemType.ITEM_TYPE_GENERAL_EXP:
+                    ItemUseFunc.UseGeneralExpItem(itemVO.item, 1);
                     break;
-                case (int)ItemType.ExpInjet:
-                    ItemUseFunc.UseGeneralGrowthPointItem(itemVO.item);
+                case (int)PlayerItemType.ITEM_TYPE_GENERAL_GROWTH_POINT:
+                    ItemUseFunc.UseGeneralGrowthPointItem(itemVO.item, 1);
                     break;
-                case (int)ItemType.Box:
-                case (int)ItemType.Gift:
-                    ItemUseFunc.UseChestAndGiftItem(itemVO.item);
+                case (int)PlayerItemType.ITEM_TYPE_DRAW_CHEST:
+                case (int)PlayerItemType.ITEM_TYPE_GIFT_ITEM:
+                    ItemUseFunc.UseChestAndGiftItem(itemVO.item, 1);
                     break;
-                case (int)ItemType.Treasure:
+                case (int)PlayerItemType.ITEM_TYPE_TREASURE:
                     ItemUseFunc.UseTreasureItem(itemVO.item.item_name,1);
                     break;
-                case (int)ItemType.Honour:
+                case (int)PlayerItemType.ITEM_TYPE_GLORY:
                     ItemUseFunc.UseGloryItem(itemVO.item, 1);
                     break;
-                case (int)ItemType.Lucky_Stone:
+                case (int)PlayerItemType.ITEM_TYPE_LUCKY_STONE:
                     {
                         // The toast always reports one stone worth parameter_1, matching the count
                         // of 1 passed to UseluckyStone.

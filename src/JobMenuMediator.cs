@@ -189,9 +189,9 @@ public class JobMenuMediator : Mediator<JobMenu>
                 if (job != null)
                 {
                     var args = job.JobData.args;
-                    if (GDSKit.research.HasInstance(args))
+                    if (GDSKit.research.HasInstance(args, 1))
                     {
-                        var research = GDSKit.research.GetInstance(args);
+                        var research = GDSKit.research.GetInstance(args, 1);
                         targetCate = research.research_sort;
                     }
                 }

@@ -198,6 +198,19 @@ public class JobVO
         get { return _jobData.id; }
     }
 
+    /// <summary>
+    /// For building jobs: 1 while the slot's building is first built (level 0 or not there yet),
+    /// 2 while it is upgraded.
+    /// </summary>
+    public int id
+    {
+        get
+        {
+            proto_structs.Building building = App.ProxyMgr.CityProxy.GetBuilding(GetSlotId());
+            return building == null || building.level == 0 ? 1 : 2;
+        }
+    }
+
     public uint GetSlotId()
     {
         Utils.Assert(IsBuildingJob);

@@ -252,7 +252,7 @@ public class MapSuperPVESpaceInfoMediator : Mediator<MapSuperPVESpaceInfoView>
 
 		if(bHasDayCount && bHasCurLvCount)
 		{
-			App.ProxyMgr.MarchProxy.RequestSweep(sweepCoord, targetCoord);
+			App.ProxyMgr.MarchProxy.RequestSweep(sweepCoord, targetCoord, string.Empty, true);
 		}
 		else if (!bHasDayCount && bHasCurLvCount)
 		{

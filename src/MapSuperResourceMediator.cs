@@ -15,7 +15,7 @@ public class MapSuperResourceMediator : Mediator<MapSuperResourceView>
     /// </summary>
     int _distance = -1;
 
-    MapSuperResource mapData;
+    proto_structs.MapSuperResource mapData;
 
     CityInfoMenu.CityInfoMenuItemInfo spyMenu;
 
@@ -50,7 +50,7 @@ public class MapSuperResourceMediator : Mediator<MapSuperResourceView>
 		object[] p = (object[])param;
 		c = (Coord)p[1];
 
-        mapData = (MapSuperResource)p[2];
+        mapData = (proto_structs.MapSuperResource)p[2];
 
         // Re-enabled in BeforeRemove.
         App.EventMgr.Post(EventId.EnableClickCloseAction, false);
@@ -250,7 +250,7 @@ public class MapSuperResourceMediator : Mediator<MapSuperResourceView>
 			return;
 		
 		View.SetMarchTime(App.ProxyMgr.MarchTeamProxy.GetMarchTime(_distance, _playerTeam, MarchType.MINING_MARCH,
-		                                                           MarchSubType.RES_GATHER_MARCH, c.IsMyCamp()));
+		                                                           MarchSubType.RES_GATHER_MARCH, Utils.IsMyCamp(c)));
 	}
 
 	/// <summary>

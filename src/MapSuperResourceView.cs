@@ -33,7 +33,7 @@ public class MapSuperResourceView : GUIView, ICityInfoView
     public float warnTipsGap;
     private List<UILabel> warnTipsList = new List<UILabel>();
 
-	MapSuperResource mapData;
+	proto_structs.MapSuperResource mapData;
 	MapTileVO tileVo;
 	GDSKit.super_resource_tile resourceConf;
 
@@ -79,7 +79,7 @@ public class MapSuperResourceView : GUIView, ICityInfoView
     /// <summary>
     /// A null mapData is stored before returning, so later refreshes and heartbeats become no-ops.
     /// </summary>
-    public void SetData(MapSuperResource mapData)
+    public void SetData(proto_structs.MapSuperResource mapData)
     {
         this.mapData = mapData;
         if (this.mapData == null)
@@ -201,7 +201,7 @@ public class MapSuperResourceView : GUIView, ICityInfoView
 
                     // Clamped so a refresh time already past shows zero rather than a negative
                     // countdown.
-                    int recoverTime = (int)mapData.refreshAt - App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+                    int recoverTime = (int)mapData.refreshAt - (int)App.ProxyMgr.ApplicationProxy.CurrentServerTime;
                     if (recoverTime <= 0)
                         recoverTime = 0;
                     resourceSpeed.SetResourceRecoverTime(recoverTime);
@@ -271,7 +271,7 @@ public class MapSuperResourceView : GUIView, ICityInfoView
                 }
                 else
                 {
-                    int recoverTime = (int)mapData.refreshAt - App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+                    int recoverTime = (int)mapData.refreshAt - (int)App.ProxyMgr.ApplicationProxy.CurrentServerTime;
                     if (recoverTime <= 0)
                         recoverTime = 0;
                     resourceSpeed.SetResourceRecoverTime(recoverTime);
@@ -469,7 +469,7 @@ public class MapSuperResourceView : GUIView, ICityInfoView
         // The countdown is updated only while the tile is depleted and a refresh time is set.
         if(num <= 0 && mapData.refreshAt > 0)
         {
-            int recoverTime = (int)mapData.refreshAt - App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+            int recoverTime = (int)mapData.refreshAt - (int)App.ProxyMgr.ApplicationProxy.CurrentServerTime;
             if (recoverTime <= 0)
                 recoverTime = 0;
             resourceSpeed.SetResourceRecoverTime(recoverTime);

@@ -20,7 +20,7 @@ public class MapTileSuperResourceShell: MapTileShellBase
 	GameObject buildingTree;
 	GameObject mCollectEffect;
 
-	MapSuperResource mapData;
+	proto_structs.MapSuperResource mapData;
 
 	MapTileVO tileVo;
 
@@ -29,7 +29,7 @@ public class MapTileSuperResourceShell: MapTileShellBase
 		get { return MapViewTileType.SuperResource; }
 	}
 
-	public void SetData(Coord c, MapSuperResource mapData)
+	public void SetData(Coord c, proto_structs.MapSuperResource mapData)
 	{
 		coord = c;
 		var tileVo = App.ProxyMgr.MapProxy.GetTile(coord);

@@ -21,6 +21,14 @@ public class MapTileVO
         get { return (proto_structs.CampType)camp; }
     }
 
+    /// <summary>
+    /// The tile type as its number (MapTileType).
+    /// </summary>
+    public int GetTileType()
+    {
+        return (int)type;
+    }
+
     public bool IsNeutral()
     {
         return camp == (int)proto_structs.CampType.CAMP_TYPE_NEUTRAL;
@@ -29,6 +37,11 @@ public class MapTileVO
     public bool IsSameCamp(int otherCamp)
     {
         return camp == otherCamp;
+    }
+
+    public bool IsSameCamp(proto_structs.CampType otherCamp)
+    {
+        return camp == (int)otherCamp;
     }
 
     public bool IsSameCamp(MapTileVO other)

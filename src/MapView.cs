@@ -100,9 +100,6 @@ public class MapView : MonoBehaviour
     void Awake()
     {
         Current = this;
-        Lod0.MapCamera = MapCamera;
-        Lod0.Layout = Layout;
-        MapCamera.transform.rotation = Quaternion.Euler(60f, 0f, 0f);
     }
 
     /// <summary>
@@ -115,6 +112,9 @@ public class MapView : MonoBehaviour
 
     IEnumerator Start()
     {
+        Lod0.MapCamera = MapCamera;
+        Lod0.Layout = Layout;
+        MapCamera.transform.rotation = Quaternion.Euler(60f, 0f, 0f);
         yield return StartCoroutine(Lod0.Init());
         Coord target = App.ProxyMgr.CityProxy.city != null ? VOExtension.Coord(App.ProxyMgr.CityProxy.city) : at;
         if (enterArg != null && enterArg.action != SceneMap.EnterArg.Action.FocusOnMarch)

@@ -391,7 +391,7 @@ public class MarchTeamProxy : Proxy
 		 /// <returns>The power by march team.</returns>
 		 /// <param name="mt">March team.</param>
 		 /// <param name="isMonster">If set to <c>true</c> is monster.</param>
-		public ulong GetPowerByMarchTeam (MarchTeam mt, bool isMonster)
+		public ulong GetPowerByMarchTeam (MarchTeam mt, bool isMonster = true)
 		{
 				ulong totalPower = 0;
 				// Sums squad power over all generals. An empty team gives 0.

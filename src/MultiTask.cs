@@ -14,6 +14,14 @@ public class MultiTask : Task
         _subTasks.Add(task);
     }
 
+    /// <summary>
+    /// The sub task starts after delay seconds.
+    /// </summary>
+    public void AddSubTask(IEnumerator task, float delay)
+    {
+        _subTasks.Add(new DelayTask(task, delay).Exec());
+    }
+
     public void AddSubTask(Task task)
     {
         _subTasks.Add(task.Exec());

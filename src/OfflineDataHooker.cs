@@ -751,7 +751,7 @@ public class OfflineDataHooker
         b.type = BattleType.BATTLE_TYPE_CHALLENGE_MISSION;
         b.status = BattleStatus.BATTLE_STATUS_CLOSED;
 
-        TroopInfo from = new TroopInfo();
+        proto_structs.TroopInfo from = new proto_structs.TroopInfo();
         from.player_id = "僵尸";
         {
             UnitGroupInfo g = new UnitGroupInfo();
@@ -871,7 +871,7 @@ public class OfflineDataHooker
 
         b.attacker = from;
 
-        TroopInfo to = new TroopInfo();
+        proto_structs.TroopInfo to = new proto_structs.TroopInfo();
         // This id matches the player seeded in FakePlayer, so the defender side is the player.
         to.player_id = "0100000";
         {
@@ -1066,7 +1066,7 @@ public class OfflineDataHooker
         b.type = BattleType.BATTLE_TYPE_CHALLENGE_MISSION;
         b.status = BattleStatus.BATTLE_STATUS_CLOSED;
 
-        TroopInfo from = new TroopInfo();
+        proto_structs.TroopInfo from = new proto_structs.TroopInfo();
         from.player_id = "僵尸";
         {
             UnitGroupInfo g = new UnitGroupInfo();
@@ -1116,7 +1116,7 @@ public class OfflineDataHooker
         }
         b.attacker = from;
 
-        TroopInfo to = new TroopInfo();
+        proto_structs.TroopInfo to = new proto_structs.TroopInfo();
         to.player_id = "0100000";
         {
             // These defender groups mirror the tutorial generals: 46 infantry under the initial

@@ -86,7 +86,7 @@ public class PVESquadInfoMediator : Mediator<PVESquadInfoDialog> {
 				break;
 			case SquadInfoType.BossPve:
 				mt1 = ps[1] as proto_structs.MarchTeam;
-				co = ps[2] as Coord;
+				co = (Coord)ps[2];
 			bossPveId = (int)ps[3];
 				mPvePointTeam = ps[4] as proto_structs.MarchTeam;
 				break;

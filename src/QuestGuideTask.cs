@@ -195,7 +195,7 @@ public class QuestGuideTask : Task , EventKit.IEventListener
 		case Quest.QuestType.Research:
 			// The research view opens at the sort of the level 1 entry of the target.
 			GDSKit.research research = GDSKit.research.GetInstance(mQ.questGDS.quest_target, 1);
-			App.GUIMgr.MainChrome.OpenEventMenu(new object[2]{GUIViewId.ResearchView, (int)research.research_sort});
+			App.GUIMgr.MainChrome.OpenEventMenu(new object[2]{GUIViewId.ResearchView, int.Parse(research.research_sort)});
 			break;
 		case Quest.QuestType.Other:
 			if(mQ.questGDS.quest_type == "move_city")

@@ -102,7 +102,7 @@ public class RaidRecordProxy : Proxy
             int key = PosToKey(rec.x, rec.y);
             // A later record for the same tile replaces the earlier one.
             _raidRecList[key] = rec;
-            if (rec.type == PveType.PVE)
+            if (rec.type == PveType.COMMON_PVE)
             {
                 if (rec.level > m_currPveRaidProcess)
                 {

@@ -371,7 +371,7 @@ public class MapBossPVESpaceInfoMediator : Mediator<MapBossPVESpaceInfoView>
             App.GUIMgr.MainChrome.CloseCityInfoView();
             Bookmark mark = BookmarkProxy.GenerateBookMark(co);
             App.GUIMgr.OpenDialog(GUIDialogId.BookmarkEdit, new object[] { BookmarkProxy.BookMarkEditMode.Create, mark },
-                mode: GUIMgr.GUIDialogWaitOption.WaitForAnimLockOnly);
+                waitOption: GUIMgr.GUIDialogWaitOption.WaitForAnimLockOnly);
         };
         View.Init();
     }
@@ -544,7 +544,7 @@ public class MapBossPVESpaceInfoMediator : Mediator<MapBossPVESpaceInfoView>
         info.shareDesc = string.Empty;
         App.GUIMgr.OpenDialog(GUIDialogId.ChatShareDialog,
             new Tupple<ChatMsgType, ChatShareInfo>(ChatMsgType.SHARE_COORD, info),
-        mode: GUIMgr.GUIDialogWaitOption.Inherited);
+        waitOption: GUIMgr.GUIDialogWaitOption.Inherited);
     }
 
     void OnWatchBattleClicked()
@@ -562,7 +562,7 @@ public class MapBossPVESpaceInfoMediator : Mediator<MapBossPVESpaceInfoView>
         var param = new object[] { SquadInfoType.BossPve, _playerTeam, co, bossId,_pveBossTeam };
         // ReturnToMenu() is deferred the same way. It restores the NGUI listener and the chrome
         // that OnAttackClicked disabled, once the squad dialog calls back.
-        App.GUIMgr.OpenDialog(GUIDialogId.PVESquadInfo, param, callback: ReturnToMenu(), mode: GUIMgr.GUIDialogWaitOption.Inherited);
+        App.GUIMgr.OpenDialog(GUIDialogId.PVESquadInfo, param, afterClosing: ReturnToMenu(), waitOption: GUIMgr.GUIDialogWaitOption.Inherited);
     }
 }
 public class MapBossPVESpaceInfoView : GUIView, ICityInfoView

@@ -376,7 +376,7 @@ public class RequirementProxy : Proxy
         foreach (CityProxy.ResType resType in Enum.GetValues(typeof (CityProxy.ResType)))
         {
             // ANY is skipped.
-            if (CityProxy.ResType.ANY == resType)
+            if (CityProxy.ResType.NONE == resType)
             {
                 continue;
             }

@@ -15,7 +15,7 @@ public class RequirementViewItem : MonoBehaviour
     public UILabel lblJump;
     public TooltipBtn tooltip;
 
-    public void SetData(RequirementProxy.CheckResult.DependencyStatus ds, bool showJump, EventDelegate.Callback onJump)
+    public void SetData(RequirementProxy.CheckResult.DependencyStatus ds, bool showJump = false, EventDelegate.Callback onJump = null)
     {
         var extendStr = string.Empty;
         var targetStr = ds.dependency.name;

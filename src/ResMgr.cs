@@ -173,7 +173,7 @@ public class ResMgr : MonoBehaviour
     /// callback runs.
     /// </summary>
     public void LoadAsync<T>(object user, string name, 
-        OnAssetLoadedSuccess<T> successHandler, OnAssetLoadedFailed failedHandler) where T : Object
+        OnAssetLoadedSuccess<T> successHandler, OnAssetLoadedFailed failedHandler = null) where T : Object
     {
         if (!CheckInit())
         {
@@ -224,7 +224,7 @@ public class ResMgr : MonoBehaviour
     /// failedHandler.
     /// </summary>
     public void Load<T>(string name, OnAssetLoadedSuccess<T> successHandler, 
-                        OnAssetLoadedFailed failedHandler) where T : Object
+                        OnAssetLoadedFailed failedHandler = null) where T : Object
     {
         if (!CheckInit())
         {

@@ -50,8 +50,13 @@ public class SkillFinalInfoDef
         BEFORE_BATTLE = 1,
     }
 
+    /// <summary>
+    /// How the effect's value reads; 0 is a fraction shown as a percentage (GeneralSkillItem,
+    /// EquipmentDetailAttrItem).
+    /// </summary>
     public enum ValueType
     {
         FILTER_ADD = 1,
+        Percentage = 0,
     }
 }

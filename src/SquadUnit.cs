@@ -152,7 +152,7 @@ public class SquadUnit : Draggable {
         spritePosition.color = isEnemy ? enemyColor : normalColor;
 	}
 
-    public void PutGeneralInSquadUnit(proto_structs.General ge, bool isDefense, bool isHuman)
+    public void PutGeneralInSquadUnit(proto_structs.General ge, bool isDefense, bool isHuman = true)
     {
 		// A general with no troop type or zero quantity gets a head-only slot.
 		if(string.IsNullOrEmpty(ge.unitType) || ge.unitQty == 0)

@@ -38,7 +38,7 @@ public class SuperResourcePlayerInfo : MonoBehaviour
 
         switch (spyType)
         {
-            case MarchProxy.SpyType.Attack:
+            case MarchProxy.SpyType.Attacker:
                 sLanguageID = "warning.detail.attacker";//"战报.进攻方";
                 break;
             case MarchProxy.SpyType.Defender:

@@ -63,7 +63,7 @@ public class SuperResourceProxy : Proxy
             sc, fc);
     }
 
-    public bool AlreadyHaveMarchTeamMine(MapSuperResource mapData)
+    public bool AlreadyHaveMarchTeamMine(proto_structs.MapSuperResource mapData)
     {
         if (mapData == null) { return false; }
         bool result = false;
@@ -81,7 +81,7 @@ public class SuperResourceProxy : Proxy
     /// Returns the first matching member's team id. It is empty when mapData is null or the player
     /// has no team here.
     /// </summary>
-    public string GetMineMarchTeamId(MapSuperResource mapData)
+    public string GetMineMarchTeamId(proto_structs.MapSuperResource mapData)
     {
         if (mapData == null) { return string.Empty; }
         for(int i = 0;i < mapData.members.Count; i++) {
@@ -98,7 +98,7 @@ public class SuperResourceProxy : Proxy
     /// for the first failed check, in this order: alliance, player level, squad limit, remaining
     /// amount. mapData must not be null.
     /// </summary>
-    public string AbleToGather(MapSuperResource mapData)
+    public string AbleToGather(proto_structs.MapSuperResource mapData)
     {
         string result = string.Empty;
         super_resource_tile tileConf = super_resource_tile.GetInstance((int)mapData.resourceLevel, (int)mapData.resourceType);
@@ -129,7 +129,7 @@ public class SuperResourceProxy : Proxy
     /// 300 and 200 leaves 500 for an outsider; a member with canCollect 300 and startTaken 50 gets
     /// 350.
     /// </summary>
-    public int GetResourceRemaindNum(MapSuperResource mapData)
+    public int GetResourceRemaindNum(proto_structs.MapSuperResource mapData)
     {
         if(mapData.members.Count <= 0) {
             return (int)mapData.resourceRemain;
@@ -188,7 +188,7 @@ public class SuperResourceProxy : Proxy
     /// <summary>
     /// Returns 0 when mapData is null or the local player has no team on the tile.
     /// </summary>
-    public int CountPlayerGatherNum(MapSuperResource mapData, super_resource_tile conf)
+    public int CountPlayerGatherNum(proto_structs.MapSuperResource mapData, super_resource_tile conf)
     {
         if(mapData == null) { return 0; }
         SuperResourceTileOwner player = null;
@@ -207,7 +207,7 @@ public class SuperResourceProxy : Proxy
     /// <summary>
     /// mapData must not be null and the local player must be a member, since neither is checked.
     /// </summary>
-    public int GetPlayerCanCollect(MapSuperResource mapData)
+    public int GetPlayerCanCollect(proto_structs.MapSuperResource mapData)
     {
         SuperResourceTileOwner player = null;
         for(int i = 0;i < mapData.members.Count; i++) {

@@ -24,6 +24,23 @@ public class TaskMgr : MonoBehaviour
     }
 
     /// <summary>
+    /// onCompleted runs when the task has ended.
+    /// </summary>
+    public Coroutine Exec(IEnumerator task, Action onCompleted)
+    {
+        return StartCoroutine(RunThen(task, onCompleted));
+    }
+
+    private IEnumerator RunThen(IEnumerator task, Action onCompleted)
+    {
+        yield return task;
+        if (onCompleted != null)
+        {
+            onCompleted();
+        }
+    }
+
+    /// <summary>
     /// May be called from any thread.
     /// </summary>
     public void AddMainThreadTasks(Action task)

@@ -80,7 +80,7 @@ public class TournamentMemberRankDialog : GUIDialog {
         }else {
             info.allianceName = string.Empty;
         }
-        selfRank.SetData(info, isSelf:true);
+        selfRank.SetData(info, isSpecial:true);
         trLoading.gameObject.SetActive(false);
     }
     

@@ -83,7 +83,7 @@ public class TournamentPlayerRankDialog : GUIDialog {
         }else {
             info.allianceName = string.Empty;
         }
-        selfRank.SetData(info, isSelf:true);
+        selfRank.SetData(info, isSpecial:true);
         trLoading.gameObject.SetActive(false);
     }
     

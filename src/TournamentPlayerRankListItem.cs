@@ -23,7 +23,7 @@ public class TournamentPlayerRankListItem : MonoBehaviour
 	AllianceBanner banner;
 	TournamentPlayerRankInfo vo;
 
-	public void SetData(TournamentPlayerRankInfo vo, bool isSpecial)
+	public void SetData(TournamentPlayerRankInfo vo, bool isSpecial = false)
 	{
 		this.vo = vo;
 		var isRanked = vo.score > 0;

@@ -82,7 +82,7 @@ public class TreasureListItem : MonoBehaviour
 			Utils.SetActive(progressGo, true);
 			Utils.SetActive(disAppearGroup, false);
 			long endTime = takenAt + (long)treasureConf.digging_time;
-			long now = App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+			long now = (long)App.ProxyMgr.ApplicationProxy.CurrentServerTime;
 			// If the server time is earlier than takenAt, the elapsed time is clamped to 0.
 			long passTime = now - takenAt;
 			if (passTime < 0)
@@ -106,7 +106,7 @@ public class TreasureListItem : MonoBehaviour
 			Utils.SetActive(progressGo, false);
 			Utils.SetActive(disAppearGroup, true);
 			long endTime = creatAt + duration;
-			long now = App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+			long now = (long)App.ProxyMgr.ApplicationProxy.CurrentServerTime;
 			// Seconds until createdAt + disappear_time, floored at 0. Example: created 1000,
 			// duration 3600, now 2000 gives 2600.
 			long diff = endTime - now;

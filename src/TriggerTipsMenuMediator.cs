@@ -761,7 +761,7 @@ public class TriggerTipsMenuMediator : Mediator<TriggerTipsMenu>
                 break;
             case TriggerTipsUnfoldView.UnfoldViewType.MassMarch:
                 // Defense is preferred whenever any mass defense exists.
-                MassMarchType massType = App.ProxyMgr.MarchProxy.MassDefenseCount > 0 ? MassMarchType.DEFENSE : MassMarchType.ATTACK;
+                MassMarchType massType = App.ProxyMgr.MarchProxy.MassDefenseCount > 0 ? MassMarchType.MASS_MARCH_TYPE_DEFENSE : MassMarchType.MASS_MARCH_TYPE_ATTACK;
                 App.GUIMgr.OpenDialog(GUIDialogId.MassList, massType);
                 break;
             case TriggerTipsUnfoldView.UnfoldViewType.CityDefense:

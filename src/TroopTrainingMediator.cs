@@ -37,8 +37,14 @@ public class TroopTrainingMediator : Mediator<TroopTrainingView>
         View.InitTextField();
 
         string buildingName = building != null && !string.IsNullOrEmpty(building.name) ? building.name : BuildingType.InfantryCamp.ToString().ToLower();
-        TroopProxy.TroopType type = TroopProxy.TroopNameToType(TroopProxy.GetTroopType(buildingName));
-        View.OnCategorySelected(type);
+        string troopName = TroopProxy.GetTroopType(buildingName);
+        // Only troops with a category button (a building_relatetroop row and troop stats) can be
+        // selected.
+        if (building_relatetroop.Find(r => r.troop_name == troopName).Count > 0
+            && troop_stats.Find(t => t.troop_name == troopName).Count > 0)
+        {
+            View.OnCategorySelected(TroopProxy.TroopNameToType(troopName));
+        }
 
         bool stats = tab == "stats";
         View.tglTrain.value = !stats;

@@ -131,14 +131,14 @@ public static class Utils
     /// Puts child under parent at the parent's origin, unrotated and unscaled; the layer and the
     /// sorting order follow the parent unless told otherwise.
     /// </summary>
-    public static void AddChildAndReset(this GameObject parent, GameObject child, bool changeLayer = true, bool matchSortingOrder = true)
+    public static void AddChildAndReset(this GameObject parent, GameObject child, bool isUI = true, bool isUIPanelChild = true)
     {
         Transform t = child.transform;
         t.SetParent(parent.transform, false);
         t.localPosition = Vector3.zero;
         t.localRotation = Quaternion.identity;
         t.localScale = Vector3.one;
-        ApplyParentLook(parent, child, changeLayer, matchSortingOrder);
+        ApplyParentLook(parent, child, isUI, isUIPanelChild);
     }
 
     /// <summary>
@@ -166,7 +166,7 @@ public static class Utils
     /// position and hands it to onLoaded; onLoaded gets null when the prefab cannot be loaded.
     /// </summary>
     public static void AddPrefab(object user, string prefabName, GameObject parent, Vector3 localPosition,
-                                 Action<GameObject> onLoaded, bool matchSortingOrder = false)
+                                 Action<GameObject> onLoaded, bool isLocal = false)
     {
         App.ResMgr.LoadAsync<GameObject>(user, prefabName, (GameObject prefab) =>
         {
@@ -177,7 +177,7 @@ public static class Utils
             }
             GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
             go.name = prefab.name;
-            AddChildAndReset(parent, go, true, matchSortingOrder);
+            AddChildAndReset(parent, go, true, isLocal);
             go.transform.localPosition = localPosition;
             if (onLoaded != null)
             {
@@ -667,7 +667,7 @@ public static class Utils
     /// <summary>
     /// Whether the map tile at c belongs to the player's camp.
     /// </summary>
-    public static bool IsMyCamp(proto_structs.Coord c)
+    public static bool IsMyCamp(Coord c)
     {
         MapTileVO tile = App.ProxyMgr.MapProxy.GetTile(c);
         return tile != null && tile.IsSameCamp(App.ProxyMgr.PlayerProxy.player.campType);

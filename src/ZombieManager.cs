@@ -301,7 +301,7 @@ public class ZombieManager : MonoBehaviour
 
         var rq = RequestVO.Create<RqGatherIdleReward>();
         rq.rewardType = IdleRewardType.R_CLICK;
-        App.SocketMgr.SendProto<RqGatherIdleReward>(common.RequestId.H_POST_GATHER_PLAYER_IDLE_REWARD, rq.rqData.seqNum, rq);
+        App.SocketMgr.SendProto(common.RequestId.H_POST_GATHER_PLAYER_IDLE_REWARD, rq.rqData.seqNum, rq);
     }
 
     #endregion

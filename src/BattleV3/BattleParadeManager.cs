@@ -60,8 +60,8 @@ namespace BattleV3
         {
             proto_structs.Battle battleData = new proto_structs.Battle();
 
-            battleData.defender = new TroopInfo();
-            battleData.attacker = new TroopInfo();
+            battleData.defender = new proto_structs.TroopInfo();
+            battleData.attacker = new proto_structs.TroopInfo();
             foreach (General g in mt.generalList)
             {
                 // Generals without troops get no squad, and so no trigger collider.

@@ -348,8 +348,8 @@ namespace BattleV3
             BattleInput input = BattleInput.CreateFTE();
 
             BattleData = new Battle();
-            BattleData.attacker = new TroopInfo();
-            BattleData.defender = new TroopInfo();
+            BattleData.attacker = new proto_structs.TroopInfo();
+            BattleData.defender = new proto_structs.TroopInfo();
             BattleData.defender.player_id = App.ProxyMgr.PlayerProxy.playerId;
 
             player.SetFTEInput(input);

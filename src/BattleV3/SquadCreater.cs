@@ -1,7 +1,7 @@
 namespace BattleV3
 {
     /// <summary>
-    /// Makes the display of a fighter by its type (BattleViewNew attaches one to every fighter).
+    /// Makes the squad that shows a fighter of the given type.
     /// </summary>
     public static class SquadCreater
     {
@@ -11,14 +11,10 @@ namespace BattleV3
             {
                 case FighterType.Troop:
                     return new SquadTroop();
-                case FighterType.Wall:
-                case FighterType.Stronghold:
-                    // The stronghold stands where the wall stands and is shown as the wall.
-                    return new SquadWall();
                 case FighterType.Tower:
                     return new SquadTower();
                 default:
-                    throw new System.NotSupportedException(type.ToString());
+                    return new SquadWall();
             }
         }
     }

@@ -1,29 +1,76 @@
 namespace BattleV3
 {
     /// <summary>
-    /// A figure's behaviour, run by UnitAttackAble once per battle tick before its skills.
+    /// Drives one figure of a squad each frame: a troop figure walks to its place in the squad's
+    /// formation; a figure of a squad that is attacking uses its skill on a figure of the target
+    /// squad whenever the skill is ready.
     /// </summary>
-    public abstract class UnitAIBase
+    public class UnitAIBase
     {
         protected UnitAttackAble mUnit;
+        protected bool mIsDead;
 
-        protected UnitAIBase(UnitAttackAble unit)
+        public UnitAIBase(UnitAttackAble unit)
         {
             mUnit = unit;
         }
 
-        public abstract void Update(float dt);
+        public virtual void Update(float dt)
+        {
+            if (mIsDead || mUnit == null || mUnit.IsDead)
+            {
+                return;
+            }
+            var troop = mUnit as UnitTroop;
+            if (troop != null)
+            {
+                troop.FollowFormation(dt);
+            }
+            var squad = mUnit.Squad as SquadAttackAble;
+            SquadBase target = squad != null ? squad.AttackTarget : null;
+            if (target == null || !mUnit.CanUseSkill)
+            {
+                return;
+            }
+            UnitBase targetUnit = PickTarget(target);
+            if (targetUnit != null)
+            {
+                mUnit.AttackTarget(targetUnit, SpaceInfo.Invalid);
+            }
+        }
 
-        /// <summary>
-        /// The unit died: it decides nothing more.
-        /// </summary>
         public virtual void Die()
         {
+            mIsDead = true;
         }
 
         public virtual void Destroy()
         {
             mUnit = null;
+        }
+
+        /// <summary>
+        /// The living figure of the target squad nearest to this one.
+        /// </summary>
+        UnitBase PickTarget(SquadBase target)
+        {
+            UnitBase best = null;
+            float bestDist = float.MaxValue;
+            for (int i = 0; i < target.UnitCount; i++)
+            {
+                UnitBase u = target.GetUnitByIndex(i);
+                if (u == null || u.IsDead)
+                {
+                    continue;
+                }
+                float d = SpaceInfo.Distance(mUnit.Position, u.Position);
+                if (d < bestDist)
+                {
+                    bestDist = d;
+                    best = u;
+                }
+            }
+            return best;
         }
     }
 }

@@ -1,230 +1,91 @@
-using UnityEngine;
-
 namespace BattleV3
 {
     /// <summary>
-    /// One figure of a troop squad. It keeps its place in the formation while the squad walks or
-    /// retreats to the instruction's destination, steps apart from figures of its squad that come
-    /// too close, and while the squad casts it walks up to the nearest figure of the target squad
-    /// and uses its skill on it.
+    /// One figure of a troop squad, shown by an ActorTroop; it keeps to its place in the squad's
+    /// formation and fights with the skills of its troop type.
     /// </summary>
     public class UnitTroop : UnitAttackAble
     {
-        private class TroopAI : UnitAIBase
-        {
-            public TroopAI(UnitTroop unit) : base(unit)
-            {
-            }
+        private int mIndex;
+        private SpaceInfo.Offset mSlotOffset;
+        private float mRealSpeedPercent;
 
-            public override void Update(float dt)
-            {
-                UnitTroop unit = mUnit as UnitTroop;
-                if (unit != null)
-                {
-                    unit.Think(dt);
-                }
-            }
+        public SquadTroop TroopSquad
+        {
+            get { return mSquad as SquadTroop; }
         }
 
         /// <summary>
-        /// Within this distance a figure counts as arrived.
+        /// How fast the figure moved in the last frame, as a share of its move speed.
         /// </summary>
-        private const float ArriveDistance = 1f;
-
-        private ActorTroop mTroopActor;
-        private SpaceInfo.Offset mSlotOffset;
-        private UnitBase mTargetUnit;
-
-        public SquadTroop TroopSquad { get { return mSquad as SquadTroop; } }
-
-        /// <summary>
-        /// The last step's length as a share of the full move speed (0 when standing).
-        /// </summary>
-        public float RealSpeedPercent { get; private set; }
-
-        public void Init(SquadTroop squad, UnitConfigData unitData, UnitAttributesData attrData, SpaceInfo pos, int id, int index, float hue)
+        public float RealSpeedPercent
         {
+            get { return mRealSpeedPercent; }
+        }
+
+        public void Init(SquadBase squad, UnitConfigData unitData, UnitAttributesData attrData, SpaceInfo pos, int id, int index, float hue)
+        {
+            mIndex = index;
             mSlotOffset = SpaceInfo.Offset.Segement(squad.Position, pos);
-            mTroopActor = SquadImpManager.Instance.ActorMgr.CreateTroopActor(unitData.troopType, unitData.isHuman);
-            Init(squad, mTroopActor, new TroopAI(this), unitData, attrData, pos, id);
-            mTroopActor.SetTroopUnit(this, hue);
-            mTroopActor.SynchPos(pos);
+            ActorTroop actor = SquadImpManager.Instance.ActorMgr.CreateTroopActor(unitData.troopType, unitData.isHuman);
+            Init(squad, actor, new UnitAIBase(this), unitData, attrData, pos, id);
+            actor.SetTroopUnit(this, hue);
+            actor.SynchPos(pos);
         }
 
         protected override void RegistSkill()
         {
-            for (int i = 0; i < mConfigData.skillDataList.Count; i++)
+            mSkillAgent.Init(this);
+            foreach (SkillConfigData skill in mConfigData.skillDataList)
             {
-                mSkillAgent.RegistSkill(this, mConfigData.skillDataList[i]);
+                mSkillAgent.AddSkill(skill);
             }
-        }
-
-        protected override void OnEnterState(UnitState state)
-        {
-            base.OnEnterState(state);
-            if (state == UnitState.Moving)
-            {
-                PlayAnimation(AnimationType.running, 1f);
-            }
-        }
-
-        protected override void OnExitState(UnitState state)
-        {
-            base.OnExitState(state);
-            if (state == UnitState.Moving)
-            {
-                RealSpeedPercent = 0f;
-                mTroopActor.OnStopMove();
-            }
-        }
-
-        private void Think(float dt)
-        {
-            SquadTroop squad = TroopSquad;
-            if (IsDead || squad == null)
-            {
-                return;
-            }
-
-            switch (squad.CurState)
-            {
-                case FighterState.Moving:
-                    if (!squad.FixMovePos.IsInvalid)
-                    {
-                        WalkTo(SlotAt(squad.FixMovePos), dt);
-                    }
-                    else if (squad.MoveTarget is SquadTroop)
-                    {
-                        WalkTo(SlotAt((squad.MoveTarget as SquadTroop).UnitsCenterPos), dt);
-                    }
-                    break;
-                case FighterState.Retreating:
-                    if (!squad.RetreatingPos.IsInvalid)
-                    {
-                        WalkTo(SlotAt(squad.RetreatingPos), dt);
-                    }
-                    break;
-                case FighterState.CastSkill:
-                    Fight(squad, dt);
-                    break;
-                case FighterState.WinCheer:
-                case FighterState.WarStartCheer:
-                    if (CurState != UnitState.Casting)
-                    {
-                        SetState(UnitState.Cheering);
-                    }
-                    break;
-                case FighterState.Idle:
-                    if (CurState != UnitState.Casting)
-                    {
-                        SetState(UnitState.Idle);
-                    }
-                    break;
-            }
-        }
-
-        private void Fight(SquadTroop squad, float dt)
-        {
-            if (mTargetUnit == null || mTargetUnit.IsDead)
-            {
-                mTargetUnit = squad.FindTargetUnit(mPosition);
-            }
-            if (mTargetUnit == null)
-            {
-                if (CurState == UnitState.Moving)
-                {
-                    SetState(UnitState.Idle);
-                }
-                return;
-            }
-
-            float dis = SpaceInfo.Distance(mPosition, mTargetUnit.Position);
-            if (dis > Attr.atk_radius)
-            {
-                // Stops on the edge of its range, so a melee figure ends next to its target.
-                SpaceInfo.Offset toTarget = SpaceInfo.Offset.Segement(mPosition, mTargetUnit.Position);
-                toTarget.Normalize();
-                SpaceInfo edge = mTargetUnit.Position;
-                edge.x -= toTarget.x * Attr.atk_radius * 0.9f;
-                edge.y -= toTarget.y * Attr.atk_radius * 0.9f;
-                WalkTo(edge, dt);
-            }
-            else if (CanUseSkill)
-            {
-                AttackTarget(mTargetUnit, SpaceInfo.Invalid);
-            }
-            else if (CurState == UnitState.Moving)
-            {
-                SetState(UnitState.Idle);
-            }
-        }
-
-        private SpaceInfo SlotAt(SpaceInfo center)
-        {
-            SpaceInfo slot = center;
-            slot.AddOffset(mSlotOffset);
-            return slot;
-        }
-
-        private void WalkTo(SpaceInfo goal, float dt)
-        {
-            SpaceInfo.Offset toGoal = SpaceInfo.Offset.Segement(mPosition, goal);
-            float dist = toGoal.Magnitude();
-            float maxStep = Attr.moveSpeed * dt;
-            if (dist <= ArriveDistance || maxStep <= 0f)
-            {
-                if (CurState == UnitState.Moving)
-                {
-                    SetState(UnitState.Idle);
-                }
-                return;
-            }
-
-            SpaceInfo.Offset step = toGoal;
-            step.Normalize();
-            step.Mul(Mathf.Min(dist, maxStep));
-            step.Add(Separation(maxStep));
-            step.Limit(maxStep);
-
-            mPosition.Update(step.x, step.y, true);
-            RealSpeedPercent = step.Magnitude() / maxStep;
-
-            SetState(UnitState.Moving);
-            mDynamicActor.SynchPos(mPosition);
-            mDynamicActor.SynchRotate(mPosition, mPosition.angle, false);
-            mTroopActor.OnUnitMove();
         }
 
         /// <summary>
-        /// A push away from every living figure of the squad nearer than the troop's separation
-        /// desire, stronger the closer it is.
+        /// Walks towards the figure's place in the formation around the squad's position, at the
+        /// squad's move speed (logic units a second).
         /// </summary>
-        private SpaceInfo.Offset Separation(float maxStep)
+        public void FollowFormation(float dt)
         {
-            SpaceInfo.Offset push = SpaceInfo.Offset.ZERO;
-            float desire = mConfigData.seperateDesire;
-            if (desire <= 0f)
+            // The place is kept as the offset from the squad found at Init: SquadLayout caches one
+            // squad's (jittered) places at a time, and a squad that lost figures has fewer places
+            // than this figure's index.
+            SpaceInfo slot = mSquad.Position;
+            slot.AddOffset(mSlotOffset);
+            float dx = slot.x - mPosition.x;
+            float dy = slot.y - mPosition.y;
+            float dist = (float)System.Math.Sqrt(dx * dx + dy * dy);
+            float step = mAttr.moveSpeed * dt;
+            var actor = mDynamicActor as ActorTroop;
+            if (dist < 1f || step <= 0f)
             {
-                return push;
+                mRealSpeedPercent = 0f;
+                if (CurState == UnitState.Moving)
+                {
+                    SetState(UnitState.Idle);
+                    if (actor != null)
+                    {
+                        actor.OnStopMove();
+                    }
+                }
+                return;
             }
-            for (int i = 0; i < mSquad.UnitCount; i++)
+            float move = System.Math.Min(step, dist);
+            mPosition.x += dx / dist * move;
+            mPosition.y += dy / dist * move;
+            mPosition.angle = SpaceInfo.AngleFromOffset(dx, dy);
+            mRealSpeedPercent = move / step;
+            mDynamicActor.SynchPos(mPosition);
+            if (CurState != UnitState.Moving && CurState != UnitState.Casting)
             {
-                UnitBase other = mSquad.GetUnitByIndex(i);
-                if (other == null || other == this || other.IsDead)
-                {
-                    continue;
-                }
-                SpaceInfo.Offset away = mPosition.GetOffset(other.Position);
-                float d = away.Magnitude();
-                if (d >= desire || d <= 0f)
-                {
-                    continue;
-                }
-                away.Normalize();
-                away.Mul((desire - d) / desire * SquadImplementSwitcher.flockSeperateFactor * maxStep);
-                push.Add(away);
+                SetState(UnitState.Moving);
+                PlayAnimation(AnimationType.running, 1f);
             }
-            return push;
+            if (actor != null)
+            {
+                actor.OnUnitMove();
+            }
         }
     }
 }

@@ -1,7 +1,7 @@
 namespace BattleV3
 {
     /// <summary>
-    /// The city wall as one figure: it does not move or attack, it only shows the hits it takes.
+    /// The city wall as one figure, shown by an ActorWall.
     /// </summary>
     public class UnitWall : UnitBase
     {

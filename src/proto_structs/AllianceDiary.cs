@@ -8,6 +8,7 @@ namespace proto_structs
     public class AllianceDiary : IExtensible
     {
         private string _Id = "";
+        private ulong _CreatedAt;
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         {
@@ -24,6 +25,19 @@ namespace proto_structs
             set
             {
                 this._Id = value;
+            }
+        }
+
+        [DefaultValue(0L), ProtoMember(2, IsRequired=false, Name="CreatedAt", DataFormat=DataFormat.TwosComplement)]
+        public ulong CreatedAt
+        {
+            get
+            {
+                return this._CreatedAt;
+            }
+            set
+            {
+                this._CreatedAt = value;
             }
         }
     }

@@ -8,6 +8,8 @@ namespace proto_structs
     public class AllianceDonateScore : IExtensible
     {
         private uint _score;
+        private string _playerId = "";
+        private string _playerName = "";
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         {
@@ -24,6 +26,32 @@ namespace proto_structs
             set
             {
                 this._score = value;
+            }
+        }
+
+        [DefaultValue(""), ProtoMember(2, IsRequired=false, Name="playerId", DataFormat=DataFormat.Default)]
+        public string playerId
+        {
+            get
+            {
+                return this._playerId;
+            }
+            set
+            {
+                this._playerId = value;
+            }
+        }
+
+        [DefaultValue(""), ProtoMember(3, IsRequired=false, Name="playerName", DataFormat=DataFormat.Default)]
+        public string playerName
+        {
+            get
+            {
+                return this._playerName;
+            }
+            set
+            {
+                this._playerName = value;
             }
         }
     }

@@ -67,7 +67,10 @@ namespace proto_structs
         DAILY_KINGDOM_QUEST_STATUS_COMPLETED = 2,
             
         [global::ProtoBuf.ProtoEnum(Name=@"DAILY_KINGDOM_QUEST_STATUS_CLAIMED", Value=3)]
-        DAILY_KINGDOM_QUEST_STATUS_CLAIMED = 3
+        DAILY_KINGDOM_QUEST_STATUS_CLAIMED = 3,
+
+        [global::ProtoBuf.ProtoEnum(Name=@"DAILY_KINGDOM_QUEST_STATUS_WAITING", Value=4)]
+        DAILY_KINGDOM_QUEST_STATUS_WAITING = 4
     }
     
     [global::ProtoBuf.ProtoContract(Name=@"DailyQuestStatus")]

@@ -8,8 +8,8 @@ namespace proto_structs
     public class RqUpdateMarchTeamOperation : IExtensible
     {
         private RqData _rqData;
-        private uint _cityId;
-        private uint _marchTeamId;
+        private string _cityId = "";
+        private string _marchTeamId = "";
         private MarchTeamOperation _operation;
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
@@ -30,8 +30,8 @@ namespace proto_structs
             }
         }
 
-        [DefaultValue(0L), ProtoMember(2, IsRequired=false, Name="cityId", DataFormat=DataFormat.TwosComplement)]
-        public uint cityId
+        [DefaultValue(""), ProtoMember(2, IsRequired=false, Name="cityId", DataFormat=DataFormat.Default)]
+        public string cityId
         {
             get
             {
@@ -43,8 +43,8 @@ namespace proto_structs
             }
         }
 
-        [DefaultValue(0L), ProtoMember(3, IsRequired=false, Name="marchTeamId", DataFormat=DataFormat.TwosComplement)]
-        public uint marchTeamId
+        [DefaultValue(""), ProtoMember(3, IsRequired=false, Name="marchTeamId", DataFormat=DataFormat.Default)]
+        public string marchTeamId
         {
             get
             {

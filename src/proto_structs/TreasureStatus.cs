@@ -15,6 +15,8 @@ namespace proto_structs
         TREASURE_MINING = 1,
             
         [global::ProtoBuf.ProtoEnum(Name = @"TREASURE_CLOSED", Value = 2)]
-        TREASURE_CLOSED = 2
+        TREASURE_CLOSED = 2,
+        [global::ProtoBuf.ProtoEnum(Name = @"TREASURE_TAKEN", Value = 3)]
+        TREASURE_TAKEN = 3
     }
 }

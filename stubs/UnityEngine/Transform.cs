@@ -96,6 +96,22 @@ namespace UnityEngine
             return new Vector3(lscale.x != 0 ? q.x / lscale.x : q.x, lscale.y != 0 ? q.y / lscale.y : q.y, lscale.z != 0 ? q.z / lscale.z : q.z);
         }
 
+        // The affine map InverseTransformPoint applies, as a matrix.
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                Vector3 o = InverseTransformPoint(Vector3.zero);
+                Vector3 x = InverseTransformPoint(Vector3.right) - o, y = InverseTransformPoint(Vector3.up) - o, z = InverseTransformPoint(Vector3.forward) - o;
+                Matrix4x4 m = new Matrix4x4();
+                m.m00 = x.x; m.m01 = y.x; m.m02 = z.x; m.m03 = o.x;
+                m.m10 = x.y; m.m11 = y.y; m.m12 = z.y; m.m13 = o.y;
+                m.m20 = x.z; m.m21 = y.z; m.m22 = z.z; m.m23 = o.z;
+                m.m33 = 1f;
+                return m;
+            }
+        }
+
         public void Rotate(float x, float y, float z) { localRotation = lrot * Quaternion.Euler(new Vector3(x, y, z)); }
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
