@@ -61,7 +61,7 @@ public class ActivityBindPhoneView : GUIView {
     {
         MobileBindingStatus stat = App.ProxyMgr.BindPhoneProxy.GetMobileBindingStatus();
         lastStatus = stat;
-        if (stat == MobileBindingStatus.BINDING_STATUS_INIT)
+        if (stat == MobileBindingStatus.BINDING_STATUS_NONE)
         {
             Utils.SetActive(bindedRoot, false);
             Utils.SetActive(bindingRoot, true);
@@ -124,12 +124,12 @@ public class ActivityBindPhoneView : GUIView {
                 bindedPhone.text = App.ProxyMgr.BindPhoneProxy.GetMosaicPhoneNumber();
             }
 
-            if (lastStatus == MobileBindingStatus.BINDING_STATUS_INIT && stat == MobileBindingStatus.BINDING_STATUS_VALIDATING)
+            if (lastStatus == MobileBindingStatus.BINDING_STATUS_NONE && stat == MobileBindingStatus.BINDING_STATUS_VALIDATING)
             {
                 lblGetCode.text = App.ProxyMgr.BindPhoneProxy.GetCheckLeftTime() + "S";
                 btnGetCode.isEnabled = false;
             }
-            else if (lastStatus == MobileBindingStatus.BINDING_STATUS_VALIDATING && stat == MobileBindingStatus.BINDING_STATUS_INIT)
+            else if (lastStatus == MobileBindingStatus.BINDING_STATUS_VALIDATING && stat == MobileBindingStatus.BINDING_STATUS_NONE)
             {
                 lblGetCode.text = DI18n.T("button.obtain_identify_code");
                 btnGetCode.isEnabled = true;

@@ -47,7 +47,7 @@ public class ActivityFirstPayMediator : Mediator<ActivityFirstPayView> {
     /// </summary>
     public void OnBtnClick() {
         var firstChargeState = App.ProxyMgr.PaymentProxy.GetFirstChargeState();
-        if (firstChargeState == FirstRechargeStatusType.NOT_PAID) {
+        if (firstChargeState == FirstRechargeStatusType.NOT_EXISTS) {
             App.GUIMgr.CloseDialog(GUIDialogId.ActivityDialog, null, GUIMgr.GUIDialogWaitOption.IfFailIgnore);
             App.GUIMgr.CloseDialog(GUIDialogId.FirstPayDialog, null, GUIMgr.GUIDialogWaitOption.IfFailIgnore);
             App.GUIMgr.OpenDialog(GUIDialogId.Payment, null, null, null, GUIMgr.GUIDialogWaitOption.WaitForAnimLockOnly);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using GDSKit;
+using proto_structs;
 
 /// <summary>
 /// The button state follows the first-charge state. The reward grid is built from drop items, with
@@ -36,7 +37,7 @@ public class ActivityFirstPayView : GUIView {
         // Exactly one of the pay and claim buttons is active. Once the gift is claimed, both are
         // hidden.
         var firstChargeState = App.ProxyMgr.PaymentProxy.GetFirstChargeState();
-        if (firstChargeState == FirstRechargeStatusType.NOT_PAID) {
+        if (firstChargeState == FirstRechargeStatusType.NOT_EXISTS) {
 			Utils.SetActive(btnStatusPay,true);
 			Utils.SetActive(btnStatusGet,false);
         } else if (firstChargeState == FirstRechargeStatusType.NOT_CLAIMED) {

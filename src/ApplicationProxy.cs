@@ -76,6 +76,12 @@ public class ApplicationProxy : Proxy
 
     private HashSet<string> triggerFTERecord = new HashSet<string>();
 
+    /// <summary>
+    /// Functions hidden in this build or on this server (FUNCTION_ID, FunctionHidden values);
+    /// none by default.
+    /// </summary>
+    private HashSet<Enum> hiddenFunctions = new HashSet<Enum>();
+
     public override void DoInit()
     {
         App.SocketMgr.AddListener(ResponseId.GET_TRIGGER_FTE, OnTriggerFTERecord);
@@ -146,6 +152,13 @@ public class ApplicationProxy : Proxy
             }
         }
         return Locale.EN;
+    }
+    #endregion
+
+    #region hidden functions
+    public bool IsFunctionHidden(Enum function)
+    {
+        return hiddenFunctions.Contains(function);
     }
     #endregion
 

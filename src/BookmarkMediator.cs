@@ -31,7 +31,7 @@ public class BookmarkMediator : Mediator<BookmarkView>
         if (MapView.Current != null)
         {
             // Goto is wired only when a MapView exists at open time.
-            View.hdlGoto = MapView.Current.MoveTo;
+            View.hdlGoto = c => MapView.Current.MoveTo(c);
         }
 
         App.ProxyMgr.BookmarkProxy.RequestGetBookmarkList();

@@ -256,6 +256,14 @@ public partial class BuildingDetailMediator : Mediator<BuildingDetailView>
 		}
 	}
 	
+	/// <summary>
+	/// The view keeps the cancel button disabled and the protocol has no request to cancel a
+	/// job, so a click changes nothing.
+	/// </summary>
+	private void OnBtnCancelClicked()
+	{
+	}
+	
 	private void OnBtnMoreInfoClicked()
 	{
         App.GUIMgr.OpenDialog(GUIDialogId.BuildingLevelInfo, this.building.slot);

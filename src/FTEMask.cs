@@ -48,6 +48,16 @@ public class FTEMask : SingleInstanceComponent<FTEMask>
         LeftBottom,
         RightBottom,
     }
+
+    /// <summary>
+    /// Shape of the flow effect around a trigger: the 1-based efFlowIndex of AddTrigger, picking
+    /// pfbEfButtonFlows[0] for a rectangle and [1] for a circle.
+    /// </summary>
+    public static class FoucsShape
+    {
+        public const int RECT = 1;
+        public const int CIRCLE = 2;
+    }
     bool isHidingWords = false;
     #region Trigger/Fix
 

@@ -52,7 +52,7 @@ public class GeneralProps : MonoBehaviour
 		GeneralProxy proxy = App.ProxyMgr.GeneralProxy;
 		if (proxy.GeneralFinalInfos.ContainsKey(generalName)) {
 			GeneralProxy.GeneralFinalInfo finalInfo = proxy.GeneralFinalInfos[generalName];
-			Dictionary<string, int> curFinalInfoDict = finalInfo.CreateCompatibleInfoDict(null, curMaxLevel, growRate: 50, leadership: 10);
+			Dictionary<string, int> curFinalInfoDict = finalInfo.CreateCompatibleInfoDict(null, curMaxLevel, dstEnhance: 50, dstEvolve: 10);
 			SetData(curFinalInfoDict, null);
 		}
 	}

@@ -84,7 +84,7 @@ public class GloryBuyItem : MonoBehaviour
         // never replays the animation.
         switch (good.resultShowStatus)
         { 
-            case GloryBuyDialog.GloryGood.ResultShowStatus.NotShow:
+            case GloryBuyDialog.GloryGood.ResultShowStatus.Waitting:
                 ShowGetWithEffect(good.amount);
                 break;
             case GloryBuyDialog.GloryGood.ResultShowStatus.Showing:

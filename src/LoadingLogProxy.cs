@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System;
 using System.Text;
 using UnityEngine;
+using proto_structs;
 
 /// <summary>
 /// Sends login and loading diagnostics as HTTP form posts to the log server. It also sends battle

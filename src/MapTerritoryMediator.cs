@@ -218,20 +218,20 @@ public class MapTerritoryMediator : Mediator<MapTerritoryView> {
 		// always get the spy/attack menu.
 		if (territoryOwnerAllianceId.Equals (allianceId)&&!string.IsNullOrEmpty(allianceId)) {
 			buttonInfos.Add (new CityInfoMenu.CityInfoMenuItemInfo ("button.info",
-				"icon_btn_info", string.Empty,
+				"icon_btn_info", null,
 				new System.Action (ViewInfo)));
 			bool isMyAllianceStation = !App.ProxyMgr.AllianceTerritoryProxy.HasMarchTeamStation (territoryData);
 			if(isMyAllianceStation) {
 				var menuKeyWord = isStrongHold?"button.stronghold_station":"button.station";
 				mStationMenuInfo = new CityInfoMenu.CityInfoMenuItemInfo (menuKeyWord,
-				"icon_btn_stationArmy", string.Empty,
+				"icon_btn_stationArmy", null,
 				new System.Action (MarchForStation));				
 				buttonInfos.Add (mStationMenuInfo);
 			} else {
 				string playerMarchTeam = App.ProxyMgr.AllianceTerritoryProxy.GetStationMarchTeam(territoryData);
 				bool isMyTeamEncamp = App.ProxyMgr.AllianceTerritoryProxy.IsMarchTeamEncamp(territoryData,playerMarchTeam);
 				mStationMenuInfo = new CityInfoMenu.CityInfoMenuItemInfo ("button.recall",
-						"icon_btn_recall", string.Empty,
+						"icon_btn_recall", null,
 						new System.Action (BackToCity),null,!isInBattle&&isMyTeamEncamp);
 				buttonInfos.Add (mStationMenuInfo);
 			}
@@ -251,7 +251,7 @@ public class MapTerritoryMediator : Mediator<MapTerritoryView> {
 				bool hasMassId = !string.IsNullOrEmpty(mMassMarchId);
 				if(isStrongHoldFinish) { 
 					buttonInfos.Add (new CityInfoMenu.CityInfoMenuItemInfo ("button.send_troop",
-							"icon_btn_transport", string.Empty,
+							"icon_btn_transport", null,
 							new System.Action (TransportArmyClick),
 							null,
 							isStrongHoldCanTransport)); 
@@ -281,7 +281,7 @@ public class MapTerritoryMediator : Mediator<MapTerritoryView> {
 			// The spy button is disabled when AbleToSpy returns an error text, and that text
 			// becomes its hint.
 			CityInfoMenu.CityInfoMenuItemInfo ciItem = new CityInfoMenu.CityInfoMenuItemInfo ("button.spy",
-				"icon_btn_spectator", string.Empty,
+				"icon_btn_spectator", null,
 				new System.Action (Spy),null,
 				isOtherSpySuccess);				
 			if(!isOtherSpySuccess) {
@@ -294,7 +294,7 @@ public class MapTerritoryMediator : Mediator<MapTerritoryView> {
 			}
 			_spyMenuInfo = ciItem;
 			buttonInfos.Add (ciItem);
-			mAttackMenuInfo = new CityInfoMenu.CityInfoMenuItemInfo ("button.attack", "icon_btn_attack", string.Empty, new System.Action (Attack));
+			mAttackMenuInfo = new CityInfoMenu.CityInfoMenuItemInfo ("button.attack", "icon_btn_attack", null, new System.Action (Attack));
 			buttonInfos.Add (mAttackMenuInfo);
 			if(isInBattle) {
 				buttonInfos.Add (new CityInfoMenu.CityInfoMenuItemInfo ("button.spectator",

@@ -38,7 +38,7 @@ public class PlayerInfoMenu : ChromeIconsMenu
             lblLevel.text = playerInfo.level + "";
             // Progress within the current level. For example, exp 150 between 100 and 300 gives
             // 0.25. nextLvExp must be greater than curLvExp.
-            pgbExp.value = (playerInfo.exp - curLvExp) / (float)(nextLvExp - curLvExp);            
+            pgbExp.value = ((long)playerInfo.exp - curLvExp) / (float)(nextLvExp - curLvExp);            
             sprIcon.spriteName = App.ProxyMgr.PlayerInfoProxy.GetPlayerIconSpriteName(PlayerIconType.Head, playerInfo.icon);
             // campType cast to int indexes CampIcon, so it must be within that array.
             sprCamp.spriteName = RankListProxy.CampIcon[(int)playerInfo.campType];

@@ -19,8 +19,8 @@ public class RewardToaster : Toaster
     public class QuestRewardToasterInfo : ToasterInfo
     {
         public string title = string.Empty;
-        public int currentExp;
-        public int currentLevel;
+        public ulong currentExp;
+        public uint currentLevel;
         public int goldReward;
         public int silverReward;
         public int foodReward;

@@ -72,6 +72,15 @@ public class SquadUnit : Draggable {
 	public bool IsAttacker() {
         return !isDefense;
     }
+
+	/// <summary>
+	/// Slot position of a 1-based row and column on the three-wide squad grid: row 1 column 1 is
+	/// position 0, row 2 column 1 is position 3.
+	/// </summary>
+	public static uint ToPos(int row, int col)
+	{
+		return (uint)((row - 1) * 3 + (col - 1));
+	}
 	
 	// 当state = GENERAL_IN 或者 ALL_IN的时候 ge可以为null，只设置兵种属性信息
 	public void SetCurState(SquadUnitState state, proto_structs.General ger = null,bool isLock = false, string trooptype = null, int troopLevel = 0

@@ -43,7 +43,7 @@ public class TournamentMemberRankDialog : GUIDialog {
         lsvPlayerRank.getItemHandler = (int idx) => {
             TournamentMemberRankListItem cell = App.GameObjectPool.SpawnGo(pfbListItem.gameObject).GetComponent<TournamentMemberRankListItem>();
             cell.Init(hdlItemClick);
-            cell.SetData(vo.rankList[idx]);
+            cell.SetData(vo.rankList[idx], false);
             return cell.gameObject;
         };
         // Pooled rows are cleared and recycled under the prefab's name, the same key OnDestroy

@@ -51,7 +51,7 @@ public class TroopDismissDialog : GUIDialog
 		lblDismiss.text = DI18n.T ("button.dismiss");
 
 		currentCount = 1;
-		currentMax = App.ProxyMgr.TroopProxy.GetMaxCanDismissTroopCount (currentTroopName, currentTroopLevel);
+		currentMax = (long)App.ProxyMgr.TroopProxy.GetMaxCanDismissTroopCount (currentTroopName, currentTroopLevel);
 		UpdateCount ();
 	}
 

@@ -651,16 +651,16 @@ public static class Utils
     /// <summary>
     /// Reads map coordinates typed in two labels; false when either is not a number.
     /// </summary>
-    public static bool GetCoord(string xText, string yText, out proto_structs.Coord coord)
+    public static bool GetCoord(string xText, string yText, out Coord coord)
     {
-        coord = new proto_structs.Coord();
+        coord = new Coord();
         uint x, y;
         if (!uint.TryParse(xText == null ? null : xText.Trim(), out x) || !uint.TryParse(yText == null ? null : yText.Trim(), out y))
         {
             return false;
         }
-        coord.x = x;
-        coord.y = y;
+        coord.x = (int)x;
+        coord.y = (int)y;
         return true;
     }
 

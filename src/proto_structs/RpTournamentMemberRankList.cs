@@ -10,6 +10,7 @@ namespace proto_structs
         private RpData _rpData;
         private int _myRank;
         private int _myScore;
+        private readonly List<TournamentPlayerRankInfo> _rankList = new List<TournamentPlayerRankInfo>();
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         {
@@ -52,6 +53,15 @@ namespace proto_structs
             set
             {
                 this._myScore = value;
+            }
+        }
+
+        [ProtoMember(4, Name="rankList", DataFormat=DataFormat.Default)]
+        public List<TournamentPlayerRankInfo> rankList
+        {
+            get
+            {
+                return this._rankList;
             }
         }
     }
