@@ -74,12 +74,22 @@ namespace UnityEngine
             return null;
         }
 
+        static bool referencesLoaded;
+
         internal static Type FindType(string name)
         {
             Type t;
             lock (typeCache)
             {
                 if (typeCache.TryGetValue(name, out t)) return t;
+            }
+            if (!referencesLoaded)
+            {
+                // Types named in data may live in assemblies nothing has touched yet (NGUI, Plugins).
+                referencesLoaded = true;
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                    foreach (AssemblyName r in a.GetReferencedAssemblies())
+                        try { Assembly.Load(r); } catch (Exception) { }
             }
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
