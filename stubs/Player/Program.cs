@@ -115,6 +115,14 @@ public static class Program
             case "show":
                 Show(rest);
                 return 0;
+            case "key":
+            {
+                KeyCode key;
+                if (!Enum.TryParse(rest, true, out key)) { Console.Out.WriteLine("> key: no key " + rest); return 0; }
+                Console.Out.WriteLine("> key " + key);
+                Input.PressKey(key);
+                return 0;
+            }
             case "tap":
             {
                 GameObject g = PlayerHost.FindPath(rest);
@@ -145,7 +153,7 @@ public static class Program
                 return 0;
             }
             default:
-                Console.Out.WriteLine("> unknown command: " + line + " (tap <path>, type <path> <text>, show [path], wait <seconds>, quit)");
+                Console.Out.WriteLine("> unknown command: " + line + " (tap <path>, type <path> <text>, show [path], key <KeyCode>, wait <seconds>, quit)");
                 return 0;
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Input: a device with no touches, buttons, keys or motion (the Player's screen clicks go through NGUI).
+// Stand-in for Unity's UnityEngine.Input: a device with no touches, buttons or motion, and the keys the Player presses (its screen clicks go through NGUI).
 using System;
 
 namespace UnityEngine
@@ -20,6 +20,12 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        static KeyCode pressedKey;
+        static int pressedFrame = -1;
+
+        /// <summary>Presses a key: GetKeyDown answers true for it during the next frame.</summary>
+        public static void PressKey(KeyCode key) { pressedKey = key; pressedFrame = Time.frameCount + 1; }
+
+        public static bool GetKeyDown(KeyCode key) { return key == pressedKey && Time.frameCount == pressedFrame; }
     }
 }
