@@ -11,9 +11,13 @@ namespace SLua
     {
         // ---- registration: getTypeTable, addMember..., createTypeMetatable ----
 
+        // Whether the binder between getTypeTable and createTypeMetatable added any member.
+        static bool membersAdded;
+
         // Opens the table that the following addMember calls fill; createTypeMetatable closes it.
         public static void getTypeTable(IntPtr l, string name)
         {
+            membersAdded = false;
             Lua L = LuaState.lua(l);
             L.PushString(name);
             LuaState.get(l).CallBridge(L, "builder", 1, 1);
@@ -54,6 +58,7 @@ namespace SLua
 
         static void addToBuilder(IntPtr l, string field, string name, LuaCSFunction func)
         {
+            membersAdded = true;
             Lua L = LuaState.lua(l);
             L.GetField(-1, field);
             LuaState.get(l).PushWrapped(L, func);
@@ -72,6 +77,12 @@ namespace SLua
         {
             Lua L = LuaState.lua(l);
             LuaState state = LuaState.get(l);
+            if (!membersAdded)
+            {
+                // A binder that registers no members gets them by reflection, as a generated one would list them.
+                addReflected(l, self);
+                if (con == null) con = reflectedConstructor(self);
+            }
             L.PushCopy(-1);
             L.PushString(LuaState.TypeKey(self));
             L.NewTable();
@@ -86,6 +97,159 @@ namespace SLua
             state.CallBridge(L, "newtype", 4, 0);
             state.Register(self);
             L.Pop(1);
+        }
+
+        // ---- members by reflection ----
+
+        // The members of a type that no binder exports, in a metatable of its own (not a global).
+        internal static void reflectType(IntPtr l, Type t)
+        {
+            bool added = membersAdded;
+            Lua L = LuaState.lua(l);
+            LuaState state = LuaState.get(l);
+            L.PushString(t.Name);
+            state.CallBridge(L, "builder", 1, 1);
+            addReflected(l, t);
+            L.PushString(LuaState.TypeKey(t));
+            L.NewTable();
+            L.PushNil();
+            L.PushBoolean(true);
+            state.CallBridge(L, "newtype", 5, 0);
+            state.Register(t);
+            membersAdded = added;
+        }
+
+        // Into the open builder: the public fields, properties and methods of t and of its base types up to the first
+        // registered one; an indexer as getItem/setItem, overloads picked by their arguments.
+        static void addReflected(IntPtr l, Type t)
+        {
+            LuaState state = LuaState.get(l);
+            HashSet<string> seen = new HashSet<string>();
+            Dictionary<string, List<MethodBase>> methods = new Dictionary<string, List<MethodBase>>();
+            const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
+            for (Type c = t; c != null && c != typeof(object) && (c == t || !state.IsRegistered(c)); c = c.BaseType)
+            {
+                foreach (FieldInfo f in c.GetFields(flags))
+                {
+                    if (!seen.Add(f.Name)) continue;
+                    FieldInfo fi = f;
+                    addMember(l, f.Name, getter(o => fi.GetValue(o), !f.IsStatic),
+                        f.IsInitOnly || f.IsLiteral ? null : setter((o, v) => fi.SetValue(o, v), f.FieldType, !f.IsStatic), !f.IsStatic);
+                }
+                foreach (PropertyInfo p in c.GetProperties(flags))
+                {
+                    MethodInfo get = p.GetGetMethod(), set = p.GetSetMethod();
+                    if (p.GetIndexParameters().Length > 0)
+                    {
+                        if (get != null) group(methods, "getItem", get);
+                        if (set != null) group(methods, "setItem", set);
+                        continue;
+                    }
+                    bool instance = !(get ?? set).IsStatic;
+                    if (!seen.Add(p.Name)) continue;
+                    PropertyInfo pi = p;
+                    addMember(l, p.Name, get == null ? null : getter(o => pi.GetValue(o, null), instance),
+                        set == null ? null : setter((o, v) => pi.SetValue(o, v, null), p.PropertyType, instance), instance);
+                }
+                foreach (MethodInfo m in c.GetMethods(flags))
+                {
+                    if (m.IsSpecialName || m.ContainsGenericParameters) continue;
+                    if (Array.Exists(m.GetParameters(), a => a.ParameterType.IsByRef)) continue;
+                    group(methods, m.Name, m);
+                }
+            }
+            foreach (KeyValuePair<string, List<MethodBase>> m in methods)
+            {
+                bool isStatic = m.Value[0].IsStatic;
+                addToBuilder(l, isStatic ? "smethods" : "methods", m.Key, invoker(m.Value.ToArray(), !isStatic, isStatic ? 1 : 2));
+            }
+        }
+
+        static void group(Dictionary<string, List<MethodBase>> methods, string name, MethodBase m)
+        {
+            List<MethodBase> list;
+            if (!methods.TryGetValue(name, out list)) methods[name] = list = new List<MethodBase>();
+            list.Add(m);
+        }
+
+        // The public constructors of a type that can be made, called with the class table first.
+        static LuaCSFunction reflectedConstructor(Type t)
+        {
+            if (t.IsAbstract || t.IsInterface) return null;
+            ConstructorInfo[] ctors = t.GetConstructors();
+            return ctors.Length == 0 ? null : invoker(ctors, false, 2);
+        }
+
+        static LuaCSFunction getter(Func<object, object> get, bool instance)
+        {
+            return l =>
+            {
+                try
+                {
+                    object v = get(instance ? checkSelf(l) : null);
+                    pushValue(l, true);
+                    pushValue(l, v);
+                    return 2;
+                }
+                catch (Exception e)
+                {
+                    return error(l, e);
+                }
+            };
+        }
+
+        static LuaCSFunction setter(Action<object, object> set, Type type, bool instance)
+        {
+            return l =>
+            {
+                try
+                {
+                    set(instance ? checkSelf(l) : null, checkVar(LuaState.lua(l), LuaState.get(l), 2, type));
+                    pushValue(l, true);
+                    return 1;
+                }
+                catch (Exception e)
+                {
+                    return error(l, e);
+                }
+            };
+        }
+
+        // Calls the first overload whose parameters the arguments from `from` on fit (missing ones optional).
+        static LuaCSFunction invoker(MethodBase[] overloads, bool instance, int from)
+        {
+            return l =>
+            {
+                try
+                {
+                    Lua L = LuaState.lua(l);
+                    LuaState state = LuaState.get(l);
+                    object self = instance ? checkSelf(l) : null;
+                    int n = Math.Max(0, L.GetTop() - from + 1);
+                    foreach (MethodBase m in overloads)
+                    {
+                        ParameterInfo[] ps = m.GetParameters();
+                        bool ok = n <= ps.Length;
+                        for (int i = 0; ok && i < ps.Length; i++)
+                            ok = i < n ? fits(L, state, from + i, ps[i].ParameterType) : ps[i].IsOptional;
+                        if (!ok) continue;
+                        object[] args = new object[ps.Length];
+                        for (int i = 0; i < ps.Length; i++)
+                            args[i] = i < n ? checkVar(L, state, from + i, ps[i].ParameterType) : ps[i].DefaultValue;
+                        ConstructorInfo ctor = m as ConstructorInfo;
+                        object ret = ctor != null ? ctor.Invoke(args) : m.Invoke(self, args);
+                        pushValue(l, true);
+                        if (ctor == null && ((MethodInfo)m).ReturnType == typeof(void)) return 1;
+                        pushValue(l, ret);
+                        return 2;
+                    }
+                    return error(l, "No matched override function " + overloads[0].Name + " to call");
+                }
+                catch (Exception e)
+                {
+                    return error(l, e);
+                }
+            };
         }
 
         // ---- results ----
@@ -270,7 +434,7 @@ namespace SLua
                 case LuaType.Boolean: return u == typeof(bool);
                 case LuaType.Number: return isNumeric(u) || u.IsEnum;
                 case LuaType.String: return u == typeof(string);
-                case LuaType.Table: return u == typeof(LuaTable) || u.IsArray;
+                case LuaType.Table: return u == typeof(LuaTable) || u.IsArray || (u.IsValueType && !u.IsPrimitive && !u.IsEnum);
                 case LuaType.Function: return u == typeof(LuaFunction) || u == typeof(LuaDelegate) || typeof(Delegate).IsAssignableFrom(u);
                 case LuaType.UserData:
                     object o = state.ReadObject(L, p);
@@ -333,6 +497,23 @@ namespace SLua
             {
                 if (lt == LuaType.Table) return new LuaTable(state, state.Ref(L, p));
             }
+            else if (typeof(Delegate).IsAssignableFrom(u))
+            {
+                if (lt == LuaType.Function) return toDelegate(L, p, u);
+            }
+            else if (u.IsValueType && !u.IsPrimitive && !u.IsEnum && lt == LuaType.Table)
+            {
+                // A struct (Vector2, Color...) from a table of its field values, as SLua takes Lua value types.
+                p = L.AbsIndex(p);
+                object v = Activator.CreateInstance(u);
+                foreach (FieldInfo f in u.GetFields(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    L.GetField(p, f.Name);
+                    try { if (!L.IsNil(-1)) f.SetValue(v, checkVar(L, state, -1, f.FieldType)); }
+                    finally { L.Pop(1); }
+                }
+                return v;
+            }
             else if (u.IsArray && lt == LuaType.Table)
             {
                 p = L.AbsIndex(p);
@@ -353,6 +534,34 @@ namespace SLua
                 if (o != null && u.IsInstanceOfType(o)) return o;
             }
             throw new ArgumentException(string.Format("argument {0}: expected {1}, got {2}", p, t.Name, typeName(L, state, p)));
+        }
+
+        static MethodInfo[] checkDelegates;
+
+        // A Lua function as delegate type t, through the checkDelegate overload of the project's LuaDelegation for t.
+        static object toDelegate(Lua L, int p, Type t)
+        {
+            if (checkDelegates == null)
+            {
+                List<MethodInfo> found = new List<MethodInfo>();
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    Type d = a.GetType("SLua.LuaDelegation");
+                    if (d != null) found.AddRange(d.GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static));
+                }
+                checkDelegates = found.ToArray();
+            }
+            foreach (MethodInfo m in checkDelegates)
+            {
+                ParameterInfo[] ps = m.GetParameters();
+                if (m.Name != "checkDelegate" || ps.Length != 3 || ps[2].ParameterType != t.MakeByRefType()) continue;
+                int top = L.GetTop();
+                object[] args = { L.Handle, L.AbsIndex(p), null };
+                try { m.Invoke(null, args); }
+                finally { L.SetTop(top); }
+                return args[2];
+            }
+            throw new ArgumentException("argument " + p + ": no delegate binding for " + t.Name);
         }
 
         static object number(Lua L, int p, Type t)

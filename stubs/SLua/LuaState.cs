@@ -89,9 +89,10 @@ end
 
 types[''] = metatable('object', {}, S.builder('object'))
 
-function S.newtype(b, key, ancestors, ctor)
+function S.newtype(b, key, ancestors, ctor, hidden)
   local mt = metatable(b.name, ancestors, b)
   types[key] = mt
+  if hidden then return end
   local t = S.path(b.name)
   for k, f in pairs(b.smethods) do rawset(t, k, f) end
   setmetatable(t, {
@@ -331,7 +332,13 @@ return S
             registered[t] = TypeKey(t);
         }
 
-        // Pushes the metatable of the nearest registered type in t's base chain (or the plain one).
+        internal bool IsRegistered(Type t)
+        {
+            return registered.ContainsKey(t);
+        }
+
+        // Pushes the metatable of the nearest registered type in t's base chain; a type with none gets one of its own
+        // whose members come by reflection (as SLua's LuaVarObject reaches a type no binder exports).
         void PushMetatable(Lua l, Type t)
         {
             string key = "";
@@ -339,6 +346,11 @@ return S
             {
                 if (registered.TryGetValue(c, out key)) break;
                 key = "";
+            }
+            if (key == "" && t != typeof(object))
+            {
+                LuaObject.reflectType(l.Handle, t);
+                key = TypeKey(t);
             }
             PushBridgeField(l, "types");
             l.GetField(-1, key);
