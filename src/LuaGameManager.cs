@@ -46,11 +46,20 @@ public class LuaGameManager
         {
             reg(_state.L);
         }
-        if (LoadScript(MAIN_SCRIPT) != null)
+        if (LoadScript(MAIN_SCRIPT) != null && _state.doString("return require '" + MAIN_SCRIPT + "'", MAIN_SCRIPT) != null)
         {
-            _state.doString("require '" + MAIN_SCRIPT + "'", MAIN_SCRIPT);
+            Debug.Log("Lua: " + MAIN_SCRIPT + " loaded");
+        }
+        // The request scripts that the Lua screens send through, those that are there.
+        foreach (string request in NetKit.ProtoConfig.GetLuaCareRequestFileConfig())
+        {
+            if (LoadScript(request) != null)
+            {
+                _state.doString("require '" + request + "'", request);
+            }
         }
         App.EventMgr.Post(EventId.LuaInitFinish, null);
+        Debug.Log("Lua: LuaInitFinish posted");
     }
 
     public void DestroyAllManager()
