@@ -67,7 +67,9 @@ public class LoginProxy : Proxy
     public string ChooseOneConnectServer()
     {
         // Throws ArgumentOutOfRangeException if the list is empty, e.g. after DoDestroy.
-        return connectServers[0];
+        // GAME_SERVER_HOST, when set, names the host that stands for it on this machine.
+        string host = Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
+        return string.IsNullOrEmpty(host) ? connectServers[0] : host;
     }
 
     /// <summary>
