@@ -1,11 +1,19 @@
 // Stand-in for NGUI's EventDelegate: a callback kept in a widget's list and run when the widget fires.
 using System.Collections.Generic;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     Callback mCallback;
+
+    // The form a prefab's widget holds: the method of that name taking no arguments, on the first component of
+    // the target's object that has one.
+    public UnityEngine.MonoBehaviour target;
+    public string methodName;
+
+    EventDelegate() { }
 
     public EventDelegate(Callback call)
     {
@@ -14,6 +22,15 @@ public class EventDelegate
 
     internal bool Execute()
     {
+        if (mCallback == null && target != null)
+        {
+            foreach (UnityEngine.MonoBehaviour mb in target.GetComponents<UnityEngine.MonoBehaviour>())
+            {
+                System.Reflection.MethodInfo m = mb.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                    | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+                if (m != null) { m.Invoke(mb, null); return true; }
+            }
+        }
         if (mCallback == null) return false;
         mCallback();
         return true;
