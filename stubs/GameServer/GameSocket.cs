@@ -20,8 +20,8 @@ using proto_structs;
 /// H_CREATE_USER request that made it, plus userId, playerId and createdAt), or one of: hasUser (the device has an
 /// account), players ([] or the account's "player" entry of account.json), now (Unix seconds), nanoSecs
 /// (Unix nanoseconds). H_DEVICE_REG's deviceId names the device; H_CREATE_USER makes its account, kept while
-/// the server runs (and in
-/// $GAME_SERVER_DATA/accounts.json when that is set); H_CREATE_USER and H_USER_LOGIN first get account.json's "login" pushes.
+/// the server runs (and in $GAME_SERVER_DATA/accounts.json when that is set). H_CREATE_USER and H_USER_LOGIN
+/// first get account.json's "login" pushes.
 /// </summary>
 public class GameSocket
 {
