@@ -15,6 +15,7 @@ public class MainChromeMediator : Mediator<MainChrome>
         base.OnRegister();
 
         Attach<MapCoordMenuMediator>(View.mapCoordMenu);
+        Attach<ResourceMenuMediator>(View.resourceMenu);
         Attach<PlayerInfoMenuMediator>(View.playerInfoMenu);
         Attach<JobMenuMediator>(View.jobMenu);
         Attach<ConsoleMenuMediator>(View.consoleMenu);

@@ -4,8 +4,24 @@ using UnityEngine;
 
 public class UIButton : UIButtonColor
 {
-    // Local addition: the label showing the button's caption.
-    public UILabel title;
+    // Local addition: the label showing the button's caption; a prefab that sets none gets a child label named "title".
+    [SerializeField] UILabel mTitle;
+
+    public UILabel title
+    {
+        get
+        {
+            if (mTitle == null)
+            {
+                Transform t = transform.Find("title");
+                GameObject g = t != null ? t.gameObject : new GameObject("title");
+                g.transform.SetParent(transform, false);
+                mTitle = g.GetComponent<UILabel>() ?? g.AddComponent<UILabel>();
+            }
+            return mTitle;
+        }
+        set { mTitle = value; }
+    }
 
     public List<EventDelegate> onClick = new List<EventDelegate>();
 

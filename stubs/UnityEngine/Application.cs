@@ -76,6 +76,8 @@ namespace UnityEngine
             lock (logLock)
             {
                 Console.Error.WriteLine((type == LogType.Log ? "" : "[" + type + "] ") + text);
+                // As Unity's log shows an exception with its stack.
+                if (type == LogType.Exception && stackTrace != null) Console.Error.WriteLine(stackTrace);
             }
             if (inLog) return;
             inLog = true;

@@ -1,0 +1,32 @@
+using Xunit;
+
+[Collection("GameServer")]
+public class CityStartTests
+{
+    // An existing account logs in to the city: the chrome shows its name, level and resources from the login pushes.
+    // After the server drops the connection, the client reconnects and logs in again on its own.
+    [Fact]
+    public void ExistingAccountEntersTheCityAndLogsInAgainAfterADrop()
+    {
+        using (var session = new GameSession())
+        {
+            string city = session.LogIn();
+            Assert.Contains("lblLevel [UILabel text=\"3\"]", city);
+            Assert.Contains("lblSource [UILabel text=\"12000\"]", city);
+            Assert.Contains("lblRuby [UILabel text=\"500\"]", city);
+            Assert.Contains("building_fortress_1_1(Clone)", city);
+
+            session.Server("drop");
+            for (int i = 0; i < 60 && Count(session.ServerOutput, "H_USER_LOGIN") < 2; i++) System.Threading.Thread.Sleep(1000);
+            Assert.Equal(2, Count(session.ServerOutput, "H_USER_LOGIN"));
+            session.WaitFor("lblTitle [UILabel text=\"Tester\"]");
+        }
+    }
+
+    static int Count(string text, string part)
+    {
+        int n = 0;
+        for (int i = text.IndexOf(part); i >= 0; i = text.IndexOf(part, i + 1)) n++;
+        return n;
+    }
+}
