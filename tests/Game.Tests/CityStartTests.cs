@@ -23,6 +23,29 @@ public class CityStartTests
         }
     }
 
+    // With the server gone the re-login fails: the restart confirm shows, and its tap restarts the game from the
+    // loading scene. In the city the back key quits through the platform's exit.
+    [Fact]
+    public void FailedReloginShowsTheRestartConfirmAndTheBackKeyQuits()
+    {
+        using (var session = new GameSession())
+        {
+            session.LogIn();
+            session.StopServer();
+            string confirm = session.WaitFor("lblConfirm [UILabel text=\"Poor connection. Please try again.\"]");
+            Assert.Contains("StreamConfirm(Clone)", confirm);
+            session.Type("tap GUIMgr(Clone)/uiContainer/StreamConfirm(Clone)/btnConfirm");
+            session.WaitFor("lblConfirm [UILabel text=\"Poor connection. Tap to retry.");
+        }
+        using (var session = new GameSession())
+        {
+            session.LogIn();
+            session.Type("key Escape");
+            for (int i = 0; i < 20 && !session.Output.Contains("Player: quit after"); i++) System.Threading.Thread.Sleep(500);
+            Assert.Contains("Player: quit after", session.Output);
+        }
+    }
+
     static int Count(string text, string part)
     {
         int n = 0;
