@@ -32,6 +32,21 @@ public class LuaUtils
         return new ByteArray(stream.ToArray());
     }
 
+    /// <summary>
+    /// Every row of the game data table GDSKit.table, as its Find gives them.
+    /// </summary>
+    public static IList GetGDSRows(string table)
+    {
+        MethodInfo find = typeof(GDSKit.GDSMgr).Assembly.GetType("GDSKit." + table, true).GetMethod("Find");
+        Type filter = find.GetParameters()[0].ParameterType;
+        return (IList)find.Invoke(null, new object[] { Delegate.CreateDelegate(filter, typeof(LuaUtils).GetMethod("AnyRow", BindingFlags.NonPublic | BindingFlags.Static)) });
+    }
+
+    static bool AnyRow(object row)
+    {
+        return true;
+    }
+
     static object FromLua(Type type, object value)
     {
         LuaTable table = value as LuaTable;

@@ -21,6 +21,10 @@ function LuaEvents.UpdatePlayerMissionInfo(missionInfo) LuaData.missionInfo = mi
 function LuaEvents.application(info) LuaData.serverTime = info:getItem("serverTime") end
 function LuaEvents.firstEnterCity(first) LuaData.firstEnterCity = first end
 
+-- The screens Lua draws.
+require "LuaScreen"
+require "TradePortLayout"
+
 -- ResourceStatDialog: what an attacker takes of the unprotected amount at ratio percent (never more than all of it).
 hijackFormula = {}
 
