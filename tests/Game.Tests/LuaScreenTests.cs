@@ -22,16 +22,20 @@ public class LuaScreenTests
         if (App.EventMgr == null) App.EventMgr = new EventKit.EventMgr();
         if (App.NewFileMgr == null) App.NewFileMgr = new NewFileManager();
         if (App.ResMgr == null) App.ResMgr = new GameObject("ResMgr").AddComponent<ResMgr>();
-        if (App.GUIMgr == null)
-        {
-            GUIMgr gui = new GameObject("GUIMgr").AddComponent<GUIMgr>();
-            gui.uiContainer = new GameObject("uiContainer");
-            App.GUIMgr = gui;
-        }
+        if (App.GUIMgr == null) App.GUIMgr = new GameObject("GUIMgr").AddComponent<GUIMgr>();
+        App.GUIMgr.uiContainer = new GameObject("uiContainer");
         LuaGameManager manager = new LuaGameManager();
         manager.InitAllManager();
         lua = manager.GetState();
-        lua.doString("LuaNetWorkManager.SendProto = function(id, seqNum, data, mask, ok) Sent = {id = id, data = data, ok = ok} end");
+        lua.doString("LuaNetWorkManager.SendProto = function(id, seqNum, data, mask, ok) Sent = {id = id, data = data, ok = ok} end " +
+            "LuaEventManager.PostCSEvent = function(...) CSEvent = {...} end");
+    }
+
+    // The game data table as GDSMgr loads it.
+    static void Table(Type table)
+    {
+        string csv = File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "NewFileSystem/Data/GDS/" + table.Name + ".csv"));
+        table.GetMethod("Initialize").Invoke(null, new object[] { GDSKit.CSVParser.ParseRows(csv) });
     }
 
     // A response as the router hands it to Lua.
@@ -99,5 +103,87 @@ public class LuaScreenTests
         Assert.Equal(ResourceType.RES_WOOD, rq.resType);
         Assert.Equal(0u, rq.costType);
         Assert.Equal("wood x3", Text("TradePortLayout/lblResult"));
+    }
+
+    [Fact]
+    public void GameLevelChallengesTheCurrentLevel()
+    {
+        Table(typeof(GDSKit.game_level));
+        Push(ResponseId.PLAYER_MISSION_INFO, new RpMissionInfo { currentMission = 2 });
+
+        Event("showGameLevelLayout");
+        Assert.Equal("passed", Text("GameLevelLayout/list/item1/lblInfo"));
+        Tap("GameLevelLayout/list/item2/btn");
+
+        Assert.Equal("current", Text("GameLevelLayout/list/item2/lblInfo"));
+        Assert.Equal("ChallengeGameLevel", lua.doString("return CSEvent[1]"));
+        Assert.Equal(2.0, Convert.ToDouble(lua.doString("return CSEvent[2]")));
+    }
+
+    [Fact]
+    public void DailyKingdomQuestIsClaimedWhenCompleted()
+    {
+        var list = new RpDailyKingdomQuests { score = 0, takenQty = 2, freeQty = 1 };
+        list.quests.Add(new DailyKingdomQuest { questId = "q1", position = 0, curProcess = 0, maxProcess = 5, status = DailyKingdomQuestStatus.DAILY_KINGDOM_QUEST_STATUS_NONE });
+        list.quests.Add(new DailyKingdomQuest { questId = "q2", position = 1, curProcess = 5, maxProcess = 5, status = DailyKingdomQuestStatus.DAILY_KINGDOM_QUEST_STATUS_COMPLETED });
+        Push(ResponseId.DAILY_KINGDOM_QUEST_LIST, list);
+
+        Event("dailyActivity", "kingdom");
+        Assert.Equal("claim", Text("DailyActivityLayout/list/item2/btn/lblBtn"));
+        Tap("DailyActivityLayout/list/item2/btn");
+        RqDailyKingdomQuestOperation rq = Sent<RqDailyKingdomQuestOperation>(RequestId.H_CLAIM_DAILY_KINGDOM_QUEST);
+        list.score = 3;
+        list.quests.RemoveAt(1);
+        Push(ResponseId.DAILY_KINGDOM_QUEST_LIST, list);
+        Answer();
+
+        Assert.Equal("q2", rq.questId);
+        Assert.Equal(1u, rq.position);
+        Assert.Equal("stars 3 taken 2 free refresh 1", Text("DailyActivityLayout/lblInfo"));
+        Assert.False(Find("DailyActivityLayout/list/item2").activeSelf);
+    }
+
+    [Fact]
+    public void LuckyDrawDrawsFreeWhileFreeDrawsLast()
+    {
+        Table(typeof(GDSKit.lucky_draw));
+
+        Event("luckyDrawShow", true);
+        Assert.Equal("superluckydraw", Text("LuckyDrawLayout/list/item2/lblName"));
+        Tap("LuckyDrawLayout/list/item2/btn");
+        RqDrawLucky rq = Sent<RqDrawLucky>(RequestId.H_DRAW_LUCKY);
+        var records = new RpLuckDrawRecords();
+        records.recs.Add(new LuckDrawRecord { type = "superluckydraw", drawTimes = 1, dayDrawTimes = 1 });
+        Push(ResponseId.LUCKY_DRAW_RECORDS, records);
+        Answer();
+
+        Assert.Equal("superluckydraw", rq.type);
+        Assert.Equal(1, rq.times);
+        Assert.Equal(LuckDrawPrice.PRICE_FREE, rq.ptype);
+        Assert.Equal("draws 1", Text("LuckyDrawLayout/list/item2/lblInfo"));
+    }
+
+    [Fact]
+    public void FortuneWheelShowsThePlacesWon()
+    {
+        var wheels = new RpFortuneWheelInfoList();
+        wheels.list.Add(new FortuneWheelInfo { id = "w1", name = "Wheel", freeTimes = 1, costPertime = 100 });
+        wheels.list.Add(new FortuneWheelInfo { id = "w2", name = "Gold wheel", freeTimes = 0, costPertime = 300 });
+        Push(ResponseId.FORTUNE_WHEEL_LIST, wheels);
+
+        Event("gotoLuckyTurnTable", new object[] { null });
+        Tap("LuckyDrawLayout/list/item1/btn");
+        RqDrawFortuneWheel rq = Sent<RqDrawFortuneWheel>(RequestId.H_POST_DRAW_FORTUNE_WHEEL);
+        var result = new RpFortuneWheelDrawResultList();
+        result.posList.Add(3);
+        Push(ResponseId.FORTUNE_WHEEL_REWARDS_RESULT_LIST, result);
+        Push(ResponseId.FORTUNE_WHEEL_FREE_TIMES, new RpFortuneWheelFreeTimes { id = "w1", freeTimes = 0 });
+        Answer();
+
+        Assert.Equal("w1", rq.id);
+        Assert.True(rq.isFree);
+        Assert.Equal("won 3", Text("LuckyDrawLayout/lblInfo"));
+        Assert.Equal("free 0 cost 100", Text("LuckyDrawLayout/list/item1/lblInfo"));
+        Assert.Equal(false, lua.doString("return CSEvent[2]"));
     }
 }

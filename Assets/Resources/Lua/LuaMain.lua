@@ -24,6 +24,9 @@ function LuaEvents.firstEnterCity(first) LuaData.firstEnterCity = first end
 -- The screens Lua draws.
 require "LuaScreen"
 require "TradePortLayout"
+require "GameLevelLayout"
+require "DailyActivityLayout"
+require "LuckyDrawLayout"
 
 -- ResourceStatDialog: what an attacker takes of the unprotected amount at ratio percent (never more than all of it).
 hijackFormula = {}
