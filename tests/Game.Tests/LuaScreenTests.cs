@@ -9,6 +9,8 @@ using Xunit;
 
 // The screens Lua draws, through the program's Lua (a LuaGameManager of their own): the event opens the screen, a tap
 // sends the request with what was chosen, and the answer shows. Requests are kept in Lua's Sent instead of sent.
+// In LuaTests' collection (xunit names a class's own one so), as both use the same ResMgr and GUI, one test at a time.
+[Collection("Test collection for LuaTests")]
 public class LuaScreenTests
 {
     readonly LuaState lua;
@@ -185,5 +187,45 @@ public class LuaScreenTests
         Assert.Equal("won 3", Text("LuckyDrawLayout/lblInfo"));
         Assert.Equal("free 0 cost 100", Text("LuckyDrawLayout/list/item1/lblInfo"));
         Assert.Equal(false, lua.doString("return CSEvent[2]"));
+    }
+
+    [Fact]
+    public void AllianceGiftIsClaimedThenDeletable()
+    {
+        var list = new RpAllianceGiftList();
+        list.lists.Add(new proto_structs.AllianceGift { giftId = "g1", giftName = "Chest", from = "Ann", startAt = 100, status = ClaimButtonStatus.CanClaim });
+        list.lists.Add(new proto_structs.AllianceGift { giftId = "g2", giftName = "Box", from = "Bob", startAt = 200, status = ClaimButtonStatus.HasClaim });
+        Push(ResponseId.ALLIANCE_GIFT_LIST, list);
+
+        Event("showAllianceGiftsLayout");
+        Sent<RqData>(RequestId.H_GET_ALLIANCE_GIFT_LIST);
+        Answer();
+        Assert.Equal("uptadeReadLatestAllianceGift", lua.doString("return CSEvent[1]"));
+        Assert.Equal(200.0, Convert.ToDouble(lua.doString("return CSEvent[2]")));
+        Tap("AllianceGiftsLayout/list/item1/btn");
+        RqAllianceGiftOperation rq = Sent<RqAllianceGiftOperation>(RequestId.H_CLAIM_ALLIANCE_GIFT);
+        list.lists[0].status = ClaimButtonStatus.HasClaim;
+        Push(ResponseId.UPDATE_ALLIANCE_GIFT, new RpUpdateAllianceGift { gift = list.lists[0] });
+        Answer();
+
+        Assert.Equal("g1", rq.giftId);
+        Assert.Equal("delete", Text("AllianceGiftsLayout/list/item1/btn/lblBtn"));
+        Event("showAllianceGiftInfo", new System.Collections.Generic.Dictionary<string, object> { { "giftConfig", new GDSKit.alliance_gift { alliance_gift_name = "gift_chest" } } });
+        Assert.Equal("gift_chest", Text("AllianceGiftInfoLayout/lblName"));
+    }
+
+    [Fact]
+    public void EventCenterLeadsToItsEventsAndOpensByLayoutName()
+    {
+        Table(typeof(GDSKit.game_level));
+
+        Event("eventcenter", new object[] { null });
+        Assert.Equal("campaign", Text("EventCenterLayout/list/item4/lblName"));
+        Tap("EventCenterLayout/list/item4/btn");
+        Assert.True(Find("GameLevelLayout").activeSelf);
+        Assert.False(Find("EventCenterLayout").activeSelf);
+        Event("openLayout", "EventCenterLayout", null);
+
+        Assert.True(Find("EventCenterLayout").activeSelf);
     }
 }

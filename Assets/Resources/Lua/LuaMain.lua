@@ -27,6 +27,8 @@ require "TradePortLayout"
 require "GameLevelLayout"
 require "DailyActivityLayout"
 require "LuckyDrawLayout"
+require "AllianceGiftsLayout"
+require "EventCenterLayout"
 
 -- ResourceStatDialog: what an attacker takes of the unprotected amount at ratio percent (never more than all of it).
 hijackFormula = {}
