@@ -228,4 +228,5 @@ public class LuaScreenTests
 
         Assert.True(Find("EventCenterLayout").activeSelf);
     }
+
 }

@@ -67,7 +67,22 @@ local function Open(tab)
   return root
 end
 
-LuaEvents.luckyDrawShow = function() Open("draw") end
+-- The tutorial's taps: the super draw's button (once and ten times) and the close button.
+local function AddTriggers(root)
+  local zero = {x = 0, y = 0, z = 0}
+  for i, row in ipairs(Lucky(root)) do
+    if row.luckydraw_type == "superluckydraw" then
+      FTEMask.AddTrigger("LuckyDraw_DrawFree", LuaScreen.Find(root, "list/item" .. i .. "/btn"), 0, zero, zero)
+      FTEMask.AddTrigger("LuckyDraw_DrawTenTimes", LuaScreen.Find(root, "list/item" .. i .. "/btn"), 0, zero, zero)
+    end
+  end
+  FTEMask.AddTrigger("LuckyDraw_Back", LuaScreen.Find(root, "btnClose"), 0, zero, zero)
+end
+
+-- luckyDrawShow(false) closes the screen.
+LuaEvents.luckyDrawShow = function(show)
+  if show == false then LuaScreen.Open(NAME):SetActive(false) else Open("draw") end
+end
 LuaEvents.gotoLuckyTurnTable = function() Open("wheel") end
 LuaScreen.layouts[NAME] = function() Open("draw") end
 
@@ -79,6 +94,6 @@ local function TutorialDraw(times)
   end
 end
 
-LuaEvents.luckyDrawFTE = function() Open("draw") end
+LuaEvents.luckyDrawFTE = function() AddTriggers(Open("draw")) end
 LuaEvents.luckyDrawFTEDraw = function() TutorialDraw(1) end
 LuaEvents.luckyDrawFTEDrawTen = function() TutorialDraw(10) end
