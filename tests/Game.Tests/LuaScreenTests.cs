@@ -55,7 +55,7 @@ public class LuaScreenTests
         return Serializer.Deserialize<T>(new MemoryStream(((ByteArray)lua.doString("return Sent.data")).data));
     }
 
-    // The Lua event, the tap on the path under the screen, and the success of the request it sent.
+    // The Lua event as EventMgr.PostLuaEvent hands it to Lua, a tap on a path under the GUI container, the request's success.
     void Event(string name, params object[] args)
     {
         object[] all = new object[args.Length + 1];
@@ -228,5 +228,4 @@ public class LuaScreenTests
 
         Assert.True(Find("EventCenterLayout").activeSelf);
     }
-
 }
