@@ -55,7 +55,7 @@ public class LuaScreenTests
         return Serializer.Deserialize<T>(new MemoryStream(((ByteArray)lua.doString("return Sent.data")).data));
     }
 
-    // The Lua event as EventMgr.PostLuaEvent hands it to Lua, a tap on a path under the GUI container, the request's success.
+    // The Lua event as PostLuaEvent passes it, a tap on a path under the GUI container, the success of the request.
     void Event(string name, params object[] args)
     {
         object[] all = new object[args.Length + 1];
