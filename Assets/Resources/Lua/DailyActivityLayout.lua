@@ -54,9 +54,10 @@ local function Open(tab)
   LuaScreen.OnClick(root, "btnKingdom", function() Show(root, "kingdom") end)
   LuaScreen.OnClick(root, "btnActive", function() Show(root, "active") end)
   LuaScreen.OnClick(root, "btnRefresh", function()
-    LuaNet.Request("rq_refresh_daily_kingdom_quest", 1, function() Show(root, "kingdom") end) -- REFRESH_TYPE_DAILY
+    LuaNet.Request("rq_refresh_daily_kingdom_quest", 2, function() Show(root, "kingdom") end) -- REFRESH_TYPE_NORMAL
   end)
   Show(root, tab == "kingdom" and "kingdom" or "active")
+  require("rq_claim_activity_quest").List(function() Show(root, tab == "kingdom" and "kingdom" or "active") end)
 end
 
 LuaEvents.dailyActivity = Open

@@ -7,6 +7,13 @@ function LuaScreen.Keep(name, responseId)
   LuaNet.AddHandler(responseId, function(message) LuaData[name] = message end)
 end
 
+-- Sends requestId with no more than its RqData (the requests that ask for a list).
+function LuaScreen.SendEmpty(requestId, onSuccess)
+  local seqNum = LuaNetWorkManager.GetRequestVOSeqNum()
+  LuaNetWorkManager.SendProto(requestId, seqNum, LuaUtils.EncodeRequest("RqData", {seqNum = seqNum}), true, onSuccess, nil)
+  return seqNum
+end
+
 function LuaScreen.Find(root, path)
   local t = root.transform:Find(path)
   return t and t.gameObject

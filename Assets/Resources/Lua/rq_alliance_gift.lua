@@ -5,10 +5,7 @@ local H_GET_ALLIANCE_GIFT_LIST, H_CLAIM_ALLIANCE_GIFT, H_DELETE_ALLIANCE_GIFT = 
 
 return {
   List = function(onSuccess)
-    local seqNum = LuaNetWorkManager.GetRequestVOSeqNum()
-    LuaNetWorkManager.SendProto(H_GET_ALLIANCE_GIFT_LIST, seqNum, LuaUtils.EncodeRequest("RqData", {seqNum = seqNum}), true,
-      onSuccess, nil)
-    return seqNum
+    return LuaScreen.SendEmpty(H_GET_ALLIANCE_GIFT_LIST, onSuccess)
   end,
   Send = function(giftId, claim, onSuccess, onFail)
     return LuaNet.Send(claim and H_CLAIM_ALLIANCE_GIFT or H_DELETE_ALLIANCE_GIFT, "RqAllianceGiftOperation",

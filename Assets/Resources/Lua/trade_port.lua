@@ -4,10 +4,7 @@ local H_GET_TRADE_PORT_INDEX, H_POST_TRADE_PORT_DRAW = 3542, 3543
 
 return {
   Index = function(onSuccess)
-    local seqNum = LuaNetWorkManager.GetRequestVOSeqNum()
-    LuaNetWorkManager.SendProto(H_GET_TRADE_PORT_INDEX, seqNum, LuaUtils.EncodeRequest("RqData", {seqNum = seqNum}), true,
-      onSuccess, nil)
-    return seqNum
+    return LuaScreen.SendEmpty(H_GET_TRADE_PORT_INDEX, onSuccess)
   end,
   Send = function(resType, costType, onSuccess, onFail)
     return LuaNet.Send(H_POST_TRADE_PORT_DRAW, "RqDrawTradePort", {resType = resType, costType = costType}, onSuccess, onFail)
