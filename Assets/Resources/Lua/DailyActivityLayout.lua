@@ -1,6 +1,7 @@
 -- The daily activity (Lua event dailyActivity, "kingdom" or "active"): the kingdom tab lists the daily kingdom
--- quests (DAILY_KINGDOM_QUEST_LIST), taken, then claimed when completed, and refreshes them; the active tab shows the
--- activity points (ACTIVITY_QUESTS) and claims the rewards of dailyactivity_reward they reach.
+-- quests (DAILY_KINGDOM_QUEST_LIST), taken, then claimed when completed, refreshes them and claims the star rewards
+-- (daily_quest_stars) reached; the active tab shows the activity points (ACTIVITY_QUESTS) and claims the rewards of
+-- dailyactivity_reward they reach.
 local NAME = "DailyActivityLayout"
 local TAKE, CLAIM = 0, 2 -- DailyKingdomQuestStatus NONE and COMPLETED
 local Show
@@ -20,6 +21,20 @@ local function Kingdom(root)
       if quest.status == TAKE or quest.status == CLAIM then
         LuaNet.Request("rq_daily_kingdom_quest_operation", quest.questId, quest.position, quest.status == CLAIM,
           function() Show(root, "kingdom") end)
+      end
+    end)
+  end)
+  local claimed = {}
+  for _, name in ipairs(LuaScreen.Items(info.claimedRewards)) do claimed[name] = true end
+  LuaScreen.FillList(root, "rewards", LuaScreen.Items(LuaUtils.GetGDSRows("daily_quest_stars")), function(item, reward)
+    local name = reward.quest_stars_name
+    local state = info.score < reward.quest_stars and "" or claimed[name] and "claimed" or "claim"
+    LuaScreen.SetText(item, "lblName", name)
+    LuaScreen.SetText(item, "lblInfo", reward.quest_stars .. " stars")
+    LuaScreen.SetText(item, "btn/lblBtn", state)
+    LuaScreen.OnClick(item, "btn", function()
+      if state == "claim" then
+        LuaNet.Request("rq_claim_daily_kingdom_quest_reward", name, function() Show(root, "kingdom") end)
       end
     end)
   end)
@@ -45,6 +60,7 @@ end
 Show = function(root, tab)
   LuaScreen.SetText(root, "lblTitle", tab)
   LuaScreen.Find(root, "btnRefresh"):SetActive(tab == "kingdom")
+  LuaScreen.Find(root, "rewards"):SetActive(tab == "kingdom")
   if tab == "kingdom" then Kingdom(root) else Active(root) end
 end
 
