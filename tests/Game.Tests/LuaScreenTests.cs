@@ -169,9 +169,10 @@ public class LuaScreenTests
     public void FortuneWheelShowsThePlacesWon()
     {
         var wheels = new RpFortuneWheelInfoList();
-        wheels.list.Add(new FortuneWheelInfo { id = "w1", name = "Wheel", freeTimes = 1, costPertime = 100 });
+        wheels.list.Add(new FortuneWheelInfo { id = "w1", name = "Wheel", freeTimes = 1, costPertime = 100, openAt = 1, closeAt = 4000000000 });
         wheels.list.Add(new FortuneWheelInfo { id = "w2", name = "Gold wheel", freeTimes = 0, costPertime = 300 });
         Push(ResponseId.FORTUNE_WHEEL_LIST, wheels);
+        Assert.Equal(true, lua.doString("return CSEvent[1] == 'uptadeFortuneWheelStatus' and CSEvent[2]"));
 
         Event("gotoLuckyTurnTable", new object[] { null });
         Tap("LuckyDrawLayout/list/item1/btn");
@@ -186,7 +187,6 @@ public class LuaScreenTests
         Assert.True(rq.isFree);
         Assert.Equal("won 3", Text("LuckyDrawLayout/lblInfo"));
         Assert.Equal("free 0 cost 100", Text("LuckyDrawLayout/list/item1/lblInfo"));
-        Assert.Equal(false, lua.doString("return CSEvent[2]"));
     }
 
     [Fact]

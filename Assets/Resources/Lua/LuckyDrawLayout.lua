@@ -1,12 +1,28 @@
 -- The lucky draw and the fortune wheel (Lua events luckyDrawShow, gotoLuckyTurnTable and the tutorial's luckyDrawFTE*).
 -- The draw tab lists lucky_draw with the draws made (LUCKY_DRAW_RECORDS) and draws once, free while today's free draws
--- last; the wheel tab lists the wheels (FORTUNE_WHEEL_LIST), draws one, shows the places won
--- (FORTUNE_WHEEL_REWARDS_RESULT_LIST) and tells C# whether free draws are left (uptadeFortuneWheelStatus).
+-- last; the wheel tab lists the wheels (FORTUNE_WHEEL_LIST), draws one and shows the places won
+-- (FORTUNE_WHEEL_REWARDS_RESULT_LIST).
 local NAME = "LuckyDrawLayout"
 local PRICE_NONE, PRICE_FREE = 0, 1
 local Show
 
 LuaScreen.Keep("LUCKY_DRAW_RECORDS", 66)
+
+-- Tells C# (the event center's HUD) whether a fortune wheel is open, on entering the city and as the wheels change.
+local function WheelStatus()
+  local now, open = LuaData.serverTime or os.time(), false
+  for _, wheel in ipairs(LuaScreen.Items(LuaData.FORTUNE_WHEEL_LIST and LuaData.FORTUNE_WHEEL_LIST.list)) do
+    open = open or (wheel.openAt <= now and now < wheel.closeAt)
+  end
+  LuaEventManager.PostCSEvent("uptadeFortuneWheelStatus", open)
+end
+
+LuaNet.AddHandler(209, WheelStatus) -- FORTUNE_WHEEL_LIST, after LuaNet keeps it
+local firstEnterCity = LuaEvents.firstEnterCity
+function LuaEvents.firstEnterCity(...)
+  firstEnterCity(...)
+  WheelStatus()
+end
 
 local function Record(type)
   for _, record in ipairs(LuaScreen.Items(LuaData.LUCKY_DRAW_RECORDS and LuaData.LUCKY_DRAW_RECORDS.recs)) do
@@ -46,8 +62,6 @@ local function Wheel(root)
       LuaNet.Request("rq_draw_fortune_wheel", wheel.id, 1, freeTimes > 0, function()
         local places = LuaScreen.Items(LuaData.FORTUNE_WHEEL_REWARDS_RESULT_LIST.posList)
         LuaScreen.SetText(root, "lblInfo", "won " .. table.concat(places, ","))
-        free = LuaData.FORTUNE_WHEEL_FREE_TIMES
-        LuaEventManager.PostCSEvent("uptadeFortuneWheelStatus", free ~= nil and free.freeTimes > 0)
         Wheel(root)
       end)
     end)
