@@ -86,6 +86,7 @@ public class LoginProxy : Proxy
         App.ProxyMgr.LoadingLogProxy.PostLoginLog(LoadingLogProxy.LoginLogStep.LoginEnterCity);
         App.ProxyMgr.ApplicationProxy.InitTriggerFTERecord();
         App.ProxyMgr.InitLoginDependentProxys();
+        ActivityLuaManager.GetInstance().StartLuaChecking();
 
         _requestMailListAfterLogin();
         RegisterPNTag();

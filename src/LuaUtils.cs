@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq.Expressions;
 using System.Reflection;
 using common;
 using NetKit;
@@ -30,6 +31,18 @@ public class LuaUtils
         MemoryStream stream = new MemoryStream();
         RuntimeTypeModel.Default.Serialize(stream, rq);
         return new ByteArray(stream.ToArray());
+    }
+
+    /// <summary>
+    /// Every row of the game table GDSKit.name (the tables the Lua screens read), as its Find gives them.
+    /// </summary>
+    public static IList GetGameTable(string name)
+    {
+        Type type = typeof(GDSKit.GDSMgr).Assembly.GetType("GDSKit." + name, true);
+        MethodInfo find = type.GetMethod("Find");
+        Type filter = find.GetParameters()[0].ParameterType;
+        Delegate all = Expression.Lambda(filter, Expression.Constant(true), Expression.Parameter(type)).Compile();
+        return (IList)find.Invoke(null, new object[] { all });
     }
 
     static object FromLua(Type type, object value)

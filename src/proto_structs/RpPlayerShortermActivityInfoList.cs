@@ -26,5 +26,15 @@ namespace proto_structs
                 this._rpData = value;
             }
         }
+
+        private readonly List<PlayerShortermActivityInfo> _list = new List<PlayerShortermActivityInfo>();
+        [ProtoMember(2, Name="list", DataFormat=DataFormat.Default)]
+        public List<PlayerShortermActivityInfo> list
+        {
+            get
+            {
+                return this._list;
+            }
+        }
     }
 }

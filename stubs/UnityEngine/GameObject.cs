@@ -58,6 +58,11 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in components) if (Object.IsAlive(c) && c.GetType().Name == type) return c;
+            return null;
+        }
         public Component[] GetComponents(Type type)
         {
             List<Component> r = new List<Component>();

@@ -42,3 +42,5 @@ end
 function HandleTouchUp(x, y)
   Touch.down, Touch.x, Touch.y = false, x, y
 end
+
+require "activityDataManager"
