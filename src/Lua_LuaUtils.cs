@@ -7,6 +7,7 @@ public class Lua_LuaUtils : LuaObject {
 		getTypeTable(l,"LuaUtils");
 		addMember(l,DecodeResponse_s);
 		addMember(l,EncodeRequest_s);
+		addMember(l,GetGameTable_s);
 		createTypeMetatable(l,null, typeof(LuaUtils));
 	}
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -33,6 +34,20 @@ public class Lua_LuaUtils : LuaObject {
 			SLua.LuaTable a2;
 			checkType(l,2,out a2);
 			var ret=LuaUtils.EncodeRequest(a1,a2);
+			pushValue(l,true);
+			pushValue(l,ret);
+			return 2;
+		}
+		catch(Exception e) {
+			return error(l,e);
+		}
+	}
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	static public int GetGameTable_s(IntPtr l) {
+		try {
+			System.String a1;
+			checkType(l,1,out a1);
+			var ret=LuaUtils.GetGameTable(a1);
 			pushValue(l,true);
 			pushValue(l,ret);
 			return 2;
