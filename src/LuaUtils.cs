@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Linq.Expressions;
 using System.Reflection;
 using common;
 using NetKit;
@@ -34,15 +33,18 @@ public class LuaUtils
     }
 
     /// <summary>
-    /// Every row of the game table GDSKit.name (the tables the Lua screens read), as its Find gives them.
+    /// Every row of the game data table GDSKit.table, as its Find gives them.
     /// </summary>
-    public static IList GetGameTable(string name)
+    public static IList GetGDSRows(string table)
     {
-        Type type = typeof(GDSKit.GDSMgr).Assembly.GetType("GDSKit." + name, true);
-        MethodInfo find = type.GetMethod("Find");
+        MethodInfo find = typeof(GDSKit.GDSMgr).Assembly.GetType("GDSKit." + table, true).GetMethod("Find");
         Type filter = find.GetParameters()[0].ParameterType;
-        Delegate all = Expression.Lambda(filter, Expression.Constant(true), Expression.Parameter(type)).Compile();
-        return (IList)find.Invoke(null, new object[] { all });
+        return (IList)find.Invoke(null, new object[] { Delegate.CreateDelegate(filter, typeof(LuaUtils).GetMethod("AnyRow", BindingFlags.NonPublic | BindingFlags.Static)) });
+    }
+
+    static bool AnyRow(object row)
+    {
+        return true;
     }
 
     static object FromLua(Type type, object value)

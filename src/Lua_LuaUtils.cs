@@ -7,7 +7,7 @@ public class Lua_LuaUtils : LuaObject {
 		getTypeTable(l,"LuaUtils");
 		addMember(l,DecodeResponse_s);
 		addMember(l,EncodeRequest_s);
-		addMember(l,GetGameTable_s);
+		addMember(l,GetGDSRows_s);
 		createTypeMetatable(l,null, typeof(LuaUtils));
 	}
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -43,11 +43,11 @@ public class Lua_LuaUtils : LuaObject {
 		}
 	}
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
-	static public int GetGameTable_s(IntPtr l) {
+	static public int GetGDSRows_s(IntPtr l) {
 		try {
 			System.String a1;
 			checkType(l,1,out a1);
-			var ret=LuaUtils.GetGameTable(a1);
+			var ret=LuaUtils.GetGDSRows(a1);
 			pushValue(l,true);
 			pushValue(l,ret);
 			return 2;

@@ -102,7 +102,7 @@ end
 
 -- The rows of game table name, as a Lua list.
 function M.Table(name)
-  local rows, list = {}, LuaUtils.GetGameTable(name)
+  local rows, list = {}, LuaUtils.GetGDSRows(name)
   for i = 0, list.Count - 1 do rows[#rows + 1] = list:getItem(i) end
   return rows
 end
