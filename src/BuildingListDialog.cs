@@ -124,7 +124,7 @@ public class BuildingListDialog : GUIDialog
         // button if one can be unlocked, or the locked label.
         gridView.gameObject.SetActive(isMainCity || isOuterCityCreated);
         buttonCreateOuterCity.gameObject.SetActive(!isMainCity && !isOuterCityCreated && canUnlockOuterCity);
-        buttonCreateOuterCity.GetComponentInChildren<UILabel>().text = DI18n.T("dialog.secondary_city.title");
+        buttonCreateOuterCity.GetComponentInChildren<UILabel>(true).text = DI18n.T("dialog.secondary_city.title");
         labelOuterCityLocked.gameObject.SetActive(!isMainCity && !isOuterCityCreated && !canUnlockOuterCity);
         int level = GDSKit.function_unlock.GetInstance("secondary_city1").player_level;
         labelOuterCityLocked.text = DI18n.T("dialog.secondary_city.unlock", new Dictionary<string, object>

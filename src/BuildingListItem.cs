@@ -39,10 +39,10 @@ public class BuildingListItem : MonoBehaviour {
         jobProxy = App.ProxyMgr.JobProxy;
         requireProxy = App.ProxyMgr.RequirementProxy;
 
-        var buildingStatusBtnLabel = buttonAccelrate.GetComponentInChildren<UILabel>();
+        var buildingStatusBtnLabel = buttonAccelrate.GetComponentInChildren<UILabel>(true);
         buildingStatusBtnLabel.text = DI18n.T("button.speedup");
 
-        var freeSpeedUpButtonLabel = buttonFreeSpeedUp.GetComponentInChildren<UILabel>();
+        var freeSpeedUpButtonLabel = buttonFreeSpeedUp.GetComponentInChildren<UILabel>(true);
         freeSpeedUpButtonLabel.text = DI18n.T("button.free_speedup");
 
         UIEventListener.Get(buttonJump.gameObject).onClick = OnJumpClick;
