@@ -19,7 +19,7 @@ using proto_structs;
 /// is rqData.seqNum), the field of that name of the account on this connection (the fields of the
 /// H_CREATE_USER request that made it, plus userId, playerId and createdAt), or one of: hasUser (the device has an
 /// account), players ([] or the account's "player" entry of account.json), now (Unix seconds), nanoSecs
-/// (Unix nanoseconds). H_DEVICE_REG's deviceId names the device; H_CREATE_USER makes its account, kept while
+/// (Unix nanoseconds); "$name+N" adds N to a number (a job's end, "$now+600"). H_DEVICE_REG's deviceId names the device; H_CREATE_USER makes its account, kept while
 /// the server runs (and in $GAME_SERVER_DATA/accounts.json when that is set). H_CREATE_USER and H_USER_LOGIN
 /// first get account.json's "login" pushes.
 /// </summary>
@@ -157,10 +157,12 @@ public class GameSocket
     {
         if (template is JValue v && v.Type == JTokenType.String && ((string)v).StartsWith("$"))
         {
+            string name = ((string)v).Substring(1);
+            int plus = name.IndexOf('+');
             foreach (JObject scope in scopes)
             {
-                JToken found = scope == null ? null : Field(scope, ((string)v).Substring(1));
-                if (found != null) return found.DeepClone();
+                JToken found = scope == null ? null : Field(scope, plus > 0 ? name.Substring(0, plus) : name);
+                if (found != null) return plus > 0 ? new JValue((long)found + long.Parse(name.Substring(plus + 1))) : found.DeepClone();
             }
             return v.DeepClone();
         }

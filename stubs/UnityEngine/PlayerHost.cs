@@ -33,8 +33,21 @@ namespace UnityEngine
             {
                 if (g.transform.parent != null || g.name != first) continue;
                 if (slash < 0) return g;
-                Transform t = g.transform.Find(p.Substring(slash + 1));
+                Transform t = Find(g.transform, p.Substring(slash + 1).Split('/'), 0);
                 if (t != null) return t.gameObject;
+            }
+            return null;
+        }
+
+        // Like Transform.Find, but tries each child of a repeated name (two dialogs open under masks of one name).
+        static Transform Find(Transform t, string[] names, int i)
+        {
+            if (i == names.Length) return t;
+            for (int c = 0; c < t.childCount; c++)
+            {
+                Transform child = t.GetChild(c);
+                Transform found = child.name == names[i] ? Find(child, names, i + 1) : null;
+                if (found != null) return found;
             }
             return null;
         }
