@@ -47,7 +47,7 @@ public class PlayerInfoMediator : Mediator<PlayerInfoDialog>
 
     public void OnBtnRenameClicked()
     {
-        App.GUIMgr.CloseDialog(GUIDialogId.PlayerInfo, null, GUIMgr.GUIDialogWaitOption.IfFailIgnore);
+        App.GUIMgr.CloseDialog(View.dialogId, null, GUIMgr.GUIDialogWaitOption.IfFailIgnore);
         // WaitUntilAllClosed holds the rename dialog back until the profile dialog's close has
         // finished.
         App.GUIMgr.OpenDialog(GUIDialogId.PlayerRename, null, null, null, GUIMgr.GUIDialogWaitOption.WaitUntilAllClosed);
@@ -55,13 +55,13 @@ public class PlayerInfoMediator : Mediator<PlayerInfoDialog>
 
     public void OnPlayerIconClicked()
     {
-        App.GUIMgr.CloseDialog(GUIDialogId.PlayerInfo, null, GUIMgr.GUIDialogWaitOption.IfFailIgnore);
+        App.GUIMgr.CloseDialog(View.dialogId, null, GUIMgr.GUIDialogWaitOption.IfFailIgnore);
         App.GUIMgr.OpenDialog(GUIDialogId.PlayerChangeIcon, null, null, null, GUIMgr.GUIDialogWaitOption.WaitUntilAllClosed);
     }
 
     public void OnBtnPlayerGloryClicked()
     {
-        App.GUIMgr.CloseDialog(GUIDialogId.PlayerInfo, null, GUIMgr.GUIDialogWaitOption.IfFailIgnore);
+        App.GUIMgr.CloseDialog(View.dialogId, null, GUIMgr.GUIDialogWaitOption.IfFailIgnore);
         App.GUIMgr.OpenDialog(GUIDialogId.PlayerGloryDialog, null, null, null, GUIMgr.GUIDialogWaitOption.WaitUntilAllClosed);
     }
 }
