@@ -221,10 +221,12 @@ public class MapView : MonoBehaviour
     public void SwithToLod1()
     {
         state = LodState.Lod1;
+        Lod0.gameObject.SetActive(false);
         if (Lod1 != null)
         {
             Lod1.gameObject.SetActive(true);
         }
+        App.EventMgr.Post(EventId.SceneSwitchToLOD1);
     }
 
     public IEnumerator RelocateEffectCor(Coord c)
@@ -236,6 +238,14 @@ public class MapView : MonoBehaviour
     #endregion
 
     #region tiles
+    /// <summary>
+    /// A tap on the map (NGUI's click) acts on the tile in the middle of the screen.
+    /// </summary>
+    void OnClick()
+    {
+        DoClickOnTile(at);
+    }
+
     public void DoClickOnTile(Coord c)
     {
         if (App.ProxyMgr.MarchProxy.IsInBattle(c) && onClickBattlingHandler != null)
