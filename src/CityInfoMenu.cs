@@ -166,6 +166,8 @@ public class CityInfoMenu : ChromeIconsMenu
         foreach (CityInfoMenuItemInfo info in infos)
         {
             GameObject go = Object.Instantiate(template) as GameObject;
+            // Named after its key, so each button can be told apart.
+            go.name = info.menuKey;
             Utils.AddChildAndReset(menuGo, go);
             go.SetActive(true);
             CityInfoMenuItem item = go.GetComponent<CityInfoMenuItem>();
