@@ -239,10 +239,16 @@ public class MapView : MonoBehaviour
 
     #region tiles
     /// <summary>
-    /// A tap on the map (NGUI's click) acts on the tile in the middle of the screen.
+    /// A tap on the map (NGUI's click) closes the open tile info, else acts on the tile in the
+    /// middle of the screen.
     /// </summary>
     void OnClick()
     {
+        if (App.GUIMgr.IsCityInfoOpen())
+        {
+            App.GUIMgr.MainChrome.CloseCityInfoView();
+            return;
+        }
         DoClickOnTile(at);
     }
 
