@@ -6,7 +6,7 @@ using proto_structs;
 /// points (total, today, alliance fund), today's or the all-time donation ranking, donating, and
 /// the way to the alliance shop.
 /// </summary>
-public class AllianceContributionMediator : Mediator<AllianceContributionView>
+public class AllianceContributionMediator : ShowHideMediator<AllianceContributionView>
 {
     /// <summary>
     /// What the player can donate from.
