@@ -39,14 +39,20 @@ namespace UnityEngine
             return null;
         }
 
-        // Like Transform.Find, but tries each child of a repeated name (two dialogs open under masks of one name).
+        // Like Transform.Find, but tries each child of a repeated name (two dialogs open under masks of one name);
+        // "name[n]" takes only the n-th child of that name (from 0), for the rows of a list.
         static Transform Find(Transform t, string[] names, int i)
         {
             if (i == names.Length) return t;
-            for (int c = 0; c < t.childCount; c++)
+            string name = names[i];
+            int pick = -1, open = name.EndsWith("]") ? name.LastIndexOf('[') : -1;
+            if (open > 0 && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out pick)) name = name.Substring(0, open);
+            else pick = -1;
+            for (int c = 0, n = 0; c < t.childCount; c++)
             {
                 Transform child = t.GetChild(c);
-                Transform found = child.name == names[i] ? Find(child, names, i + 1) : null;
+                if (child.name != name || (pick >= 0 && n++ != pick)) continue;
+                Transform found = Find(child, names, i + 1);
                 if (found != null) return found;
             }
             return null;
