@@ -262,6 +262,7 @@ public class QuestView : GUIView
             // Only the toggle for curType starts checked, so curType must be set before Init.
             toggle.value = type == curType.ToString();                    // FTE回来时有可能会变，要注意，现在在OnOpen()中手动调用了一次
             toggleParams.Add(toggle, type);
+            EventDelegate.Add(toggle.onChange, OnToggleValueChanged);
 
             // 调整位置
             GUIAnchor tg = go.GetComponent<GUIAnchor>();
