@@ -1,11 +1,19 @@
 // Stand-in for NGUI's EventDelegate: a callback kept in a widget's list and run when the widget fires.
 using System.Collections.Generic;
+using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     Callback mCallback;
+
+    // Set in a prefab: the object and the method of one of its components that the widget calls.
+    [SerializeField] MonoBehaviour mTarget;
+    [SerializeField] string mMethodName;
+
+    EventDelegate() { }
 
     public EventDelegate(Callback call)
     {
@@ -14,6 +22,15 @@ public class EventDelegate
 
     internal bool Execute()
     {
+        if (mCallback == null && mTarget != null && !string.IsNullOrEmpty(mMethodName))
+        {
+            foreach (MonoBehaviour mb in mTarget.GetComponents<MonoBehaviour>())
+            {
+                System.Reflection.MethodInfo m = mb.GetType().GetMethod(mMethodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+                if (m != null) { m.Invoke(mb, null); return true; }
+            }
+            return false;
+        }
         if (mCallback == null) return false;
         mCallback();
         return true;

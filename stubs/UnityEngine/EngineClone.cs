@@ -117,7 +117,7 @@ namespace UnityEngine
         static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
         // Objects inside the copied tree are remapped to their copies; arrays and lists are copied (with remapped elements),
-        // and plain [Serializable] class values are copied one level deep, as Unity's serialization copies them.
+        // and plain [Serializable] class values are copied one level deep, with their object references remapped, as Unity's serialization copies them.
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             if (value == null) return null;
@@ -139,7 +139,12 @@ namespace UnityEngine
                 return copy;
             }
             if (t.IsClass && t.IsSerializable && t != typeof(string) && !typeof(Delegate).IsAssignableFrom(t) && !(value is IEnumerable))
-                return memberwiseClone.Invoke(value, null);
+            {
+                object copy = memberwiseClone.Invoke(value, null);
+                foreach (FieldInfo f in t.GetFields(InstanceAll))
+                    if (IsSerialized(f) && f.GetValue(copy) is Object) f.SetValue(copy, Remap(f.GetValue(copy), map));
+                return copy;
+            }
             return value;
         }
     }
