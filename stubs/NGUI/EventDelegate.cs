@@ -1,6 +1,5 @@
 // Stand-in for NGUI's EventDelegate: a callback kept in a widget's list and run when the widget fires.
 using System.Collections.Generic;
-using UnityEngine;
 
 [System.Serializable]
 public class EventDelegate
@@ -9,9 +8,10 @@ public class EventDelegate
 
     Callback mCallback;
 
-    // Set in a prefab: the object and the method of one of its components that the widget calls.
-    [SerializeField] MonoBehaviour mTarget;
-    [SerializeField] string mMethodName;
+    // The form a prefab's widget holds: the method of that name taking no arguments, on the first component of
+    // the target's object that has one.
+    public UnityEngine.MonoBehaviour target;
+    public string methodName;
 
     EventDelegate() { }
 
@@ -22,14 +22,14 @@ public class EventDelegate
 
     internal bool Execute()
     {
-        if (mCallback == null && mTarget != null && !string.IsNullOrEmpty(mMethodName))
+        if (mCallback == null && target != null)
         {
-            foreach (MonoBehaviour mb in mTarget.GetComponents<MonoBehaviour>())
+            foreach (UnityEngine.MonoBehaviour mb in target.GetComponents<UnityEngine.MonoBehaviour>())
             {
-                System.Reflection.MethodInfo m = mb.GetType().GetMethod(mMethodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+                System.Reflection.MethodInfo m = mb.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                    | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
                 if (m != null) { m.Invoke(mb, null); return true; }
             }
-            return false;
         }
         if (mCallback == null) return false;
         mCallback();
