@@ -5,7 +5,10 @@ using System.Text;
 using System.Threading;
 using Xunit;
 
-// The tests that start the game server's stand-in run one at a time: it listens on the ports the client uses.
+// The tests run one at a time: those in process share the game's static state (its tables, App), and those that start
+// the game server's stand-in share the ports the client uses.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 [CollectionDefinition("GameServer")]
 public class GameServerCollection { }
 
