@@ -1,7 +1,8 @@
 namespace BattleV3
 {
     /// <summary>
-    /// Where a battle is watched. The order indexes BattleSpectatorModule's workers.
+    /// Where a battle is watched. The order indexes BattleSpectatorModule's workers. NORMAL is the
+    /// player's own city seen as usual, attacker red and defender blue.
     /// </summary>
     public enum WatchType
     {
@@ -10,7 +11,7 @@ namespace BattleV3
         PVP_WILD,
         PVE_WILD,
         PVP_ARENA,
-        NORMAL,
         Defence,
+        NORMAL = SELF_CITY,
     }
 }
