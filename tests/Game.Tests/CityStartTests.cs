@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 [Collection("GameServer")]
@@ -44,6 +46,35 @@ public class CityStartTests
             for (int i = 0; i < 20 && !session.Output.Contains("Player: quit after"); i++) System.Threading.Thread.Sleep(500);
             Assert.Contains("Player: quit after", session.Output);
         }
+    }
+
+    // The resource sync downloads a file whose md5 the server gives anew; unchanged files are not downloaded. The start
+    // loads the locale before the sync, so the next start reads the downloaded one.
+    [Fact]
+    public void AChangedLocaleFileIsDownloadedAndShown()
+    {
+        string served = Path.Combine(Path.GetTempPath(), "served-" + Guid.NewGuid().ToString("N"));
+        string packaged = Path.GetDirectoryName(typeof(CityStartTests).Assembly.Location);
+        while (!Directory.Exists(Path.Combine(packaged, "Assets"))) packaged = Path.GetDirectoryName(packaged);
+        packaged = Path.Combine(packaged, "Assets", "StreamingAssets", "NewFileSystem");
+        foreach (string f in Directory.GetFiles(packaged, "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(served, Path.GetRelativePath(packaged, f));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(f, to);
+        }
+        string locale = Path.Combine(served, "Data", "Locale", "EN.json");
+        File.WriteAllText(locale, File.ReadAllText(locale).TrimEnd().TrimEnd('}').TrimEnd() + ",\n \"button.worldmap\": \"World Map\"\n}\n");
+        using (var session = new GameSession(servedFiles: served))
+        {
+            Assert.Contains("title [UILabel text=\"button.worldmap\"]", session.LogIn());
+            string downloaded = Path.Combine(session.Persistent, "NewFileSystem", "Server");
+            Assert.True(File.Exists(Path.Combine(downloaded, "Locale", "EN.json")));
+            Assert.Empty(Directory.GetFiles(Path.Combine(downloaded, "GDS")));
+            session.Restart();
+            Assert.Contains("title [UILabel text=\"World Map\"]", session.LogIn());
+        }
+        Directory.Delete(served, true);
     }
 
     static int Count(string text, string part)

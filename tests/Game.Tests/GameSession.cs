@@ -25,12 +25,14 @@ public sealed class GameSession : IDisposable
     readonly StringBuilder serverOutput = new StringBuilder();
     readonly StringBuilder output = new StringBuilder();
     Process server, player;
+    readonly string servedFiles;
 
     /// <summary>
     /// With existingAccount, the server already holds the account "Tester" (camp 1, realm 1) for this Player's device.
     /// </summary>
-    public GameSession(bool existingAccount = true, bool startPlayer = true)
+    public GameSession(bool existingAccount = true, bool startPlayer = true, string servedFiles = null)
     {
+        this.servedFiles = servedFiles;
         Directory.CreateDirectory(Persistent);
         Directory.CreateDirectory(Data);
         if (existingAccount)
@@ -157,6 +159,7 @@ public sealed class GameSession : IDisposable
         info.Environment["GAME_SERVER_HOST"] = "127.0.0.1";
         info.Environment["GAME_PERSISTENT_DATA_PATH"] = Persistent;
         info.Environment["GAME_SERVER_DATA"] = Data;
+        if (servedFiles != null) info.Environment["GAME_SERVER_FILES"] = servedFiles;
         info.Environment["PLAYER_EOF_SECONDS"] = "0";
         Process p = Process.Start(info);
         p.OutputDataReceived += (s, e) => { lock (into) into.AppendLine(e.Data); };
