@@ -229,3 +229,65 @@ public class LuaScreenTests
         Assert.True(Find("EventCenterLayout").activeSelf);
     }
 }
+
+// The Lua screens reached from the city through the Player and the game server's stand-in.
+[Collection("GameServer")]
+public class LuaScreenPlayerTests
+{
+    const string UI = "GUIMgr(Clone)/uiContainer/";
+
+    // The trade station's HUD opens the trade port; a draw of wood shows the multiple and the free draw used.
+    [Fact]
+    public void TradePortFromItsHud()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("tap " + UI + "HUD(Clone)/HUDRoot/TradeStationHUD");
+            s.WaitFor("lblName [UILabel text=\"wood\"]", 20, UI + "TradePortLayout");
+            s.Type("wait 1");
+            s.Type("tap " + UI + "TradePortLayout/list/item2/btn");
+            string shown = s.WaitFor("wood x2", 20, UI + "TradePortLayout");
+
+            Assert.Contains("lblInfo [UILabel text=\"free 0 vip 0\"]", shown);
+            Assert.Contains("GameServer: H_POST_TRADE_PORT_DRAW", s.ServerOutput);
+        }
+    }
+
+    // The daily activity menu opens the activity points; the kingdom tab claims a completed quest.
+    [Fact]
+    public void DailyActivityFromItsMenu()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("tap " + UI + "MainChrome(Clone)/TopLeftMenu/gridItem/DailyActivityMenu(Clone)");
+            s.WaitFor("lblInfo [UILabel text=\"points 30\"]", 20, UI + "DailyActivityLayout");
+            s.Type("tap " + UI + "DailyActivityLayout/btnKingdom");
+            s.WaitFor("lblBtn [UILabel text=\"claim\"]", 20, UI + "DailyActivityLayout/list/item2");
+            s.Type("wait 1");
+            s.Type("tap " + UI + "DailyActivityLayout/list/item2/btn");
+
+            s.WaitFor("lblInfo [UILabel text=\"stars 3 taken 1 free refresh 1\"]", 20, UI + "DailyActivityLayout");
+            Assert.Contains("GameServer: H_CLAIM_DAILY_KINGDOM_QUEST", s.ServerOutput);
+        }
+    }
+
+    // The event center's HUD shows the open fortune wheel and opens it; a free draw shows the place won.
+    [Fact]
+    public void FortuneWheelFromTheEventCenterHud()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.WaitFor("eventCenter_fortuneWheel", 20, UI + "HUD(Clone)/HUDRoot");
+            s.Type("tap " + UI + "HUD(Clone)/HUDRoot/EventCenterHUD");
+            s.WaitFor("lblInfo [UILabel text=\"free 1 cost 100\"]", 20, UI + "LuckyDrawLayout");
+            s.Type("wait 1");
+            s.Type("tap " + UI + "LuckyDrawLayout/list/item1/btn");
+
+            s.WaitFor("lblInfo [UILabel text=\"won 3\"]", 20, UI + "LuckyDrawLayout");
+            Assert.Contains("GameServer: H_POST_DRAW_FORTUNE_WHEEL", s.ServerOutput);
+        }
+    }
+}
