@@ -33,10 +33,28 @@ namespace UnityEngine
             {
                 if (g.transform.parent != null || g.name != first) continue;
                 if (slash < 0) return g;
-                Transform t = g.transform.Find(p.Substring(slash + 1));
+                Transform t = Walk(g.transform, p.Substring(slash + 1));
                 if (t != null) return t.gameObject;
             }
             return null;
+        }
+
+        // As Transform.Find, but a part "name[i]" is the i-th (from 0) child of that name, for list rows sharing one.
+        static Transform Walk(Transform t, string path)
+        {
+            foreach (string part in path.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                int open = part.EndsWith("]") ? part.LastIndexOf('[') : -1;
+                string name = open < 0 ? part : part.Substring(0, open);
+                int index = open < 0 ? 0 : int.Parse(part.Substring(open + 1, part.Length - open - 2));
+                Transform found = null;
+                for (int i = 0; i < t.childCount && found == null; i++)
+                    if (t.GetChild(i).name == name && index-- == 0) found = t.GetChild(i);
+                if (found == null) return null;
+                t = found;
+            }
+            return t;
         }
     }
 }
