@@ -33,28 +33,29 @@ namespace UnityEngine
             {
                 if (g.transform.parent != null || g.name != first) continue;
                 if (slash < 0) return g;
-                Transform t = Walk(g.transform, p.Substring(slash + 1));
+                Transform t = Find(g.transform, p.Substring(slash + 1).Split('/'), 0);
                 if (t != null) return t.gameObject;
             }
             return null;
         }
 
-        // As Transform.Find, but a part "name[i]" is the i-th (from 0) child of that name, for list rows sharing one.
-        static Transform Walk(Transform t, string path)
+        // Like Transform.Find, but tries each child of a repeated name (two dialogs open under masks of one name);
+        // "name[n]" takes only the n-th child of that name (from 0), for the rows of a list.
+        static Transform Find(Transform t, string[] names, int i)
         {
-            foreach (string part in path.Split('/'))
+            if (i == names.Length) return t;
+            string name = names[i];
+            int pick = -1, open = name.EndsWith("]") ? name.LastIndexOf('[') : -1;
+            if (open > 0 && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out pick)) name = name.Substring(0, open);
+            else pick = -1;
+            for (int c = 0, n = 0; c < t.childCount; c++)
             {
-                if (part.Length == 0) continue;
-                int open = part.EndsWith("]") ? part.LastIndexOf('[') : -1;
-                string name = open < 0 ? part : part.Substring(0, open);
-                int index = open < 0 ? 0 : int.Parse(part.Substring(open + 1, part.Length - open - 2));
-                Transform found = null;
-                for (int i = 0; i < t.childCount && found == null; i++)
-                    if (t.GetChild(i).name == name && index-- == 0) found = t.GetChild(i);
-                if (found == null) return null;
-                t = found;
+                Transform child = t.GetChild(c);
+                if (child.name != name || (pick >= 0 && n++ != pick)) continue;
+                Transform found = Find(child, names, i + 1);
+                if (found != null) return found;
             }
-            return t;
+            return null;
         }
     }
 }
