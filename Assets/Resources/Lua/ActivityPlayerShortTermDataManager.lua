@@ -40,7 +40,7 @@ end
 
 function M.Rewards(rewards)
   local text = {}
-  for _, r in ipairs(activityDataManager.List(rewards)) do text[#text + 1] = r.name .. " x" .. r.num end
+  for _, r in ipairs(LuaScreen.Items(rewards)) do text[#text + 1] = r.name .. " x" .. r.num end
   return table.concat(text, ", ")
 end
 
@@ -48,11 +48,11 @@ end
 -- rq_claime_player_shorterm_activity), then the lines the panel adds from its game table; its Go button does go.
 function M.Fill(type, root, extra, go)
   local D, a, record = activityDataManager, M.activities[type], M:Record(type)
-  D.SetText(root, "lblName", a.name)
-  D.SetText(root, "lblTime", D.TimeLeft(a.endTime))
-  D.SetText(root, "lblProcess", "Progress: " .. (record and record.process or 0))
+  LuaScreen.SetText(root, "lblName", a.name)
+  LuaScreen.SetText(root, "lblTime", D.TimeLeft(a.endTime))
+  LuaScreen.SetText(root, "lblProcess", "Progress: " .. (record and record.process or 0))
   local lines = {}
-  for pos, tier in ipairs(D.List(a.rewardInfoList)) do
+  for pos, tier in ipairs(LuaScreen.Items(a.rewardInfoList)) do
     local state = M:TierState(type, pos - 1)
     local line = {text = tier.param .. ": " .. M.Rewards(tier.rewards) .. " (" .. state .. ")", button = "Claim"}
     if state == "claim" then line.onClick = function() LuaNet.Request("rq_claime_player_shorterm_activity", a.id, pos - 1) end end
@@ -60,13 +60,13 @@ function M.Fill(type, root, extra, go)
   end
   for _, text in ipairs(extra) do lines[#lines + 1] = {text = text} end
   D.Rows(root, lines)
-  D.Find(root, "btnGo"):SetActive(go ~= nil)
-  if go then UIEventListener.Get(D.Find(root, "btnGo")).onClick = function() go() end end
+  LuaScreen.Find(root, "btnGo"):SetActive(go ~= nil)
+  if go then LuaScreen.OnClick(root, "btnGo", function() go() end) end
 end
 
 LuaNet.AddHandler(218, function(message)
   M.activities = {}
-  for _, a in ipairs(activityDataManager.List(message.list)) do M.activities[KINDS[a.type]] = a end
+  for _, a in ipairs(LuaScreen.Items(message.list)) do M.activities[KINDS[a.type]] = a end
   activityDataManager:Changed()
 end)
 
@@ -76,6 +76,6 @@ LuaNet.AddHandler(219, function(message)
 end)
 
 LuaNet.AddHandler(220, function(message)
-  for _, record in ipairs(activityDataManager.List(message.list)) do M.records[record.id] = record end
+  for _, record in ipairs(LuaScreen.Items(message.list)) do M.records[record.id] = record end
   activityDataManager:Changed()
 end)

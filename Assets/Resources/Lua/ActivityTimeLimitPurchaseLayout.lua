@@ -4,11 +4,11 @@ local M = activityTimeLimitPurchaseDataManager
 
 return {type = ActivityType.TimeLimitPurchase, prefab = "ActivityTimeLimitPurchaseLayout", Fill = function(root)
   local D, a = activityDataManager, M.current
-  D.SetText(root, "lblName", a.title)
-  D.SetText(root, "lblTime", D.TimeLeft(a.endTime))
-  D.SetText(root, "lblProcess", a.discribe)
+  LuaScreen.SetText(root, "lblName", a.title)
+  LuaScreen.SetText(root, "lblTime", D.TimeLeft(a.endTime))
+  LuaScreen.SetText(root, "lblProcess", a.discribe)
   local lines = {}
-  for pos, gift in ipairs(D.List(a.giftInfoList)) do
+  for pos, gift in ipairs(LuaScreen.Items(a.giftInfoList)) do
     local bought = M:Bought(pos - 1)
     local line = {text = "Level " .. gift.level .. ": " .. gift.price .. " gold (" .. gift.discount .. "% off), bought " ..
       bought .. "/" .. gift.limit .. ", " .. ActivityPlayerShortTermDataManager.Rewards(gift.rewards), button = "Buy"}

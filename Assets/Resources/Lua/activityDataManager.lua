@@ -1,6 +1,7 @@
 -- The activities that Lua runs: which are open, have something to claim, start and end (told to C# through the
 -- updateActivity* events, which ActivityLuaManager keeps for the activity proxies), and their panels, drawn under the
 -- activity dialog's subview root when it shows one of them.
+require "LuaScreen"
 require "ActivityPlayerShortTermDataManager"
 require "activityLoopChargeDataManager"
 require "activityTimeLimitPurchaseDataManager"
@@ -68,28 +69,18 @@ function M:Changed()
   if self.root ~= nil then self:Show(self.type, self.parent) end
 end
 
--- A child's component, and a label's text.
-function M.Find(root, path, component)
-  local go = root.transform:Find(path).gameObject
-  return component and go:GetComponent(component) or go
-end
-
-function M.SetText(root, path, text)
-  M.Find(root, path, "UILabel").text = text
-end
-
 -- Clears the panel's Grid and adds a row (prefab ActivityLuaRow) per line; a line with onClick gets its button.
 function M.Rows(root, lines)
-  local grid = M.Find(root, "Grid")
+  local grid = LuaScreen.Find(root, "Grid")
   Utils.DestroyAllChildren(grid)
   for i, line in ipairs(lines) do
     local row = LuaResMananger.LoadPrefab("ActivityLuaRow", grid)
     row.name = "Row" .. i
-    M.SetText(row, "lblText", line.text)
-    local button = M.Find(row, "btnClaim")
+    LuaScreen.SetText(row, "lblText", line.text)
+    local button = LuaScreen.Find(row, "btnClaim")
     button:SetActive(line.onClick ~= nil)
     if line.onClick then
-      M.SetText(button, "Label", line.button)
+      LuaScreen.SetText(button, "Label", line.button)
       UIEventListener.Get(button).onClick = function() line.onClick() end
     end
   end
@@ -102,15 +93,7 @@ end
 
 -- The rows of game table name, as a Lua list.
 function M.Table(name)
-  local rows, list = {}, LuaUtils.GetGDSRows(name)
-  for i = 0, list.Count - 1 do rows[#rows + 1] = list:getItem(i) end
-  return rows
-end
-
-function M.List(list)
-  local items = {}
-  for i = 0, list.Count - 1 do items[#items + 1] = list:getItem(i) end
-  return items
+  return LuaScreen.Items(LuaUtils.GetGDSRows(name))
 end
 
 function LuaEvents.activityShow(type)

@@ -14,7 +14,7 @@ end
 function M:Get(type) return self.current end
 
 function M:HasNotify(type)
-  for _, status in ipairs(activityDataManager.List(self.current.info.claimStatus)) do
+  for _, status in ipairs(LuaScreen.Items(self.current.info.claimStatus)) do
     if status == 2 then return true end
   end
   return false
@@ -27,7 +27,7 @@ end
 
 LuaNet.AddHandler(124, function(message)
   M.current = nil
-  for _, a in ipairs(activityDataManager.List(message.sumRechargeActivityInfoList)) do
+  for _, a in ipairs(LuaScreen.Items(message.sumRechargeActivityInfoList)) do
     if a.type == 1 and M.current == nil and a.tEnd > activityDataManager.Now() then
       M.current = {startTime = a.start, endTime = a.tEnd, info = a}
     end

@@ -5,11 +5,11 @@ local STATES = {"todo", "claim", "done"}
 
 return {type = ActivityType.LoopCharge, prefab = "activityLoopChargeLayout", Fill = function(root)
   local D, a = activityDataManager, M.current.info
-  D.SetText(root, "lblName", a.title)
-  D.SetText(root, "lblTime", D.TimeLeft(a.tEnd))
-  D.SetText(root, "lblProcess", "Recharged: " .. a.currentAmount)
+  LuaScreen.SetText(root, "lblName", a.title)
+  LuaScreen.SetText(root, "lblTime", D.TimeLeft(a.tEnd))
+  LuaScreen.SetText(root, "lblProcess", "Recharged: " .. a.currentAmount)
   local lines = {}
-  for pos, tier in ipairs(D.List(a.rewardsInfoList)) do
+  for pos, tier in ipairs(LuaScreen.Items(a.rewardsInfoList)) do
     local state = pos <= a.claimStatus.Count and STATES[a.claimStatus:getItem(pos - 1)] or "todo"
     local line = {text = tier.amount .. ": " .. ActivityPlayerShortTermDataManager.Rewards(tier.rewards) .. " (" .. state .. ")",
       button = "Claim"}

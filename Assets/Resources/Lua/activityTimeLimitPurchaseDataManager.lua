@@ -17,7 +17,7 @@ end
 
 LuaNet.AddHandler(213, function(message)
   M.current = nil
-  for _, a in ipairs(activityDataManager.List(message.timeLimitPurchaseActivityInfoList)) do
+  for _, a in ipairs(LuaScreen.Items(message.timeLimitPurchaseActivityInfoList)) do
     if M.current == nil and a.endTime > activityDataManager.Now() then M.current = a end
   end
   activityDataManager:Changed()
