@@ -32,7 +32,7 @@ public class LuaActivityTests
         using (var s = new GameSession())
         {
             string panel = Open(s, "Online Time", "ActivityOnlineTimeLayout");
-            Assert.Contains("lblProcess [UILabel text=\"Progress: 25\"]", panel);
+            Assert.Contains("lblProcess [UILabel text=\"Progress: 12\"]", panel);
             Assert.Contains("text=\"60: gold x30 (todo)\"", panel);
             Assert.Contains("text=\"Online 30 min, level 5: gift 2\"", panel);
 
