@@ -77,6 +77,29 @@ public class CityStartTests
         Directory.Delete(served, true);
     }
 
+    // A new device goes into the first-time tutorial: its camp screen, the narration (a tap on the tutorial's mask
+    // goes on), then the city it plays offline and the tutorial's battle there.
+    [Fact]
+    public void ANewAccountStartsTheTutorialInTheCity()
+    {
+        const string content = "tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_Empty(Clone)/Content/";
+        using (var session = new GameSession(existingAccount: false))
+        {
+            session.WaitFor("DefaultRealmDialog(Clone)");
+            session.Type(content + "DefaultRealmDialog(Clone)/btnStartGame");
+            session.WaitFor("title_ [UILabel text=\"Choose Your Camp\"]");
+            session.Type(content + "ChooseCampDialog(Clone)/signpost_button_1");
+            session.WaitFor("detail_name_ [UILabel text=\"Camp 1\"]");
+            session.Type("wait 1");
+            session.Type(content + "ChooseCampDialog(Clone)/detail_root_/btnConfirm");
+            session.WaitFor("Camp 1", path: "GUIMgr(Clone)/uiContainer/FTEMask(Clone)/narrationWords");
+            session.Type("tap GUIMgr(Clone)/uiContainer/FTEMask(Clone)/fteCollider");
+            string city = session.WaitFor("BattleView [BattleViewNew; BattleMediatorNew]");
+            Assert.Contains("FTEModule [FTEModule]", city);
+            Assert.Contains("CityView [SceneCameraMgr; CityView; CityMediator]", city);
+        }
+    }
+
     static int Count(string text, string part)
     {
         int n = 0;

@@ -62,6 +62,8 @@ public sealed class GameSession : IDisposable
         WaitFor("DefaultRealmDialog(Clone)");
         Type("tap " + Dialogs + "Empty(Clone)/Content/DefaultRealmDialog(Clone)/btnMore");
         WaitFor("lblPlayerName [UILabel text=\"Tester\"]");
+        // A tap sooner than the click interval after the last one is not taken.
+        Type("wait 1");
         Type("tap " + Dialogs + "FadeInAndOut(Clone)/Content/RealmListDialog(Clone)/goPlayer/btnLogin");
         return WaitFor("lblTitle [UILabel text=\"Tester\"]");
     }
