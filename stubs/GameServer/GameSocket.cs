@@ -19,7 +19,7 @@ using proto_structs;
 /// is rqData.seqNum), the field of that name of the account on this connection (the fields of the
 /// H_CREATE_USER request that made it, plus userId, playerId and createdAt), or one of: hasUser (the device has an
 /// account), players ([] or the account's "player" entry of account.json), now (Unix seconds), nanoSecs
-/// (Unix nanoseconds); "$name+N" adds N to a number (a job's end, "$now+600"). H_DEVICE_REG's deviceId names the device; H_CREATE_USER makes its account, kept while
+/// (Unix nanoseconds); "$name+N" adds N to a number (a job's end, "$now+600"); "${name}" inside a longer string is replaced by the value's text. H_DEVICE_REG's deviceId names the device; H_CREATE_USER makes its account, kept while
 /// the server runs (and in $GAME_SERVER_DATA/accounts.json when that is set). H_CREATE_USER and H_USER_LOGIN
 /// first get account.json's "login" pushes.
 /// </summary>
@@ -166,6 +166,16 @@ public class GameSocket
             }
             return v.DeepClone();
         }
+        if (template is JValue sv && sv.Type == JTokenType.String && ((string)sv).Contains("${"))
+            return System.Text.RegularExpressions.Regex.Replace((string)sv, @"\$\{(\w+)\}", m =>
+            {
+                foreach (JObject scope in scopes)
+                {
+                    JToken found = scope == null ? null : Field(scope, m.Groups[1].Value);
+                    if (found != null) return found.ToString();
+                }
+                return m.Value;
+            });
         if (template is JObject o)
         {
             var r = new JObject();
