@@ -21,6 +21,15 @@ function LuaEvents.UpdatePlayerMissionInfo(missionInfo) LuaData.missionInfo = mi
 function LuaEvents.application(info) LuaData.serverTime = info:getItem("serverTime") end
 function LuaEvents.firstEnterCity(first) LuaData.firstEnterCity = first end
 
+-- The screens Lua draws.
+require "LuaScreen"
+require "TradePortLayout"
+require "GameLevelLayout"
+require "DailyActivityLayout"
+require "LuckyDrawLayout"
+require "AllianceGiftsLayout"
+require "EventCenterLayout"
+
 -- ResourceStatDialog: what an attacker takes of the unprotected amount at ratio percent (never more than all of it).
 hijackFormula = {}
 
@@ -42,3 +51,5 @@ end
 function HandleTouchUp(x, y)
   Touch.down, Touch.x, Touch.y = false, x, y
 end
+
+require "activityDataManager"
