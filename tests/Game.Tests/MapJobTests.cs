@@ -1,8 +1,85 @@
 using UnityEngine;
 using Xunit;
 
+[Collection("GameServer")]
 public class MapJobTests
 {
+    const string Chrome = "GUIMgr(Clone)/uiContainer/MainChrome(Clone)/";
+    const string Dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/";
+
+    // From the city to the map, then the tile in the middle after locating it by its coordinates.
+    static GameSession OnMap(int x, int y)
+    {
+        var s = new GameSession();
+        s.LogIn();
+        s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
+        s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
+        s.Type("tap " + Chrome + "MapCoordMenu(Clone)/btnSearch");
+        s.WaitFor("inpX", 20, Dialog + "MapLocateDialog(Clone)");
+        s.Type("type " + Dialog + "MapLocateDialog(Clone)/inpX " + x);
+        s.Type("type " + Dialog + "MapLocateDialog(Clone)/inpY " + y);
+        s.Type("wait 1");
+        s.Type("tap " + Dialog + "MapLocateDialog(Clone)/btnConfirm");
+        s.WaitFor("X:" + x + " Y:" + y, 20, Chrome + "MapCoordMenu(Clone)");
+        s.Type("wait 1");
+        s.Type("tap MapView");
+        return s;
+    }
+
+    // World map: the blocks around the city arrive, a located tile shows its info, the bookmarks list, back to the city.
+    [Fact]
+    public void MapShowsTilesBookmarksAndGoesBack()
+    {
+        using (GameSession s = OnMap(243, 458))
+        {
+            s.WaitFor("lblResourceName [UILabel text=\"resource_tile.food.name\"", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap MapView");
+            s.Type("wait 1");
+            s.Type("tap " + Chrome + "MapCoordMenu(Clone)/btnBookmark");
+            string list = s.WaitFor("lblNotes [UILabel text=\"Food field\"]", 20, Dialog + "BookmarkListDialog(Clone)");
+            Assert.Contains("lblNotes [UILabel text=\"Harrow's city\"]", list);
+            Assert.Contains("GameServer: H_GET_MAP", s.ServerOutput);
+            s.Type("tap " + Dialog + "BookmarkListDialog(Clone)/bookMarkList/bookmarkTipItemTemp(Clone)/btnGoto");
+            s.WaitFor("X:250 Y:455", 20, Chrome + "MapCoordMenu(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneCity");
+            s.WaitFor("btnSwitchSceneMap", 30, Chrome + "MapMenu(Clone)");
+        }
+    }
+
+    // PvE: a monster tile's info, its squad dialog with the march time, and the attack request.
+    [Fact]
+    public void MonsterTileSendsTheAttack()
+    {
+        using (GameSession s = OnMap(247, 457))
+        {
+            s.WaitFor("gainFood [UILabel text=\"100\"]", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
+            s.WaitFor("lblMarchTime [UILabel text=\"03:38\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
+            s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnAttack");
+            s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
+            Assert.Contains("GameServer: H_POST_ATTACK_MARCH", s.ServerOutput);
+        }
+    }
+
+    // Marches: the march on the map opens its info, and recall offers the recall item.
+    [Fact]
+    public void MarchOpensItsInfoAndRecall()
+    {
+        using (GameSession s = OnMap(247, 457))
+        {
+            s.WaitFor("button.attack", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
+            s.WaitFor("lblMarchTime [UILabel text=\"03:38\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
+            s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnAttack");
+            s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
+            s.Type("tap MapView/MapTroopLoserMarchLine");
+            s.WaitFor("destination [UILabel text=\"pvetile.pvetile1.name\"", 20, Dialog + "MarchInfoDialog(Clone)");
+            s.Type("tap " + Dialog + "MarchInfoDialog(Clone)/buttons/btnRecall");
+            s.WaitFor("lblOwn [UILabel text=\"[000000]Own: [000000]3\"", 20, "GUIMgr(Clone)/uiContainer");
+        }
+    }
+
     // A tile's block is the one whose sub-map holds it, and MapViewLod0 numbers sub-maps the same way.
     [Theory]
     [InlineData(0, 0, 0u)]
