@@ -1,0 +1,60 @@
+using Xunit;
+
+// The alliance, boss, city war, arena and tournament jobs, run through the Player against the game server's stand-in.
+[Collection("GameServer")]
+public class AllianceJobTests
+{
+    const string Chrome = "GUIMgr(Clone)/uiContainer/MainChrome(Clone)/";
+    const string View = Chrome + "EventMenuClick(Clone)/subViewContent/AllianceView(Clone)/";
+    const string Pages = View + "subViewParentObj/";
+    const string Guide = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/AllianceGuideView(Clone)/";
+
+    static void OpenAlliance(GameSession s, string guideButton)
+    {
+        s.LogIn();
+        s.Type("tap " + Chrome + "MapMenu(Clone)/btnAlliance");
+        s.WaitFor("btnJoin [UIButton; UIEventListener]");
+        s.Type("tap " + Guide + guideButton);
+    }
+
+    // Without an alliance the guide's join opens the recommended list; joining one makes the player a member: the
+    // info page shows the alliance, and the member list holds both members.
+    [Fact]
+    public void JoinAnAllianceFromTheRecommendedList()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnJoin");
+            string list = s.WaitFor("[SHK]Silver Hawks", 30, Pages);
+            Assert.Contains("[IWF]Iron Wolves", list);
+            s.Type("tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin");
+            string menu = s.WaitFor("alliance.func_menu.quite", 30, View);
+            Assert.DoesNotContain("alliance.func_menu.management", menu);
+            s.WaitFor("lblName [UILabel text=\"[IWF]  Iron Wolves\"]", 30, Pages);
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[5]");
+            Assert.Contains("lblName [UILabel text=\"Tester\"]", s.WaitFor("lblName [UILabel text=\"Rook\"]", 30, Pages));
+            Assert.Contains("GameServer: H_APPLY_ALLIANCE", s.ServerOutput);
+        }
+    }
+
+    // The create page refuses an empty name with its tip; a name and tag create the alliance, whose leader gets the
+    // management page that a member does not.
+    [Fact]
+    public void CreatingAnAllianceMakesTheLeader()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnCreate");
+            string create = Pages + "AllianceCreateView(Clone)/";
+            s.WaitFor("inpName [UIInput", 30, create);
+            s.Type("tap " + create + "btnCreate");
+            s.WaitFor("alliance.error.alliance_name_length_too_short", 10, create);
+            s.Type("type " + create + "inpName Iron Wolves");
+            s.Type("type " + create + "inpTag IWF");
+            s.Type("wait 1");
+            s.Type("tap " + create + "btnCreate");
+            Assert.DoesNotContain("func_menu.quite", s.WaitFor("alliance.func_menu.management", 30, View));
+            Assert.Contains("GameServer: H_CREATE_ALLIANCE", s.ServerOutput);
+        }
+    }
+}
