@@ -57,4 +57,27 @@ public class AllianceJobTests
             Assert.Contains("GameServer: H_CREATE_ALLIANCE", s.ServerOutput);
         }
     }
+
+    // The event center's tournament icon opens the tournament channel: the player tournaments (one running, one not
+    // started) with the running one's summary; its rank button lists the player ranks.
+    [Fact]
+    public void TournamentFromTheEventCenter()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string hud = "GUIMgr(Clone)/uiContainer/HUD(Clone)/HUDRoot/EventCenterHUD";
+            s.WaitFor("eventCenter_tournament", 40, hud);
+            s.Type("tap " + hud);
+            string view = Chrome + "EventMenuClick(Clone)/subViewContent/TournamentView(Clone)";
+            string shown = s.WaitFor("lblTitle [UILabel text=\"tournament.kill_troop.name\"]", 30, view);
+            Assert.Contains("lblTitle [UILabel text=\"tournament.gather.name\"]", shown);
+            s.Type("tap " + view + "/sloganGrid/sloganTemplate(Clone)[1]/btnSelf");
+            s.Type("wait 2");
+            s.Type("tap " + view + "/rewardBoard/btnRank");
+            shown = s.WaitFor("text=\"Runner\"", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("text=\"Champion\"", shown);
+            Assert.Contains("GameServer: H_GET_TOURNAMENT_SUMMARY", s.ServerOutput);
+        }
+    }
 }
