@@ -11,8 +11,8 @@ public class CampWarDialogMediator : Mediator<CampWarDialog>
     public override void OnRegister()
     {
         base.OnRegister();
-        AddListener(EventId.OnFrontierFortressWarfareInfoReceived, OnWarfareInfoReceived);
-        AddListener(EventId.OnFrontierFortressScoreInfoReceived, OnScoreInfoReceived);
+        AddListener(EventId.FortressWarInfoRecv, OnWarfareInfoReceived);
+        AddListener(EventId.FortressScoreInfoRecv, OnScoreInfoReceived);
     }
 
     public override void OnOpen(object param)

@@ -80,4 +80,43 @@ public class AllianceJobTests
             Assert.Contains("GameServer: H_GET_TOURNAMENT_SUMMARY", s.ServerOutput);
         }
     }
+
+    // The shop menu's arena tab lists the arena wares with the arena score; a ware bought once at most is bought at once.
+    [Fact]
+    public void ArenaShopFromTheShopMenu()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
+            string shop = Chrome + "EventMenuClick(Clone)/subViewContent/ItemShopView(Clone)/";
+            s.WaitFor("togType4", 30, shop);
+            s.Type("tap " + shop + "togType4");
+            string arena = shop + "arenaViewContainer/ArenaShopView(Clone)";
+            string shown = s.WaitFor("nameLb [UILabel text=\"Rebuild secondary city\"]", 30, arena);
+            Assert.Contains("lblScore [UILabel text=\"1000\"]", shown);
+            Assert.Contains("nameLb [UILabel text=\"Advancedmovecity\"]", shown);
+            s.Type("wait 1");
+            s.Type("tap " + arena + "/gridView/Content/ArenaShopItem(Clone)/btnBuy");
+            for (int i = 0; i < 10 && !s.ServerOutput.Contains("H_PUT_BUY_ARENA_WARE"); i++) s.Show();
+            Assert.Contains("GameServer: H_PUT_BUY_ARENA_WARE", s.ServerOutput);
+        }
+    }
+
+    // The camp war menu opens the camp war dialog; the fortresses the server pushes are listed with their holders.
+    [Fact]
+    public void CampWarListsThePushedFortresses()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("tap " + Chrome + "TopLeftMenu/gridItem/CampWarMenu(Clone)");
+            string dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)";
+            s.WaitFor("CampWarDialogMediator", 30, dialog);
+            s.Server("push FFORTRESS_WARFARE_INFO {\"frontierFortress\": [{\"takenBy\": \"CAMP_TYPE_W\", \"ffPos\": {\"x\": 300, \"y\": 310}, " +
+                "\"roundBegin\": true}, {\"takenBy\": \"CAMP_TYPE_N\", \"ffPos\": {\"x\": 500, \"y\": 520}}]}");
+            string shown = s.WaitFor("lbTip [UILabel text=\"X:500 Y:520\"]", 30, dialog);
+            Assert.Contains("lbTip [UILabel text=\"X:300 Y:310\"]", shown);
+        }
+    }
 }
