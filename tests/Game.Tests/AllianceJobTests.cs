@@ -119,4 +119,29 @@ public class AllianceJobTests
             Assert.Contains("lbTip [UILabel text=\"X:300 Y:310\"]", shown);
         }
     }
+
+    // The boss page of a level 1 alliance: a boss needing alliance level 1 can be summoned, one needing level 3 only
+    // looked at; the summon button opens the summon dialog.
+    [Fact]
+    public void BossesUnlockByAllianceLevel()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnCreate");
+            string create = Pages + "AllianceCreateView(Clone)/";
+            s.WaitFor("inpName [UIInput", 30, create);
+            s.Type("type " + create + "inpName Iron Wolves");
+            s.Type("type " + create + "inpTag IWF");
+            s.Type("wait 1");
+            s.Type("tap " + create + "btnCreate");
+            s.WaitFor("alliance.func_menu.boss", 30, View);
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[3]");
+            string list = Pages + "AllianceBossView(Clone)/listview";
+            string shown = s.WaitFor("Boss.boss_bear.name", 30, list);
+            Assert.Matches("boss_wolf.name[^\\n]*\\n[^\\n]*\\n[^\\n]*btnName \\[UILabel text=\"button.alliance_boss_summon\"", shown);
+            Assert.Matches("boss_bear.name[^\\n]*\\n[^\\n]*\\n[^\\n]*btnName \\[UILabel text=\"button.alliance_boss_check\"", shown);
+            s.Type("tap " + list + "/AllianceBossListItem(Clone)/btnCall");
+            s.WaitFor("AllianceCallDialog(Clone)", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+        }
+    }
 }
