@@ -130,11 +130,12 @@ public class ReportMediator : Mediator<ReportDialog>
             yield return App.GUIMgr.AddSubviewCoroutine(View, View.gameObject, viewId, Vector3.zero, null);
             _shownViewId = viewId;
         }
+        // The subview is in place: the switch ends before the view takes the data.
+        _switching = false;
         if (View != null && View.ChildrenViews.Count > 0)
         {
             SetReportData(View.ChildrenViews[0].gameObject, vo);
         }
-        _switching = false;
     }
 
     void SetReportData(GameObject go, MailVo vo)
