@@ -83,7 +83,7 @@ public class QuestGuideTask : Task , EventKit.IEventListener
 				// The camp name uses the text before the first underscore, e.g. "archer_2" gives
 				// "archercamp".
 				vo.name = mQ.questGDS.quest_target.Split('_')[0] + "camp";
-				object param = new object[2] {GUIViewId.TroopTrainingView,vo};
+				object[] param = new object[2] {GUIViewId.TroopTrainingView,vo};
 				App.GUIMgr.MainChrome.OpenEventMenu(param);
 			}
 			else if(mQ.questGDS.quest_type == "pve_level")
