@@ -27,6 +27,9 @@ public class EventEntranceMenu : ChromeIconsMenu
 
     public void Refresh()
     {
+        // The list is built from the activity proxies here as well, since only the dialog built it.
+        ActivityDataManager.GetInstance().CheckRecreateAll();
+        ActivityDataManager.GetInstance().RecreateAllActivities();
         Utils.SetActive(gameObject, !AppEnv.IsFTE && ActivityDataManager.GetInstance().activityList.Count > 0);
     }
 
