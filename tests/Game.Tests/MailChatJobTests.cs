@@ -1,8 +1,151 @@
 using System.Collections.Generic;
 using Xunit;
 
+[Collection("GameServer")]
 public class MailChatJobTests
 {
+    const string Chrome = "GUIMgr(Clone)/uiContainer/MainChrome(Clone)/";
+    const string Dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_";
+
+    static void Tap(GameSession s, string path, string verb = "tap ")
+    {
+        s.Type(verb + path);
+        s.Type("wait 1");
+    }
+
+    // The mailbox lists the stand-in's mails from the mail store; a mail opens with its text, the next one's
+    // attachment is claimed and the mail deleted; a new mail without a recipient is not sent, with one it is.
+    [Fact]
+    public void MailboxReadsClaimsDeletesAndWrites()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string box = Chrome + "ConsoleMenu(Clone)/subViewContent/MailboxView(Clone)/";
+            Tap(s, Chrome + "ConsoleMenu(Clone)/btnMail/sprBackground");
+            s.WaitFor("lblSummary [UILabel text=\"Trade route\"]", 30, box);
+            Tap(s, box + "mailList/itemTemplate(Clone)");
+            string mail = Dialog + "FadeInAndOut(Clone)/Content/MailDialog(Clone)/";
+            s.WaitFor("Our alliance is recruiting", 30, mail);
+            Tap(s, mail + "btnNext");
+            s.WaitFor("lblBtnCollect [UILabel text=\"button.claim\"]", 30, mail);
+            Tap(s, mail + "btnCollectAll");
+            s.WaitFor("lblBtnCollect [UILabel text=\"button.claimed\"]", 30, mail);
+            Tap(s, mail + "btnDelete");
+            Assert.DoesNotContain("Welcome gift", s.WaitFor("totalMailCount [UILabel text=\"2\"]", 30, box));
+
+            Tap(s, box + "btnWrite");
+            string write = Dialog + "FadeInAndOut(Clone)/Content/NewMailDialog(Clone)/";
+            s.WaitFor("NewMailDialog(Clone)", 30, write);
+            Tap(s, write + "iptContent Hello", "type ");
+            Tap(s, write + "btnSend");
+            s.WaitFor("iptContent [UIInput value=\"Hello\"]", 30, write);
+            Assert.DoesNotContain("H_SEND_PLAYER_MESSAGE", s.ServerOutput);
+            Tap(s, write + "iptRecipient Liu", "type ");
+            Tap(s, write + "btnSend");
+            for (int i = 0; i < 30 && !s.ServerOutput.Contains("H_SEND_PLAYER_MESSAGE"); i++) System.Threading.Thread.Sleep(1000);
+            Assert.Contains("H_SEND_PLAYER_MESSAGE", s.ServerOutput);
+        }
+    }
+
+    // Every report kind opens in its own view from the report box, stepping with the next button.
+    [Fact]
+    public void EachReportKindOpensInItsView()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string box = Chrome + "ConsoleMenu(Clone)/subViewContent/ReportboxView(Clone)/";
+            Tap(s, Chrome + "ConsoleMenu(Clone)/btnReport/sprBackground");
+            s.WaitFor("lblTitle [UILabel text=\"Troops transferred\"]", 30, box);
+            Tap(s, box + "reportList/ReportItemTemplate(Clone)");
+            string report = Dialog + "FadeInAndOut(Clone)/Content/ReportDialog(Clone)";
+            s.WaitFor("lblPlayerName [UILabel text=\"[000000]Cao\"", 30, report);
+            foreach (string view in new[] { "lblHeaderSubject [UILabel text=\"Scouted Cao\"]", "SpiedReportView(Clone)",
+                "lblHijackTime [UILabel text=\"09:30\"]", "rightPlayerName [UILabel text=\"Liu\"]", "lblTeamPower [UILabel text=\"1200\"",
+                "TreasureReportView(Clone)", "TransportArmyReportView(Clone)" })
+            {
+                Tap(s, report + "/btnNext");
+                s.WaitFor(view, 30, report);
+            }
+        }
+    }
+
+    // The full chat sends on the channel shown (an empty message goes nowhere), shows what the stand-in pushes on
+    // the camp channel, a shared coordinate as its link; the settings store the channels chosen.
+    [Fact]
+    public void ChatSendsReceivesAndShowsSharedCoordinates()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            Tap(s, Chrome + "ChatMenu(Clone)");
+            string chat = Dialog + "Empty(Clone)/Content/newChatFullMenu(Clone)/";
+            s.WaitFor("CH_REALM [UIToggle value=true]", 30, chat);
+            s.Type("type " + chat + "chatInput  ");
+            s.Type("type " + chat + "chatInput Hello world");
+            s.WaitFor("msg_chat [UILabel text=\" Hello world\"", 30, chat + "chatList");
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(s.ServerOutput, "H_PUT_CHAT_MSG"));
+            s.Server("push CHAT_MSG {\"msgType\": \"SHARE_COORD\", \"chatChannelType\": \"CH_CAMP\", \"sendAt\": 1700000901, " +
+                "\"senderPlayerInfo\": {\"playerId\": \"200002\", \"playerName\": \"Liu\", \"camp\": 1}, " +
+                "\"messageInfo\": {\"chatMessage\": \"\", \"shareInfo\": {\"shareId\": \"2500460\", \"shareDesc\": \" here\"}}}");
+            Tap(s, chat + "CH_CAMP");
+            s.WaitFor("[url=0](250,460)[/url][-][/u] here", 30, chat + "chatList");
+
+            Tap(s, chat + "btnSetting");
+            string setting = Dialog + "FadeInAndOut(Clone)/Content/ChatSettingDialog(Clone)/";
+            s.WaitFor("tglChannelCamp [UIToggle value=true]", 30, setting);
+            Tap(s, setting + "tglChannelCamp");
+            Tap(s, setting + "btnConfirm");
+            Tap(s, chat + "btnSetting");
+            s.WaitFor("tglChannelCamp [UIToggle value=false]", 30, setting);
+        }
+    }
+
+    // The guide book names the level a locked topic needs; the quest view claims a completed quest and shows another
+    // type's quests by its toggle.
+    [Fact]
+    public void GuideBookLockAndQuestsClaimAndSwitchType()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            Tap(s, Chrome + "TopLeftMenu/gridItem/StrongerGuideMenu(Clone)/btnGuide");
+            string guide = Dialog + "FadeInAndOut(Clone)/Content/StrongerGuideDialog(Clone)/";
+            s.WaitFor("objSecondBtnTemplate", 30, guide);
+            s.Type("tap " + guide + "table/objMainBtnTemplate/childAnchor/objSecondBtnTemplate/btnGoGuide");
+            s.WaitFor("lblDesc [UILabel text=\"toaster.guide_book.lock\"]", 10);
+            Tap(s, Dialog + "FadeInAndOut(Clone)/btnClose");
+
+            Tap(s, Chrome + "QuestMenu(Clone)/showQuestInfoBtn");
+            string quests = Chrome + "EventMenuClick(Clone)/subViewContent/QuestView(Clone)";
+            s.WaitFor("desc [UILabel text=\"quest.build_farm.desc\"]", 30, quests);
+            Tap(s, quests + "/btnClaim");
+            Assert.DoesNotContain("quest.build_farm", s.WaitFor("desc [UILabel text=\"quest.build_home.desc\"]", 30, quests));
+            Assert.Contains("H_PUT_CLAIM_QUEST", s.ServerOutput);
+            Tap(s, quests + "/swapButtons/toggleTemplate(Clone)[1]");
+            s.WaitFor("progress [UILabel text=\"[c4b596]4[-][f0c067]/10[-]\"]", 30, quests);
+        }
+    }
+
+    // The activity list opens from its chrome icon; the login reward shows the month's rewards and claims today's.
+    [Fact]
+    public void ActivityListOpensTheLoginRewardAndClaims()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            Tap(s, Chrome + "EventEntranceMenu(Clone)/btnIcon");
+            string act = Dialog + "Empty(Clone)/Content/ActivityDialog(Clone)/";
+            s.WaitFor("lblName [UILabel text=\"button.loginreward\"]", 30, act + "listActivityMenuList");
+            Tap(s, act + "listActivityMenuList/ActivityListItem(Clone)[3]");
+            s.WaitFor("lblSubTitle [UILabel text=\"December sign-in\"]", 30, act + "transSubViewRoot");
+            Tap(s, act + "transSubViewRoot/ActivityLoginRewardView(Clone)/btnGet");
+            s.WaitFor("ActivityLoginRewardView(Clone)", 30, act + "transSubViewRoot");
+            Assert.Contains("H_CLAIM_ACC_REWARD", s.ServerOutput);
+        }
+    }
+
     static MailList Page(params ulong[] createdAt)
     {
         var mails = new List<MailVo>();
