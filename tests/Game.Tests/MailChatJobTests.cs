@@ -138,7 +138,7 @@ public class MailChatJobTests
             Tap(s, Chrome + "EventEntranceMenu(Clone)/btnIcon");
             string act = Dialog + "Empty(Clone)/Content/ActivityDialog(Clone)/";
             s.WaitFor("lblName [UILabel text=\"button.loginreward\"]", 30, act + "listActivityMenuList");
-            Tap(s, act + "listActivityMenuList/ActivityListItem(Clone)[3]");
+            Tap(s, act + "listActivityMenuList/ActivityListItem(Clone)[4]");
             s.WaitFor("lblSubTitle [UILabel text=\"December sign-in\"]", 30, act + "transSubViewRoot");
             Tap(s, act + "transSubViewRoot/ActivityLoginRewardView(Clone)/btnGet");
             s.WaitFor("ActivityLoginRewardView(Clone)", 30, act + "transSubViewRoot");
