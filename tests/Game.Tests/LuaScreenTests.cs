@@ -280,7 +280,10 @@ public class LuaScreenPlayerTests
         using (var s = new GameSession())
         {
             s.LogIn();
-            s.WaitFor("eventCenter_fortuneWheel", 20, UI + "HUD(Clone)/HUDRoot");
+            // The HUD turns between its events every 10 s: the tap comes just after it has turned to the wheel.
+            string icon = UI + "HUD(Clone)/HUDRoot/EventCenterHUD/texIcon";
+            for (int i = 0; i < 40 && (s.Show(icon) ?? "").Contains("eventCenter_fortuneWheel"); i++) System.Threading.Thread.Sleep(500);
+            s.WaitFor("eventCenter_fortuneWheel", 40, icon);
             s.Type("tap " + UI + "HUD(Clone)/HUDRoot/EventCenterHUD");
             s.WaitFor("lblInfo [UILabel text=\"free 1 cost 100\"]", 20, UI + "LuckyDrawLayout");
             s.Type("wait 1");
