@@ -55,7 +55,7 @@ public class MapJobTests
         {
             s.WaitFor("gainFood [UILabel text=\"100\"]", 20, Chrome + "CityInfoMenu(Clone)");
             s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
-            s.WaitFor("lblMarchTime [UILabel text=\"03:38\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
+            s.WaitFor("lblEnergy [UILabel text=\"5\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
             s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnAttack");
             s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
             Assert.Contains("GameServer: H_POST_ATTACK_MARCH", s.ServerOutput);
@@ -70,7 +70,7 @@ public class MapJobTests
         {
             s.WaitFor("button.attack", 20, Chrome + "CityInfoMenu(Clone)");
             s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
-            s.WaitFor("lblMarchTime [UILabel text=\"03:38\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
+            s.WaitFor("lblEnergy [UILabel text=\"5\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
             s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnAttack");
             s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
             s.Type("tap MapView/MapTroopLoserMarchLine");
