@@ -55,6 +55,16 @@ public class AllianceJobTests
             s.Type("tap " + create + "btnCreate");
             Assert.DoesNotContain("func_menu.quite", s.WaitFor("alliance.func_menu.management", 30, View));
             Assert.Contains("GameServer: H_CREATE_ALLIANCE", s.ServerOutput);
+            // Donating two bundles of food is estimated at two points (one a bundle, under the daily limit).
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[1]");
+            string donate = Pages + "AllianceContributionView(Clone)/";
+            s.WaitFor("lblTotalDonate [UILabel text=\"120\"]", 30, donate);
+            s.Type("type " + donate + "ipt1 2");
+            s.WaitFor("lblCurDonate [UILabel text=\"+2\"]", 10, donate);
+            s.Type("wait 1");
+            s.Type("tap " + donate + "btnDonate");
+            s.WaitFor("ipt1 [UIInput value=\"0\"]", 10, donate);
+            Assert.Contains("GameServer: H_POST_ALLIANCE_DONATE", s.ServerOutput);
         }
     }
 
