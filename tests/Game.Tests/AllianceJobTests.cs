@@ -77,9 +77,14 @@ public class AllianceJobTests
         {
             s.LogIn();
             string hud = "GUIMgr(Clone)/uiContainer/HUD(Clone)/HUDRoot/EventCenterHUD";
-            s.WaitFor("eventCenter_tournament", 40, hud);
-            s.Type("tap " + hud);
             string view = Chrome + "EventMenuClick(Clone)/subViewContent/TournamentView(Clone)";
+            // The icon turns between its events every 10 s: tap while it shows the tournament, again if it turned.
+            for (int i = 0; i < 3 && !s.Show(view).Contains("TournamentViewMediator"); i++)
+            {
+                s.WaitFor("eventCenter_tournament", 40, hud);
+                s.Type("tap " + hud);
+                s.Type("wait 2");
+            }
             string shown = s.WaitFor("lblTitle [UILabel text=\"tournament.kill_troop.name\"]", 30, view);
             Assert.Contains("lblTitle [UILabel text=\"tournament.gather.name\"]", shown);
             s.Type("tap " + view + "/sloganGrid/sloganTemplate(Clone)[1]/btnSelf");
