@@ -78,6 +78,9 @@ public class AllianceJobTests
             s.LogIn();
             string hud = "GUIMgr(Clone)/uiContainer/HUD(Clone)/HUDRoot/EventCenterHUD";
             string view = Chrome + "EventMenuClick(Clone)/subViewContent/TournamentView(Clone)";
+            // A fortress status push makes the event center look at the tournaments again, the server clock now known.
+            s.Type("wait 2");
+            s.Server("push FFORTRESS_SIMPLE_STATUS {\"simpleInfo\": []}");
             // The icon turns between its events every 10 s: tap while it shows the tournament, again if it turned.
             for (int i = 0; i < 3 && !s.Show(view).Contains("TournamentViewMediator"); i++)
             {
