@@ -78,13 +78,12 @@ public class AllianceJobTests
             s.LogIn();
             string hud = "GUIMgr(Clone)/uiContainer/HUD(Clone)/HUDRoot/EventCenterHUD";
             string view = Chrome + "EventMenuClick(Clone)/subViewContent/TournamentView(Clone)";
-            // A fortress status push makes the event center look at the tournaments again, the server clock now known.
-            s.Type("wait 2");
-            s.Server("push FFORTRESS_SIMPLE_STATUS {\"simpleInfo\": []}");
-            // The icon turns between its events every 10 s: tap while it shows the tournament, again if it turned.
-            for (int i = 0; i < 3 && !s.Show(view).Contains("TournamentViewMediator"); i++)
+            // The icon turns between its events every 10 s; a fortress status push makes it look at the tournaments again
+            // once the server clock is known. Tap while it shows the tournament, again if it turned meanwhile.
+            for (int i = 0; i < 6 && !s.Show(view).Contains("TournamentViewMediator"); i++)
             {
-                s.WaitFor("eventCenter_tournament", 40, hud);
+                s.Server("push FFORTRESS_SIMPLE_STATUS {\"simpleInfo\": []}");
+                for (int j = 0; j < 12 && !s.Show(hud).Contains("eventCenter_tournament"); j++) s.Type("wait 1");
                 s.Type("tap " + hud);
                 s.Type("wait 2");
             }
