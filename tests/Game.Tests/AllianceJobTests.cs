@@ -55,6 +55,16 @@ public class AllianceJobTests
             s.Type("tap " + create + "btnCreate");
             Assert.DoesNotContain("func_menu.quite", s.WaitFor("alliance.func_menu.management", 30, View));
             Assert.Contains("GameServer: H_CREATE_ALLIANCE", s.ServerOutput);
+            // Donating two bundles of food is estimated at two points (one a bundle, under the daily limit).
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[1]");
+            string donate = Pages + "AllianceContributionView(Clone)/";
+            s.WaitFor("lblTotalDonate [UILabel text=\"120\"]", 30, donate);
+            s.Type("type " + donate + "ipt1 2");
+            s.WaitFor("lblCurDonate [UILabel text=\"+2\"]", 10, donate);
+            s.Type("wait 1");
+            s.Type("tap " + donate + "btnDonate");
+            s.WaitFor("ipt1 [UIInput value=\"0\"]", 10, donate);
+            Assert.Contains("GameServer: H_POST_ALLIANCE_DONATE", s.ServerOutput);
         }
     }
 
@@ -67,9 +77,16 @@ public class AllianceJobTests
         {
             s.LogIn();
             string hud = "GUIMgr(Clone)/uiContainer/HUD(Clone)/HUDRoot/EventCenterHUD";
-            s.WaitFor("eventCenter_tournament", 40, hud);
-            s.Type("tap " + hud);
             string view = Chrome + "EventMenuClick(Clone)/subViewContent/TournamentView(Clone)";
+            // The icon turns between its events every 10 s; a fortress status push makes it look at the tournaments again
+            // once the server clock is known. Tap while it shows the tournament, again if it turned meanwhile.
+            for (int i = 0; i < 6 && !s.Show(view).Contains("TournamentViewMediator"); i++)
+            {
+                s.Server("push FFORTRESS_SIMPLE_STATUS {\"simpleInfo\": []}");
+                for (int j = 0; j < 12 && !s.Show(hud).Contains("eventCenter_tournament"); j++) s.Type("wait 1");
+                s.Type("tap " + hud);
+                s.Type("wait 2");
+            }
             string shown = s.WaitFor("lblTitle [UILabel text=\"tournament.kill_troop.name\"]", 30, view);
             Assert.Contains("lblTitle [UILabel text=\"tournament.gather.name\"]", shown);
             s.Type("tap " + view + "/sloganGrid/sloganTemplate(Clone)[1]/btnSelf");
