@@ -280,7 +280,10 @@ public class LuaScreenPlayerTests
         using (var s = new GameSession())
         {
             s.LogIn();
-            // The HUD turns between its events every 10 s: the tap comes just after it has turned to the wheel.
+            // The wheel list the server pushes again reaches the HUD once it listens; the HUD turns between its
+            // events every 10 s, so the tap comes just after it has turned to the wheel.
+            s.Server("push FORTUNE_WHEEL_LIST {\"list\": [{\"id\": \"wheel_1\", \"name\": \"Fortune wheel\", \"freeTimes\": 1, " +
+                "\"costPertime\": 100, \"openAt\": 1700000000, \"closeAt\": 4000000000, \"rewards\": []}]}");
             string icon = UI + "HUD(Clone)/HUDRoot/EventCenterHUD/texIcon";
             for (int i = 0; i < 40 && (s.Show(icon) ?? "").Contains("eventCenter_fortuneWheel"); i++) System.Threading.Thread.Sleep(500);
             s.WaitFor("eventCenter_fortuneWheel", 40, icon);
