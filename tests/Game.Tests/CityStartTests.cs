@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 [Collection("GameServer")]
@@ -43,6 +45,58 @@ public class CityStartTests
             session.Type("key Escape");
             for (int i = 0; i < 20 && !session.Output.Contains("Player: quit after"); i++) System.Threading.Thread.Sleep(500);
             Assert.Contains("Player: quit after", session.Output);
+        }
+    }
+
+    // The resource sync downloads a file whose md5 the server gives anew; unchanged files are not downloaded. The start
+    // loads the locale before the sync, so the next start reads the downloaded one.
+    [Fact]
+    public void AChangedLocaleFileIsDownloadedAndShown()
+    {
+        string served = Path.Combine(Path.GetTempPath(), "served-" + Guid.NewGuid().ToString("N"));
+        string packaged = Path.GetDirectoryName(typeof(CityStartTests).Assembly.Location);
+        while (!Directory.Exists(Path.Combine(packaged, "Assets"))) packaged = Path.GetDirectoryName(packaged);
+        packaged = Path.Combine(packaged, "Assets", "StreamingAssets", "NewFileSystem");
+        foreach (string f in Directory.GetFiles(packaged, "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(served, Path.GetRelativePath(packaged, f));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(f, to);
+        }
+        string locale = Path.Combine(served, "Data", "Locale", "EN.json");
+        File.WriteAllText(locale, File.ReadAllText(locale).TrimEnd().TrimEnd('}').TrimEnd() + ",\n \"button.worldmap\": \"World Map\"\n}\n");
+        using (var session = new GameSession(servedFiles: served))
+        {
+            Assert.Contains("title [UILabel text=\"button.worldmap\"]", session.LogIn());
+            string downloaded = Path.Combine(session.Persistent, "NewFileSystem", "Server");
+            Assert.True(File.Exists(Path.Combine(downloaded, "Locale", "EN.json")));
+            Assert.Empty(Directory.GetFiles(Path.Combine(downloaded, "GDS")));
+            session.Restart();
+            Assert.Contains("title [UILabel text=\"World Map\"]", session.LogIn());
+        }
+        Directory.Delete(served, true);
+    }
+
+    // A new device goes into the first-time tutorial: its camp screen, the narration (a tap on the tutorial's mask
+    // goes on), then the city it plays offline and the tutorial's battle there.
+    [Fact]
+    public void ANewAccountStartsTheTutorialInTheCity()
+    {
+        const string content = "tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_Empty(Clone)/Content/";
+        using (var session = new GameSession(existingAccount: false))
+        {
+            session.WaitFor("DefaultRealmDialog(Clone)");
+            session.Type(content + "DefaultRealmDialog(Clone)/btnStartGame");
+            session.WaitFor("title_ [UILabel text=\"Choose Your Camp\"]");
+            session.Type(content + "ChooseCampDialog(Clone)/signpost_button_1");
+            session.WaitFor("detail_name_ [UILabel text=\"Camp 1\"]");
+            session.Type("wait 1");
+            session.Type(content + "ChooseCampDialog(Clone)/detail_root_/btnConfirm");
+            session.WaitFor("Camp 1", path: "GUIMgr(Clone)/uiContainer/FTEMask(Clone)/narrationWords");
+            session.Type("tap GUIMgr(Clone)/uiContainer/FTEMask(Clone)/fteCollider");
+            string city = session.WaitFor("BattleView [BattleViewNew; BattleMediatorNew]");
+            Assert.Contains("FTEModule [FTEModule]", city);
+            Assert.Contains("CityView [SceneCameraMgr; CityView; CityMediator]", city);
         }
     }
 

@@ -1,0 +1,147 @@
+using Xunit;
+
+// The alliance, boss, city war, arena and tournament jobs, run through the Player against the game server's stand-in.
+[Collection("GameServer")]
+public class AllianceJobTests
+{
+    const string Chrome = "GUIMgr(Clone)/uiContainer/MainChrome(Clone)/";
+    const string View = Chrome + "EventMenuClick(Clone)/subViewContent/AllianceView(Clone)/";
+    const string Pages = View + "subViewParentObj/";
+    const string Guide = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/AllianceGuideView(Clone)/";
+
+    static void OpenAlliance(GameSession s, string guideButton)
+    {
+        s.LogIn();
+        s.Type("tap " + Chrome + "MapMenu(Clone)/btnAlliance");
+        s.WaitFor("btnJoin [UIButton; UIEventListener]");
+        s.Type("tap " + Guide + guideButton);
+    }
+
+    // Without an alliance the guide's join opens the recommended list; joining one makes the player a member: the
+    // info page shows the alliance, and the member list holds both members.
+    [Fact]
+    public void JoinAnAllianceFromTheRecommendedList()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnJoin");
+            string list = s.WaitFor("[SHK]Silver Hawks", 30, Pages);
+            Assert.Contains("[IWF]Iron Wolves", list);
+            s.Type("tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin");
+            string menu = s.WaitFor("alliance.func_menu.quite", 30, View);
+            Assert.DoesNotContain("alliance.func_menu.management", menu);
+            s.WaitFor("lblName [UILabel text=\"[IWF]  Iron Wolves\"]", 30, Pages);
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[5]");
+            Assert.Contains("lblName [UILabel text=\"Tester\"]", s.WaitFor("lblName [UILabel text=\"Rook\"]", 30, Pages));
+            Assert.Contains("GameServer: H_APPLY_ALLIANCE", s.ServerOutput);
+        }
+    }
+
+    // The create page refuses an empty name with its tip; a name and tag create the alliance, whose leader gets the
+    // management page that a member does not.
+    [Fact]
+    public void CreatingAnAllianceMakesTheLeader()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnCreate");
+            string create = Pages + "AllianceCreateView(Clone)/";
+            s.WaitFor("inpName [UIInput", 30, create);
+            s.Type("tap " + create + "btnCreate");
+            s.WaitFor("alliance.error.alliance_name_length_too_short", 10, create);
+            s.Type("type " + create + "inpName Iron Wolves");
+            s.Type("type " + create + "inpTag IWF");
+            s.Type("wait 1");
+            s.Type("tap " + create + "btnCreate");
+            Assert.DoesNotContain("func_menu.quite", s.WaitFor("alliance.func_menu.management", 30, View));
+            Assert.Contains("GameServer: H_CREATE_ALLIANCE", s.ServerOutput);
+        }
+    }
+
+    // The event center's tournament icon opens the tournament channel: the player tournaments (one running, one not
+    // started) with the running one's summary; its rank button lists the player ranks.
+    [Fact]
+    public void TournamentFromTheEventCenter()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string hud = "GUIMgr(Clone)/uiContainer/HUD(Clone)/HUDRoot/EventCenterHUD";
+            s.WaitFor("eventCenter_tournament", 40, hud);
+            s.Type("tap " + hud);
+            string view = Chrome + "EventMenuClick(Clone)/subViewContent/TournamentView(Clone)";
+            string shown = s.WaitFor("lblTitle [UILabel text=\"tournament.kill_troop.name\"]", 30, view);
+            Assert.Contains("lblTitle [UILabel text=\"tournament.gather.name\"]", shown);
+            s.Type("tap " + view + "/sloganGrid/sloganTemplate(Clone)[1]/btnSelf");
+            s.Type("wait 2");
+            s.Type("tap " + view + "/rewardBoard/btnRank");
+            shown = s.WaitFor("text=\"Runner\"", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("text=\"Champion\"", shown);
+            Assert.Contains("GameServer: H_GET_TOURNAMENT_SUMMARY", s.ServerOutput);
+        }
+    }
+
+    // The shop menu's arena tab lists the arena wares with the arena score; a ware bought once at most is bought at once.
+    [Fact]
+    public void ArenaShopFromTheShopMenu()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
+            string shop = Chrome + "EventMenuClick(Clone)/subViewContent/ItemShopView(Clone)/";
+            s.WaitFor("togType4", 30, shop);
+            s.Type("tap " + shop + "togType4");
+            string arena = shop + "arenaViewContainer/ArenaShopView(Clone)";
+            string shown = s.WaitFor("nameLb [UILabel text=\"Rebuild secondary city\"]", 30, arena);
+            Assert.Contains("lblScore [UILabel text=\"1000\"]", shown);
+            Assert.Contains("nameLb [UILabel text=\"Advancedmovecity\"]", shown);
+            s.Type("wait 1");
+            s.Type("tap " + arena + "/gridView/Content/ArenaShopItem(Clone)/btnBuy");
+            for (int i = 0; i < 10 && !s.ServerOutput.Contains("H_PUT_BUY_ARENA_WARE"); i++) s.Show();
+            Assert.Contains("GameServer: H_PUT_BUY_ARENA_WARE", s.ServerOutput);
+        }
+    }
+
+    // The camp war menu opens the camp war dialog; the fortresses the server pushes are listed with their holders.
+    [Fact]
+    public void CampWarListsThePushedFortresses()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("tap " + Chrome + "TopLeftMenu/gridItem/CampWarMenu(Clone)");
+            string dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)";
+            s.WaitFor("CampWarDialogMediator", 30, dialog);
+            s.Server("push FFORTRESS_WARFARE_INFO {\"frontierFortress\": [{\"takenBy\": \"CAMP_TYPE_W\", \"ffPos\": {\"x\": 300, \"y\": 310}, " +
+                "\"roundBegin\": true}, {\"takenBy\": \"CAMP_TYPE_N\", \"ffPos\": {\"x\": 500, \"y\": 520}}]}");
+            string shown = s.WaitFor("lbTip [UILabel text=\"X:500 Y:520\"]", 30, dialog);
+            Assert.Contains("lbTip [UILabel text=\"X:300 Y:310\"]", shown);
+        }
+    }
+
+    // The boss page of a level 1 alliance: a boss needing alliance level 1 can be summoned, one needing level 3 only
+    // looked at; the summon button opens the summon dialog.
+    [Fact]
+    public void BossesUnlockByAllianceLevel()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnCreate");
+            string create = Pages + "AllianceCreateView(Clone)/";
+            s.WaitFor("inpName [UIInput", 30, create);
+            s.Type("type " + create + "inpName Iron Wolves");
+            s.Type("type " + create + "inpTag IWF");
+            s.Type("wait 1");
+            s.Type("tap " + create + "btnCreate");
+            s.WaitFor("alliance.func_menu.boss", 30, View);
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[3]");
+            string list = Pages + "AllianceBossView(Clone)/listview";
+            string shown = s.WaitFor("Boss.boss_bear.name", 30, list);
+            Assert.Matches("boss_wolf.name[^\\n]*\\n[^\\n]*\\n[^\\n]*btnName \\[UILabel text=\"button.alliance_boss_summon\"", shown);
+            Assert.Matches("boss_bear.name[^\\n]*\\n[^\\n]*\\n[^\\n]*btnName \\[UILabel text=\"button.alliance_boss_check\"", shown);
+            s.Type("tap " + list + "/AllianceBossListItem(Clone)/btnCall");
+            s.WaitFor("AllianceCallDialog(Clone)", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+        }
+    }
+}
