@@ -41,15 +41,22 @@ public class PlayerJobTests
         }
     }
 
-    // The equipment tab lists the equipment no general wears.
+    // The equipment tab lists the equipment no general wears; a listed weapon is worn and fills the weapon slot.
     [Fact]
-    public void EquipmentTabListsTheUnwornEquipment()
+    public void EquipmentIsWornFromTheList()
     {
         using (GameSession s = Generals())
         {
+            string tab = Manage + "generalEquipmentAnchor/GeneralEquipment/";
             s.Type("tap " + Manage + "tglEquipment");
-            string list = s.WaitFor("Equipment_2_WEAPON", 30, Manage + "generalEquipmentAnchor/GeneralEquipment/equipmentGridView");
+            string list = s.WaitFor("Equipment_2_WEAPON", 30, tab + "equipmentGridView");
             Assert.Contains("Equipment_1_WEAPON", list);
+            s.Type("wait 1");
+            s.Type("tap " + tab + "equipmentGridView/Content/EquipmentItem(Clone)[1]");
+            s.WaitFor("buttonPutOn", 30, tab + "parentItem2");
+            s.Type("wait 1");
+            s.Type("tap " + tab + "parentItem2/EquipmentDetail(Clone)/buttonPutOn");
+            s.WaitFor("equipmentIcon [CircleSprite spriteName=\"Equipment_2_WEAPON\"]", 30, tab + "slot3");
         }
     }
 
