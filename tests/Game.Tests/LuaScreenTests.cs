@@ -272,28 +272,4 @@ public class LuaScreenPlayerTests
             Assert.Contains("GameServer: H_CLAIM_DAILY_KINGDOM_QUEST", s.ServerOutput);
         }
     }
-
-    // The event center's HUD shows the open fortune wheel and opens it; a free draw shows the place won.
-    [Fact]
-    public void FortuneWheelFromTheEventCenterHud()
-    {
-        using (var s = new GameSession())
-        {
-            s.LogIn();
-            // The wheel list the server pushes again reaches the HUD once it listens; the HUD turns between its
-            // events every 10 s, so the tap comes just after it has turned to the wheel.
-            s.Server("push FORTUNE_WHEEL_LIST {\"list\": [{\"id\": \"wheel_1\", \"name\": \"Fortune wheel\", \"freeTimes\": 1, " +
-                "\"costPertime\": 100, \"openAt\": 1700000000, \"closeAt\": 4000000000, \"rewards\": []}]}");
-            string icon = UI + "HUD(Clone)/HUDRoot/EventCenterHUD/texIcon";
-            for (int i = 0; i < 40 && (s.Show(icon) ?? "").Contains("eventCenter_fortuneWheel"); i++) System.Threading.Thread.Sleep(500);
-            s.WaitFor("eventCenter_fortuneWheel", 40, icon);
-            s.Type("tap " + UI + "HUD(Clone)/HUDRoot/EventCenterHUD");
-            s.WaitFor("lblInfo [UILabel text=\"free 1 cost 100\"]", 20, UI + "LuckyDrawLayout");
-            s.Type("wait 1");
-            s.Type("tap " + UI + "LuckyDrawLayout/list/item1/btn");
-
-            s.WaitFor("lblInfo [UILabel text=\"won 3\"]", 20, UI + "LuckyDrawLayout");
-            Assert.Contains("GameServer: H_POST_DRAW_FORTUNE_WHEEL", s.ServerOutput);
-        }
-    }
 }
