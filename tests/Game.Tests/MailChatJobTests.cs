@@ -136,13 +136,62 @@ public class MailChatJobTests
         {
             s.LogIn();
             Tap(s, Chrome + "EventEntranceMenu(Clone)/btnIcon");
-            string act = Dialog + "Empty(Clone)/Content/ActivityDialog(Clone)/";
-            s.WaitFor("lblName [UILabel text=\"button.loginreward\"]", 30, act + "listActivityMenuList");
-            Tap(s, act + "listActivityMenuList/ActivityListItem(Clone)[4]");
+            string act = Activities;
+            OpenActivity(s, "button.loginreward");
             s.WaitFor("lblSubTitle [UILabel text=\"December sign-in\"]", 30, act + "transSubViewRoot");
             Tap(s, act + "transSubViewRoot/ActivityLoginRewardView(Clone)/btnGet");
             s.WaitFor("ActivityLoginRewardView(Clone)", 30, act + "transSubViewRoot");
             Assert.Contains("H_CLAIM_ACC_REWARD", s.ServerOutput);
+        }
+    }
+
+    const string Activities = Dialog + "Empty(Clone)/Content/ActivityDialog(Clone)/";
+
+    // Taps the activity list's row named name.
+    static void OpenActivity(GameSession s, string name)
+    {
+        string list = s.WaitFor("text=\"" + name + "\"", 30, Activities + "listActivityMenuList");
+        int row = list.Substring(0, list.IndexOf("text=\"" + name + "\"")).Split("ActivityListItem(Clone)").Length - 2;
+        Tap(s, Activities + "listActivityMenuList/ActivityListItem(Clone)[" + row + "]");
+    }
+
+    // Each C# activity opens from the list with the stand-in's data; a claim goes out and its answer is shown; the
+    // rank activities list their ranks; first pay, once the stand-in pushes a paid status, claims its gift.
+    [Fact]
+    public void CSharpActivitiesOpenAndClaim()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            Tap(s, Chrome + "EventEntranceMenu(Clone)/btnIcon");
+            string v = Activities + "transSubViewRoot/";
+            foreach (string[] job in new[] {
+                new[] { "button.seven_days_goals", "ActivitySevenGoalView(Clone)/listView/itemTemplate(Clone)/buttonClaim", "H_SEVEN_GOAL_GET_LITTLE", "title [UILabel text=\"button.claimed\"]" },
+                new[] { "dialog.addup_recharge.title", "ActivitySumRechargeView(Clone)/listRewardItem/ActivitySumRechargeRewardItem(Clone)/btnClaim", "H_PUT_CLAIM_SUMRECHARGE", "btnClaimed [UIButton" },
+                new[] { "button.consecutive_recharge", "ActivityContinuousChargeView(Clone)/ListV/ItemTemplate(Clone)/ClaimBtn", "H_POST_CLAIM_CONTINUOUS_RECHARGE_QUEST", "title [UILabel text=\"button.claimed\"]" },
+                new[] { "button.addup_consume", "ActivitySumExpenseView(Clone)/listView/itemTemplate(Clone)/buttonClaim", "H_PUT_CLAIM_SUMCONSUME", "lblClaim [UILabel text=\"button.claimed\"]" },
+                new[] { "dialog.growth_fund.title", "ActivityGrowthFundView(Clone)/gridView/Content/listItemTemp(Clone)/btnClaimed", "H_POST_CLAIM_GROWTH_FUND_QUEST", "lbBtn [UILabel text=\"button.claimed\"]" },
+                new[] { "dialog.player_level.title", "ActivityLeveGiftView(Clone)/rewardList/rewardListItemTemp(Clone)/btnClaim", "H_CLAIM_UPGRADE_LEVEL_QUEST", "lblClaim [UILabel text=\"button.claimed\"]" } })
+            {
+                OpenActivity(s, job[0]);
+                Assert.DoesNotContain(job[3], s.WaitFor(job[1].Substring(0, job[1].IndexOf('/')), 30, v));
+                Tap(s, v + job[1]);
+                s.WaitFor(job[3], 30, v);
+                Assert.Contains(job[2], s.ServerOutput);
+            }
+            OpenActivity(s, "button.new_tournament.player_level");
+            s.WaitFor("lblName [UILabel text=\"[WEI]Cao\"]", 30, v);
+            OpenActivity(s, "button.new_tournament.player_power");
+            s.WaitFor("lblPower [UILabel text=\"9000\"]", 30, v);
+            OpenActivity(s, "button.new_tournament.alliance_power");
+            s.WaitFor("lblName [UILabel text=\"Wei Kingdom\"]", 30, v);
+
+            s.Server("push PAYMENT_STATUS {\"frStatus\": \"NOT_CLAIMED\"}");
+            OpenActivity(s, "button.first_payment");
+            s.WaitFor("lbBtnGet [UILabel text=\"button.claim\"]", 30, v);
+            Tap(s, v + "ActivityFirstPayView(Clone)/btnStatusGet");
+            for (int i = 0; i < 30 && !s.ServerOutput.Contains("H_PUT_CLAIME_FIRST_RECHARGE_GIFT"); i++) System.Threading.Thread.Sleep(1000);
+            Assert.Contains("H_PUT_CLAIME_FIRST_RECHARGE_GIFT", s.ServerOutput);
         }
     }
 
