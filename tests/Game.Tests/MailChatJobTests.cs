@@ -155,6 +155,12 @@ public class MailChatJobTests
         Tap(s, Activities + "listActivityMenuList/ActivityListItem(Clone)[" + row + "]");
     }
 
+    static void WaitRequest(GameSession s, string id)
+    {
+        for (int i = 0; i < 30 && !s.ServerOutput.Contains(id); i++) System.Threading.Thread.Sleep(1000);
+        Assert.Contains(id, s.ServerOutput);
+    }
+
     // Each C# activity opens from the list with the stand-in's data; a claim goes out and its answer is shown; the
     // rank activities list their ranks; first pay, once the stand-in pushes a paid status, claims its gift.
     [Fact]
@@ -179,6 +185,14 @@ public class MailChatJobTests
                 s.WaitFor(job[3], 30, v);
                 Assert.Contains(job[2], s.ServerOutput);
             }
+            OpenActivity(s, "button.seven_days_goals");
+            Tap(s, v + "ActivitySevenGoalView(Clone)/texGeneral");
+            string reward = Dialog + "FadeInAndOut(Clone)/Content/ActivitySevenGoalRewardDialog(Clone)";
+            s.WaitFor("labelGeneralName [UILabel text=\"general.Sagard.name\"]", 30, reward);
+            Tap(s, reward + "/buttonClaim");
+            WaitRequest(s, "H_SEVEN_GOAL_GET_BIG");
+            s.Type("wait 2");
+            Assert.DoesNotContain("ActivitySevenGoalRewardDialog", s.Show(Dialog.Substring(0, Dialog.Length - 16)));
             OpenActivity(s, "button.new_tournament.player_level");
             s.WaitFor("lblName [UILabel text=\"[WEI]Cao\"]", 30, v);
             OpenActivity(s, "button.new_tournament.player_power");
@@ -190,8 +204,7 @@ public class MailChatJobTests
             OpenActivity(s, "button.first_payment");
             s.WaitFor("lbBtnGet [UILabel text=\"button.claim\"]", 30, v);
             Tap(s, v + "ActivityFirstPayView(Clone)/btnStatusGet");
-            for (int i = 0; i < 30 && !s.ServerOutput.Contains("H_PUT_CLAIME_FIRST_RECHARGE_GIFT"); i++) System.Threading.Thread.Sleep(1000);
-            Assert.Contains("H_PUT_CLAIME_FIRST_RECHARGE_GIFT", s.ServerOutput);
+            WaitRequest(s, "H_PUT_CLAIME_FIRST_RECHARGE_GIFT");
         }
     }
 
