@@ -48,7 +48,8 @@ public class MailChatJobTests
         }
     }
 
-    // Every report kind opens in its own view from the report box, stepping with the next button.
+    // Every report kind opens in its own view from the report box, stepping with the next button; the resource,
+    // treasure and transport-army views draw their map tile.
     [Fact]
     public void EachReportKindOpensInItsView()
     {
@@ -62,8 +63,8 @@ public class MailChatJobTests
             string report = Dialog + "FadeInAndOut(Clone)/Content/ReportDialog(Clone)";
             s.WaitFor("lblPlayerName [UILabel text=\"[000000]Cao\"", 30, report);
             foreach (string view in new[] { "lblHeaderSubject [UILabel text=\"Scouted Cao\"]", "SpiedReportView(Clone)",
-                "lblHijackTime [UILabel text=\"09:30\"]", "rightPlayerName [UILabel text=\"Liu\"]", "lblTeamPower [UILabel text=\"1200\"",
-                "TreasureReportView(Clone)", "TransportArmyReportView(Clone)" })
+                "maptile_part_food_south_lv1", "rightPlayerName [UILabel text=\"Liu\"]", "lblTeamPower [UILabel text=\"1200\"",
+                "maptile_treasure_1 [MapTileTreasureShell]", "MapTileAllianceStrongHold [MapTileStrongholdShell]" })
             {
                 Tap(s, report + "/btnNext");
                 s.WaitFor(view, 30, report);
