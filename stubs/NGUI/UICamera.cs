@@ -126,13 +126,27 @@ public class UICamera : MonoBehaviour
     // Returns false if the object cannot be hit now or the click came too soon after the last one.
     public static bool Tap(GameObject go)
     {
+        return Press(go) && Release(go);
+    }
+
+    // A finger coming down on an object and staying there: press, focus. False if it cannot be hit now.
+    public static bool Press(GameObject go)
+    {
         if (!CanHit(go)) return false;
         BeginTouch(go);
+        Notify(go, "OnPress", true);
+        selectedObject = go;
+        return true;
+    }
+
+    // The finger lifting from the object it pressed: release, then the click unless it came too soon after the last one.
+    // False if the object is not the one pressed, or no click came.
+    public static bool Release(GameObject go)
+    {
+        if (currentTouch == null || currentTouch.pressed != go) return false;
         bool clicked = false;
         try
         {
-            Notify(go, "OnPress", true);
-            selectedObject = go;
             Notify(go, "OnPress", false);
             float now = RealTime.time;
             if (now - mLastClickTime >= clickIntervalTime)

@@ -14,6 +14,7 @@ public static class Program
     const string BootScene = "scn_loading";
     static readonly ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
     static volatile bool inputEnded;
+    static int waitFrame;
 
     public static int Main(string[] args)
     {
@@ -40,14 +41,14 @@ public static class Program
         {
             double frameStart = clock.Elapsed.TotalSeconds;
             string line;
-            while (frameStart >= waitUntil && lines.TryDequeue(out line))
+            while (frameStart >= waitUntil && Time.frameCount >= waitFrame && lines.TryDequeue(out line))
             {
                 double wait = Apply(line.Trim());
                 if (wait > 0) waitUntil = frameStart + wait;
                 if (PlayerHost.QuitRequested) break;
             }
             if (PlayerHost.QuitRequested) break;
-            if (inputEnded && lines.IsEmpty && frameStart >= waitUntil)
+            if (inputEnded && lines.IsEmpty && frameStart >= waitUntil && Time.frameCount >= waitFrame)
             {
                 if (eofAt < 0) eofAt = frameStart;
                 else if (frameStart - eofAt >= eofSeconds) { Console.Out.WriteLine("Player: input ended " + eofSeconds + " s ago; quitting."); Application.Quit(); break; }
@@ -133,6 +134,47 @@ public static class Program
                 else if (Equals(tap.Invoke(null, new object[] { g }), false)) Console.Out.WriteLine("> tap: " + rest + " took no click");
                 return 0;
             }
+            case "press":
+            case "release":
+            {
+                GameObject g = PlayerHost.FindPath(rest);
+                if (g == null) { Console.Out.WriteLine("> " + cmd + ": no object " + rest); return 0; }
+                Console.Out.WriteLine("> " + cmd + " " + Path(g.transform));
+                MethodInfo m = UICameraMethod(cmd == "press" ? "Press" : "Release", typeof(GameObject));
+                if (m == null || Equals(m.Invoke(null, new object[] { g }), false))
+                    Console.Out.WriteLine(cmd == "press" ? "> press: " + rest + " took no press" : "> release: " + rest + " was not pressed or took no click");
+                return 0;
+            }
+            case "touch":
+            {
+                // A finger down and up on the screen point of a 3D object (through the camera that shows it), or on "x y" in pixels.
+                string[] xy = rest.Split(' ');
+                float x, y;
+                Vector3 screen;
+                if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                    && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+                {
+                    screen = new Vector3(x, y, 1f);
+                    Console.Out.WriteLine("> touch " + x.ToString(CultureInfo.InvariantCulture) + " " + y.ToString(CultureInfo.InvariantCulture));
+                }
+                else
+                {
+                    GameObject g = PlayerHost.FindPath(rest);
+                    if (g == null || !g.activeInHierarchy) { Console.Out.WriteLine("> touch: no active object " + rest); return 0; }
+                    Camera cam = CameraShowing(g);
+                    if (cam == null) { Console.Out.WriteLine("> touch: no camera shows " + rest); return 0; }
+                    screen = cam.WorldToScreenPoint(g.transform.position);
+                    Console.Out.WriteLine("> touch " + Path(g.transform) + " at " + Math.Round(screen.x) + " " + Math.Round(screen.y));
+                }
+                if (screen.z <= 0f || screen.x < 0f || screen.y < 0f || screen.x > Screen.width || screen.y > Screen.height)
+                {
+                    Console.Out.WriteLine("> touch: " + rest + " is not on the screen");
+                    return 0;
+                }
+                Input.PressMouse(screen);
+                waitFrame = Input.ReleaseMouse();
+                return 0;
+            }
             case "type":
             {
                 GameObject g = null;
@@ -153,7 +195,7 @@ public static class Program
                 return 0;
             }
             default:
-                Console.Out.WriteLine("> unknown command: " + line + " (tap <path>, type <path> <text>, show [path], key <KeyCode>, wait <seconds>, quit)");
+                Console.Out.WriteLine("> unknown command: " + line + " (tap <path>, press <path>, release <path>, touch <path> | touch <x> <y>, type <path> <text>, show [path], key <KeyCode>, wait <seconds>, quit)");
                 return 0;
         }
     }
@@ -167,6 +209,19 @@ public static class Program
             return t == null ? null : t.GetMethod(name, BindingFlags.Public | BindingFlags.Static, null, args, null);
         }
         catch (Exception) { return null; }
+    }
+
+    // The camera that draws the object's layer: the one in its scene root first, else any but NGUI's event camera.
+    static Camera CameraShowing(GameObject g)
+    {
+        Camera found = null;
+        foreach (Camera c in UnityEngine.Object.FindObjectsOfType<Camera>())
+        {
+            if ((c.cullingMask & (1 << g.layer)) == 0) continue;
+            if (c.transform.root == g.transform.root) return c;
+            if (found == null && c.gameObject.GetComponent("UICamera") == null) found = c;
+        }
+        return found;
     }
 
     static bool SetValue(GameObject g, string text)

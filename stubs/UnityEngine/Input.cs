@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Input: a device with no touches, buttons or motion, and the keys the Player presses (its screen clicks go through NGUI).
+// Stand-in for Unity's UnityEngine.Input: no touch screen or motion; the mouse (left button) and the keys are what the Player presses.
 using System;
 
 namespace UnityEngine
@@ -15,11 +15,19 @@ namespace UnityEngine
             return s_Touches[index];
         }
 
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static Vector3 mousePosition { get; private set; }
         public static Vector3 acceleration { get { return Vector3.zero; } }
 
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        static int mouseDownFrame = -1, mouseUpFrame = -1;
+
+        /// <summary>Puts the left button down at a screen point in the next frame; ReleaseMouse lifts it in a later one.</summary>
+        public static void PressMouse(Vector2 screenPos) { mousePosition = screenPos; mouseDownFrame = Time.frameCount + 1; mouseUpFrame = int.MaxValue; }
+
+        /// <summary>Lifts the left button in the frame after the one it went down in, or after the next frame; returns that frame.</summary>
+        public static int ReleaseMouse() { mouseUpFrame = Math.Max(mouseDownFrame, Time.frameCount) + 1; return mouseUpFrame; }
+
+        public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == mouseDownFrame; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == mouseUpFrame; }
         static KeyCode pressedKey;
         static int pressedFrame = -1;
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.RaycastHit: what a physics ray cast hit (here nothing ever is).
+// Stand-in for Unity's UnityEngine.RaycastHit: what a Physics ray cast hit, where and how far along the ray.
 namespace UnityEngine
 {
     public struct RaycastHit
