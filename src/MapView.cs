@@ -66,6 +66,8 @@ public class MapView : MonoBehaviour
     private string focusMarchId;
     private HashSet<Coord> highlights = new HashSet<Coord>();
     private Dictionary<string, MarchLine> marchLines = new Dictionary<string, MarchLine>();
+    private InputWrapper _input;
+    private InputKit.ClickGesture _clickGesture;
 
     public LodState State
     {
@@ -100,6 +102,19 @@ public class MapView : MonoBehaviour
     void Awake()
     {
         Current = this;
+        _input = new InputWrapper();
+        _clickGesture = new InputKit.ClickGesture(_input);
+        _clickGesture.ClickHandler = OnClick;
+    }
+
+    void LateUpdate()
+    {
+        if (AppEnv.SceneGestureEnabled && GestureEnabled)
+        {
+            _input.Begin();
+            _clickGesture.Update();
+            _input.End();
+        }
     }
 
     /// <summary>
@@ -239,17 +254,17 @@ public class MapView : MonoBehaviour
 
     #region tiles
     /// <summary>
-    /// A tap on the map (NGUI's click) closes the open tile info, else acts on the tile in the
-    /// middle of the screen.
+    /// A tap on the map closes the open tile info (as a drag does), else acts on the tile under
+    /// the finger.
     /// </summary>
-    void OnClick()
+    void OnClick(Vector2 screenPos)
     {
         if (App.GUIMgr.IsCityInfoOpen())
         {
             App.GUIMgr.MainChrome.CloseCityInfoView();
             return;
         }
-        DoClickOnTile(at);
+        DoClickOnTile(Layout.WorldPos2Coord(Layout.ScreenPos2WorldPos(MapCamera, screenPos)));
     }
 
     public void DoClickOnTile(Coord c)

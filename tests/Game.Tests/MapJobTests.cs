@@ -22,7 +22,7 @@ public class MapJobTests
         s.Type("tap " + Dialog + "MapLocateDialog(Clone)/btnConfirm");
         s.WaitFor("X:" + x + " Y:" + y, 20, Chrome + "MapCoordMenu(Clone)");
         s.Type("wait 1");
-        s.Type("tap MapView");
+        s.Type("touch 640 360");
         return s;
     }
 
@@ -33,7 +33,7 @@ public class MapJobTests
         using (GameSession s = OnMap(243, 458))
         {
             s.WaitFor("lblResourceName [UILabel text=\"resource_tile.food.name\"", 20, Chrome + "CityInfoMenu(Clone)");
-            s.Type("tap MapView");
+            s.Type("touch 640 360");
             s.Type("wait 1");
             s.Type("tap " + Chrome + "MapCoordMenu(Clone)/btnBookmark");
             string list = s.WaitFor("lblNotes [UILabel text=\"Food field\"]", 20, Dialog + "BookmarkListDialog(Clone)");
