@@ -1,8 +1,8 @@
-// Stand-in for Unity's UnityEngine.Microphone: this machine offers no recording device.
+// Stand-in for Unity's UnityEngine.Microphone: one recording device; what it records is the voice stand-in's silence.
 namespace UnityEngine
 {
     public static class Microphone
     {
-        public static string[] devices { get { return new string[0]; } }
+        public static string[] devices { get { return new[] { "Microphone" }; } }
     }
 }

@@ -103,6 +103,31 @@ public class MailChatJobTests
         }
     }
 
+    // The talk button held under a second records nothing and says so; held longer it records through the voice
+    // stand-in and sends the clip on the channel shown; tapping the message plays it back.
+    [Fact]
+    public void VoiceRecordsSendsAndPlaysBack()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            Tap(s, Chrome + "ChatMenu(Clone)");
+            string chat = Dialog + "Empty(Clone)/Content/newChatFullMenu(Clone)/";
+            s.WaitFor("btnVoiceTalk", 30, chat);
+            s.Type("press " + chat + "btnVoiceTalk");
+            s.Type("release " + chat + "btnVoiceTalk");
+            s.WaitFor("lbTipInfo [UILabel text=\"dialog.voice.press_to_talk\"]", 30, Chrome + "MicrophoneMenu(Clone)");
+            s.Type("wait 2");
+            s.Type("press " + chat + "btnVoiceTalk");
+            s.Type("wait 3");
+            s.Type("release " + chat + "btnVoiceTalk");
+            s.WaitFor("lbVoiceLen [UILabel text=\"(2\\\")\"]", 30, chat + "chatList");
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(s.ServerOutput, "H_PUT_CHAT_MSG"));
+            s.Type("tap " + chat + "chatList/chatItemTemplate(Clone)/textBg_chat");
+            s.WaitFor("originSprite [UISprite spriteName=\"voice_play_", 10, chat + "chatList");
+        }
+    }
+
     // The guide book names the level a locked topic needs; the quest view claims a completed quest and shows another
     // type's quests by its toggle.
     [Fact]
