@@ -259,4 +259,38 @@ public class MailChatJobTests
         Assert.Equal(3, box.GetMailIndexById("m10"));
         Assert.Null(box.GetMailVoByIndex(4));
     }
+
+    class Activity : IActivityProxy
+    {
+        public ActivityType Type;
+        public bool Open;
+        public bool IsOpen() { return Open; }
+        public bool HasNotify() { return false; }
+        public ulong GetStartTime() { return 0; }
+        public bool IsShowCountDown() { return false; }
+        public int GetRemainingTime() { return 0; }
+        public ActivityData GetActivityData() { return new ActivityData(Type); }
+    }
+
+    // The activity list holds the open activities in type order, and is rebuilt only when one opens or closes.
+    [Fact]
+    public void ActivityListFollowsOpenAndClose()
+    {
+        var list = new ActivityDataManager();
+        var rank = new Activity { Type = ActivityType.PlayerPowerRank, Open = true };
+        list.RegisterActivityProxy(rank.Type, rank);
+        list.RegisterActivityProxy(ActivityType.FirstPay, new Activity { Type = ActivityType.FirstPay });
+        list.RegisterActivityProxy(ActivityType.SevenGoal, new Activity { Type = ActivityType.SevenGoal, Open = true });
+
+        Assert.True(list.CheckRecreateAll());
+        list.RecreateAllActivities();
+        Assert.Equal(new[] { ActivityType.SevenGoal, ActivityType.PlayerPowerRank }, list.activityList.ConvertAll(a => a.type));
+        Assert.False(list.CheckRecreateAll());
+
+        rank.Open = false;
+        Assert.True(list.CheckRecreateAll());
+        list.RecreateAllActivities();
+        Assert.Equal(ActivityType.SevenGoal, Assert.Single(list.activityList).type);
+        Assert.Equal(3, list.activityWholeList.Count);
+    }
 }
