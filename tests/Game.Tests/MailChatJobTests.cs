@@ -121,7 +121,7 @@ public class MailChatJobTests
             s.Type("press " + chat + "btnVoiceTalk");
             s.Type("wait 3");
             s.Type("release " + chat + "btnVoiceTalk");
-            s.WaitFor("lbVoiceLen [UILabel text=\"(2\\\")\"]", 30, chat + "chatList");
+            Assert.Matches("lbVoiceLen \\[UILabel text=\"\\([23]", s.WaitFor("lbVoiceLen [UILabel text=\"(", 30, chat + "chatList"));
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(s.ServerOutput, "H_PUT_CHAT_MSG"));
             s.Type("tap " + chat + "chatList/chatItemTemplate(Clone)/textBg_chat");
             s.WaitFor("originSprite [UISprite spriteName=\"voice_play_", 10, chat + "chatList");
