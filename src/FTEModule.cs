@@ -126,10 +126,25 @@ public class FTEModule : Module
 
         if (save <= FTEStepSavePoint.SHOWZOMBIEINCITY)
         {
-            // The tutorial zombie walks in; once killed it drops the gift box.
-            steps.Add(new FTEStepAction(() => { CityView.Current.ZombieManagerFteCreateZombie(); }));
+            // The tutorial zombies attack and die; then the raid's zombie walks in and, killed at
+            // the wall, drops the gift box.
+            steps.Add(new FTEStepAction(() =>
+            {
+                CityView.Current.CreateZombieManagerFte();
+                CityView.Current.ZombieManagerFteCreateZombie();
+                CityView.Current.SetWallGunEffect(true);
+                CityView.Current.ChangeZombieManagerFteStatus(ZombieRaidStateFte.ZombieDie);
+            }));
+            steps.Add(new FTEStepWait(3.5f));
+            steps.Add(new FTEStepAction(() =>
+            {
+                CityView.Current.SetWallGunEffect(false);
+                CityView.Current.CleanZombieManagerFte();
+                CityView.Current.ChangeZombieManagerFteStatus(ZombieRaidStateFte.Wait);
+            }));
             steps.Add(new FTEStepWaitEvent(EventId.DropZombieGiftBox));
             steps.Add(new FTEStepCityBoxClick());
+            steps.Add(new FTEStepAction(() => { CityView.Current.UnloadZombieManagerFte(); }));
         }
 
         if (save <= FTEStepSavePoint.PUSHFIRSTLEVEL)

@@ -73,14 +73,15 @@ namespace BattleV3
         }
 
         /// <summary>
-        /// Sets up UI, input and run mode for one viewing session. The battle UI is built only
-        /// outside the city scene, and Dispose checks the same condition before tearing it down.
+        /// Sets up UI, input and run mode for one viewing session. The battle UI is built outside
+        /// the city scene, and in the tutorial, whose first battle plays in the city; Dispose
+        /// tears down the one it built.
         /// initialized is set last, so OnUpdate, LateUpdate and UpdateUI do nothing until
         /// everything above exists.
         /// </summary>
         public void Init(WatchType watchType, RunType runType, Action<bool> exitCallback, string attackerId = "", string defenderId = "")
         {
-            if (!App.SceneMgr.IsInCityScene)
+            if (!App.SceneMgr.IsInCityScene || AppEnv.IsFTE)
             {
                 InitBattleUIView();
             }
@@ -114,7 +115,7 @@ namespace BattleV3
             interactiveManager.DestroyInteractive();
             StopRunBattle();
             initialized = false;
-            if (!App.SceneMgr.IsInCityScene)
+            if (battle_ui_game_object != null)
             {
                 DestroyBattleUIView();
             }
