@@ -12,7 +12,8 @@ using proto_structs;
 /// Save point order: CHOOSECAMP (camp, when none is chosen yet, and comics), FIRSTSIEGE (the scripted siege), SHOWZOMBIEINCITY
 /// (zombie and its gift box), PUSHFIRSTLEVEL (first PvE), GETGENERALQUEST (quest reward with a
 /// general), FORMATIONGENERAL (lucky draw), BUILDFRAM (block 29), TRAINSOLDIER (infantry camp,
-/// block 11), PUSHSECONDLEVEL (second PvE).
+/// block 11), PUSHSECONDLEVEL (second PvE). Once the created account has logged in, it ends the
+/// tutorial mode (IsFTE, SuppressHUD) and posts FTEFinish.
 /// </summary>
 public class FTEModule : Module
 {
@@ -90,10 +91,15 @@ public class FTEModule : Module
             yield return RunStep(step);
         }
 
-        App.EventMgr.PostHandler -= OnPost;
-        curStep = null;
         App.GUIMgr.DestroyFTE();
         App.EventMgr.Post(EventId.FteBeginConnectServer);
+        // The tutorial is over once the account it creates has logged in.
+        yield return RunStep(new FTEStepWaitEvent(EventId.LoginComplete));
+        App.EventMgr.PostHandler -= OnPost;
+        curStep = null;
+        AppEnv.IsFTE = false;
+        AppEnv.SuppressHUD = false;
+        App.EventMgr.Post(EventId.FTEFinish);
     }
 
     IEnumerator RunStep(FTEStepBase step)
