@@ -78,7 +78,8 @@ public class CityStartTests
     }
 
     // A new device goes into the first-time tutorial: its camp screen, the narration (a tap on the tutorial's mask
-    // goes on), then the city it plays offline and the tutorial's battle there.
+    // goes on), then the city it plays offline and the tutorial's battle there with its battle UI; then the zombies,
+    // whose gift box a touch picks up, and the first PvE on the map.
     [Fact]
     public void ANewAccountStartsTheTutorialInTheCity()
     {
@@ -94,9 +95,12 @@ public class CityStartTests
             session.Type(content + "ChooseCampDialog(Clone)/detail_root_/btnConfirm");
             session.WaitFor("Camp 1", path: "GUIMgr(Clone)/uiContainer/FTEMask(Clone)/narrationWords");
             session.Type("tap GUIMgr(Clone)/uiContainer/FTEMask(Clone)/fteCollider");
-            string city = session.WaitFor("BattleView [BattleViewNew; BattleMediatorNew]");
+            string city = session.WaitFor("BattleUI(Clone) [UIPanel; BattleUIView; BattleUIMediator]");
             Assert.Contains("FTEModule [FTEModule]", city);
             Assert.Contains("CityView [SceneCameraMgr; CityView; CityMediator]", city);
+            session.WaitFor("ZombieChest [BoxCollider; ZombieChest]", 60, "ZombieManagerFTE");
+            session.Type("touch ZombieManagerFTE/chest_root/ZombieChest");
+            session.WaitFor("MapView [MapView; MapMediator]", 30);
         }
     }
 
