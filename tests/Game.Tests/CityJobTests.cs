@@ -8,6 +8,10 @@ public class CityJobTests
     const string Chrome = "GUIMgr(Clone)/uiContainer/MainChrome(Clone)/";
     const string Dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/";
     const string Channel = Chrome + "EventMenuClick(Clone)/subViewContent/";
+    const string Blur = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_Blur(Clone)/Content/";
+    // A dialog opened over another.
+    const string Second = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]/DialogTemplate_FadeInAndOut(Clone)/Content/";
+    const string Speed = Second + "InstantFinishDialog(Clone)/";
 
     [Fact]
     public void BuildOnAFreeSlotAndFinishWithGold()
@@ -29,36 +33,56 @@ public class CityJobTests
         }
     }
 
-    [Fact]
-    public void TrainInfantry()
+    // Logs in, taps the first path, then for each step "text|path[|tap]" waits for the text at the path and taps the
+    // tap path if given; returns what the server logged.
+    static string Job(string tap, params string[] steps)
     {
-        string view = Channel + "TroopTrainingView(Clone)/";
         using (var s = new GameSession())
         {
             s.LogIn();
-            s.Type("tap " + Chrome + "JobMenu(Clone)/TrainingAnch/JobTemplate(Clone)/collider");
-            // 100 (the camp's train capacity) x 20 food.
-            s.WaitFor("text=\"2000\"", 30, view + "lblCost");
-            s.Type("tap " + view + "btnTrain");
-            s.WaitFor("text=\"09:5", 30, view + "lblTimeRemain");
+            s.Type("tap " + tap);
+            foreach (string step in steps)
+            {
+                string[] p = step.Split('|');
+                s.WaitFor(p[0], 30, p[1]);
+                if (p.Length > 2) s.Type("wait 1\ntap " + p[2]);
+            }
+            return s.ServerOutput;
         }
     }
 
     [Fact]
-    public void ResearchConstructionSpeed()
+    public void TrainInfantry()
+    {
+        string view = Channel + "TroopTrainingView(Clone)/";
+        // 100 (the camp's train capacity) x 20 food.
+        Job(Chrome + "JobMenu(Clone)/TrainingAnch/JobTemplate(Clone)/collider", "text=\"2000\"|" + view + "lblCost|" + view + "btnTrain",
+            "text=\"09:5|" + view + "lblTimeRemain");
+    }
+
+    [Fact]
+    public void ResearchConstructionSpeedAndSpeedItUp()
     {
         string info = Dialog + "ResearchInfoDialog(Clone)/";
-        using (var s = new GameSession())
-        {
-            s.LogIn();
-            s.Type("tap " + Chrome + "JobMenu(Clone)/ResearchAnch/JobTemplate(Clone)/collider");
-            s.WaitFor("slotTemplate(Clone)", 30, Channel + "ResearchView(Clone)/dragContent");
-            s.Type("tap " + Channel + "ResearchView(Clone)/dragContent/slotTemplate(Clone)");
-            s.WaitFor("Academy Lv.1", 30, info + "lblRequire");
-            s.Type("tap " + info + "researchBtn");
-            s.WaitFor("text=\"09:5", 30, info + "lblJobTime");
-        }
+        string server = Job(Chrome + "JobMenu(Clone)/ResearchAnch/JobTemplate(Clone)/collider",
+            "slotTemplate(Clone)|" + Channel + "ResearchView(Clone)/dragContent|" + Channel + "ResearchView(Clone)/dragContent/slotTemplate(Clone)",
+            "Academy Lv.1|" + info + "lblRequire|" + info + "researchBtn", "text=\"09:5|" + info + "lblJobTime|" + info + "researchBtn",
+            "speedup_5m|" + Speed + "itemListView|" + Speed + "itemListView/listView/ListItemTmp(Clone)[2]/objUseGroup",
+            "text=\"2\"|" + Speed + "lblGoldDemand|" + Speed + "btnInstant", "common.research|" + info + "lblResearchBtn");
+        Assert.Contains("H_USE_ITEM", server);
     }
+
+    [Fact]
+    public void DismissInfantry()
+    {
+        string view = Channel + "TroopTrainingView(Clone)/", dismiss = Blur + "TroopDismissDialog(Clone)/";
+        string confirm = Second + "DoubleConfirmDialogTemp(Clone)/";
+        Job(Chrome + "JobMenu(Clone)/TrainingAnch/JobTemplate(Clone)/collider", "text=\"2000\"|" + view + "lblCost|" + view + "tglStats",
+            "Pikeman|" + view + "troopList|" + view + "troopList/troopOverviewItemTemp(Clone)/btnDismiss",
+            "text=\"1\"|" + dismiss + "lblCount|" + dismiss + "btnDismiss", "popup.dismiss.notice|" + confirm + "lblDesc|" + confirm + "btnConfirm",
+            "toaster.dissmiss.success|GUIMgr(Clone)/toaster");
+    }
+
     // A new device's tutorial: the camp is chosen, the narration speaks and a tap on the mask goes on to the offline city.
     [Fact]
     public void NewAccountTutorialReachesTheOfflineCity()
