@@ -34,7 +34,7 @@ public class CityJobTests
     }
 
     // Logs in, taps the first path, then for each step "text|path[|tap]" waits for the text at the path and taps the
-    // tap path if given; returns what the server logged.
+    // tap path if given; returns the server's log.
     static string Job(string tap, params string[] steps)
     {
         using (var s = new GameSession())
@@ -47,6 +47,9 @@ public class CityJobTests
                 s.WaitFor(p[0], 30, p[1]);
                 if (p.Length > 2) s.Type("wait 1\ntap " + p[2]);
             }
+            // Lets the last tap's request reach the server.
+            s.Type("wait 2");
+            s.Show("GUIMgr(Clone)/toaster");
             return s.ServerOutput;
         }
     }
@@ -81,6 +84,16 @@ public class CityJobTests
             "Pikeman|" + view + "troopList|" + view + "troopList/troopOverviewItemTemp(Clone)/btnDismiss",
             "text=\"1\"|" + dismiss + "lblCount|" + dismiss + "btnDismiss", "popup.dismiss.notice|" + confirm + "lblDesc|" + confirm + "btnConfirm",
             "toaster.dissmiss.success|GUIMgr(Clone)/toaster");
+    }
+
+    [Fact]
+    public void SquadCenterPutsTroopsInTheTeam()
+    {
+        string team = Chrome + "ConsoleMenu(Clone)/navMenu/ConsoleNavigationMenu0/", squad = Dialog + "SquadCenterView(Clone)/";
+        string server = Job(team, "icon_btn_squad|" + team + "subMenus|" + team + "subMenus/subMenuTemplate(Clone)/sprFrame",
+            "gnr_icon_icon_brienne|" + squad + "generalGrid|" + squad + "squadUnits/squadUnit3/squadUnit3",
+            "text=\"700\"|" + squad + "troopCount|" + squad + "btnSubstract", "45[000000]/46|" + squad + "curTroopInfo/label|" + squad + "btnConfirm");
+        Assert.Contains("H_UPDATE_MARCH_TEAM", server);
     }
 
     // A new device's tutorial: the camp is chosen, the narration speaks and a tap on the mask goes on to the offline city.
