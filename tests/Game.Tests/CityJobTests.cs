@@ -96,6 +96,25 @@ public class CityJobTests
         Assert.Contains("H_UPDATE_MARCH_TEAM", server);
     }
 
+    [Fact]
+    public void CityDefenseRepairFromTheTriggerTips()
+    {
+        string tips = Chrome + "TriggerTipsMenu(Clone)/", defense = Dialog + "CityDefenseDialog(Clone)/";
+        // 60 of 100: 10 at 40 an hour and 30 at 60 an hour (city_defense_repair, fortress 2) is 45 minutes.
+        Job(tips + "button", "icon_repairbutton|" + tips + "unfoldView|" + tips + "unfoldView/itemTemplate(Clone)[1]",
+            "text=\"45:00\"|" + defense + "labelRepairNeedTime|" + defense + "buttonRepair", "text=\"44:5|" + defense + "labelRepairLeftTime|" + defense + "buttonFastRepair",
+            "defense_repair_500|" + defense + "itemUseRoot/listView");
+    }
+
+    [Fact]
+    public void TransportsFromTheTriggerTips()
+    {
+        string tips = Chrome + "TriggerTipsMenu(Clone)/", list = Dialog + "TransportListDialog(Clone)/grid/";
+        // The account's two transport jobs, soonest first, with the time left to their runAt.
+        Job(tips + "button", "job_transport|" + tips + "unfoldView|" + tips + "unfoldView/itemTemplate(Clone)[0]",
+            "Transport to Vex|" + list + "itemTemplate(Clone)[0]/lblDesc", "text=\"14:|" + list + "itemTemplate(Clone)[1]/lblTime");
+    }
+
     // A new device's tutorial: the camp is chosen, the narration speaks and a tap on the mask goes on to the offline city.
     [Fact]
     public void NewAccountTutorialReachesTheOfflineCity()
