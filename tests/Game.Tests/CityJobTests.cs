@@ -33,14 +33,14 @@ public class CityJobTests
         }
     }
 
-    // Logs in, taps the first path, then for each step "text|path[|tap]" waits for the text at the path and taps the
+    // Logs in, types the first line, then for each step "text|path[|tap]" waits for the text at the path and taps the
     // tap path if given; returns the server's log.
-    static string Job(string tap, params string[] steps)
+    static string Job(string first, params string[] steps)
     {
         using (var s = new GameSession())
         {
             s.LogIn();
-            s.Type("tap " + tap);
+            s.Type(first);
             foreach (string step in steps)
             {
                 string[] p = step.Split('|');
@@ -59,7 +59,7 @@ public class CityJobTests
     {
         string view = Channel + "TroopTrainingView(Clone)/";
         // 100 (the camp's train capacity) x 20 food.
-        Job(Chrome + "JobMenu(Clone)/TrainingAnch/JobTemplate(Clone)/collider", "text=\"2000\"|" + view + "lblCost|" + view + "btnTrain",
+        Job("tap " + Chrome + "JobMenu(Clone)/TrainingAnch/JobTemplate(Clone)/collider", "text=\"2000\"|" + view + "lblCost|" + view + "btnTrain",
             "text=\"09:5|" + view + "lblTimeRemain");
     }
 
@@ -67,7 +67,7 @@ public class CityJobTests
     public void ResearchConstructionSpeedAndSpeedItUp()
     {
         string info = Dialog + "ResearchInfoDialog(Clone)/";
-        string server = Job(Chrome + "JobMenu(Clone)/ResearchAnch/JobTemplate(Clone)/collider",
+        string server = Job("tap " + Chrome + "JobMenu(Clone)/ResearchAnch/JobTemplate(Clone)/collider",
             "slotTemplate(Clone)|" + Channel + "ResearchView(Clone)/dragContent|" + Channel + "ResearchView(Clone)/dragContent/slotTemplate(Clone)",
             "Academy Lv.1|" + info + "lblRequire|" + info + "researchBtn", "text=\"09:5|" + info + "lblJobTime|" + info + "researchBtn",
             "speedup_5m|" + Speed + "itemListView|" + Speed + "itemListView/listView/ListItemTmp(Clone)[2]/objUseGroup",
@@ -76,11 +76,12 @@ public class CityJobTests
     }
 
     [Fact]
-    public void DismissInfantry()
+    public void MilitaryOverviewFromTheTroopFlagAndDismiss()
     {
         string view = Channel + "TroopTrainingView(Clone)/", dismiss = Blur + "TroopDismissDialog(Clone)/";
         string confirm = Second + "DoubleConfirmDialogTemp(Clone)/";
-        Job(Chrome + "JobMenu(Clone)/TrainingAnch/JobTemplate(Clone)/collider", "text=\"2000\"|" + view + "lblCost|" + view + "tglStats",
+        // The troop flag opens the troops on their own-troops tab: owned and in-team counts, 1,646 of the 3,000 capacity.
+        Job("touch CityView/BuildingsRoot/Slot_102/building_troopflag_1_1(Clone)", "1,646|" + view + "lblTotalTroopCount",
             "Pikeman|" + view + "troopList|" + view + "troopList/troopOverviewItemTemp(Clone)/btnDismiss",
             "text=\"1\"|" + dismiss + "lblCount|" + dismiss + "btnDismiss", "popup.dismiss.notice|" + confirm + "lblDesc|" + confirm + "btnConfirm",
             "toaster.dissmiss.success|GUIMgr(Clone)/toaster");
@@ -90,7 +91,7 @@ public class CityJobTests
     public void SquadCenterPutsTroopsInTheTeam()
     {
         string team = Chrome + "ConsoleMenu(Clone)/navMenu/ConsoleNavigationMenu0/", squad = Dialog + "SquadCenterView(Clone)/";
-        string server = Job(team, "icon_btn_squad|" + team + "subMenus|" + team + "subMenus/subMenuTemplate(Clone)/sprFrame",
+        string server = Job("tap " + team, "icon_btn_squad|" + team + "subMenus|" + team + "subMenus/subMenuTemplate(Clone)/sprFrame",
             "gnr_icon_icon_brienne|" + squad + "generalGrid|" + squad + "squadUnits/squadUnit3/squadUnit3",
             "text=\"700\"|" + squad + "troopCount|" + squad + "btnSubstract", "45[000000]/46|" + squad + "curTroopInfo/label|" + squad + "btnConfirm");
         Assert.Contains("H_UPDATE_MARCH_TEAM", server);
@@ -101,7 +102,7 @@ public class CityJobTests
     {
         string tips = Chrome + "TriggerTipsMenu(Clone)/", defense = Dialog + "CityDefenseDialog(Clone)/";
         // 60 of 100: 10 at 40 an hour and 30 at 60 an hour (city_defense_repair, fortress 2) is 45 minutes.
-        Job(tips + "button", "icon_repairbutton|" + tips + "unfoldView|" + tips + "unfoldView/itemTemplate(Clone)[1]",
+        Job("tap " + tips + "button", "icon_repairbutton|" + tips + "unfoldView|" + tips + "unfoldView/itemTemplate(Clone)[1]",
             "text=\"45:00\"|" + defense + "labelRepairNeedTime|" + defense + "buttonRepair", "text=\"44:5|" + defense + "labelRepairLeftTime|" + defense + "buttonFastRepair",
             "defense_repair_500|" + defense + "itemUseRoot/listView");
     }
@@ -111,7 +112,7 @@ public class CityJobTests
     {
         string tips = Chrome + "TriggerTipsMenu(Clone)/", list = Dialog + "TransportListDialog(Clone)/grid/";
         // The account's two transport jobs, soonest first, with the time left to their runAt.
-        Job(tips + "button", "job_transport|" + tips + "unfoldView|" + tips + "unfoldView/itemTemplate(Clone)[0]",
+        Job("tap " + tips + "button", "job_transport|" + tips + "unfoldView|" + tips + "unfoldView/itemTemplate(Clone)[0]",
             "Transport to Vex|" + list + "itemTemplate(Clone)[0]/lblDesc", "text=\"14:|" + list + "itemTemplate(Clone)[1]/lblTime");
     }
 
