@@ -97,6 +97,21 @@ public class CityJobTests
         Assert.Contains("H_UPDATE_MARCH_TEAM", server);
     }
 
+    // A held press on the team slot previews the squad; the release closes it.
+    [Fact]
+    public void HoldingATeamSlotPreviewsTheSquad()
+    {
+        string team = Chrome + "ConsoleMenu(Clone)/navMenu/ConsoleNavigationMenu0";
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("press " + team);
+            s.WaitFor("gnr_icon_icon_sagard", 10, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_Empty(Clone)/Content/SquadPopup(Clone)/teamUnitAnchor");
+            s.Type("release " + team);
+            s.WaitFor("no object", 10, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+        }
+    }
+
     [Fact]
     public void CityDefenseRepairFromTheTriggerTips()
     {
@@ -114,6 +129,24 @@ public class CityJobTests
         // The account's two transport jobs, soonest first, with the time left to their runAt.
         Job("tap " + tips + "button", "job_transport|" + tips + "unfoldView|" + tips + "unfoldView/itemTemplate(Clone)[0]",
             "Transport to Vex|" + list + "itemTemplate(Clone)[0]/lblDesc", "text=\"14:|" + list + "itemTemplate(Clone)[1]/lblTime");
+    }
+
+    [Fact]
+    public void GoldFinishClearsTheArenaCooldown()
+    {
+        string arena = Dialog + "ArenaDialog(Clone)/", gold = Dialog + "GoldFinishDialog(Clone)/";
+        // arena_change_cd 600 s from the last fight; arena_change_cd_need_gold 50.
+        string server = Job("touch CityView/BuildingsRoot/Slot_111/building_arena_1_1(Clone)",
+            "text=\"[c4b596]dialog.arena.challenge_cd[fff8ca] 09:|" + arena + "labelChallengeCD|" + arena + "buttonRemoveCD",
+            "text=\"50\"|" + gold + "labelGold|" + gold + "buttonBuy", "buttonRemoveCD (inactive)|" + arena + "buttonRemoveCD");
+        Assert.Contains("H_RESET_ARENA_FIGHT_TIME", server);
+    }
+
+    [Fact]
+    public void EntersTheOuterCity()
+    {
+        Job("touch CityView/BuildingsRoot/Slot_105/building_economy_secondarycity_2_1_1(Clone)", "OuterCityMediator]|OuterCityView",
+            "button.citymap|" + Chrome + "MapMenu(Clone)/btnSwitchSceneCity");
     }
 
     // A new device's tutorial: the camp is chosen, the narration speaks and a tap on the mask goes on to the offline city.
