@@ -36,7 +36,7 @@ public class BattleSpectatorModule : Module
 
 		public BattleSpectatorModule.EntryPoint entrypoint;
 
-		public EventId specifiedUncoverEvtId;
+		public EventId specifiedUncoverEvtId = EventId.UNSPECIFIED;
 
 		public Predicate<object> specifiedUncoverChecker;
 

@@ -80,6 +80,25 @@ public class MapJobTests
         }
     }
 
+    // Battle replay: an enemy march fights at the own city; a tap on the battling tile watches the city's
+    // defence live (H_GET_BATTLE_INFO), played to the result.
+    [Fact]
+    public void CityDefenceIsWatchedToTheResult()
+    {
+        using (GameSession s = OnMap(245, 462))
+        {
+            s.WaitFor("lblPlayerName [UILabel text=\"Tester\"", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Server("push UPDATE_MARCHES_IN_BLOCKS {\"marchList\": [{\"id\": \"e1\", \"marchType\": \"ATTACK_MARCH\", \"marchTeamId\": \"et1\", \"from\": {\"x\": 260, \"y\": 470}, "
+                + "\"to\": {\"x\": 245, \"y\": 462}, \"marchStatus\": \"MARCH_STATUS_BATTLE\", \"playerInfo\": {\"rpPlayerInfo\": {\"playerId\": \"300003\", \"playerName\": \"Cao\", \"camp\": 2}}, "
+                + "\"jobParams\": {\"startAt\": 1700000000, \"endAt\": 1900000000, \"duration\": 60, \"marchTeamId\": \"et1\", \"x\": 245, \"y\": 462, \"id\": \"ej1\"}}]}");
+            s.Type("tap MapView");
+            s.Type("wait 2");
+            s.Type("tap MapView");
+            s.WaitFor("defenderHPBar", 30, "GUIMgr(Clone)/uiContainer/BattleUI(Clone)");
+            s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 90, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+        }
+    }
+
     // A tile's block is the one whose sub-map holds it, and MapViewLod0 numbers sub-maps the same way.
     [Theory]
     [InlineData(0, 0, 0u)]
