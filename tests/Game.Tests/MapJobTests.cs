@@ -80,6 +80,27 @@ public class MapJobTests
         }
     }
 
+    // Battle replay: a PvP report's battle replays from the Lua simulation in the city battle scene, to the result.
+    [Fact]
+    public void ReportBattleReplaysToTheResult()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string box = Chrome + "ConsoleMenu(Clone)/subViewContent/ReportboxView(Clone)/reportList/";
+            s.Type("tap " + Chrome + "ConsoleMenu(Clone)/btnReport/sprBackground");
+            s.WaitFor("ReportItemTemplate(Clone)", 30, box);
+            s.Type("wait 1");
+            s.Type("tap " + box + "ReportItemTemplate(Clone)");
+            s.WaitFor("btnReplay", 30, Dialog + "ReportDialog(Clone)/BattleReportView(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "ReportDialog(Clone)/BattleReportView(Clone)/btnReplay");
+            s.WaitFor("defenderHPBar [UIProgressBar value=0]", 60, "GUIMgr(Clone)/uiContainer/BattleUI(Clone)");
+            string result = s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 60, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("foodCount [UILabel text=\"+1200\"]", result);
+        }
+    }
+
     // Battle replay: an enemy march fights at the own city; a tap on the battling tile watches the city's
     // defence live (H_GET_BATTLE_INFO), played to the result.
     [Fact]
