@@ -8,6 +8,10 @@ public class CityJobTests
     const string Chrome = "GUIMgr(Clone)/uiContainer/MainChrome(Clone)/";
     const string Dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/";
     const string Channel = Chrome + "EventMenuClick(Clone)/subViewContent/";
+    const string Blur = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_Blur(Clone)/Content/";
+    // A dialog opened over another.
+    const string Second = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]/DialogTemplate_FadeInAndOut(Clone)/Content/";
+    const string Speed = Second + "InstantFinishDialog(Clone)/";
 
     [Fact]
     public void BuildOnAFreeSlotAndFinishWithGold()
@@ -29,36 +33,122 @@ public class CityJobTests
         }
     }
 
-    [Fact]
-    public void TrainInfantry()
+    // Logs in, types the first line, then for each step "text|path[|tap]" waits for the text at the path and taps the
+    // tap path if given; returns the server's log.
+    static string Job(string first, params string[] steps)
     {
-        string view = Channel + "TroopTrainingView(Clone)/";
         using (var s = new GameSession())
         {
             s.LogIn();
-            s.Type("tap " + Chrome + "JobMenu(Clone)/TrainingAnch/JobTemplate(Clone)/collider");
-            // 100 (the camp's train capacity) x 20 food.
-            s.WaitFor("text=\"2000\"", 30, view + "lblCost");
-            s.Type("tap " + view + "btnTrain");
-            s.WaitFor("text=\"09:5", 30, view + "lblTimeRemain");
+            s.Type(first);
+            foreach (string step in steps)
+            {
+                string[] p = step.Split('|');
+                s.WaitFor(p[0], 30, p[1]);
+                if (p.Length > 2) s.Type("wait 1\ntap " + p[2]);
+            }
+            // Lets the last tap's request reach the server.
+            s.Type("wait 2");
+            s.Show("GUIMgr(Clone)/toaster");
+            return s.ServerOutput;
         }
     }
 
     [Fact]
-    public void ResearchConstructionSpeed()
+    public void TrainInfantry()
+    {
+        string view = Channel + "TroopTrainingView(Clone)/";
+        // 100 (the camp's train capacity) x 20 food.
+        Job("tap " + Chrome + "JobMenu(Clone)/TrainingAnch/JobTemplate(Clone)/collider", "text=\"2000\"|" + view + "lblCost|" + view + "btnTrain",
+            "text=\"09:5|" + view + "lblTimeRemain");
+    }
+
+    [Fact]
+    public void ResearchConstructionSpeedAndSpeedItUp()
     {
         string info = Dialog + "ResearchInfoDialog(Clone)/";
+        string server = Job("tap " + Chrome + "JobMenu(Clone)/ResearchAnch/JobTemplate(Clone)/collider",
+            "slotTemplate(Clone)|" + Channel + "ResearchView(Clone)/dragContent|" + Channel + "ResearchView(Clone)/dragContent/slotTemplate(Clone)",
+            "Academy Lv.1|" + info + "lblRequire|" + info + "researchBtn", "text=\"09:5|" + info + "lblJobTime|" + info + "researchBtn",
+            "speedup_5m|" + Speed + "itemListView|" + Speed + "itemListView/listView/ListItemTmp(Clone)[2]/objUseGroup",
+            "text=\"2\"|" + Speed + "lblGoldDemand|" + Speed + "btnInstant", "common.research|" + info + "lblResearchBtn");
+        Assert.Contains("H_USE_ITEM", server);
+    }
+
+    [Fact]
+    public void MilitaryOverviewFromTheTroopFlagAndDismiss()
+    {
+        string view = Channel + "TroopTrainingView(Clone)/", dismiss = Blur + "TroopDismissDialog(Clone)/";
+        string confirm = Second + "DoubleConfirmDialogTemp(Clone)/";
+        // The troop flag opens the troops on their own-troops tab: owned and in-team counts, 1,646 of the 3,000 capacity.
+        Job("touch CityView/BuildingsRoot/Slot_102/building_troopflag_1_1(Clone)", "1,646|" + view + "lblTotalTroopCount",
+            "Pikeman|" + view + "troopList|" + view + "troopList/troopOverviewItemTemp(Clone)/btnDismiss",
+            "text=\"1\"|" + dismiss + "lblCount|" + dismiss + "btnDismiss", "popup.dismiss.notice|" + confirm + "lblDesc|" + confirm + "btnConfirm",
+            "toaster.dissmiss.success|GUIMgr(Clone)/toaster");
+    }
+
+    [Fact]
+    public void SquadCenterPutsTroopsInTheTeam()
+    {
+        string team = Chrome + "ConsoleMenu(Clone)/navMenu/ConsoleNavigationMenu0/", squad = Dialog + "SquadCenterView(Clone)/";
+        string server = Job("tap " + team, "icon_btn_squad|" + team + "subMenus|" + team + "subMenus/subMenuTemplate(Clone)/sprFrame",
+            "gnr_icon_icon_brienne|" + squad + "generalGrid|" + squad + "squadUnits/squadUnit3/squadUnit3",
+            "text=\"700\"|" + squad + "troopCount|" + squad + "btnSubstract", "45[000000]/46|" + squad + "curTroopInfo/label|" + squad + "btnConfirm");
+        Assert.Contains("H_UPDATE_MARCH_TEAM", server);
+    }
+
+    // A held press on the team slot previews the squad; the release closes it.
+    [Fact]
+    public void HoldingATeamSlotPreviewsTheSquad()
+    {
+        string team = Chrome + "ConsoleMenu(Clone)/navMenu/ConsoleNavigationMenu0";
         using (var s = new GameSession())
         {
             s.LogIn();
-            s.Type("tap " + Chrome + "JobMenu(Clone)/ResearchAnch/JobTemplate(Clone)/collider");
-            s.WaitFor("slotTemplate(Clone)", 30, Channel + "ResearchView(Clone)/dragContent");
-            s.Type("tap " + Channel + "ResearchView(Clone)/dragContent/slotTemplate(Clone)");
-            s.WaitFor("Academy Lv.1", 30, info + "lblRequire");
-            s.Type("tap " + info + "researchBtn");
-            s.WaitFor("text=\"09:5", 30, info + "lblJobTime");
+            s.Type("press " + team);
+            s.WaitFor("gnr_icon_icon_sagard", 10, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_Empty(Clone)/Content/SquadPopup(Clone)/teamUnitAnchor");
+            s.Type("release " + team);
+            s.WaitFor("no object", 10, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
         }
     }
+
+    [Fact]
+    public void CityDefenseRepairFromTheTriggerTips()
+    {
+        string tips = Chrome + "TriggerTipsMenu(Clone)/", defense = Dialog + "CityDefenseDialog(Clone)/";
+        // 60 of 100: 10 at 40 an hour and 30 at 60 an hour (city_defense_repair, fortress 2) is 45 minutes.
+        Job("tap " + tips + "button", "icon_repairbutton|" + tips + "unfoldView|" + tips + "unfoldView/itemTemplate(Clone)[1]",
+            "text=\"45:00\"|" + defense + "labelRepairNeedTime|" + defense + "buttonRepair", "text=\"44:5|" + defense + "labelRepairLeftTime|" + defense + "buttonFastRepair",
+            "defense_repair_500|" + defense + "itemUseRoot/listView");
+    }
+
+    [Fact]
+    public void TransportsFromTheTriggerTips()
+    {
+        string tips = Chrome + "TriggerTipsMenu(Clone)/", list = Dialog + "TransportListDialog(Clone)/grid/";
+        // The account's two transport jobs, soonest first, with the time left to their runAt.
+        Job("tap " + tips + "button", "job_transport|" + tips + "unfoldView|" + tips + "unfoldView/itemTemplate(Clone)[0]",
+            "Transport to Vex|" + list + "itemTemplate(Clone)[0]/lblDesc", "text=\"14:|" + list + "itemTemplate(Clone)[1]/lblTime");
+    }
+
+    [Fact]
+    public void GoldFinishClearsTheArenaCooldown()
+    {
+        string arena = Dialog + "ArenaDialog(Clone)/", gold = Dialog + "GoldFinishDialog(Clone)/";
+        // arena_change_cd 600 s from the last fight; arena_change_cd_need_gold 50.
+        string server = Job("touch CityView/BuildingsRoot/Slot_111/building_arena_1_1(Clone)",
+            "text=\"[c4b596]dialog.arena.challenge_cd[fff8ca] 09:|" + arena + "labelChallengeCD|" + arena + "buttonRemoveCD",
+            "text=\"50\"|" + gold + "labelGold|" + gold + "buttonBuy", "buttonRemoveCD (inactive)|" + arena + "buttonRemoveCD");
+        Assert.Contains("H_RESET_ARENA_FIGHT_TIME", server);
+    }
+
+    [Fact]
+    public void EntersTheOuterCity()
+    {
+        Job("touch CityView/BuildingsRoot/Slot_105/building_economy_secondarycity_2_1_1(Clone)", "OuterCityMediator]|OuterCityView",
+            "button.citymap|" + Chrome + "MapMenu(Clone)/btnSwitchSceneCity");
+    }
+
     // A new device's tutorial: the camp is chosen, the narration speaks and a tap on the mask goes on to the offline city.
     [Fact]
     public void NewAccountTutorialReachesTheOfflineCity()
