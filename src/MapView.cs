@@ -254,14 +254,21 @@ public class MapView : MonoBehaviour
 
     #region tiles
     /// <summary>
-    /// A tap on the map closes the open tile info (as a drag does), else acts on the tile under
-    /// the finger.
+    /// A tap on the map closes the open tile info (as a drag does), else opens the info of a march
+    /// whose troops the ray from the camera hits, else acts on the tile under the finger.
     /// </summary>
     void OnClick(Vector2 screenPos)
     {
         if (App.GUIMgr.IsCityInfoOpen())
         {
             App.GUIMgr.MainChrome.CloseCityInfoView();
+            return;
+        }
+        RaycastHit hit;
+        MarchLine line = Physics.Raycast(MapCamera.ScreenPointToRay(screenPos), out hit) ? hit.collider.GetComponentInParent<MarchLine>() : null;
+        if (line != null && openMarchInfoHandler != null)
+        {
+            openMarchInfoHandler(line);
             return;
         }
         DoClickOnTile(Layout.WorldPos2Coord(Layout.ScreenPos2WorldPos(MapCamera, screenPos)));

@@ -101,17 +101,6 @@ public class MarchLine : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// A tap on the march (NGUI's click) opens its info.
-    /// </summary>
-    void OnClick()
-    {
-        if (MapView.Current != null && MapView.Current.openMarchInfoHandler != null)
-        {
-            MapView.Current.openMarchInfoHandler(this);
-        }
-    }
-
     public Vector3 GetFocusPos()
     {
         if (troopList.Count == 0)

@@ -73,7 +73,7 @@ public class MapJobTests
             s.WaitFor("lblEnergy [UILabel text=\"5\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
             s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnAttack");
             s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
-            s.Type("tap MapView/MapTroopLoserMarchLine");
+            s.Type("touch MapView/MapTroopLoserMarchLine/troop");
             s.WaitFor("destination [UILabel text=\"pvetile.pvetile1.name\"", 20, Dialog + "MarchInfoDialog(Clone)");
             s.Type("tap " + Dialog + "MarchInfoDialog(Clone)/buttons/btnRecall");
             s.WaitFor("lblOwn [UILabel text=\"[000000]Own: [000000]3\"", 20, "GUIMgr(Clone)/uiContainer");
