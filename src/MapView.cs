@@ -68,6 +68,7 @@ public class MapView : MonoBehaviour
     private Dictionary<string, MarchLine> marchLines = new Dictionary<string, MarchLine>();
     private InputWrapper _input;
     private InputKit.ClickGesture _clickGesture;
+    private InputKit.DragGesture _dragGesture;
 
     public LodState State
     {
@@ -105,6 +106,10 @@ public class MapView : MonoBehaviour
         _input = new InputWrapper();
         _clickGesture = new InputKit.ClickGesture(_input);
         _clickGesture.ClickHandler = OnClick;
+        _dragGesture = new InputKit.DragGesture(_input);
+        _dragGesture.DragBeginHandler = OnDragBegin;
+        _dragGesture.DragHandler = OnDrag;
+        _dragGesture.DragEndHandler = OnDragEnd;
     }
 
     void LateUpdate()
@@ -113,6 +118,7 @@ public class MapView : MonoBehaviour
         {
             _input.Begin();
             _clickGesture.Update();
+            _dragGesture.Update();
             _input.End();
         }
     }
@@ -192,6 +198,47 @@ public class MapView : MonoBehaviour
         if (onDragUpdateHomecompass != null)
         {
             onDragUpdateHomecompass();
+        }
+    }
+
+    void OnDragBegin(Vector2 orgPos)
+    {
+        if (onDragBeginHomecompass != null)
+        {
+            onDragBeginHomecompass();
+        }
+    }
+
+    /// <summary>
+    /// The ground under the finger follows it (the open tile info closes instead), and the tile
+    /// in the middle of the screen becomes At.
+    /// </summary>
+    void OnDrag(Vector2 curPos, Vector2 deltaPos)
+    {
+        if (App.GUIMgr.IsCityInfoOpen())
+        {
+            App.GUIMgr.MainChrome.CloseCityInfoView();
+            return;
+        }
+        Vector3 prev = MapCamera.transform.position;
+        MapCamera.transform.position += Layout.ScreenPos2WorldPos(MapCamera, curPos - deltaPos) - Layout.ScreenPos2WorldPos(MapCamera, curPos);
+        at = Layout.WorldPos2Coord(MapCamera.transform.position - CameraOffset);
+        Lod0.OnCameraMove(MapCamera.transform.position, prev);
+        if (hdlCameraMoved != null)
+        {
+            hdlCameraMoved(at);
+        }
+        if (onDragUpdateHomecompass != null)
+        {
+            onDragUpdateHomecompass();
+        }
+    }
+
+    void OnDragEnd(Vector2 curPos, Vector2 deltaPos)
+    {
+        if (onDragEndUpdateHomecompass != null)
+        {
+            onDragEndUpdateHomecompass();
         }
     }
 

@@ -175,6 +175,25 @@ public static class Program
                 waitFrame = Input.ReleaseMouse();
                 return 0;
             }
+            case "drag":
+            case "pinch":
+            {
+                // drag x1 y1 x2 y2: the button down at x1 y1, moved to x2 y2 over the next frames, then up.
+                // pinch x y factor: two fingers 100 px left and right of x y, their distance times factor over the next frames, then up.
+                string[] a = rest.Split(' ');
+                float[] n = new float[a.Length];
+                bool ok = a.Length == (cmd == "drag" ? 4 : 3);
+                for (int i = 0; ok && i < a.Length; i++) ok = float.TryParse(a[i], NumberStyles.Float, CultureInfo.InvariantCulture, out n[i]);
+                if (!ok) { Console.Out.WriteLine(cmd == "drag" ? "> drag: x1 y1 x2 y2 expected" : "> pinch: x y factor expected"); return 0; }
+                Console.Out.WriteLine("> " + cmd + " " + rest);
+                if (cmd == "drag")
+                {
+                    Input.PressMouse(new Vector2(n[0], n[1]), new Vector2(n[2], n[3]), 10);
+                    waitFrame = Input.ReleaseMouse();
+                }
+                else waitFrame = Input.Pinch(new Vector2(n[0], n[1]), new Vector2(100f, 0f), new Vector2(100f * n[2], 0f), 10);
+                return 0;
+            }
             case "type":
             {
                 GameObject g = null;
@@ -195,7 +214,7 @@ public static class Program
                 return 0;
             }
             default:
-                Console.Out.WriteLine("> unknown command: " + line + " (tap <path>, press <path>, release <path>, touch <path> | touch <x> <y>, type <path> <text>, show [path], key <KeyCode>, wait <seconds>, quit)");
+                Console.Out.WriteLine("> unknown command: " + line + " (tap <path>, press <path>, release <path>, touch <path> | touch <x> <y>, drag <x1> <y1> <x2> <y2>, pinch <x> <y> <factor>, type <path> <text>, show [path], key <KeyCode>, wait <seconds>, quit)");
                 return 0;
         }
     }
