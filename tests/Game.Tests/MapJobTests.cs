@@ -80,6 +80,46 @@ public class MapJobTests
         }
     }
 
+    // Battle replay: a PvP report's battle replays from the Lua simulation in the city battle scene, to the result.
+    [Fact]
+    public void ReportBattleReplaysToTheResult()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string box = Chrome + "ConsoleMenu(Clone)/subViewContent/ReportboxView(Clone)/reportList/";
+            s.Type("tap " + Chrome + "ConsoleMenu(Clone)/btnReport/sprBackground");
+            s.WaitFor("ReportItemTemplate(Clone)", 30, box);
+            s.Type("wait 1");
+            s.Type("tap " + box + "ReportItemTemplate(Clone)");
+            s.WaitFor("btnReplay", 30, Dialog + "ReportDialog(Clone)/BattleReportView(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "ReportDialog(Clone)/BattleReportView(Clone)/btnReplay");
+            s.WaitFor("defenderHPBar [UIProgressBar value=0]", 60, "GUIMgr(Clone)/uiContainer/BattleUI(Clone)");
+            string result = s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 60, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("foodCount [UILabel text=\"+1200\"]", result);
+        }
+    }
+
+    // Battle replay: an enemy march fights at the own city; a tap on the battling tile watches the city's
+    // defence live (H_GET_BATTLE_INFO), played to the result.
+    [Fact]
+    public void CityDefenceIsWatchedToTheResult()
+    {
+        using (GameSession s = OnMap(245, 462))
+        {
+            s.WaitFor("lblPlayerName [UILabel text=\"Tester\"", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Server("push UPDATE_MARCHES_IN_BLOCKS {\"marchList\": [{\"id\": \"e1\", \"marchType\": \"ATTACK_MARCH\", \"marchTeamId\": \"et1\", \"from\": {\"x\": 260, \"y\": 470}, "
+                + "\"to\": {\"x\": 245, \"y\": 462}, \"marchStatus\": \"MARCH_STATUS_BATTLE\", \"playerInfo\": {\"rpPlayerInfo\": {\"playerId\": \"300003\", \"playerName\": \"Cao\", \"camp\": 2}}, "
+                + "\"jobParams\": {\"startAt\": 1700000000, \"endAt\": 1900000000, \"duration\": 60, \"marchTeamId\": \"et1\", \"x\": 245, \"y\": 462, \"id\": \"ej1\"}}]}");
+            s.Type("tap MapView");
+            s.Type("wait 2");
+            s.Type("tap MapView");
+            s.WaitFor("defenderHPBar", 30, "GUIMgr(Clone)/uiContainer/BattleUI(Clone)");
+            s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 90, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+        }
+    }
+
     // A tile's block is the one whose sub-map holds it, and MapViewLod0 numbers sub-maps the same way.
     [Theory]
     [InlineData(0, 0, 0u)]
