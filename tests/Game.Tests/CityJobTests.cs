@@ -34,7 +34,7 @@ public class CityJobTests
     }
 
     // Logs in, types the first line, then for each step "text|path[|tap]" waits for the text at the path and taps the
-    // tap path if given; returns the server's log.
+    // tap path (or types a "touch" or "wait" line) if given; returns the server's log.
     static string Job(string first, params string[] steps)
     {
         using (var s = new GameSession())
@@ -45,7 +45,7 @@ public class CityJobTests
             {
                 string[] p = step.Split('|');
                 s.WaitFor(p[0], 30, p[1]);
-                if (p.Length > 2) s.Type("wait 1\ntap " + p[2]);
+                if (p.Length > 2) s.Type("wait 1\n" + (p[2].StartsWith("touch ") || p[2].StartsWith("wait ") ? p[2] : "tap " + p[2]));
             }
             // Lets the last tap's request reach the server.
             s.Type("wait 2");
@@ -143,10 +143,43 @@ public class CityJobTests
     }
 
     [Fact]
-    public void EntersTheOuterCity()
+    public void OuterCityIsEnteredAndReset()
     {
-        Job("touch CityView/BuildingsRoot/Slot_105/building_economy_secondarycity_2_1_1(Clone)", "OuterCityMediator]|OuterCityView",
-            "button.citymap|" + Chrome + "MapMenu(Clone)/btnSwitchSceneCity");
+        string menu = Chrome + "CityInfoMenu(Clone)/subViewContent/BaseBuildingInfoView(Clone)/BasicBuildingInfoView(Clone)/menuGo";
+        string reset = Dialog + "OuterResetDialog(Clone)/", confirm = Second + "DoubleConfirmDialogTemp(Clone)/";
+        string server = Job("touch CityView/BuildingsRoot/Slot_105/building_economy_secondarycity_2_1_1(Clone)",
+            "button.citymap|" + Chrome + "MapMenu(Clone)/btnSwitchSceneCity|wait 3",
+            "CityBuildingMediator]|OuterCityView/BuildingsRoot/Slot_1|touch OuterCityView/BuildingsRoot/Slot_1/building_secondary_economycenter_1_1(Clone)",
+            "button.rebuild_secondary_city|" + menu + "|" + menu + "/button.rebuild_secondary_city",
+            "text=\"building.military_secondary_city.name\"|" + reset + "lbCity2Nmae|" + reset + "btnUse",
+            "popup.rebuild_secondary_city.step_2|" + confirm + "lblDesc|" + confirm + "btnConfirm");
+        Assert.Contains("H_BUY_AND_USE_ITEM", server);
+    }
+
+    // The server starts a continuous recharge whose first-day chest is complete (pushed after login, so the activity
+    // list's rows at login keep their places); the chest opens the common collect dialog and its claim goes out.
+    [Fact]
+    public void ContinuousRechargeChestIsCollected()
+    {
+        string act = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_Empty(Clone)/Content/ActivityDialog(Clone)/";
+        string chest = act + "transSubViewRoot/ActivityContinuousChargeView(Clone)/SpecialRewardItem", collect = Second + "CommonRewardCollectDialog(Clone)/";
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Server("push CONTINUOUS_RECHARGE_QUEST {\"additionNeedDay\": 3, \"continueDay\": 3, \"startAt\": 1700000000, \"closeAt\": 1900000000, \"date\": 1, " +
+                "\"quests\": [{\"day\": 0, \"status\": \"CONTINUOUS_RECHARGE_STATUS_COMPLTED\", \"rewards\": [{\"type\": 1, \"name\": \"speedup_1h\", \"num\": 2}]}, " +
+                "{\"day\": 1, \"needGold\": 100, \"rewards\": [{\"type\": 1, \"name\": \"speedup_5m\", \"num\": 3}]}]}");
+            s.Type("wait 2\ntap " + Chrome + "EventEntranceMenu(Clone)/btnIcon");
+            string list = s.WaitFor("button.consecutive_recharge", 30, act + "listActivityMenuList");
+            int row = list.Substring(0, list.IndexOf("button.consecutive_recharge")).Split("ActivityListItem(Clone)").Length - 2;
+            s.Type("wait 1\ntap " + act + "listActivityMenuList/ActivityListItem(Clone)[" + row + "]");
+            s.WaitFor("BoxIcon", 30, chest);
+            s.Type("wait 1\ntap " + chest);
+            s.WaitFor("icon_speedup_1h", 30, collect + "itemGrid");
+            s.Type("wait 1\ntap " + collect + "btnCollect");
+            s.WaitFor("icon_chest_L_empty", 30, chest);
+            Assert.Contains("H_POST_CLAIM_CONTINUOUS_RECHARGE_QUEST", s.ServerOutput);
+        }
     }
 
     // A new device's tutorial: the camp is chosen, the narration speaks and a tap on the mask goes on to the offline city.
