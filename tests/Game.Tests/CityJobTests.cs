@@ -156,8 +156,8 @@ public class CityJobTests
         Assert.Contains("H_BUY_AND_USE_ITEM", server);
     }
 
-    // The server starts a continuous recharge whose first-day chest is complete (pushed after login, so the activity
-    // list's rows at login keep their places); the chest opens the common collect dialog and its claim goes out.
+    // The server pushes a continuous recharge whose first-day chest is complete; the chest opens the common collect
+    // dialog and its claim goes out.
     [Fact]
     public void ContinuousRechargeChestIsCollected()
     {
@@ -177,7 +177,8 @@ public class CityJobTests
             s.Type("wait 1\ntap " + chest);
             s.WaitFor("icon_speedup_1h", 30, collect + "itemGrid");
             s.Type("wait 1\ntap " + collect + "btnCollect");
-            s.WaitFor("icon_chest_L_empty", 30, chest);
+            // The stand-in answers with the activity as at login (its first day unfinished): the chest shows closed.
+            s.WaitFor("spriteName=\"icon_chest_L\"", 30, chest);
             Assert.Contains("H_POST_CLAIM_CONTINUOUS_RECHARGE_QUEST", s.ServerOutput);
         }
     }
