@@ -16,21 +16,12 @@ public class CityJobTests
     [Fact]
     public void BuildOnAFreeSlotAndFinishWithGold()
     {
-        string item = Dialog + "BuildingListDialog(Clone)/gridView/Content/itemTemplate(Clone)[0]/";
-        using (var s = new GameSession())
-        {
-            s.LogIn();
-            s.Type("tap " + Chrome + "JobMenu(Clone)/BuildingAnch/JobTemplate(Clone)/collider");
-            s.WaitFor("labelName [UILabel text=\"Farm\"]", 30, item + "labelName");
-            s.Type("tap " + item + "buttonBuild");
-            s.WaitFor("text=\"09:5", 30, item + "labelRemainingTime");
-            s.Type("tap " + item + "buttonAccelrate");
-            // (600 s left - 300 s free) at instant_finish_1hour_gold 20 is 2 gold.
-            s.WaitFor("text=\"2\"", 30, Dialog + "InstantFinishDialog(Clone)/lblGoldDemand");
-            s.Type("tap " + Dialog + "InstantFinishDialog(Clone)/btnInstant");
-            s.WaitFor("0/2", 30, Chrome + "JobMenu(Clone)/BuildingAnch/JobTemplate(Clone)/lblJobCount");
-            Assert.Contains("H_PUT_INSTNANT_JOB", s.ServerOutput);
-        }
+        string item = Dialog + "BuildingListDialog(Clone)/gridView/Content/itemTemplate(Clone)[0]/", finish = Dialog + "InstantFinishDialog(Clone)/";
+        // (600 s left - 300 s free) at instant_finish_1hour_gold 20 is 2 gold.
+        string server = Job("tap " + Chrome + "JobMenu(Clone)/BuildingAnch/JobTemplate(Clone)/collider",
+            "labelName [UILabel text=\"Farm\"]|" + item + "labelName|" + item + "buttonBuild", "text=\"09:5|" + item + "labelRemainingTime|" + item + "buttonAccelrate",
+            "text=\"2\"|" + finish + "lblGoldDemand|" + finish + "btnInstant", "0/2|" + Chrome + "JobMenu(Clone)/BuildingAnch/JobTemplate(Clone)/lblJobCount");
+        Assert.Contains("H_PUT_INSTNANT_JOB", server);
     }
 
     // Logs in, types the first line, then for each step "text|path[|tap]" waits for the text at the path and taps the
