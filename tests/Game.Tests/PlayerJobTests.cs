@@ -13,11 +13,17 @@ public class PlayerJobTests
     const string Manage = Menu + "GeneralView(Clone)/generalManageViewContainer/GeneralManageView(Clone)/";
     const string Dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_";
 
+    static void Tap(GameSession s, string path)
+    {
+        s.Type("wait 1");
+        s.Type("tap " + path);
+    }
+
     static GameSession Generals()
     {
         var s = new GameSession();
         s.LogIn();
-        s.Type("tap " + Chrome + "MapMenu(Clone)/btnGeneral");
+        Tap(s, Chrome + "MapMenu(Clone)/btnGeneral");
         s.WaitFor("GeneralItem_2_0", 30, Manage + "generalGrid");
         return s;
     }
@@ -30,12 +36,11 @@ public class PlayerJobTests
         {
             string info = Manage + "generalInfoAnchor/GeneralInfo/levelUpItem";
             s.WaitFor("lblExp [UILabel text=\"10 / 200\"]", 30, info);
-            s.Type("tap " + info + "/btnLevelUp");
+            Tap(s, info + "/btnLevelUp");
             s.WaitFor("lblCurrentLevel [UILabel text=\"2\"]", 30, info);
-            s.Type("tap " + Manage + "generalGrid/gridView/Content/GeneralItem_1_0");
+            Tap(s, Manage + "generalGrid/gridView/Content/GeneralItem_1_0");
             s.WaitFor("general.Brienne.name", 30, Manage + "lblGeneralName");
-            s.Type("wait 1");
-            s.Type("tap " + info + "/btnLevelUp");
+            Tap(s, info + "/btnLevelUp");
             s.WaitFor("lblConfirm [UILabel text=\"popup.general_level.limit\"]", 30);
             Assert.Contains("GameServer: H_UPGRADE_GENERAL", s.ServerOutput);
         }
@@ -48,14 +53,12 @@ public class PlayerJobTests
         using (GameSession s = Generals())
         {
             string tab = Manage + "generalEquipmentAnchor/GeneralEquipment/";
-            s.Type("tap " + Manage + "tglEquipment");
+            Tap(s, Manage + "tglEquipment");
             string list = s.WaitFor("Equipment_2_WEAPON", 30, tab + "equipmentGridView");
             Assert.Contains("Equipment_1_WEAPON", list);
-            s.Type("wait 1");
-            s.Type("tap " + tab + "equipmentGridView/Content/EquipmentItem(Clone)[1]");
+            Tap(s, tab + "equipmentGridView/Content/EquipmentItem(Clone)[1]");
             s.WaitFor("buttonPutOn", 30, tab + "parentItem2");
-            s.Type("wait 1");
-            s.Type("tap " + tab + "parentItem2/EquipmentDetail(Clone)/buttonPutOn");
+            Tap(s, tab + "parentItem2/EquipmentDetail(Clone)/buttonPutOn");
             s.WaitFor("equipmentIcon [CircleSprite spriteName=\"Equipment_2_WEAPON\"]", 30, tab + "slot3");
         }
     }
@@ -69,22 +72,132 @@ public class PlayerJobTests
             s.LogIn();
             string view = Menu + "ItemShopView(Clone)/listGroup/itemListView/listView/itemListItemTmp(Clone)";
             string confirm = Dialog + "Blur(Clone)/Content/ItemOperationDialog(Clone)/btnFunction";
-            s.Type("tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
+            Tap(s, Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
             s.WaitFor("lblOffPrice [UILabel text=\"80\"]", 30, view + "[1]");
-            s.Type("tap " + view + "[1]/storeGroup/btnBuy");
+            Tap(s, view + "[1]/storeGroup/btnBuy");
             s.WaitFor("btnFunction", 30, Dialog + "Blur(Clone)/Content/ItemOperationDialog(Clone)");
-            s.Type("wait 1");
-            s.Type("tap " + confirm);
+            Tap(s, confirm);
             s.Type("wait 2");
-            s.Type("tap " + Menu + "ItemShopView(Clone)/togType0");
+            Tap(s, Menu + "ItemShopView(Clone)/togType0");
             s.WaitFor("lblOwn [UILabel text=\"Own: 6\"]", 30, view + "[2]");
             s.Type("wait 2");
-            s.Type("tap " + view + "[2]/inventoryGroup/btnUse");
+            Tap(s, view + "[2]/inventoryGroup/btnUse");
             s.WaitFor("btnFunction", 30, Dialog + "Blur(Clone)/Content/ItemOperationDialog(Clone)");
-            s.Type("wait 1");
-            s.Type("tap " + confirm);
+            Tap(s, confirm);
             s.WaitFor("lblOwn [UILabel text=\"Own: 5\"]", 30, view + "[2]");
             Assert.Contains("GameServer: H_BUY_ITEM", s.ServerOutput);
+        }
+    }
+
+    // The illustration book filters the generals by quality; a general's entry opens its detail with its combos.
+    [Fact]
+    public void IllustrationBookOpensAGeneralsDetail()
+    {
+        using (GameSession s = Generals())
+        {
+            string book = Menu + "IllustrationView(Clone)/";
+            Tap(s, Chrome + "EventMenuSwitch(Clone)/menuList/menuItemTemplate(Clone)[1]");
+            s.WaitFor("general.Corwin.name", 30, book + "griGeneral");
+            Tap(s, book + "toggle2");
+            s.WaitFor("general.Elia.name", 30, book + "griGeneral");
+            Tap(s, book + "griGeneral/Content/generalItemTemplate(Clone)[0]/btnDetail");
+            string detail = s.WaitFor("generalName [UILabel text=\"general.brienne.name\"]", 30, Dialog + "Blur(Clone)/Content/GeneralDetailDialog(Clone)");
+            Assert.Contains("general_combo.combo_vanguard.name", detail);
+        }
+    }
+
+    // Smelting a weapon with another raises its level and star and uses the material up; the weapon shared in chat
+    // shows from the chat line's link.
+    [Fact]
+    public void EquipmentIsSmeltedAndShared()
+    {
+        using (GameSession s = Generals())
+        {
+            string detail = Manage + "generalEquipmentAnchor/GeneralEquipment/parentItem2/EquipmentDetail(Clone)";
+            string smelt = Dialog + "Empty(Clone)/Content/EquipmentDialog(Clone)/smeltView/";
+            Tap(s, Manage + "tglEquipment");
+            s.WaitFor("Equipment_2_WEAPON", 30, Manage + "generalEquipmentAnchor/GeneralEquipment/equipmentGridView");
+            Tap(s, Manage + "generalEquipmentAnchor/GeneralEquipment/equipmentGridView/Content/EquipmentItem(Clone)[1]");
+            s.WaitFor("buttonSmelt", 30, detail);
+            Tap(s, detail + "/buttonShare");
+            s.WaitFor("btnSend", 30, Dialog + "FadeInAndOut(Clone)/Content/ChatShareDialog(Clone)");
+            Tap(s, Dialog + "FadeInAndOut(Clone)/Content/ChatShareDialog(Clone)/btnSend");
+            s.WaitFor("2_WEAPON.suffix[/url]", 30, Chrome + "ChatMenu(Clone)");
+            Tap(s, Chrome + "ChatMenu(Clone)/objMsgAnchor/simpleMsgItemTemplate(Clone)/msg");
+            s.WaitFor("labelEquipmentLv [UILabel text=\"Lv 2\"]", 30, Dialog + "Empty(Clone)/Content/EquipmentShareShowDialog(Clone)");
+            s.Type("key Escape");
+            Tap(s, detail + "/buttonSmelt");
+            s.WaitFor("labelLevelNow [UILabel text=\"Lv. 2\"]", 30, smelt);
+            Tap(s, smelt + "gridEquipments/Content/EquipmentItem(Clone)");
+            s.WaitFor("50 + 150 / 1000", 30, smelt);
+            Tap(s, smelt + "buttonSmelt");
+            string after = s.WaitFor("labelLevelNow [UILabel text=\"Lv. 3\"]", 30, smelt);
+            Assert.Contains("star2 [UISprite", after);
+        }
+    }
+
+    // A chest from the bag shows its rewards; a fragment's info names how to get it.
+    [Fact]
+    public void BagChestShowsItsRewardsAndFragmentInfo()
+    {
+        using (GameSession s = Generals())
+        {
+            string fragments = Menu + "GeneralView(Clone)/FragmentManageViewContainer/FragmentManageView(Clone)/";
+            Tap(s, Menu + "GeneralView(Clone)/tglFragments");
+            s.WaitFor("[c4b596]5[-]", 30, fragments + "fragmentComposite");
+            Tap(s, fragments + "fragmentComposite/sprGeneral");
+            s.WaitFor("lblHowtoget [UILabel text=\"general_fragment.Corwin.howtoget\"]", 30, Dialog + "Empty(Clone)/Content/ItemInfoDialog(Clone)");
+            s.Type("key Escape");
+            string shop = Menu + "ItemShopView(Clone)/listGroup/";
+            Tap(s, Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
+            s.WaitFor("filterItemTmp(Clone)", 30, shop + "itemFilterView");
+            Tap(s, Menu + "ItemShopView(Clone)/togType0");
+            Tap(s, shop + "itemFilterView/filterList/filterItemTmp(Clone)[3]");
+            s.WaitFor("item.chest_wooden.name", 30, shop + "itemListView");
+            Tap(s, shop + "itemListView/listView/itemListItemTmp(Clone)[0]/inventoryGroup/btnUse");
+            Assert.Contains("count [UILabel text=\"x2\"]", s.WaitFor("toaster.chest_reward_collected", 30, "GUIMgr(Clone)"));
+        }
+    }
+
+    // First pay shows once the server tells the payment status: unpaid it leads to the payment screen, paid it claims.
+    [Fact]
+    public void FirstPayLeadsToPaymentThenClaims()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string view = Dialog + "Empty(Clone)/Content/ActivityFirstPayDlg(Clone)/root/ActivityFirstPayView(Clone)";
+            s.Server("push PAYMENT_STATUS {\"frStatus\": 0}");
+            s.WaitFor("FirstPayMenu(Clone)", 30, Chrome + "TopLeftMenu/gridItem");
+            Tap(s, Chrome + "TopLeftMenu/gridItem/FirstPayMenu(Clone)");
+            s.WaitFor("count [UILabel text=\"x5\"]", 30, view);
+            Tap(s, view + "/btnStatusPay");
+            s.WaitFor("lblCurVipLevel", 30, Dialog + "FadeInAndOut(Clone)/Content/PaymentDialog(Clone)");
+            s.Type("key Escape");
+            s.Server("push PAYMENT_STATUS {\"frStatus\": 1}");
+            Tap(s, Chrome + "TopLeftMenu/gridItem/FirstPayMenu(Clone)");
+            s.WaitFor("btnStatusGet", 30, view);
+            Tap(s, view + "/btnStatusGet");
+            s.WaitFor("toaster.claim_login_reward", 30, "GUIMgr(Clone)");
+        }
+    }
+
+    // The glory exchange is bought once a day.
+    [Fact]
+    public void GloryIsBoughtOnceADay()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string content = Dialog + "FadeInAndOut(Clone)/Content/";
+            Tap(s, Chrome + "PlayerInfoMenu(Clone)/playerHead");
+            s.WaitFor("btnEnterGlory", 30, content + "PlayerInfoDialog(Clone)");
+            Tap(s, content + "PlayerInfoDialog(Clone)/btnEnterGlory");
+            s.WaitFor("btnBuy", 30, content + "PlayerGloryDialog(Clone)");
+            Tap(s, content + "PlayerGloryDialog(Clone)/btnBuy");
+            s.WaitFor("[f0c067]1[-]", 30, content + "GloryBuyDialog(Clone)/left_count_label");
+            Tap(s, content + "GloryBuyDialog(Clone)/grid_view/Content/GloryBuyItem(Clone)[0]/buy_button");
+            s.WaitFor("[f0c067]0[-]", 30, content + "GloryBuyDialog(Clone)/left_count_label");
         }
     }
 
@@ -97,10 +210,10 @@ public class PlayerJobTests
         {
             s.LogIn();
             string pay = Dialog + "FadeInAndOut(Clone)/Content/PaymentDialog(Clone)";
-            s.Type("tap " + Chrome + "PayMenu(Clone)/btnMore");
+            Tap(s, Chrome + "PayMenu(Clone)/btnMore");
             string shown = s.WaitFor("lblBuyOther [UILabel text=\"common.moneysign4.99\"]", 30, pay);
             Assert.Contains("lblCurVipLevel [UILabel text=\"1\"]", shown);
-            s.Type("tap " + pay + "/gridView/gridView/Content/itemTemplate(Clone)[1]/btnBuyOther");
+            Tap(s, pay + "/gridView/gridView/Content/itemTemplate(Clone)[1]/btnBuyOther");
             s.Type("wait 2");
             shown = s.WaitFor("btnBuyOther [UIButton", 30, pay + "/gridView/gridView/Content/itemTemplate(Clone)[1]");
             Assert.Contains("lblPaying [UILabel text=\"\"]", shown);
@@ -109,7 +222,7 @@ public class PlayerJobTests
     }
 
     // The own profile shows the detail reply; rename refuses an empty and a short name with the code's messages,
-    // accepts a free name and shows the server's answer when the name is taken.
+    // shows the server's answer when a name is taken, renames through the double confirm; the icon changes.
     [Fact]
     public void ProfileRenameChecksTheName()
     {
@@ -118,9 +231,9 @@ public class PlayerJobTests
             s.LogIn();
             string content = Dialog + "FadeInAndOut(Clone)/Content/";
             string rename = content + "PlayerRenameDialog(Clone)";
-            s.Type("tap " + Chrome + "PlayerInfoMenu(Clone)/playerHead");
+            Tap(s, Chrome + "PlayerInfoMenu(Clone)/playerHead");
             s.WaitFor("lblKillTroop [UILabel text=\"120\"]", 30, content + "PlayerInfoDialog(Clone)");
-            s.Type("tap " + content + "PlayerInfoDialog(Clone)/btnRename");
+            Tap(s, content + "PlayerInfoDialog(Clone)/btnRename");
             s.WaitFor("inputPlayerName", 30, rename);
             s.Type("type " + rename + "/inputPlayerName ");
             s.WaitFor("lblNoInput [UILabel text=\"dialog.rename.inputtip\"]", 30, rename);
@@ -130,6 +243,19 @@ public class PlayerJobTests
             s.WaitFor("dialog.rename.ok", 30, rename + "/lblCheckResult");
             s.Server("push CHECK_PLAYER_NAME {\"isOk\": false, \"errorMessage\": \"Name taken\"}");
             s.WaitFor("Name taken", 30, rename + "/lblCheckResult");
+            s.Type("type " + rename + "/inputPlayerName NewKing");
+            s.WaitFor("dialog.rename.ok", 30, rename + "/lblCheckResult");
+            Tap(s, rename + "/btnRename");
+            s.WaitFor("dialog.rename.ask", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]");
+            Tap(s, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]/DialogTemplate_FadeInAndOut(Clone)/Content/DoubleConfirmDialogTemp(Clone)/btnConfirm");
+            s.WaitFor("lblTitle [UILabel text=\"NewKing\"]", 30, Chrome + "PlayerInfoMenu(Clone)");
+            Tap(s, Chrome + "PlayerInfoMenu(Clone)/playerHead");
+            s.WaitFor("sprIcon", 30, content + "PlayerInfoDialog(Clone)");
+            Tap(s, content + "PlayerInfoDialog(Clone)/sprIcon");
+            s.WaitFor("gnr_icon_Brienne", 30, content + "PlayerChangeIconDialog(Clone)");
+            Tap(s, content + "PlayerChangeIconDialog(Clone)/grid/PlayerIconItem(Clone)[8]");
+            Tap(s, content + "PlayerChangeIconDialog(Clone)/btnConfirm");
+            s.WaitFor("sprIcon [UISprite spriteName=\"gnr_icon_Brienne\"]", 30, Chrome + "PlayerInfoMenu(Clone)");
         }
     }
 
