@@ -106,27 +106,24 @@ public class PlayerJobTests
         }
     }
 
-    // Smelting a weapon with another raises its level and star and uses the material up; the weapon shared in chat
-    // shows from the chat line's link.
+    static string EquipmentDetail(GameSession s)
+    {
+        string tab = Manage + "generalEquipmentAnchor/GeneralEquipment/";
+        Tap(s, Manage + "tglEquipment");
+        s.WaitFor("Equipment_2_WEAPON", 30, tab + "equipmentGridView");
+        Tap(s, tab + "equipmentGridView/Content/EquipmentItem(Clone)[1]");
+        s.WaitFor("buttonSmelt", 30, tab + "parentItem2/EquipmentDetail(Clone)");
+        return tab + "parentItem2/EquipmentDetail(Clone)/";
+    }
+
+    // Smelting a weapon with another raises its level and star and uses the material up.
     [Fact]
-    public void EquipmentIsSmeltedAndShared()
+    public void EquipmentIsSmelted()
     {
         using (GameSession s = Generals())
         {
-            string detail = Manage + "generalEquipmentAnchor/GeneralEquipment/parentItem2/EquipmentDetail(Clone)";
             string smelt = Dialog + "Empty(Clone)/Content/EquipmentDialog(Clone)/smeltView/";
-            Tap(s, Manage + "tglEquipment");
-            s.WaitFor("Equipment_2_WEAPON", 30, Manage + "generalEquipmentAnchor/GeneralEquipment/equipmentGridView");
-            Tap(s, Manage + "generalEquipmentAnchor/GeneralEquipment/equipmentGridView/Content/EquipmentItem(Clone)[1]");
-            s.WaitFor("buttonSmelt", 30, detail);
-            Tap(s, detail + "/buttonShare");
-            s.WaitFor("btnSend", 30, Dialog + "FadeInAndOut(Clone)/Content/ChatShareDialog(Clone)");
-            Tap(s, Dialog + "FadeInAndOut(Clone)/Content/ChatShareDialog(Clone)/btnSend");
-            s.WaitFor("2_WEAPON.suffix[/url]", 30, Chrome + "ChatMenu(Clone)");
-            Tap(s, Chrome + "ChatMenu(Clone)/objMsgAnchor/simpleMsgItemTemplate(Clone)/msg");
-            s.WaitFor("labelEquipmentLv [UILabel text=\"Lv 2\"]", 30, Dialog + "Empty(Clone)/Content/EquipmentShareShowDialog(Clone)");
-            s.Type("key Escape");
-            Tap(s, detail + "/buttonSmelt");
+            Tap(s, EquipmentDetail(s) + "buttonSmelt");
             s.WaitFor("labelLevelNow [UILabel text=\"Lv. 2\"]", 30, smelt);
             Tap(s, smelt + "gridEquipments/Content/EquipmentItem(Clone)");
             s.WaitFor("50 + 150 / 1000", 30, smelt);
@@ -136,18 +133,28 @@ public class PlayerJobTests
         }
     }
 
+    // A weapon shared in chat shows from the chat line's link.
+    [Fact]
+    public void EquipmentIsSharedInChat()
+    {
+        using (GameSession s = Generals())
+        {
+            Tap(s, EquipmentDetail(s) + "buttonShare");
+            s.WaitFor("btnSend", 30, Dialog + "FadeInAndOut(Clone)/Content/ChatShareDialog(Clone)");
+            Tap(s, Dialog + "FadeInAndOut(Clone)/Content/ChatShareDialog(Clone)/btnSend");
+            s.WaitFor("2_WEAPON.suffix[/url]", 30, Chrome + "ChatMenu(Clone)");
+            Tap(s, Chrome + "ChatMenu(Clone)/objMsgAnchor/simpleMsgItemTemplate(Clone)/msg");
+            s.WaitFor("labelEquipmentLv [UILabel text=\"Lv 2\"]", 30, Dialog + "Empty(Clone)/Content/EquipmentShareShowDialog(Clone)");
+        }
+    }
+
     // A chest from the bag shows its rewards; a fragment's info names how to get it.
     [Fact]
     public void BagChestShowsItsRewardsAndFragmentInfo()
     {
-        using (GameSession s = Generals())
+        using (var s = new GameSession())
         {
-            string fragments = Menu + "GeneralView(Clone)/FragmentManageViewContainer/FragmentManageView(Clone)/";
-            Tap(s, Menu + "GeneralView(Clone)/tglFragments");
-            s.WaitFor("[c4b596]5[-]", 30, fragments + "fragmentComposite");
-            Tap(s, fragments + "fragmentComposite/sprGeneral");
-            s.WaitFor("lblHowtoget [UILabel text=\"general_fragment.Corwin.howtoget\"]", 30, Dialog + "Empty(Clone)/Content/ItemInfoDialog(Clone)");
-            s.Type("key Escape");
+            s.LogIn();
             string shop = Menu + "ItemShopView(Clone)/listGroup/";
             Tap(s, Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
             s.WaitFor("filterItemTmp(Clone)", 30, shop + "itemFilterView");
@@ -156,6 +163,13 @@ public class PlayerJobTests
             s.WaitFor("item.chest_wooden.name", 30, shop + "itemListView");
             Tap(s, shop + "itemListView/listView/itemListItemTmp(Clone)[0]/inventoryGroup/btnUse");
             Assert.Contains("count [UILabel text=\"x2\"]", s.WaitFor("toaster.chest_reward_collected", 30, "GUIMgr(Clone)"));
+            string fragments = Menu + "GeneralView(Clone)/FragmentManageViewContainer/FragmentManageView(Clone)/";
+            Tap(s, Chrome + "EventMenuSwitch(Clone)/menuList/menuItemTemplate(Clone)[8]");
+            s.WaitFor("tglFragments", 30, Menu + "GeneralView(Clone)");
+            Tap(s, Menu + "GeneralView(Clone)/tglFragments");
+            s.WaitFor("[c4b596]5[-]", 30, fragments + "fragmentComposite");
+            Tap(s, fragments + "fragmentComposite/sprGeneral");
+            s.WaitFor("lblHowtoget [UILabel text=\"general_fragment.Corwin.howtoget\"]", 30, Dialog + "Empty(Clone)/Content/ItemInfoDialog(Clone)");
         }
     }
 
@@ -173,7 +187,7 @@ public class PlayerJobTests
             s.WaitFor("count [UILabel text=\"x5\"]", 30, view);
             Tap(s, view + "/btnStatusPay");
             s.WaitFor("lblCurVipLevel", 30, Dialog + "FadeInAndOut(Clone)/Content/PaymentDialog(Clone)");
-            s.Type("key Escape");
+            Tap(s, Dialog + "FadeInAndOut(Clone)/btnClose");
             s.Server("push PAYMENT_STATUS {\"frStatus\": 1}");
             Tap(s, Chrome + "TopLeftMenu/gridItem/FirstPayMenu(Clone)");
             s.WaitFor("btnStatusGet", 30, view);
