@@ -173,6 +173,28 @@ public class PlayerJobTests
         }
     }
 
+    // At level 10 the black market lists its wares; a buy uses up a ware's count, a paid refresh (confirmed) lists others.
+    [Fact]
+    public void BlackMarketBuysAndRefreshes()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string market = Menu + "ItemShopView(Clone)/blackMarketViewContainer/BlackMarketShopView(Clone)";
+            s.Server("push PLAYER {\"id\": \"100001\", \"userId\": \"dev-tester\", \"name\": \"Tester\", \"desc\": \"\", \"level\": 10, \"exp\": 120, \"power\": 1500, \"realmId\": 1, \"gold\": 500, \"campType\": 1, \"icon\": \"Defalut_01\", \"allianceId\": \"\", \"energy\": 50, \"shareExp\": 500, \"shareSkillPoint\": 5, \"vipExperience\": 150, \"growthPoint\": 300, \"createAt\": 1700000000}");
+            Tap(s, Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
+            s.WaitFor("togType3", 30, Menu + "ItemShopView(Clone)");
+            Tap(s, Menu + "ItemShopView(Clone)/togType3");
+            s.WaitFor("item.chest_wooden.name", 30, market);
+            Tap(s, market + "/gridView/Content/ShopMenuItem_0_0/buyBtn");
+            s.WaitFor("buy_enable:0", 30, market + "/gridView/Content/ShopMenuItem_0_0");
+            Tap(s, market + "/refreshButton");
+            s.WaitFor("dialog.blackmarket.confirm_spend", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Tap(s, Dialog + "FadeInAndOut(Clone)/Content/DoubleConfirmDialogTemp(Clone)/btnConfirm");
+            s.WaitFor("[fabb30]0[-]", 30, market + "/tipRefreTimesLb");
+        }
+    }
+
     // First pay shows once the server tells the payment status: unpaid it leads to the payment screen, paid it claims.
     [Fact]
     public void FirstPayLeadsToPaymentThenClaims()
