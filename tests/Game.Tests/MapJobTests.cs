@@ -112,9 +112,9 @@ public class MapJobTests
             s.Server("push UPDATE_MARCHES_IN_BLOCKS {\"marchList\": [{\"id\": \"e1\", \"marchType\": \"ATTACK_MARCH\", \"marchTeamId\": \"et1\", \"from\": {\"x\": 260, \"y\": 470}, "
                 + "\"to\": {\"x\": 245, \"y\": 462}, \"marchStatus\": \"MARCH_STATUS_BATTLE\", \"playerInfo\": {\"rpPlayerInfo\": {\"playerId\": \"300003\", \"playerName\": \"Cao\", \"camp\": 2}}, "
                 + "\"jobParams\": {\"startAt\": 1700000000, \"endAt\": 1900000000, \"duration\": 60, \"marchTeamId\": \"et1\", \"x\": 245, \"y\": 462, \"id\": \"ej1\"}}]}");
-            s.Type("tap MapView");
+            s.Type("touch 640 360");
             s.Type("wait 2");
-            s.Type("tap MapView");
+            s.Type("touch 640 360");
             s.WaitFor("defenderHPBar", 30, "GUIMgr(Clone)/uiContainer/BattleUI(Clone)");
             s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 90, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
         }
