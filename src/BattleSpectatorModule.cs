@@ -259,6 +259,7 @@ public class BattleSpectatorModule : Module
 			{
 				this.curTicket = null;
 			}
+			this.preventSelf = false;
 		});
 		this.AddListener(EventId.ClearBattleEndCallBack, delegate(object param)
 		{
@@ -476,12 +477,11 @@ public class BattleSpectatorModule : Module
 			cloudArg.uncoverEventId = this.curTicket.specifiedUncoverEvtId;
 			cloudArg.uncoverPredicate = this.curTicket.specifiedUncoverChecker;
 		}
-		// The flag is true only while Post runs. The StartGlobalCloudMask listener therefore keeps
-		// curTicket for a cloud this module starts, and drops it for a cloud started anywhere
-		// else.
+		// The flag stays set until the StartGlobalCloudMask listener takes it (a post made while
+		// another event is delivered is delivered later), so the listener keeps curTicket for a
+		// cloud this module starts, and drops it for a cloud started anywhere else.
 		this.preventSelf = true;
 		App.EventMgr.Post(EventId.StartGlobalCloudMask, cloudArg);
-		this.preventSelf = false;
 	}
 
 	private void Worker_Realtime_SELF_CITY()
