@@ -80,6 +80,28 @@ public class MapJobTests
         }
     }
 
+    // Campaign levels: the combat center opens the levels; the current one's squad dialog challenges it, its battle
+    // plays to the result, and closing it goes back to the city's levels with the next one current.
+    [Fact]
+    public void CampaignLevelIsChallengedToTheResult()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("touch CityView/BuildingsRoot/Slot_113/building_combatcenter_1_1(Clone)");
+            s.WaitFor("lblBtn [UILabel text=\"challenge\"]", 20, "GUIMgr(Clone)/uiContainer/GameLevelLayout/list/item2");
+            s.Type("tap GUIMgr(Clone)/uiContainer/GameLevelLayout/list/item2/btn");
+            s.WaitFor("gamelevelRewardName", 20, Dialog + "PVESquadInfoDialog(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnAttack");
+            s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 60, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("GameServer: H_POST_CHALLENGE_NEXT_MISSION", s.ServerOutput);
+            s.Type("wait 2");
+            s.Type("tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)/mask");
+            s.WaitFor("lblInfo [UILabel text=\"current level 3\"]", 30, "GUIMgr(Clone)/uiContainer/GameLevelLayout");
+        }
+    }
+
     // Battle replay: a PvP report's battle replays from the Lua simulation in the city battle scene, to the result.
     [Fact]
     public void ReportBattleReplaysToTheResult()
