@@ -477,9 +477,9 @@ public class BattleSpectatorModule : Module
 			cloudArg.uncoverEventId = this.curTicket.specifiedUncoverEvtId;
 			cloudArg.uncoverPredicate = this.curTicket.specifiedUncoverChecker;
 		}
-		// The flag stays set until the StartGlobalCloudMask listener takes it (a post made while
-		// another event is delivered is delivered later), so the listener keeps curTicket for a
-		// cloud this module starts, and drops it for a cloud started anywhere else.
+		// The flag stays true until the StartGlobalCloudMask listener takes this cloud (EventMgr
+		// delivers an event posted during another's delivery after it), so the listener keeps
+		// curTicket for a cloud this module starts, and drops it for a cloud started anywhere else.
 		this.preventSelf = true;
 		App.EventMgr.Post(EventId.StartGlobalCloudMask, cloudArg);
 	}

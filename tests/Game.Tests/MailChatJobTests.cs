@@ -48,7 +48,8 @@ public class MailChatJobTests
         }
     }
 
-    // Every report kind opens in its own view from the report box, stepping with the next button.
+    // Every report kind opens in its own view from the report box, stepping with the next button; the resource,
+    // treasure and transport-army views draw their map tile.
     [Fact]
     public void EachReportKindOpensInItsView()
     {
@@ -62,8 +63,8 @@ public class MailChatJobTests
             string report = Dialog + "FadeInAndOut(Clone)/Content/ReportDialog(Clone)";
             s.WaitFor("lblPlayerName [UILabel text=\"[000000]Cao\"", 30, report);
             foreach (string view in new[] { "lblHeaderSubject [UILabel text=\"Scouted Cao\"]", "SpiedReportView(Clone)",
-                "lblHijackTime [UILabel text=\"09:30\"]", "rightPlayerName [UILabel text=\"Liu\"]", "lblTeamPower [UILabel text=\"1200\"",
-                "TreasureReportView(Clone)", "TransportArmyReportView(Clone)" })
+                "maptile_part_food_south_lv1", "rightPlayerName [UILabel text=\"Liu\"]", "lblTeamPower [UILabel text=\"1200\"",
+                "maptile_treasure_1 [MapTileTreasureShell]", "MapTileAllianceStrongHold [MapTileStrongholdShell]" })
             {
                 Tap(s, report + "/btnNext");
                 s.WaitFor(view, 30, report);
@@ -102,6 +103,31 @@ public class MailChatJobTests
         }
     }
 
+    // The talk button held under a second records nothing and says so; held longer it records through the voice
+    // stand-in and sends the clip on the channel shown; tapping the message plays it back.
+    [Fact]
+    public void VoiceRecordsSendsAndPlaysBack()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            Tap(s, Chrome + "ChatMenu(Clone)");
+            string chat = Dialog + "Empty(Clone)/Content/newChatFullMenu(Clone)/";
+            s.WaitFor("btnVoiceTalk", 30, chat);
+            s.Type("press " + chat + "btnVoiceTalk");
+            s.Type("release " + chat + "btnVoiceTalk");
+            s.WaitFor("lbTipInfo [UILabel text=\"dialog.voice.press_to_talk\"]", 30, Chrome + "MicrophoneMenu(Clone)");
+            s.Type("wait 2");
+            s.Type("press " + chat + "btnVoiceTalk");
+            s.Type("wait 3");
+            s.Type("release " + chat + "btnVoiceTalk");
+            Assert.Matches("lbVoiceLen \\[UILabel text=\"\\([23]", s.WaitFor("lbVoiceLen [UILabel text=\"(", 30, chat + "chatList"));
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(s.ServerOutput, "H_PUT_CHAT_MSG"));
+            s.Type("tap " + chat + "chatList/chatItemTemplate(Clone)/textBg_chat");
+            s.WaitFor("originSprite [UISprite spriteName=\"voice_play_", 10, chat + "chatList");
+        }
+    }
+
     // The guide book names the level a locked topic needs; the quest view claims a completed quest and shows another
     // type's quests by its toggle.
     [Fact]
@@ -136,13 +162,75 @@ public class MailChatJobTests
         {
             s.LogIn();
             Tap(s, Chrome + "EventEntranceMenu(Clone)/btnIcon");
-            string act = Dialog + "Empty(Clone)/Content/ActivityDialog(Clone)/";
-            s.WaitFor("lblName [UILabel text=\"button.loginreward\"]", 30, act + "listActivityMenuList");
-            Tap(s, act + "listActivityMenuList/ActivityListItem(Clone)[4]");
+            string act = Activities;
+            OpenActivity(s, "button.loginreward");
             s.WaitFor("lblSubTitle [UILabel text=\"December sign-in\"]", 30, act + "transSubViewRoot");
             Tap(s, act + "transSubViewRoot/ActivityLoginRewardView(Clone)/btnGet");
             s.WaitFor("ActivityLoginRewardView(Clone)", 30, act + "transSubViewRoot");
             Assert.Contains("H_CLAIM_ACC_REWARD", s.ServerOutput);
+        }
+    }
+
+    const string Activities = Dialog + "Empty(Clone)/Content/ActivityDialog(Clone)/";
+
+    // Taps the activity list's row named name.
+    static void OpenActivity(GameSession s, string name)
+    {
+        string list = s.WaitFor("text=\"" + name + "\"", 30, Activities + "listActivityMenuList");
+        int row = list.Substring(0, list.IndexOf("text=\"" + name + "\"")).Split("ActivityListItem(Clone)").Length - 2;
+        Tap(s, Activities + "listActivityMenuList/ActivityListItem(Clone)[" + row + "]");
+    }
+
+    static void WaitRequest(GameSession s, string id)
+    {
+        for (int i = 0; i < 30 && !s.ServerOutput.Contains(id); i++) System.Threading.Thread.Sleep(1000);
+        Assert.Contains(id, s.ServerOutput);
+    }
+
+    // Each C# activity opens from the list with the stand-in's data; a claim goes out and its answer is shown; the
+    // rank activities list their ranks; first pay, once the stand-in pushes a paid status, claims its gift.
+    [Fact]
+    public void CSharpActivitiesOpenAndClaim()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            Tap(s, Chrome + "EventEntranceMenu(Clone)/btnIcon");
+            string v = Activities + "transSubViewRoot/";
+            foreach (string[] job in new[] {
+                new[] { "button.seven_days_goals", "ActivitySevenGoalView(Clone)/listView/itemTemplate(Clone)/buttonClaim", "H_SEVEN_GOAL_GET_LITTLE", "title [UILabel text=\"button.claimed\"]" },
+                new[] { "dialog.addup_recharge.title", "ActivitySumRechargeView(Clone)/listRewardItem/ActivitySumRechargeRewardItem(Clone)/btnClaim", "H_PUT_CLAIM_SUMRECHARGE", "btnClaimed [UIButton" },
+                new[] { "button.consecutive_recharge", "ActivityContinuousChargeView(Clone)/ListV/ItemTemplate(Clone)/ClaimBtn", "H_POST_CLAIM_CONTINUOUS_RECHARGE_QUEST", "title [UILabel text=\"button.claimed\"]" },
+                new[] { "button.addup_consume", "ActivitySumExpenseView(Clone)/listView/itemTemplate(Clone)/buttonClaim", "H_PUT_CLAIM_SUMCONSUME", "lblClaim [UILabel text=\"button.claimed\"]" },
+                new[] { "dialog.growth_fund.title", "ActivityGrowthFundView(Clone)/gridView/Content/listItemTemp(Clone)/btnClaimed", "H_POST_CLAIM_GROWTH_FUND_QUEST", "lbBtn [UILabel text=\"button.claimed\"]" },
+                new[] { "dialog.player_level.title", "ActivityLeveGiftView(Clone)/rewardList/rewardListItemTemp(Clone)/btnClaim", "H_CLAIM_UPGRADE_LEVEL_QUEST", "lblClaim [UILabel text=\"button.claimed\"]" } })
+            {
+                OpenActivity(s, job[0]);
+                Assert.DoesNotContain(job[3], s.WaitFor(job[1].Substring(0, job[1].IndexOf('/')), 30, v));
+                Tap(s, v + job[1]);
+                s.WaitFor(job[3], 30, v);
+                Assert.Contains(job[2], s.ServerOutput);
+            }
+            OpenActivity(s, "button.seven_days_goals");
+            Tap(s, v + "ActivitySevenGoalView(Clone)/texGeneral");
+            string reward = Dialog + "FadeInAndOut(Clone)/Content/ActivitySevenGoalRewardDialog(Clone)";
+            s.WaitFor("labelGeneralName [UILabel text=\"general.Sagard.name\"]", 30, reward);
+            Tap(s, reward + "/buttonClaim");
+            WaitRequest(s, "H_SEVEN_GOAL_GET_BIG");
+            s.Type("wait 2");
+            Assert.DoesNotContain("ActivitySevenGoalRewardDialog", s.Show(Dialog.Substring(0, Dialog.Length - 16)));
+            OpenActivity(s, "button.new_tournament.player_level");
+            s.WaitFor("lblName [UILabel text=\"[WEI]Cao\"]", 30, v);
+            OpenActivity(s, "button.new_tournament.player_power");
+            s.WaitFor("lblPower [UILabel text=\"9000\"]", 30, v);
+            OpenActivity(s, "button.new_tournament.alliance_power");
+            s.WaitFor("lblName [UILabel text=\"Wei Kingdom\"]", 30, v);
+
+            s.Server("push PAYMENT_STATUS {\"frStatus\": \"NOT_CLAIMED\"}");
+            OpenActivity(s, "button.first_payment");
+            s.WaitFor("lbBtnGet [UILabel text=\"button.claim\"]", 30, v);
+            Tap(s, v + "ActivityFirstPayView(Clone)/btnStatusGet");
+            WaitRequest(s, "H_PUT_CLAIME_FIRST_RECHARGE_GIFT");
         }
     }
 
@@ -170,5 +258,39 @@ public class MailChatJobTests
         Assert.Equal(0, box.GetMailIndexById("m50"));
         Assert.Equal(3, box.GetMailIndexById("m10"));
         Assert.Null(box.GetMailVoByIndex(4));
+    }
+
+    class Activity : IActivityProxy
+    {
+        public ActivityType Type;
+        public bool Open;
+        public bool IsOpen() { return Open; }
+        public bool HasNotify() { return false; }
+        public ulong GetStartTime() { return 0; }
+        public bool IsShowCountDown() { return false; }
+        public int GetRemainingTime() { return 0; }
+        public ActivityData GetActivityData() { return new ActivityData(Type); }
+    }
+
+    // The activity list holds the open activities in type order, and is rebuilt only when one opens or closes.
+    [Fact]
+    public void ActivityListFollowsOpenAndClose()
+    {
+        var list = new ActivityDataManager();
+        var rank = new Activity { Type = ActivityType.PlayerPowerRank, Open = true };
+        list.RegisterActivityProxy(rank.Type, rank);
+        list.RegisterActivityProxy(ActivityType.FirstPay, new Activity { Type = ActivityType.FirstPay });
+        list.RegisterActivityProxy(ActivityType.SevenGoal, new Activity { Type = ActivityType.SevenGoal, Open = true });
+
+        Assert.True(list.CheckRecreateAll());
+        list.RecreateAllActivities();
+        Assert.Equal(new[] { ActivityType.SevenGoal, ActivityType.PlayerPowerRank }, list.activityList.ConvertAll(a => a.type));
+        Assert.False(list.CheckRecreateAll());
+
+        rank.Open = false;
+        Assert.True(list.CheckRecreateAll());
+        list.RecreateAllActivities();
+        Assert.Equal(ActivityType.SevenGoal, Assert.Single(list.activityList).type);
+        Assert.Equal(3, list.activityWholeList.Count);
     }
 }
