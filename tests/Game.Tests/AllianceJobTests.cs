@@ -198,4 +198,25 @@ public class AllianceJobTests
             Assert.Contains("GameServer: H_POST_ARENA_FIGHT", s.ServerOutput);
         }
     }
+
+    // The event menu's switch bar opens the rank list on the players' power (the server's list with the player); its
+    // alliance toggle lists the alliances.
+    [Fact]
+    public void RankListFromTheEventMenuSwitch()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
+            s.WaitFor("button.leaderboard", 30, Chrome + "EventMenuSwitch(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Chrome + "EventMenuSwitch(Clone)/menuList/menuItemTemplate(Clone)[2]");
+            string ranks = Chrome + "EventMenuClick(Clone)/subViewContent/RankListView(Clone)";
+            string shown = s.WaitFor("lblName [UILabel text=\"Tester\"", 30, ranks + "/root1");
+            Assert.Contains("lblName [UILabel text=\"Champion\"", shown);
+            s.Type("wait 1");
+            s.Type("tap " + ranks + "/tglAlliance");
+            Assert.Contains("text=\"[SHK]Silver Hawks\"", s.WaitFor("text=\"[IWF]Iron Wolves\"", 30, ranks + "/root3"));
+        }
+    }
 }
