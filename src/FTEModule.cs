@@ -12,7 +12,8 @@ using proto_structs;
 /// Save point order: CHOOSECAMP (camp, when none is chosen yet, and comics), FIRSTSIEGE (the scripted siege), SHOWZOMBIEINCITY
 /// (zombie and its gift box), PUSHFIRSTLEVEL (first PvE), GETGENERALQUEST (quest reward with a
 /// general), FORMATIONGENERAL (lucky draw), BUILDFRAM (block 29), TRAINSOLDIER (infantry camp,
-/// block 11), PUSHSECONDLEVEL (second PvE).
+/// block 11), PUSHSECONDLEVEL (second PvE). Once the created account has logged in, it ends the
+/// tutorial mode (IsFTE, SuppressHUD) and posts FTEFinish.
 /// </summary>
 public class FTEModule : Module
 {
@@ -90,10 +91,15 @@ public class FTEModule : Module
             yield return RunStep(step);
         }
 
-        App.EventMgr.PostHandler -= OnPost;
-        curStep = null;
         App.GUIMgr.DestroyFTE();
         App.EventMgr.Post(EventId.FteBeginConnectServer);
+        // The tutorial is over once the account it creates has logged in.
+        yield return RunStep(new FTEStepWaitEvent(EventId.LoginComplete));
+        App.EventMgr.PostHandler -= OnPost;
+        curStep = null;
+        AppEnv.IsFTE = false;
+        AppEnv.SuppressHUD = false;
+        App.EventMgr.Post(EventId.FTEFinish);
     }
 
     IEnumerator RunStep(FTEStepBase step)
@@ -126,10 +132,25 @@ public class FTEModule : Module
 
         if (save <= FTEStepSavePoint.SHOWZOMBIEINCITY)
         {
-            // The tutorial zombie walks in; once killed it drops the gift box.
-            steps.Add(new FTEStepAction(() => { CityView.Current.ZombieManagerFteCreateZombie(); }));
+            // The tutorial zombies attack and die; then the raid's zombie walks in and, killed at
+            // the wall, drops the gift box.
+            steps.Add(new FTEStepAction(() =>
+            {
+                CityView.Current.CreateZombieManagerFte();
+                CityView.Current.ZombieManagerFteCreateZombie();
+                CityView.Current.SetWallGunEffect(true);
+                CityView.Current.ChangeZombieManagerFteStatus(ZombieRaidStateFte.ZombieDie);
+            }));
+            steps.Add(new FTEStepWait(3.5f));
+            steps.Add(new FTEStepAction(() =>
+            {
+                CityView.Current.SetWallGunEffect(false);
+                CityView.Current.CleanZombieManagerFte();
+                CityView.Current.ChangeZombieManagerFteStatus(ZombieRaidStateFte.Wait);
+            }));
             steps.Add(new FTEStepWaitEvent(EventId.DropZombieGiftBox));
             steps.Add(new FTEStepCityBoxClick());
+            steps.Add(new FTEStepAction(() => { CityView.Current.UnloadZombieManagerFte(); }));
         }
 
         if (save <= FTEStepSavePoint.PUSHFIRSTLEVEL)
