@@ -162,24 +162,18 @@ public class AllianceJobTests
         }
     }
 
-    // The arena activity's Go opens the arena: its opponents; the rank tab lists the server's ranks and robots below;
-    // a challenge plays the battle, whose end shows the new rank, and the arena opens again in the city.
+    // The arena building opens the arena: its opponents; the rank tab lists the server's ranks and robots below. A
+    // challenge within the cooldown after the last fight offers its reset for gold; after it, the challenge plays the
+    // battle, whose end shows the new rank, and the arena opens again in the city.
     [Fact]
-    public void ArenaChallengeFromTheArenaActivity()
+    public void ArenaChallengeFromItsBuilding()
     {
         using (var s = new GameSession())
         {
             s.LogIn();
-            string act = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_Empty(Clone)/Content/ActivityDialog(Clone)/";
-            s.Type("tap " + Chrome + "EventEntranceMenu(Clone)/btnIcon");
-            string list = s.WaitFor("text=\"Arena Week\"", 30, act + "listActivityMenuList");
-            int row = list.Substring(0, list.IndexOf("Arena Week")).Split("ActivityListItem(Clone)").Length - 2;
-            s.Type("wait 1");
-            s.Type("tap " + act + "listActivityMenuList/ActivityListItem(Clone)[" + row + "]");
-            s.WaitFor("btnGo", 30, act + "transSubViewRoot");
-            s.Type("wait 1");
-            s.Type("tap " + act + "transSubViewRoot/ActivityArenaLayout(Clone)/btnGo");
-            string arena = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]/DialogTemplate_FadeInAndOut(Clone)/Content/ArenaDialog(Clone)/";
+            s.Type("touch CityView/BuildingsRoot/Slot_111/building_arena_1_1(Clone)");
+            string dialogs = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/";
+            string arena = dialogs + "ArenaDialog(Clone)/";
             Assert.Contains("labelName [UILabel text=\"Mira\"]", s.WaitFor("labelName [UILabel text=\"Osk\"]", 30, arena + "gridOpponents"));
             s.Type("tap " + arena + "toggleRank");
             string ranks = s.WaitFor("labelPlayerName [UILabel text=\"Runner\"]", 30, arena + "listviewRank");
@@ -189,8 +183,13 @@ public class AllianceJobTests
             s.WaitFor("labelName [UILabel text=\"Vex\"]", 30, arena + "gridOpponents");
             s.Type("wait 1");
             s.Type("tap " + arena + "gridOpponents/opponentTemplate(Clone)/buttonFight");
-            s.WaitFor("closeBattle [UILabel text=\"button.end_battle\"]", 30, "GUIMgr(Clone)/uiContainer/BattleUI(Clone)");
-            s.Type("tap GUIMgr(Clone)/uiContainer/BattleUI(Clone)/closeBtn");
+            s.WaitFor("labelConfirm [UILabel text=\"dialog.arena.instant_arena_cd\"]", 30, dialogs + "GoldFinishDialog(Clone)");
+            s.Type("tap " + dialogs + "GoldFinishDialog(Clone)/buttonBuy");
+            s.WaitFor("buttonRemoveCD (inactive)", 30, arena + "buttonRemoveCD");
+            s.Type("wait 1");
+            s.Type("tap " + arena + "gridOpponents/opponentTemplate(Clone)/buttonFight");
+            s.WaitFor("closeBtn [UIButton]", 30, "GUIMgr(Clone)/uiContainer/BattleUI(Clone)/battleCtrl");
+            s.Type("tap GUIMgr(Clone)/uiContainer/BattleUI(Clone)/battleCtrl/closeBtn");
             string result = s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
             Assert.Contains("rank [UILabel text=\"9\"]", result);
             s.Type("key Escape");
