@@ -154,6 +154,35 @@ public class MailChatJobTests
         }
     }
 
+    // The realm's refusal shows in the announcement dialog; a quest's guide opens the screen it names; a mail to
+    // a player the stand-in does not know gets its error, shown in the code's error dialog.
+    [Fact]
+    public void AnnouncementQuestGuideAndMailError()
+    {
+        using (var s = new GameSession())
+        {
+            s.WaitFor("DefaultRealmDialog(Clone)");
+            s.Server("push REALM_VALIDATE_FAILED {\"title\": \"Realm 1\", \"content\": \"Closed until 18:00\"}");
+            string notice = Dialog + "FadeInAndOut(Clone)/Content/AnnouncementDialog(Clone)/";
+            s.WaitFor("lblContent [UILabel text=\"Closed until 18:00\"]", 30, notice);
+            Tap(s, notice + "btnConfirm");
+            s.LogIn();
+            Tap(s, Chrome + "QuestMenu(Clone)/showQuestInfoBtn");
+            string quests = Chrome + "EventMenuClick(Clone)/subViewContent/";
+            Tap(s, quests + "QuestView(Clone)/swapButtons/toggleTemplate(Clone)[1]");
+            Tap(s, quests + "QuestView(Clone)/btnGuide");
+            s.WaitFor("lblTroop [UILabel text=\"common.infantry\"]", 30, quests + "TroopTrainingView(Clone)");
+
+            Tap(s, Chrome + "ConsoleMenu(Clone)/btnMail/sprBackground");
+            Tap(s, Chrome + "ConsoleMenu(Clone)/subViewContent/MailboxView(Clone)/btnWrite");
+            string write = Dialog + "FadeInAndOut(Clone)/Content/NewMailDialog(Clone)/";
+            Tap(s, write + "iptRecipient Nobody", "type ");
+            Tap(s, write + "iptContent Hello", "type ");
+            Tap(s, write + "btnSend");
+            s.WaitFor("No player is named Nobody.", 30, "GUIMgr(Clone)/uiContainer/StreamConfirm(Clone)");
+        }
+    }
+
     // The activity list opens from its chrome icon; the login reward shows the month's rewards and claims today's.
     [Fact]
     public void ActivityListOpensTheLoginRewardAndClaims()
