@@ -161,4 +161,61 @@ public class AllianceJobTests
             s.WaitFor("AllianceCallDialog(Clone)", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
         }
     }
+
+    // The arena building opens the arena: its opponents; the rank tab lists the server's ranks and robots below. A
+    // challenge within the cooldown after the last fight offers its reset for gold; after it, the challenge plays the
+    // battle, whose end shows the new rank, and the arena opens again in the city.
+    [Fact]
+    public void ArenaChallengeFromItsBuilding()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("touch CityView/BuildingsRoot/Slot_111/building_arena_1_1(Clone)");
+            string dialogs = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/";
+            string arena = dialogs + "ArenaDialog(Clone)/";
+            Assert.Contains("labelName [UILabel text=\"Mira\"]", s.WaitFor("labelName [UILabel text=\"Osk\"]", 30, arena + "gridOpponents"));
+            s.Type("tap " + arena + "toggleRank");
+            string ranks = s.WaitFor("labelPlayerName [UILabel text=\"Runner\"]", 30, arena + "listviewRank");
+            Assert.Contains("labelPlayerName [UILabel text=\"dialog.arena.robot.name\"]", ranks);
+            s.Type("wait 1");
+            s.Type("tap " + arena + "toggleArena");
+            s.WaitFor("labelName [UILabel text=\"Vex\"]", 30, arena + "gridOpponents");
+            s.Type("wait 1");
+            s.Type("tap " + arena + "gridOpponents/opponentTemplate(Clone)/buttonFight");
+            s.WaitFor("labelConfirm [UILabel text=\"dialog.arena.instant_arena_cd\"]", 30, dialogs + "GoldFinishDialog(Clone)");
+            s.Type("tap " + dialogs + "GoldFinishDialog(Clone)/buttonBuy");
+            s.WaitFor("buttonRemoveCD (inactive)", 30, arena + "buttonRemoveCD");
+            s.Type("wait 1");
+            s.Type("tap " + arena + "gridOpponents/opponentTemplate(Clone)/buttonFight");
+            s.WaitFor("closeBtn [UIButton]", 30, "GUIMgr(Clone)/uiContainer/BattleUI(Clone)/battleCtrl");
+            s.Type("tap GUIMgr(Clone)/uiContainer/BattleUI(Clone)/battleCtrl/closeBtn");
+            string result = s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("rank [UILabel text=\"9\"]", result);
+            s.Type("key Escape");
+            s.WaitFor("ArenaDialog(Clone)", 40, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("GameServer: H_POST_ARENA_FIGHT", s.ServerOutput);
+        }
+    }
+
+    // The event menu's switch bar opens the rank list on the players' power (the server's list with the player); its
+    // alliance toggle lists the alliances.
+    [Fact]
+    public void RankListFromTheEventMenuSwitch()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
+            s.WaitFor("button.leaderboard", 30, Chrome + "EventMenuSwitch(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Chrome + "EventMenuSwitch(Clone)/menuList/menuItemTemplate(Clone)[2]");
+            string ranks = Chrome + "EventMenuClick(Clone)/subViewContent/RankListView(Clone)";
+            string shown = s.WaitFor("lblName [UILabel text=\"Tester\"", 30, ranks + "/root1");
+            Assert.Contains("lblName [UILabel text=\"Champion\"", shown);
+            s.Type("wait 1");
+            s.Type("tap " + ranks + "/tglAlliance");
+            Assert.Contains("text=\"[SHK]Silver Hawks\"", s.WaitFor("text=\"[IWF]Iron Wolves\"", 30, ranks + "/root3"));
+        }
+    }
 }
