@@ -22,11 +22,12 @@ public class HttpSide
 
     readonly HttpListener listener = new HttpListener();
     readonly int gamePort;
-    readonly string self, files;
+    readonly string host, self, files;
 
-    public HttpSide(int port, int gamePort, string files)
+    public HttpSide(string host, int port, int gamePort, string files)
     {
-        self = "127.0.0.1:" + port;
+        this.host = host;
+        self = host + ":" + port;
         this.gamePort = gamePort;
         this.files = files;
         listener.Prefixes.Add("http://" + self + "/");
@@ -55,7 +56,7 @@ public class HttpSide
                 body = Json(new
                 {
                     status = true, msg = "", blocked = false, blockedcontent = "", jump = false,
-                    servers = new[] { new { login_addr = "127.0.0.1:" + gamePort, getserver_addr = self, chat_addr = self,
+                    servers = new[] { new { login_addr = host + ":" + gamePort, getserver_addr = self, chat_addr = self,
                         chat_file_addr = self, md5_addr = self, resource_addr = self } },
                 });
             else if (path == "/get_resource")

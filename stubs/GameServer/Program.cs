@@ -8,6 +8,7 @@ using System.Threading;
 public static class Program
 {
     /// <summary>
+    /// Address: GAME_SERVER_HOST (default 127.0.0.1, a loopback address; the client is given the same).
     /// Ports: GAME_SERVER_HTTP_PORT (default 1901, the port the client asks get_server on) and
     /// GAME_SERVER_PORT (default 1902, the game socket). GAME_SERVER_FILES is the folder served as the
     /// resource files (default Assets/StreamingAssets/NewFileSystem); its Data/&lt;dir&gt; are served.
@@ -26,11 +27,13 @@ public static class Program
         string accounts = Environment.GetEnvironmentVariable("GAME_SERVER_DATA");
 
         var game = new GameSocket(data, string.IsNullOrEmpty(accounts) ? null : Path.Combine(accounts, "accounts.json"));
-        var listener = new TcpListener(IPAddress.Loopback, gamePort);
+        string host = Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
+        if (string.IsNullOrEmpty(host)) host = "127.0.0.1";
+        var listener = new TcpListener(IPAddress.Parse(host), gamePort);
         listener.Start();
         new Thread(() => game.Accept(listener)) { IsBackground = true }.Start();
-        new HttpSide(httpPort, gamePort, files).Start();
-        Console.WriteLine("GameServer: http 127.0.0.1:" + httpPort + ", game socket 127.0.0.1:" + gamePort + ", files " + files);
+        new HttpSide(host, httpPort, gamePort, files).Start();
+        Console.WriteLine("GameServer: http " + host + ":" + httpPort + ", game socket " + host + ":" + gamePort + ", files " + files);
 
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -158,7 +158,7 @@ public sealed class GameSession : IDisposable
             RedirectStandardError = true,
             UseShellExecute = false,
         };
-        info.Environment["GAME_SERVER_HOST"] = "127.0.0.1";
+        info.Environment["GAME_SERVER_HOST"] = Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "127.0.0.1";
         info.Environment["GAME_PERSISTENT_DATA_PATH"] = Persistent;
         info.Environment["GAME_SERVER_DATA"] = Data;
         if (servedFiles != null) info.Environment["GAME_SERVER_FILES"] = servedFiles;
