@@ -24,24 +24,30 @@ public class CityJobTests
         Assert.Contains("H_PUT_INSTNANT_JOB", server);
     }
 
-    // Logs in, types the first line, then for each step "text|path[|tap]" waits for the text at the path and taps the
-    // tap path (or types a "touch" or "wait" line) if given; returns the server's log.
+    // Logs in, then runs Steps; returns the server's log.
     static string Job(string first, params string[] steps)
     {
         using (var s = new GameSession())
         {
             s.LogIn();
-            s.Type(first);
-            foreach (string step in steps)
-            {
-                string[] p = step.Split('|');
-                s.WaitFor(p[0], 30, p[1]);
-                if (p.Length > 2) s.Type("wait 1\n" + (p[2].StartsWith("touch ") || p[2].StartsWith("wait ") ? p[2] : "tap " + p[2]));
-            }
+            Steps(s, first, steps);
             // Lets the last tap's request reach the server.
             s.Type("wait 2");
             s.Show("GUIMgr(Clone)/toaster");
             return s.ServerOutput;
+        }
+    }
+
+    // Types the first line, then for each step "text|path[|tap]" waits for the text at the path and taps the tap path
+    // (or types a "touch" or "wait" line) if given.
+    static void Steps(GameSession s, string first, params string[] steps)
+    {
+        s.Type(first);
+        foreach (string step in steps)
+        {
+            string[] p = step.Split('|');
+            s.WaitFor(p[0], 30, p[1]);
+            if (p.Length > 2) s.Type("wait 1\n" + (p[2].StartsWith("touch ") || p[2].StartsWith("wait ") ? p[2] : "tap " + p[2]));
         }
     }
 
@@ -57,13 +63,19 @@ public class CityJobTests
     [Fact]
     public void ResearchConstructionSpeedAndSpeedItUp()
     {
-        string info = Dialog + "ResearchInfoDialog(Clone)/";
-        string server = Job("tap " + Chrome + "JobMenu(Clone)/ResearchAnch/JobTemplate(Clone)/collider",
-            "slotTemplate(Clone)|" + Channel + "ResearchView(Clone)/dragContent|" + Channel + "ResearchView(Clone)/dragContent/slotTemplate(Clone)",
-            "Academy Lv.1|" + info + "lblRequire|" + info + "researchBtn", "text=\"09:5|" + info + "lblJobTime|" + info + "researchBtn",
-            "speedup_5m|" + Speed + "itemListView|" + Speed + "itemListView/listView/ListItemTmp(Clone)[2]/objUseGroup",
-            "text=\"2\"|" + Speed + "lblGoldDemand|" + Speed + "btnInstant", "common.research|" + info + "lblResearchBtn");
-        Assert.Contains("H_USE_ITEM", server);
+        string info = Dialog + "ResearchInfoDialog(Clone)/", list = Speed + "itemListView/listView";
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            Steps(s, "tap " + Chrome + "JobMenu(Clone)/ResearchAnch/JobTemplate(Clone)/collider",
+                "slotTemplate(Clone)|" + Channel + "ResearchView(Clone)/dragContent|" + Channel + "ResearchView(Clone)/dragContent/slotTemplate(Clone)",
+                "Academy Lv.1|" + info + "lblRequire|" + info + "researchBtn", "text=\"09:5|" + info + "lblJobTime|" + info + "researchBtn");
+            string items = s.WaitFor("item.speedup_5m.name", 30, list);
+            int row = items.Substring(0, items.IndexOf("item.speedup_5m.name")).Split("ListItemTmp(Clone)").Length - 2;
+            Steps(s, "tap " + list + "/ListItemTmp(Clone)[" + row + "]/objUseGroup", "text=\"2\"|" + Speed + "lblGoldDemand|" + Speed + "btnInstant",
+                "common.research|" + info + "lblResearchBtn");
+            Assert.Contains("H_USE_ITEM", s.ServerOutput);
+        }
     }
 
     [Fact]
