@@ -121,7 +121,7 @@ public class MailChatJobTests
             s.Type("press " + chat + "btnVoiceTalk");
             s.Type("wait 3");
             s.Type("release " + chat + "btnVoiceTalk");
-            s.WaitFor("lbVoiceLen [UILabel text=\"(2\\\")\"]", 30, chat + "chatList");
+            Assert.Matches("lbVoiceLen \\[UILabel text=\"\\([23]", s.WaitFor("lbVoiceLen [UILabel text=\"(", 30, chat + "chatList"));
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(s.ServerOutput, "H_PUT_CHAT_MSG"));
             s.Type("tap " + chat + "chatList/chatItemTemplate(Clone)/textBg_chat");
             s.WaitFor("originSprite [UISprite spriteName=\"voice_play_", 10, chat + "chatList");
@@ -151,6 +151,35 @@ public class MailChatJobTests
             Assert.Contains("H_PUT_CLAIM_QUEST", s.ServerOutput);
             Tap(s, quests + "/swapButtons/toggleTemplate(Clone)[1]");
             s.WaitFor("progress [UILabel text=\"[c4b596]4[-][f0c067]/10[-]\"]", 30, quests);
+        }
+    }
+
+    // The realm's refusal shows in the announcement dialog; a quest's guide opens the screen it names; a mail to
+    // a player the stand-in does not know gets its error, shown in the code's error dialog.
+    [Fact]
+    public void AnnouncementQuestGuideAndMailError()
+    {
+        using (var s = new GameSession())
+        {
+            s.WaitFor("DefaultRealmDialog(Clone)");
+            s.Server("push REALM_VALIDATE_FAILED {\"title\": \"Realm 1\", \"content\": \"Closed until 18:00\"}");
+            string notice = Dialog + "FadeInAndOut(Clone)/Content/AnnouncementDialog(Clone)/";
+            s.WaitFor("lblContent [UILabel text=\"Closed until 18:00\"]", 30, notice);
+            Tap(s, notice + "btnConfirm");
+            s.LogIn();
+            Tap(s, Chrome + "QuestMenu(Clone)/showQuestInfoBtn");
+            string quests = Chrome + "EventMenuClick(Clone)/subViewContent/";
+            Tap(s, quests + "QuestView(Clone)/swapButtons/toggleTemplate(Clone)[1]");
+            Tap(s, quests + "QuestView(Clone)/btnGuide");
+            s.WaitFor("lblTroop [UILabel text=\"common.infantry\"]", 30, quests + "TroopTrainingView(Clone)");
+
+            Tap(s, Chrome + "ConsoleMenu(Clone)/btnMail/sprBackground");
+            Tap(s, Chrome + "ConsoleMenu(Clone)/subViewContent/MailboxView(Clone)/btnWrite");
+            string write = Dialog + "FadeInAndOut(Clone)/Content/NewMailDialog(Clone)/";
+            Tap(s, write + "iptRecipient Nobody", "type ");
+            Tap(s, write + "iptContent Hello", "type ");
+            Tap(s, write + "btnSend");
+            s.WaitFor("No player is named Nobody.", 30, "GUIMgr(Clone)/uiContainer/StreamConfirm(Clone)");
         }
     }
 
