@@ -80,6 +80,22 @@ public class MapJobTests
         }
     }
 
+    // PvE sweep: a cleared level and a sweep ticket sweep the monster at once (H_PUT_SWEEP_MONSTER), to its result.
+    [Fact]
+    public void MonsterIsSweptToTheResult()
+    {
+        using (GameSession s = OnMap(247, 457))
+        {
+            s.WaitFor("button.attack", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
+            s.WaitFor("lblSweepOwnReelCount [UILabel text=\"2\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
+            s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnSweep");
+            string result = s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 30, "GUIMgr(Clone)/uiContainer");
+            Assert.Contains("foodCount [UILabel text=\"+100\"]", result);
+            Assert.Contains("GameServer: H_PUT_SWEEP_MONSTER", s.ServerOutput);
+        }
+    }
+
     // Campaign levels: the combat center opens the levels; the current one's squad dialog challenges it, its battle
     // plays to the result, and closing it goes back to the city's levels with the next one current.
     [Fact]
