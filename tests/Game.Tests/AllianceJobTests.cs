@@ -218,4 +218,54 @@ public class AllianceJobTests
             Assert.Contains("text=\"[SHK]Silver Hawks\"", s.WaitFor("text=\"[IWF]Iron Wolves\"", 30, ranks + "/root3"));
         }
     }
+
+    // Without an alliance the board lists the alliances, and the search page sends the typed tag and lists the answer.
+    [Fact]
+    public void BoardAndSearchListTheAlliances()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnJoin");
+            s.WaitFor("alliance.func_menu.search", 30, View + "menuListView");
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[1]");
+            Assert.Contains("[SHK]Silver Hawks", s.WaitFor("[IWF]Iron Wolves", 30, Pages + "AllianceBoardView(Clone)"));
+            s.Type("wait 1");
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[2]");
+            string search = Pages + "AllianceSearchView(Clone)/";
+            s.WaitFor("btnSearch", 30, search);
+            s.Type("type " + search + "input IWF");
+            s.Type("wait 1");
+            s.Type("tap " + search + "btnSearch");
+            for (int i = 0; i < 10 && s.ServerOutput.Split("H_ALLIANCE_LIST").Length < 5; i++) s.Show();
+            Assert.Contains("[IWF]Iron Wolves", s.WaitFor("[SHK]Silver Hawks", 30, search + "allianceListView"));
+            // One list each for the recommended page, the board, the search page, and the search.
+            Assert.True(s.ServerOutput.Split("H_ALLIANCE_LIST").Length >= 5);
+        }
+    }
+
+    // A member who leaves (two confirmations) may not join again at once: joining shows the sanction's time left.
+    [Fact]
+    public void LeavingBarsJoiningForAWhile()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnJoin");
+            s.WaitFor("[SHK]Silver Hawks", 30, Pages);
+            string join = "tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin";
+            s.Type(join);
+            s.WaitFor("alliance.func_menu.quite", 30, View);
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[6]");
+            string confirm = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/DoubleConfirmDialogTemp(Clone)";
+            s.WaitFor("popup.confirm_to_leave_alliance_1", 30, confirm);
+            s.Type("tap " + confirm + "/btnConfirm");
+            s.WaitFor("popup.confirm_to_leave_alliance_2", 30, confirm);
+            s.Type("tap " + confirm + "/btnConfirm");
+            s.WaitFor("alliance.func_menu.recommend", 30, View + "menuListView");
+            s.WaitFor("[SHK]Silver Hawks", 30, Pages);
+            s.Type("wait 1");
+            s.Type(join);
+            s.WaitFor("lblDesc [UILabel text=\"popup.alliance.cooldown_tip59:", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("GameServer: H_LEAVE_ALLIANCE", s.ServerOutput);
+        }
+    }
 }
