@@ -268,4 +268,23 @@ public class AllianceJobTests
             Assert.Contains("GameServer: H_LEAVE_ALLIANCE", s.ServerOutput);
         }
     }
+
+    // A member's territory page: its flag tab lists the alliance's two flags at their coordinates, at the cap of two.
+    [Fact]
+    public void TerritoryListsTheFlags()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnJoin");
+            s.WaitFor("[SHK]Silver Hawks", 30, Pages);
+            s.Type("tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin");
+            s.WaitFor("alliance.func_menu.territory", 30, View);
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[4]");
+            string territory = Pages + "AllianceTerritoryView(Clone)/";
+            s.WaitFor("2[F0C067]/2", 30, territory + "flag_num_label");
+            s.Type("wait 1");
+            s.Type("tap " + territory + "flag_toggle");
+            Assert.Contains("text=\"[u](256,470)[/u]\"", s.WaitFor("text=\"[u](250,466)[/u]\"", 30, territory + "flag_grid"));
+        }
+    }
 }
