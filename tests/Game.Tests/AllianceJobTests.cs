@@ -175,6 +175,8 @@ public class AllianceJobTests
             string dialogs = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/";
             string arena = dialogs + "ArenaDialog(Clone)/";
             Assert.Contains("labelName [UILabel text=\"Mira\"]", s.WaitFor("labelName [UILabel text=\"Osk\"]", 30, arena + "gridOpponents"));
+            // Rank 12 falls in arena_rank's row for ranks 11-100, whose reward is one march recall.
+            Assert.Contains("spriteName=\"icon_marchcallback\"", s.Show(arena + "gridRewards"));
             s.Type("tap " + arena + "toggleRank");
             string ranks = s.WaitFor("labelPlayerName [UILabel text=\"Runner\"]", 30, arena + "listviewRank");
             Assert.Contains("labelPlayerName [UILabel text=\"dialog.arena.robot.name\"]", ranks);
