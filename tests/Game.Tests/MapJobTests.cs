@@ -73,10 +73,32 @@ public class MapJobTests
             s.WaitFor("lblEnergy [UILabel text=\"5\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
             s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnAttack");
             s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
-            s.Type("tap MapView/MapTroopLoserMarchLine");
+            s.Type("touch MapView/MapTroopLoserMarchLine/troop");
             s.WaitFor("destination [UILabel text=\"pvetile.pvetile1.name\"", 20, Dialog + "MarchInfoDialog(Clone)");
             s.Type("tap " + Dialog + "MarchInfoDialog(Clone)/buttons/btnRecall");
             s.WaitFor("lblOwn [UILabel text=\"[000000]Own: [000000]3\"", 20, "GUIMgr(Clone)/uiContainer");
+        }
+    }
+
+    // Campaign levels: the combat center opens the levels; the current one's squad dialog challenges it, its battle
+    // plays to the result, and closing it goes back to the city's levels with the next one current.
+    [Fact]
+    public void CampaignLevelIsChallengedToTheResult()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("touch CityView/BuildingsRoot/Slot_113/building_combatcenter_1_1(Clone)");
+            s.WaitFor("lblBtn [UILabel text=\"challenge\"]", 20, "GUIMgr(Clone)/uiContainer/GameLevelLayout/list/item2");
+            s.Type("tap GUIMgr(Clone)/uiContainer/GameLevelLayout/list/item2/btn");
+            s.WaitFor("gamelevelRewardName", 20, Dialog + "PVESquadInfoDialog(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnAttack");
+            s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 60, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("GameServer: H_POST_CHALLENGE_NEXT_MISSION", s.ServerOutput);
+            s.Type("wait 2");
+            s.Type("tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)/mask");
+            s.WaitFor("lblInfo [UILabel text=\"current level 3\"]", 30, "GUIMgr(Clone)/uiContainer/GameLevelLayout");
         }
     }
 
@@ -112,9 +134,9 @@ public class MapJobTests
             s.Server("push UPDATE_MARCHES_IN_BLOCKS {\"marchList\": [{\"id\": \"e1\", \"marchType\": \"ATTACK_MARCH\", \"marchTeamId\": \"et1\", \"from\": {\"x\": 260, \"y\": 470}, "
                 + "\"to\": {\"x\": 245, \"y\": 462}, \"marchStatus\": \"MARCH_STATUS_BATTLE\", \"playerInfo\": {\"rpPlayerInfo\": {\"playerId\": \"300003\", \"playerName\": \"Cao\", \"camp\": 2}}, "
                 + "\"jobParams\": {\"startAt\": 1700000000, \"endAt\": 1900000000, \"duration\": 60, \"marchTeamId\": \"et1\", \"x\": 245, \"y\": 462, \"id\": \"ej1\"}}]}");
-            s.Type("tap MapView");
+            s.Type("touch 640 360");
             s.Type("wait 2");
-            s.Type("tap MapView");
+            s.Type("touch 640 360");
             s.WaitFor("defenderHPBar", 30, "GUIMgr(Clone)/uiContainer/BattleUI(Clone)");
             s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 90, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
         }
