@@ -202,6 +202,14 @@ public class ConsoleMenuMediator : Mediator<ConsoleMenu>
     {
         var request = _request;
         _request = null;
+        // The slots go down from the next frame: a panel that closes as it sends its pick (the squad dialog) still
+        // holds the chosen team, which the lowered slot's deselect clears.
+        App.TaskMgr.Exec(LowerCo(request));
+    }
+
+    IEnumerator LowerCo(RaiseMarchTeamNavMenuRequest request)
+    {
+        yield return null;
         foreach (var item in _items)
         {
             if (item.Popuped)

@@ -760,10 +760,9 @@ public class PVESquadInfoMediator : Mediator<PVESquadInfoDialog> {
 			SocketMgr.SuccessCallback sc = () => {
 				if (!App.ProxyMgr.MarchTeamProxy.CanMarchWithConfirmation (mPlayerTeam))
 					return;
-				// Sent before the close, whose lowered team menu clears the chosen team.
-				App.ProxyMgr.GameLevelProxy.RequestChallengeMission (mPlayerTeam.marchTeamId);
 				App.GUIMgr.MainChrome.CloseCityInfoView();
 				App.GUIMgr.CloseDialog(GUIDialogId.PVESquadInfo);
+				App.ProxyMgr.GameLevelProxy.RequestChallengeMission (mPlayerTeam.marchTeamId);
 			};
 			UpdateMarchTeam(sc);
 
@@ -783,9 +782,9 @@ public class PVESquadInfoMediator : Mediator<PVESquadInfoDialog> {
 			SocketMgr.SuccessCallback sc = () => {
 				if (!App.ProxyMgr.MarchTeamProxy.CanMarchWithConfirmation (mPlayerTeam))
 					return;
-				App.ProxyMgr.MarchProxy.RequestAttackPVEMarch (src, co, mPlayerTeam.marchTeamId, ty);
 				App.GUIMgr.MainChrome.CloseCityInfoView();
 				App.GUIMgr.CloseDialog(GUIDialogId.PVESquadInfo);
+				App.ProxyMgr.MarchProxy.RequestAttackPVEMarch (src, co, mPlayerTeam.marchTeamId, ty);
 			};
 			UpdateMarchTeam(sc);
 		}
