@@ -295,6 +295,62 @@ public class PlayerJobTests
         }
     }
 
+    // The arena's buy-times dialog buys a fight; a fixed relocation to a level-1 tile pops the rating, whose yes is
+    // thanked; settings: a sound toggle, a language (its confirm, cancelled, keeps EN), a push toggle.
+    [Fact]
+    public void ArenaTimesRelocationRatingAndSettings()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string set = Menu + "GameSettingView(Clone)/", d = Dialog + "FadeInAndOut(Clone)/Content/";
+            s.Type("touch CityView/BuildingsRoot/Slot_111/building_arena_1_1(Clone)");
+            s.WaitFor("[f0c067] 5\"", 30, d + "ArenaDialog(Clone)/labelRemainTimes");
+            s.Server("push ARENA_SIMPLE_INFO {\"remainFightTimes\": 0, \"todayBuyTimes\": 0}");
+            s.WaitFor("buttonAddTimes [UIButton", 30, d + "ArenaDialog(Clone)/buttonAddTimes");
+            Tap(s, d + "ArenaDialog(Clone)/buttonAddTimes");
+            string buy = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]/DialogTemplate_FadeInAndOut(Clone)/Content/SkillPointDialog(Clone)";
+            s.WaitFor("lblBuyTimes [UILabel text=\"dialog.arena.buy_times.times_left 1/1\"", 30, buy);
+            Tap(s, buy + "/btnBuy");
+            s.WaitFor("[f0c067] 1\"", 30, d + "ArenaDialog(Clone)/labelRemainTimes");
+            s.Type("key Escape");
+
+            s.Server("push PLAYER {\"id\": \"100001\", \"userId\": \"dev-tester\", \"name\": \"Tester\", \"desc\": \"\", \"level\": 20, \"exp\": 120, \"power\": 1500, \"realmId\": 1, \"gold\": 500, \"campType\": 1, \"icon\": \"Defalut_01\", \"allianceId\": \"\", \"energy\": 50, \"shareExp\": 500, \"shareSkillPoint\": 5, \"vipExperience\": 150, \"growthPoint\": 300, \"createAt\": 1700000000}");
+            Tap(s, Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
+            s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
+            Tap(s, Chrome + "MapCoordMenu(Clone)/btnSearch");
+            s.WaitFor("inpX", 20, d + "MapLocateDialog(Clone)");
+            s.Type("type " + d + "MapLocateDialog(Clone)/inpX 100");
+            s.Type("type " + d + "MapLocateDialog(Clone)/inpY 300");
+            Tap(s, d + "MapLocateDialog(Clone)/btnConfirm");
+            s.WaitFor("X:100 Y:300", 20, Chrome + "MapCoordMenu(Clone)");
+            s.Type("wait 1");
+            s.Type("touch 640 360");
+            string space = Chrome + "CityInfoMenu(Clone)/subViewContent/MapOpenSpaceInfoView(Clone)/menuGo/button.relocate";
+            s.WaitFor("button.relocate", 20, space);
+            Tap(s, space);
+            s.WaitFor("lblOwn [UILabel text=\"[000000]Own: [000000]1\"", 30, d + "ItemConsumeDialog(Clone)");
+            Tap(s, d + "ItemConsumeDialog(Clone)/useGroup/btnUse");
+            s.WaitFor("desc_label [UILabel text=\"dialog.comment.is_enjoy\"]", 30, d + "CommentDialog(Clone)");
+            Tap(s, d + "CommentDialog(Clone)/btnPositive");
+            s.WaitFor("gold_num [UILabel text=\"50\"]", 30, d + "GoToCommentDialog(Clone)");
+            s.Type("key Escape");
+            Tap(s, Chrome + "MapMenu(Clone)/btnGeneral");
+            Tap(s, Chrome + "EventMenuSwitch(Clone)/menuList/menuItemTemplate(Clone)[0]");
+            s.WaitFor("dialog.setting.sound_effect", 30, set + "scrollRegion");
+            Tap(s, set + "scrollRegion/GameSettingGroup(Clone)[0]/GameSettingItem(Clone)[1]/tglChecked");
+            s.WaitFor("tglChecked [UIToggle value=false]", 30, set + "scrollRegion/GameSettingGroup(Clone)[0]/GameSettingItem(Clone)[1]");
+            Tap(s, set + "scrollRegion/GameSettingGroup(Clone)[4]/GameSettingItem(Clone)[1]/tglChecked");
+            s.WaitFor("dialog.setting.changelang.confirm", 30, d + "DoubleConfirmDialogTemp(Clone)");
+            Tap(s, d + "DoubleConfirmDialogTemp(Clone)/btnCancel");
+            s.WaitFor("tglChecked [UIToggle value=true]", 30, set + "scrollRegion/GameSettingGroup(Clone)[4]/GameSettingItem(Clone)[0]");
+            Tap(s, set + "menuList/categoryItemTemplate(Clone)[3]");
+            Tap(s, set + "scrollRegionNotification/GameSettingGroup(Clone)/GameSettingItem(Clone)[0]/tglChecked");
+            s.WaitFor("tglChecked [UIToggle value=false]", 30, set + "scrollRegionNotification/GameSettingGroup(Clone)/GameSettingItem(Clone)[0]");
+            Assert.Contains("GameServer: H_CLAIM_RATE_REWARD", s.ServerOutput);
+        }
+    }
+
     static void Drain(IEnumerator routine)
     {
         while (routine.MoveNext())
