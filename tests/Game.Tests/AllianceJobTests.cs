@@ -175,6 +175,8 @@ public class AllianceJobTests
             string dialogs = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/";
             string arena = dialogs + "ArenaDialog(Clone)/";
             Assert.Contains("labelName [UILabel text=\"Mira\"]", s.WaitFor("labelName [UILabel text=\"Osk\"]", 30, arena + "gridOpponents"));
+            // Rank 12 falls in arena_rank's row for ranks 11-100, whose reward is one march recall.
+            Assert.Contains("spriteName=\"icon_marchcallback\"", s.Show(arena + "gridRewards"));
             s.Type("tap " + arena + "toggleRank");
             string ranks = s.WaitFor("labelPlayerName [UILabel text=\"Runner\"]", 30, arena + "listviewRank");
             Assert.Contains("labelPlayerName [UILabel text=\"dialog.arena.robot.name\"]", ranks);
@@ -216,6 +218,75 @@ public class AllianceJobTests
             s.Type("wait 1");
             s.Type("tap " + ranks + "/tglAlliance");
             Assert.Contains("text=\"[SHK]Silver Hawks\"", s.WaitFor("text=\"[IWF]Iron Wolves\"", 30, ranks + "/root3"));
+        }
+    }
+
+    // Without an alliance the board lists the alliances, and the search page sends the typed tag and lists the answer.
+    [Fact]
+    public void BoardAndSearchListTheAlliances()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnJoin");
+            s.WaitFor("alliance.func_menu.search", 30, View + "menuListView");
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[1]");
+            Assert.Contains("[SHK]Silver Hawks", s.WaitFor("[IWF]Iron Wolves", 30, Pages + "AllianceBoardView(Clone)"));
+            s.Type("wait 1");
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[2]");
+            string search = Pages + "AllianceSearchView(Clone)/";
+            s.WaitFor("btnSearch", 30, search);
+            s.Type("type " + search + "input IWF");
+            s.Type("wait 1");
+            s.Type("tap " + search + "btnSearch");
+            for (int i = 0; i < 10 && s.ServerOutput.Split("H_ALLIANCE_LIST").Length < 5; i++) s.Show();
+            Assert.Contains("[IWF]Iron Wolves", s.WaitFor("[SHK]Silver Hawks", 30, search + "allianceListView"));
+            // One list each for the recommended page, the board, the search page, and the search.
+            Assert.True(s.ServerOutput.Split("H_ALLIANCE_LIST").Length >= 5);
+        }
+    }
+
+    // A member who leaves (two confirmations) may not join again at once: joining shows the sanction's time left.
+    [Fact]
+    public void LeavingBarsJoiningForAWhile()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnJoin");
+            s.WaitFor("[SHK]Silver Hawks", 30, Pages);
+            string join = "tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin";
+            s.Type(join);
+            s.WaitFor("alliance.func_menu.quite", 30, View);
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[6]");
+            string confirm = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/DoubleConfirmDialogTemp(Clone)";
+            s.WaitFor("popup.confirm_to_leave_alliance_1", 30, confirm);
+            s.Type("tap " + confirm + "/btnConfirm");
+            s.WaitFor("popup.confirm_to_leave_alliance_2", 30, confirm);
+            s.Type("tap " + confirm + "/btnConfirm");
+            s.WaitFor("alliance.func_menu.recommend", 30, View + "menuListView");
+            s.WaitFor("[SHK]Silver Hawks", 30, Pages);
+            s.Type("wait 1");
+            s.Type(join);
+            s.WaitFor("lblDesc [UILabel text=\"popup.alliance.cooldown_tip59:", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("GameServer: H_LEAVE_ALLIANCE", s.ServerOutput);
+        }
+    }
+
+    // A member's territory page: its flag tab lists the alliance's two flags at their coordinates, at the cap of two.
+    [Fact]
+    public void TerritoryListsTheFlags()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnJoin");
+            s.WaitFor("[SHK]Silver Hawks", 30, Pages);
+            s.Type("tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin");
+            s.WaitFor("alliance.func_menu.territory", 30, View);
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[4]");
+            string territory = Pages + "AllianceTerritoryView(Clone)/";
+            s.WaitFor("2[F0C067]/2", 30, territory + "flag_num_label");
+            s.Type("wait 1");
+            s.Type("tap " + territory + "flag_toggle");
+            Assert.Contains("text=\"[u](256,470)[/u]\"", s.WaitFor("text=\"[u](250,466)[/u]\"", 30, territory + "flag_grid"));
         }
     }
 }
