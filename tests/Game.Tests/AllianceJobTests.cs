@@ -289,4 +289,29 @@ public class AllianceJobTests
             Assert.Contains("text=\"[u](256,470)[/u]\"", s.WaitFor("text=\"[u](250,466)[/u]\"", 30, territory + "flag_grid"));
         }
     }
+
+    // On the map, the border fortress tile shows the fortress info: its actions and the buff of its rule row.
+    [Fact]
+    public void FortressInfoFromItsMapTile()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string locate = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/MapLocateDialog(Clone)/";
+            s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
+            s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
+            s.Type("tap " + Chrome + "MapCoordMenu(Clone)/btnSearch");
+            s.WaitFor("inpX", 20, locate);
+            s.Type("type " + locate + "inpX 242");
+            s.Type("type " + locate + "inpY 468");
+            s.Type("wait 1");
+            s.Type("tap " + locate + "btnConfirm");
+            s.WaitFor("X:242 Y:468", 20, Chrome + "MapCoordMenu(Clone)");
+            s.Type("wait 1");
+            s.Type("touch 640 360");
+            string info = s.WaitFor("lbBuffName [UILabel text=\"border_fortress.ff_south.buff.name\"]", 30, Chrome + "CityInfoMenu(Clone)");
+            Assert.Contains("lblMenu [UILabel text=\"button.spectator\"]", info);
+            Assert.Contains("sprBuffIcon [UISprite spriteName=\"icon_buff_build\"]", info);
+        }
+    }
 }
