@@ -290,7 +290,8 @@ public class AllianceJobTests
         }
     }
 
-    // On the map, the border fortress tile shows the fortress info: its actions and the buff of its rule row.
+    // On the map, the border fortress tile shows the fortress info: its actions and the buff of its rule row; its
+    // spectator action opens the battle dialog with the fortress's defenders and log.
     [Fact]
     public void FortressInfoFromItsMapTile()
     {
@@ -312,6 +313,12 @@ public class AllianceJobTests
             string info = s.WaitFor("lbBuffName [UILabel text=\"border_fortress.ff_south.buff.name\"]", 30, Chrome + "CityInfoMenu(Clone)");
             Assert.Contains("lblMenu [UILabel text=\"button.spectator\"]", info);
             Assert.Contains("sprBuffIcon [UISprite spriteName=\"icon_buff_build\"]", info);
+            // The spectator's battle dialog asks for the fortress's details and log and shows them.
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/FortressInfoView(Clone)/menuGo/button.spectator");
+            string battle = s.WaitFor("pfbUnitItem(Clone) [UILabel text=\"Rook  28000\"]", 20, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("lblPower [UILabel text=\"64000\"]", battle);
+            Assert.Contains("lblEnemyCampStatus [UILabel text=\"border_fortress.spectator.defenders\"]", battle);
+            Assert.Contains("lblContent [UILabel text=\"[000000]border_fortress.spectator.log.change_side[-]\"]", battle);
         }
     }
 }
