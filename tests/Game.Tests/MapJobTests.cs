@@ -47,22 +47,8 @@ public class MapJobTests
         }
     }
 
-    // PvE: a monster tile's info, its squad dialog with the march time, and the attack request.
-    [Fact]
-    public void MonsterTileSendsTheAttack()
-    {
-        using (GameSession s = OnMap(247, 457))
-        {
-            s.WaitFor("gainFood [UILabel text=\"100\"]", 20, Chrome + "CityInfoMenu(Clone)");
-            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
-            s.WaitFor("lblEnergy [UILabel text=\"5\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
-            s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnAttack");
-            s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
-            Assert.Contains("GameServer: H_POST_ATTACK_MARCH", s.ServerOutput);
-        }
-    }
-
-    // Marches: the march on the map opens its info, and recall offers the recall item.
+    // PvE and marches: a monster tile's squad dialog sends the attack; the march on the map opens its info, and recall
+    // offers the recall item.
     [Fact]
     public void MarchOpensItsInfoAndRecall()
     {
@@ -73,6 +59,7 @@ public class MapJobTests
             s.WaitFor("lblEnergy [UILabel text=\"5\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
             s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnAttack");
             s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
+            Assert.Contains("GameServer: H_POST_ATTACK_MARCH", s.ServerOutput);
             s.Type("touch MapView/MapTroopLoserMarchLine/troop");
             s.WaitFor("destination [UILabel text=\"pvetile.pvetile1.name\"", 20, Dialog + "MarchInfoDialog(Clone)");
             s.Type("tap " + Dialog + "MarchInfoDialog(Clone)/buttons/btnRecall");
