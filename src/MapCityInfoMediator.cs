@@ -220,7 +220,7 @@ public class MapCityInfoMediator : Mediator<MapCityInfoView>
         }
         else
         {
-            menuInfos.Add(new CityInfoMenu.CityInfoMenuItemInfo("button.enter", "icon_btn_entercity", null, OnEnterCityClicked, null, true, null, string.Empty));
+            menuInfos.Add(new CityInfoMenu.CityInfoMenuItemInfo("button.enter", "icon_btn_entercity", null, OnEnterCityClicked, "EnterCity", true, null, string.Empty));
         }
 
         if (App.ProxyMgr.MarchProxy.IsInBattle(c))

@@ -63,7 +63,8 @@ public class UICamera : MonoBehaviour
         return hdlGenericResponseChecker(go);
     }
 
-    // Sends an NGUI message to an object's components and reports it through hdlNGUIInput.
+    // Reports an NGUI message through hdlNGUIInput, then sends it to the object's components (like NGUI's
+    // static handlers, which hear a click before the object does and so while it still exists).
     public static void Notify(GameObject go, string funcName, object obj)
     {
         if (mNotifying > 10) return;
@@ -71,8 +72,8 @@ public class UICamera : MonoBehaviour
         ++mNotifying;
         try
         {
-            go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
             if (hdlNGUIInput != null) hdlNGUIInput(go, funcName, obj);
+            go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
         }
         finally
         {

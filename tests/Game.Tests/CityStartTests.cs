@@ -79,7 +79,7 @@ public class CityStartTests
 
     // A new device goes into the first-time tutorial: its camp screen, the narration (a tap on the tutorial's mask
     // goes on), then the city it plays offline and the tutorial's battle there with its battle UI; then the zombies,
-    // whose gift box a touch picks up, and the first PvE on the map.
+    // whose gift box a touch picks up, and the first PvE on the map, where the own city's Enter goes on to its talk.
     [Fact]
     public void ANewAccountStartsTheTutorialInTheCity()
     {
@@ -101,6 +101,11 @@ public class CityStartTests
             session.WaitFor("ZombieChest [BoxCollider; ZombieChest]", 60, "ZombieManagerFTE");
             session.Type("touch ZombieManagerFTE/chest_root/ZombieChest");
             session.WaitFor("MapView [MapView; MapMediator]", 30);
+            session.Type("wait 3");
+            session.Type("touch MapView/Lod0/SubMapView_3_15/MapTileCityShell");
+            session.WaitFor("button.enter [GUIAnchor; CityInfoMenuItem; UIEventListener; FTETrigger]", 20);
+            session.Type("tap GUIMgr(Clone)/uiContainer/MainChrome(Clone)/CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/button.enter");
+            session.WaitFor("FTE_DIALOG_MAGICARMY", 20, "GUIMgr(Clone)/uiContainer/FTEMask(Clone)/words0");
         }
     }
 
