@@ -9,7 +9,6 @@ namespace UnityEngine
         const int DefaultRaycastLayers = ~(1 << 2);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
 
         // The nearest hit.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
@@ -30,7 +29,7 @@ namespace UnityEngine
             {
                 float d;
                 if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.Cast(ray, out d) && d <= maxDistance)
-                    hits.Add(new RaycastHit { collider = c, point = ray.GetPoint(d), distance = d });
+                    hits.Add(new RaycastHit { collider = c, distance = d });
             }
             return hits.ToArray();
         }

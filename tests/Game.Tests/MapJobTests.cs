@@ -7,6 +7,16 @@ public class MapJobTests
     const string Chrome = "GUIMgr(Clone)/uiContainer/MainChrome(Clone)/";
     const string Dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/";
 
+    // The monster next to the city, its squad dialog open showing the given text.
+    static GameSession MonsterSquadDialog(string shown)
+    {
+        GameSession s = OnMap(247, 457);
+        s.WaitFor("button.attack", 20, Chrome + "CityInfoMenu(Clone)");
+        s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
+        s.WaitFor(shown, 20, Dialog + "PVESquadInfoDialog(Clone)");
+        return s;
+    }
+
     // From the city to the map, then the tile in the middle after locating it by its coordinates.
     static GameSession OnMap(int x, int y)
     {
@@ -52,11 +62,8 @@ public class MapJobTests
     [Fact]
     public void MarchOpensItsInfoAndRecall()
     {
-        using (GameSession s = OnMap(247, 457))
+        using (GameSession s = MonsterSquadDialog("lblEnergy [UILabel text=\"5\"]"))
         {
-            s.WaitFor("button.attack", 20, Chrome + "CityInfoMenu(Clone)");
-            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
-            s.WaitFor("lblEnergy [UILabel text=\"5\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
             s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnAttack");
             s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
             Assert.Contains("GameServer: H_POST_ATTACK_MARCH", s.ServerOutput);
@@ -71,11 +78,8 @@ public class MapJobTests
     [Fact]
     public void MonsterIsSweptToTheResult()
     {
-        using (GameSession s = OnMap(247, 457))
+        using (GameSession s = MonsterSquadDialog("lblSweepOwnReelCount [UILabel text=\"2\"]"))
         {
-            s.WaitFor("button.attack", 20, Chrome + "CityInfoMenu(Clone)");
-            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
-            s.WaitFor("lblSweepOwnReelCount [UILabel text=\"2\"]", 20, Dialog + "PVESquadInfoDialog(Clone)");
             s.Type("tap " + Dialog + "PVESquadInfoDialog(Clone)/btnSweep");
             string result = s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 30, "GUIMgr(Clone)/uiContainer");
             Assert.Contains("foodCount [UILabel text=\"+100\"]", result);
