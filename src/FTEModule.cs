@@ -155,6 +155,8 @@ public class FTEModule : Module
 
         if (save <= FTEStepSavePoint.PUSHFIRSTLEVEL)
         {
+            // The first PvE's team: the first general and his troops (miniStep 1).
+            steps.Add(new FTEStepAction(() => { App.SocketMgr.FakeDispatch(common.ResponseId.MARCH_TEAM_LIST, OfflineDataHooker.CreateFakeMarchTeamList(1)); }));
             AddPve(steps, camp, PveFirstLogId, OfflineDataHooker.PlayFirstLevelBattle);
         }
 

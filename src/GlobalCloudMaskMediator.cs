@@ -7,6 +7,9 @@ using System.Collections.Generic;
 public class GlobalCloudMaskMediator : Mediator<GlobalCloudMask>
 {
     List<CloudMaskArg> _pendingArgs = new List<CloudMaskArg>();
+    // The mask runs the callbacks of its first caller only: a switch asked for while one is under
+    // way waits for it to end.
+    List<CloudMaskArg> _queuedArgs = new List<CloudMaskArg>();
 
     public override void OnRegister()
     {
@@ -19,6 +22,11 @@ public class GlobalCloudMaskMediator : Mediator<GlobalCloudMask>
         CloudMaskArg arg = param as CloudMaskArg;
         if (arg == null)
         {
+            return;
+        }
+        if (_pendingArgs.Count > 0)
+        {
+            _queuedArgs.Add(arg);
             return;
         }
         _pendingArgs.Add(arg);
@@ -62,6 +70,12 @@ public class GlobalCloudMaskMediator : Mediator<GlobalCloudMask>
         if (!stillWanted && HasListener(eventId))
         {
             RmListener(eventId);
+        }
+        if (_pendingArgs.Count == 0 && _queuedArgs.Count > 0)
+        {
+            var next = _queuedArgs[0];
+            _queuedArgs.RemoveAt(0);
+            OnStartMask(next);
         }
     }
 }
