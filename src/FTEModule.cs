@@ -70,6 +70,8 @@ public class FTEModule : Module
         FTEStepSavePoint save = App.ProxyMgr.LoginProxy.FteBeginSavePoint;
         App.EventMgr.PostHandler += OnPost;
         App.GUIMgr.CreateFTE(false);
+        // Offline: requests are not sent; the steps answer them (FakeReceivedAllRCs).
+        AppEnv.IsFTEFakeFode = true;
 
         // The camp is asked for only when none was chosen for this device and realm yet.
         int chosenCamp = ChooseCampMediator.GetCurrentSelectedCamp(App.ProxyMgr.ApplicationProxy.mobileId,
@@ -92,6 +94,7 @@ public class FTEModule : Module
         }
 
         App.GUIMgr.DestroyFTE();
+        AppEnv.IsFTEFakeFode = false;
         App.EventMgr.Post(EventId.FteBeginConnectServer);
         // The tutorial is over once the account it creates has logged in.
         yield return RunStep(new FTEStepWaitEvent(EventId.LoginComplete));
@@ -155,8 +158,13 @@ public class FTEModule : Module
 
         if (save <= FTEStepSavePoint.PUSHFIRSTLEVEL)
         {
-            // The first PvE's team: the first general and his troops (miniStep 1).
-            steps.Add(new FTEStepAction(() => { App.SocketMgr.FakeDispatch(common.ResponseId.MARCH_TEAM_LIST, OfflineDataHooker.CreateFakeMarchTeamList(1)); }));
+            // The first PvE's state: its team (the first general and his troops, miniStep 1) and
+            // quest 1 completed, to be claimed after it.
+            steps.Add(new FTEStepAction(() =>
+            {
+                App.SocketMgr.FakeDispatch(common.ResponseId.MARCH_TEAM_LIST, OfflineDataHooker.CreateFakeMarchTeamList(1));
+                OfflineDataHooker.FakeQuests(FTEStepSavePoint.PUSHFIRSTLEVEL);
+            }));
             AddPve(steps, camp, PveFirstLogId, OfflineDataHooker.PlayFirstLevelBattle);
         }
 
@@ -183,6 +191,8 @@ public class FTEModule : Module
             building.slotId = FarmSlot;
             building.buildingName = App.GDSMgr.Getcity_block(FarmSlot).building[0];
             building.buildingLv = 1;
+            // The building list after it: the farm built, as FakeBuildingList has it from BUILDFRAM on.
+            building.buildingLevels = new Dictionary<uint, uint> { { (uint)FarmSlot, 1 }, { 12, 1 } };
             building.step_logId = BuildingLogId;
             steps.Add(building);
         }
@@ -212,7 +222,8 @@ public class FTEModule : Module
         pve.step_logId = logId;
         pve.saveLog = true;
         steps.Add(pve);
-        steps.Add(new FTEStepAction(() => { playBattle(); }));
+        // The battle's result dialog takes the player's tap.
+        steps.Add(new FTEStepAction(() => { playBattle(); SingleInstanceComponent<FTEMask>.Get().SetMask(false); }));
         steps.Add(new FTEStepWaitEvent(EventId.SceneSwitched, null, param =>
         {
             var switched = param as Tupple<SceneId, object>;
