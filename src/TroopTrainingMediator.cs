@@ -45,6 +45,11 @@ public class TroopTrainingMediator : Mediator<TroopTrainingView>
         {
             View.OnCategorySelected(TroopProxy.TroopNameToType(troopName));
         }
+        // The tutorial's training taps the button of the troop and level shown.
+        if (View.curTroopStat != null)
+        {
+            FTEMask.AddTrigger(FTETriggerDefine.TroopTrainingViewTrainButton + "_" + View.curTroopStat.troop_name + "_" + View.curTroopStat.troop_level, View.btnTrain.gameObject);
+        }
 
         bool stats = tab == "stats";
         View.tglTrain.value = !stats;

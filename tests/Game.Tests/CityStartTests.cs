@@ -79,11 +79,17 @@ public class CityStartTests
 
     // A new device goes into the first-time tutorial: its camp screen, the narration (a tap on the tutorial's mask
     // goes on), then the city it plays offline and the tutorial's battle there with its battle UI; then the zombies,
-    // whose gift box a touch picks up, and the first PvE on the map, where the own city's Enter goes on to its talk.
+    // whose gift box a touch picks up, and the first PvE on the map: the own city's Enter goes on to its talk and back
+    // to the map, the PvE's attack to its squad dialog and battle; back in the city quest 1 is claimed with its
+    // general, and the lucky draw draws free.
     [Fact]
     public void ANewAccountStartsTheTutorialInTheCity()
     {
         const string content = "tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_Empty(Clone)/Content/";
+        const string fte = "GUIMgr(Clone)/uiContainer/FTEMask(Clone)/";
+        const string chrome = "GUIMgr(Clone)/uiContainer/MainChrome(Clone)/";
+        const string dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/";
+        const string draw = "GUIMgr(Clone)/uiContainer/LuckyDrawLayout/";
         using (var session = new GameSession(existingAccount: false))
         {
             session.WaitFor("DefaultRealmDialog(Clone)");
@@ -93,8 +99,8 @@ public class CityStartTests
             session.WaitFor("detail_name_ [UILabel text=\"Camp 1\"]");
             session.Type("wait 1");
             session.Type(content + "ChooseCampDialog(Clone)/detail_root_/btnConfirm");
-            session.WaitFor("Camp 1", path: "GUIMgr(Clone)/uiContainer/FTEMask(Clone)/narrationWords");
-            session.Type("tap GUIMgr(Clone)/uiContainer/FTEMask(Clone)/fteCollider");
+            session.WaitFor("Camp 1", path: fte + "narrationWords");
+            session.Type("tap " + fte + "fteCollider");
             string city = session.WaitFor("BattleUI(Clone) [UIPanel; BattleUIView; BattleUIMediator]");
             Assert.Contains("FTEModule [FTEModule]", city);
             Assert.Contains("CityView [SceneCameraMgr; CityView; CityMediator]", city);
@@ -104,8 +110,34 @@ public class CityStartTests
             session.Type("wait 3");
             session.Type("touch MapView/Lod0/SubMapView_3_15/MapTileCityShell");
             session.WaitFor("button.enter [GUIAnchor; CityInfoMenuItem; UIEventListener; FTETrigger]", 20);
-            session.Type("tap GUIMgr(Clone)/uiContainer/MainChrome(Clone)/CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/button.enter");
-            session.WaitFor("FTE_DIALOG_MAGICARMY", 20, "GUIMgr(Clone)/uiContainer/FTEMask(Clone)/words0");
+            session.Type("tap " + chrome + "CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/button.enter");
+            session.WaitFor("FTE_DIALOG_MAGICARMY", 20, fte + "words0");
+            session.WaitFor("MapTileCityShell", 40, "MapView/Lod0");
+            session.Type("wait 2");
+            session.Type("touch 640 360");
+            session.WaitFor("button.attack [GUIAnchor; CityInfoMenuItem; UIEventListener; FTETrigger]", 20, chrome + "CityInfoMenu(Clone)");
+            session.Type("tap " + chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
+            session.WaitFor("btnAttack [UIButton; FTETrigger]", 20, dialog);
+            session.Type("wait 5");
+            session.Type("tap " + dialog + "DialogTemplate_FadeInAndOut(Clone)/Content/PVESquadInfoDialog(Clone)/btnAttack");
+            session.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 200, dialog);
+            session.Type("wait 1");
+            session.Type("tap " + dialog + "mask");
+            session.WaitFor("btnClaim [UIButton; UIEventListener; FTETrigger]", 60, chrome + "QuestMenu(Clone)");
+            session.Type("tap " + chrome + "QuestMenu(Clone)/btnClaim");
+            session.WaitFor("RewardToaster", 20, "GUIMgr(Clone)");
+            session.Type("tap " + fte + "fteCollider");
+            session.WaitFor("GainGeneralToaster", 20, "GUIMgr(Clone)");
+            session.Type("tap " + fte + "fteCollider");
+            session.Type("wait 3");
+            session.Type("tap " + fte + "fteCollider");
+            session.WaitFor("fte.dialog.event22", 20, fte + "words0");
+            session.Type("wait 1");
+            session.Type("tap " + fte + "fteCollider");
+            session.WaitFor("btn [UIButton; UIEventListener; FTETrigger]", 20, draw);
+            session.Type("wait 1");
+            session.Type("tap " + draw + "list/item2/btn");
+            session.WaitFor("fte.dialog.event23", 20, fte + "words0");
         }
     }
 

@@ -77,17 +77,19 @@ local function Open(tab)
   local root = LuaScreen.Open(NAME)
   LuaScreen.OnClick(root, "btnDraw", function() Show(root, "draw") end)
   LuaScreen.OnClick(root, "btnWheel", function() Show(root, "wheel") end)
+  -- The tutorials' lucky draw starts from the draw tab (FTEStepLuckyDraw, FTETriggerLuckydraw).
+  FTEMask.AddTrigger("LuckyDraw_OpenSuperDraw", LuaScreen.Find(root, "btnDraw"), 0, {x = 0, y = 0, z = 0}, {x = 0, y = 0, z = 0})
   Show(root, tab)
   return root
 end
 
--- The tutorial's taps: the super draw's button (once and ten times) and the close button.
+-- The tutorial's taps: the super draw's button (once), its row (ten times) and the close button.
 local function AddTriggers(root)
   local zero = {x = 0, y = 0, z = 0}
   for i, row in ipairs(Lucky(root)) do
     if row.luckydraw_type == "superluckydraw" then
       FTEMask.AddTrigger("LuckyDraw_DrawFree", LuaScreen.Find(root, "list/item" .. i .. "/btn"), 0, zero, zero)
-      FTEMask.AddTrigger("LuckyDraw_DrawTenTimes", LuaScreen.Find(root, "list/item" .. i .. "/btn"), 0, zero, zero)
+      FTEMask.AddTrigger("LuckyDraw_DrawTenTimes", LuaScreen.Find(root, "list/item" .. i), 0, zero, zero)
     end
   end
   FTEMask.AddTrigger("LuckyDraw_Back", LuaScreen.Find(root, "btnClose"), 0, zero, zero)
