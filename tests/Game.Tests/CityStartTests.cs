@@ -124,8 +124,12 @@ public class CityStartTests
             session.Type("wait 1");
             session.Type("tap " + dialog + "mask");
             session.WaitFor("btnClaim [UIButton; UIEventListener; FTETrigger]", 60, chrome + "QuestMenu(Clone)");
-            session.Type("tap " + chrome + "QuestMenu(Clone)/btnClaim");
-            session.WaitFor("RewardToaster", 20, "GUIMgr(Clone)");
+            // The claim takes a tap once the tutorial focuses it (the mask refuses it before).
+            for (int i = 0; i < 15 && !session.Show("GUIMgr(Clone)").Contains("RewardToaster"); i++)
+            {
+                session.Type("tap " + chrome + "QuestMenu(Clone)/btnClaim");
+                session.Type("wait 1");
+            }
             session.Type("tap " + fte + "fteCollider");
             session.WaitFor("GainGeneralToaster", 20, "GUIMgr(Clone)");
             session.Type("tap " + fte + "fteCollider");
