@@ -191,9 +191,8 @@ public class FTEModule : Module
             building.slotId = FarmSlot;
             building.buildingName = App.GDSMgr.Getcity_block(FarmSlot).building[0];
             building.buildingLv = 1;
-            // The building list after it: the farm built, as FakeBuildingList has it from BUILDFRAM on,
-            // and the infantry camp the training step uses (block 11 in city_block).
-            building.buildingLevels = new Dictionary<uint, uint> { { (uint)FarmSlot, 1 }, { 12, 1 }, { (uint)InfantryCampSlot, 1 } };
+            // The building list after it: the farm built, as FakeBuildingList has it from BUILDFRAM on.
+            building.buildingLevels = new Dictionary<uint, uint> { { (uint)FarmSlot, 1 }, { 12, 1 } };
             building.step_logId = BuildingLogId;
             steps.Add(building);
         }
