@@ -86,6 +86,7 @@ public class PlayerProxy : Proxy
             // reports a level-up. The new time is stored before the upload so the upload sends it.
             // playerId and CreateAt here still read the previous snapshot.
             LevelChangedAt = (long)App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+            FTETriggerCondition.isLevelUp = true;
             PlatformManager.Instance.DataSDK.RecordPlayerSetLevel(
                 player.id, (int)player.level,
                 player.name, player.realmId.ToString(), AppEnv.realmNameDict[player.realmId] );

@@ -24,6 +24,27 @@ public class CityJobTests
         Assert.Contains("H_PUT_INSTNANT_JOB", server);
     }
 
+    // The feature tours (FTETrigger*): opening the shop starts the inventory tour (the NPC's line, the arrow on the
+    // inventory tab, whose click goes through); a level pushed by the server starts, after a claimed quest's toaster,
+    // the first unlocked tour (general_skill at level 3: the generals' skill tab, the arrow on a skill's upgrade).
+    [Fact]
+    public void FeatureToursFromTheShopAndALevelUp()
+    {
+        const string Mask = "GUIMgr(Clone)/uiContainer/FTEMask(Clone)", Tap = "|" + Mask + "|wait 1\ntap " + Mask + "/fteCollider";
+        string skill = Channel + "GeneralView(Clone)/generalManageViewContainer/GeneralManageView(Clone)/";
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            Steps(s, "tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)", "use_item.step_1" + Tap, "texArrow|" + Mask + "|" + Channel + "ItemShopView(Clone)/togType0",
+                "use_item.step_2" + Tap, "togType0 [UIToggle value=true|" + Channel + "ItemShopView(Clone)", "no object|" + Mask);
+            s.Server("push PLAYER {\"id\": \"100001\", \"name\": \"Tester\", \"level\": 4, \"realmId\": 1, \"gold\": 500, \"campType\": 1, \"shareExp\": 500}");
+            Steps(s, "tap " + Chrome + "QuestMenu(Clone)/btnClaim", "general_skill.step_1" + Tap, "general_skill.step_2" + Tap, "general_skill.step_3" + Tap,
+                "tglSkill [UIToggle value=true|" + skill, "texArrow|" + Mask + "|" + skill + "generalSkillsAnchor/GeneralSkills/generalSkillList/listView/GeneralSkillItem(Clone)/grpLevelup/btnLevelup",
+                "general_skill.step_4" + Tap, "no object|" + Mask);
+            Assert.Contains("H_PUT_UPGRADE_GENERAL_SKILL", s.ServerOutput);
+        }
+    }
+
     // Logs in, then runs Steps; returns the server's log.
     static string Job(string first, params string[] steps)
     {
