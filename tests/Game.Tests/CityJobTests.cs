@@ -207,6 +207,78 @@ public class CityJobTests
         }
     }
 
+    // The proxies the screens read, without the socket: the tables loaded, App's proxies made afresh, the account's
+    // farm (level 2) and research levels given.
+    static ProxyMgr Proxies(int constructionSpeed, int foodProduction)
+    {
+        System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", System.IO.Path.GetTempPath());
+        var gds = new GDSKit.GDSMgr();
+        foreach (var routine in new[] { gds.StartInit(), gds.InitGDSData(), gds.FinishInit() }) while (routine.MoveNext()) { }
+        if (App.EventMgr == null) App.EventMgr = new EventKit.EventMgr();
+        var pm = new UnityEngine.GameObject("ProxyMgr").AddComponent<ProxyMgr>();
+        pm.CreateProxys();
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+        typeof(App).GetField("_proxyMgr", flags).SetValue(null, pm);
+        typeof(App).GetField("_gdsMgr", flags).SetValue(null, gds);
+        typeof(PlayerProxy).GetField("_player", flags).SetValue(pm.PlayerProxy, new proto_structs.RpPlayer());
+        pm.VIPProxy.Init();
+        pm.BuffDataProxy.Init();
+        pm.CityProxy.SeedCity(new proto_structs.RpCity { food = 12000, wood = 9000, silver = 5000 });
+        var farm = new proto_structs.Building { id = "b19", slot = 19, name = "farm", level = 2 };
+        pm.CityProxy.SeedBuilidingList(new proto_structs.RpBuildingList { buildingList = { farm } });
+        var research = new proto_structs.RpResearchList();
+        research.researchList.Add(new proto_structs.Research { name = "construction_speed", level = constructionSpeed });
+        research.researchList.Add(new proto_structs.Research { name = "food_production", level = foodProduction });
+        typeof(ResearchProxy).GetMethod("OnRpResearchList", flags).Invoke(pm.ResearchProxy, new object[] { research });
+        pm.BuffDataProxy.OnEvent(EventId.ResearchDataReceived, null);
+        return pm;
+    }
+
+    // Instant finish: a building inside the free 300 s costs nothing, a research pays for the time past it at
+    // instant_finish_1hour_gold (20), a training for all its time, a march one gold a started 10 s.
+    [Fact]
+    public void InstantFinishGoldByItsBranches()
+    {
+        JobProxy jobs = Proxies(0, 0).JobProxy;
+        ulong now = App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+        var left = new[] { (int)JobVO.JobType.Building, 200, 0, (int)JobVO.JobType.Research, 3900, 20, (int)JobVO.JobType.Training, 3600, 20, (int)JobVO.JobType.March, 95, 10 };
+        for (int i = 0; i < left.Length; i += 3)
+        {
+            jobs.Jobs["j" + i] = new JobVO(new proto_structs.RpJobInfo { id = "j" + i, type = (uint)left[i], runAt = now + (ulong)left[i + 1] });
+            Assert.Equal(left[i + 2], jobs.GetInstantFinishRuby("j" + i));
+        }
+    }
+
+    // Instant training of 100 infantry (troop_stats: 30 ms and 20 food each): 3 s at 80 gold an hour, 1, and the
+    // 2000 food as hours of production (the farm's 20 an hour raised to the floor of 18000), 9.
+    [Fact]
+    public void InstantTrainingPaysTimeAndFoodAtTheProductionFloor()
+    {
+        Assert.Equal(1 + 9, Proxies(0, 0).TroopProxy.GetInstantTrainRuby(GDSKit.troop_stats.GetInstance("infantry", 1), 100));
+    }
+
+    // A level of construction_speed (buff_table build 0.1) cuts a building's time; food_production (0.1) raises
+    // the farm's 20 an hour.
+    [Fact]
+    public void ResearchCutsBuildTimeAndRaisesProduction()
+    {
+        CityProxy city = Proxies(0, 0).CityProxy;
+        int needTime = GDSKit.city_building.GetInstance("farm", 3).need_time;
+        Assert.Equal(needTime / 1000, city.GetNeedTime(needTime));
+        Assert.Equal(20f, App.ProxyMgr.CityProxy.GetProductRateOfType(CityProxy.ResType.FOOD) * 3600, 2);
+        Assert.Equal((int)System.Math.Ceiling(needTime / 1.1 / 1000), Proxies(1, 1).CityProxy.GetNeedTime(needTime));
+        Assert.Equal(22f, App.ProxyMgr.CityProxy.GetProductRateOfType(CityProxy.ResType.FOOD) * 3600, 2);
+    }
+
+    // A research opens in its tree once the researches it needs (food_production: construction_speed 1) are done.
+    [Fact]
+    public void ResearchOpensAfterItsPrerequisite()
+    {
+        System.Func<ResearchProxy, bool> open = r => System.Array.Find(r.TreeHelper.GenerateTree("economy")[1], vo => vo != null && vo.name == "food_production").isGraphicUnlocked;
+        Assert.False(open(Proxies(0, 0).ResearchProxy));
+        Assert.True(open(Proxies(1, 0).ResearchProxy));
+    }
+
     // A new device's tutorial: the camp is chosen, the narration speaks and a tap on the mask goes on to the offline city.
     [Fact]
     public void NewAccountTutorialReachesTheOfflineCity()
