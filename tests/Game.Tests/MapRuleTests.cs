@@ -1,0 +1,150 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using BattleV3;
+using GDSKit;
+using proto_structs;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The rules the world map, marches, rallies and the battle replay rest on, through the code the screens call, in
+/// process: the game's tables loaded, and App's proxies made as FileDepInit makes them (put back after each test).
+/// </summary>
+public class MapRuleTests : IDisposable
+{
+    static readonly FieldInfo proxyMgrField = typeof(App).GetField("_proxyMgr", BindingFlags.NonPublic | BindingFlags.Static);
+    readonly object savedProxyMgr = proxyMgrField.GetValue(null);
+    readonly List<Proxy> inited = new List<Proxy>();
+    ProxyMgr proxies;
+
+    ProxyMgr Proxies(params Proxy[] init)
+    {
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH")))
+            Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "map-rule-tests-" + Guid.NewGuid().ToString("N")));
+        var gds = new GDSMgr();
+        Drain(gds.StartInit());
+        Drain(gds.InitGDSData());
+        Drain(gds.FinishInit());
+        if (App.EventMgr == null)
+            App.EventMgr = new EventKit.EventMgr();
+        proxies = new GameObject("ProxyMgr").AddComponent<ProxyMgr>();
+        proxies.CreateProxys();
+        proxyMgrField.SetValue(null, proxies);
+        return proxies;
+    }
+
+    void Init(Proxy proxy)
+    {
+        proxy.Init();
+        inited.Add(proxy);
+    }
+
+    public void Dispose()
+    {
+        inited.ForEach(p => p.Destroy());
+        proxyMgrField.SetValue(null, savedProxyMgr);
+    }
+
+    static void Drain(IEnumerator routine)
+    {
+        while (routine.MoveNext())
+        {
+        }
+    }
+
+    static MarchTeam Team(params string[] generals)
+    {
+        var team = new MarchTeam();
+        foreach (string name in generals)
+            team.generalList.Add(new General { name = name, unitType = "infantry", unitLevel = 1, unitQty = 100, level = 1 });
+        return team;
+    }
+
+    // The march dialog's time: 3600 × tiles / speed + coefficient a, the speed the slowest squad's table speed with its
+    // march type's buff, times coefficient b (parameter table: a 2, b 10; infantry 10 a tile-hour). A transport
+    // goes at a fixed 50; a fortress march has the fortress speed-up (10/10000, rounded up per squad) and its CD.
+    [Theory]
+    [InlineData(MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH, 362)]
+    [InlineData(MarchType.TRANSPORT_MARCH, MarchSubType.RES_GATHER_MARCH, 74)]
+    [InlineData(MarchType.FRONTIER_FORTRESS_MARCH, MarchSubType.PVP_MARCH, 390)]
+    public void MarchTimeFollowsTheMarchType(MarchType type, MarchSubType sub, int seconds)
+    {
+        ProxyMgr p = Proxies();
+        Init(p.BuffDataProxy);
+        Assert.Equal(seconds, p.MarchTeamProxy.GetMarchTimeSecond(10, Team("Corwin", "Elia"), type, sub));
+    }
+
+    // No team, no time; an attack that is neither PvE nor PvP has no speed buff to take and is refused.
+    [Fact]
+    public void MarchTimeWithoutTeamOrWithAnUnknownAttack()
+    {
+        ProxyMgr p = Proxies();
+        Init(p.BuffDataProxy);
+        Assert.Equal(0, p.MarchTeamProxy.GetMarchTimeSecond(10, null, MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH));
+        Assert.Throws<NotSupportedException>(() => p.MarchTeamProxy.GetMarchTimeSecond(10, Team("Corwin"), MarchType.ATTACK_MARCH, MarchSubType.RES_GATHER_MARCH));
+    }
+
+    // A rally's countdown is its end less the server's now, and 0 once the end has passed (not a wrapped ulong).
+    [Fact]
+    public void RallyCountdownStopsAtItsEnd()
+    {
+        ProxyMgr p = Proxies();
+        ulong now = p.ApplicationProxy.CurrentServerTime;
+        Assert.InRange(MassUtils.GetMarchRemainingTime(new JobParams { endAt = now + 300 }), 299UL, 300UL);
+        Assert.Equal(0UL, MassUtils.GetMarchRemainingTime(new JobParams { endAt = now - 5 }));
+    }
+
+    static MarchPlayerInfo Who(string id, string alliance)
+    {
+        return new MarchPlayerInfo { rpPlayerInfo = new RpPlayerInfo { playerId = id, allianceId = alliance } };
+    }
+
+    // A rally's state for the player: leader, member (own troops still on the way first), its target, another
+    // alliance's rally, one's own alliance's rally to join; a recalled rally for anyone left over.
+    [Theory]
+    [InlineData("me", "A", null, "other", MarchStatus.MARCH_STATUS_WAIT_MASS, MassStatus.Attacker_Wait)]
+    [InlineData("lead", "A", MarchStatus.MARCH_STATUS_JOIN_MASS, "other", MarchStatus.MARCH_STATUS_MARCHING, MassStatus.Member_March)]
+    [InlineData("lead", "A", MarchStatus.MARCH_STATUS_WAIT_MASS, "other", MarchStatus.MARCH_STATUS_MARCHING, MassStatus.Member_MassMarch)]
+    [InlineData("lead", "B", null, "me", MarchStatus.MARCH_STATUS_BATTLE, MassStatus.Defender_Battle)]
+    [InlineData("lead", "B", null, "other", MarchStatus.MARCH_STATUS_WAIT_MASS, MassStatus.Helper_Wait)]
+    [InlineData("lead", "A", null, "other", MarchStatus.MARCH_STATUS_WAIT_MASS, MassStatus.Audience_CanJoin)]
+    [InlineData("lead", "A", null, "other", MarchStatus.MARCH_STATUS_RECALL_MASS, MassStatus.Recall)]
+    public void RallyStateFollowsThePlayersPart(string leader, string alliance, MarchStatus? mine, string target, MarchStatus status, MassStatus expected)
+    {
+        ProxyMgr p = Proxies();
+        p.GeneralProxy = null;
+        p.PlayerProxy.Seed(new RpPlayer { id = "me", allianceId = "A" });
+        var rally = new MarchInfo { playerInfo = Who(leader, alliance), pvpTargetInfo = Who(target, "C"), marchStatus = status, massMarchInfo = new MassMarchInfo() };
+        rally.massMarchInfo.memberList.Add(new MassMarchMember { playerInfo = Who(leader, alliance), marchStatus = MarchStatus.MARCH_STATUS_WAIT_MASS });
+        if (mine != null)
+            rally.massMarchInfo.memberList.Add(new MassMarchMember { playerInfo = Who("me", "A"), marchStatus = mine.Value });
+        Assert.Equal(expected, MassUtils.GetMassStatus(rally));
+    }
+
+    static Instruction Step(int uid, long tick, int self)
+    {
+        return new MoveInstruction { Uid = uid, Tick = tick, SelfID = self };
+    }
+
+    // The replay takes the battle's instructions by tick (1/30 s from the battle's start), then by fighter, equal ones
+    // in the order the server sent them; none before its time; the end only once the last one has been taken.
+    [Fact]
+    public void ReplayTakesInstructionsInTickOrder()
+    {
+        var replay = new InstructionManager();
+        replay.Init(new List<Instruction> { Step(1, 30, 2), Step(2, 0, 5), Step(3, 30, 1), Step(4, 30, 1), Step(5, 31, 0) });
+        Assert.Equal(2, replay.GetAvailableInstruction(0f).Uid);
+        Assert.Null(replay.GetAvailableInstruction(0.99f));
+        var taken = new List<int>();
+        for (Instruction ins; (ins = replay.GetAvailableInstruction(1f)) != null; )
+            taken.Add(ins.Uid);
+        Assert.Equal(new[] { 3, 4, 1 }, taken);
+        Assert.Equal(5, replay.GetAvailableInstruction(1.04f).Uid);
+        Assert.False(replay.NoMoreInstruction);
+        Assert.Null(replay.GetAvailableInstruction(2f));
+        Assert.True(replay.NoMoreInstruction);
+    }
+}
