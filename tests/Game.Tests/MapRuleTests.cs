@@ -16,7 +16,8 @@ using Xunit;
 public class MapRuleTests : IDisposable
 {
     static readonly FieldInfo proxyMgrField = typeof(App).GetField("_proxyMgr", BindingFlags.NonPublic | BindingFlags.Static);
-    readonly object savedProxyMgr = proxyMgrField.GetValue(null);
+    static readonly FieldInfo gdsMgrField = typeof(App).GetField("_gdsMgr", BindingFlags.NonPublic | BindingFlags.Static);
+    readonly object savedProxyMgr = proxyMgrField.GetValue(null), savedGdsMgr = gdsMgrField.GetValue(null);
     readonly List<Proxy> inited = new List<Proxy>();
     ProxyMgr proxies;
 
@@ -28,6 +29,7 @@ public class MapRuleTests : IDisposable
         Drain(gds.StartInit());
         Drain(gds.InitGDSData());
         Drain(gds.FinishInit());
+        gdsMgrField.SetValue(null, gds);
         if (App.EventMgr == null)
             App.EventMgr = new EventKit.EventMgr();
         proxies = new GameObject("ProxyMgr").AddComponent<ProxyMgr>();
@@ -46,6 +48,7 @@ public class MapRuleTests : IDisposable
     {
         inited.ForEach(p => p.Destroy());
         proxyMgrField.SetValue(null, savedProxyMgr);
+        gdsMgrField.SetValue(null, savedGdsMgr);
     }
 
     static void Drain(IEnumerator routine)
@@ -75,6 +78,22 @@ public class MapRuleTests : IDisposable
         ProxyMgr p = Proxies();
         Init(p.BuffDataProxy);
         Assert.Equal(seconds, p.MarchTeamProxy.GetMarchTimeSecond(10, Team("Corwin", "Elia"), type, sub));
+    }
+
+    // Across camps the city's march centre speeds the team (its level's 2500/10000) after coefficient b, rounded up:
+    // 100 → 125 a tile-hour; within the own camp it does not.
+    [Fact]
+    public void MarchCentreSpeedsMarchesAcrossCamps()
+    {
+        ProxyMgr p = Proxies();
+        Init(p.BuffDataProxy);
+        var buildings = new RpBuildingList();
+        buildings.buildingList.Add(new Building { id = "mc", name = "secondary_marchcenter", level = 1, slot = 900 });
+        p.CityProxy.SeedBuilidingList(buildings);
+        App.EventMgr.Post(EventId.BuildingListReceived);
+        MarchTeam team = Team("Corwin");
+        Assert.Equal(290, p.MarchTeamProxy.GetMarchTimeSecond(10, team, MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH, false));
+        Assert.Equal(362, p.MarchTeamProxy.GetMarchTimeSecond(10, team, MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH, true));
     }
 
     // No team, no time; an attack that is neither PvE nor PvP has no speed buff to take and is refused.
