@@ -96,6 +96,46 @@ public class MapRuleTests : IDisposable
         Assert.Equal(362, p.MarchTeamProxy.GetMarchTimeSecond(10, team, MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH, true));
     }
 
+    static T Child<T>(GameObject parent) where T : Component
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
+    // A transport carries at most the market's load (level 1: 10). A slider taking the sum over it cuts the other two
+    // rows in proportion, whole units (3, 6 and then 3: 0 and 1 off), and what that leaves (1) from the first other row.
+    [Fact]
+    public void TransportLoadStaysWithinTheMarketsLimit()
+    {
+        ProxyMgr p = Proxies();
+        p.CityProxy.SeedCity(new RpCity { silver = 100, food = 100, wood = 100 });
+        var buildings = new RpBuildingList();
+        buildings.buildingList.Add(new Building { id = "m", name = "market", level = 1, slot = 8 });
+        p.CityProxy.SeedBuilidingList(buildings);
+        var root = new GameObject("AllianceTransportDialog");
+        AllianceTransportDialog view = root.AddComponent<AllianceTransportDialog>();
+        view.sldResource = new UISlider[3];
+        view.lblLoadCount = new UILabel[3];
+        view.lblAfterTaxLoadCount = new UILabel[3];
+        for (int i = 0; i < 3; i++)
+        {
+            view.sldResource[i] = Child<UISlider>(root);
+            view.lblLoadCount[i] = Child<UILabel>(root);
+            view.lblAfterTaxLoadCount[i] = Child<UILabel>(root);
+        }
+        view.lblLoadTotalCount = Child<UILabel>(root);
+        view.btnTransport = Child<UIButton>(root);
+        view.lblTransportBtnText = Child<UILabel>(root);
+        root.AddComponent<AllianceTransportMediator>().OnRegister();
+        view.sldResource[0].value = 0.3f;
+        view.sldResource[1].value = 0.6f;
+        view.sldResource[2].value = 0.3f;
+        Assert.Equal(new long[] { 2, 5, 3 }, view.mResource);
+        Assert.Equal("[fff8ca]10 [f0c067]/ 10", view.lblLoadTotalCount.text);
+        UnityEngine.Object.DestroyImmediate(root);
+    }
+
     // No team, no time; an attack that is neither PvE nor PvP has no speed buff to take and is refused.
     [Fact]
     public void MarchTimeWithoutTeamOrWithAnUnknownAttack()
