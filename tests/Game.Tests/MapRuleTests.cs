@@ -80,6 +80,21 @@ public class MapRuleTests : IDisposable
         Assert.Equal(seconds, p.MarchTeamProxy.GetMarchTimeSecond(10, Team("Corwin", "Elia"), type, sub));
     }
 
+    // A researched march speed for sieges (0.25) speeds each squad before coefficient b, rounded up (10 → 13, 130 a
+    // tile-hour): a city attack goes faster, a monster attack does not.
+    [Fact]
+    public void ResearchedSiegeSpeedOnlySpeedsCityAttacks()
+    {
+        ProxyMgr p = Proxies();
+        Init(p.BuffDataProxy);
+        var list = new RpResearchList();
+        list.researchList.Add(new Research { name = "march_speed", level = 1 });
+        typeof(ResearchProxy).GetMethod("OnRpResearchList", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p.ResearchProxy, new object[] { list });
+        MarchTeam team = Team("Corwin");
+        Assert.Equal(279, p.MarchTeamProxy.GetMarchTimeSecond(10, team, MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH));
+        Assert.Equal(362, p.MarchTeamProxy.GetMarchTimeSecond(10, team, MarchType.ATTACK_MARCH, MarchSubType.PVE_MARCH));
+    }
+
     // Across camps the city's march centre speeds the team (its level's 2500/10000) after coefficient b, rounded up:
     // 100 → 125 a tile-hour; within the own camp it does not.
     [Fact]
