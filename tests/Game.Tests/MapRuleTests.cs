@@ -19,9 +19,8 @@ public class MapRuleTests : IDisposable
     static readonly FieldInfo gdsMgrField = typeof(App).GetField("_gdsMgr", BindingFlags.NonPublic | BindingFlags.Static);
     readonly object savedProxyMgr = proxyMgrField.GetValue(null), savedGdsMgr = gdsMgrField.GetValue(null);
     readonly List<Proxy> inited = new List<Proxy>();
-    ProxyMgr proxies;
 
-    ProxyMgr Proxies(params Proxy[] init)
+    ProxyMgr Proxies()
     {
         if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH")))
             Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "map-rule-tests-" + Guid.NewGuid().ToString("N")));
@@ -32,7 +31,7 @@ public class MapRuleTests : IDisposable
         gdsMgrField.SetValue(null, gds);
         if (App.EventMgr == null)
             App.EventMgr = new EventKit.EventMgr();
-        proxies = new GameObject("ProxyMgr").AddComponent<ProxyMgr>();
+        var proxies = new GameObject("ProxyMgr").AddComponent<ProxyMgr>();
         proxies.CreateProxys();
         proxyMgrField.SetValue(null, proxies);
         return proxies;
@@ -66,9 +65,9 @@ public class MapRuleTests : IDisposable
         return team;
     }
 
-    // The march dialog's time: 3600 × tiles / speed + coefficient a, the speed the slowest squad's table speed with its
-    // march type's buff, times coefficient b (parameter table: a 2, b 10; infantry 10 a tile-hour). A transport
-    // goes at a fixed 50; a fortress march has the fortress speed-up (10/10000, rounded up per squad) and its CD.
+    // The march dialog's time: 3600 × tiles / speed + coefficient a, the speed the (slowest) squad's table speed with
+    // its march type's buff, times coefficient b (parameter table: a 2, b 10; infantry 10). A transport goes at a fixed
+    // 50; a fortress march has the fortress speed-up (10/10000, rounded up per squad: 11) and its CD (60).
     [Theory]
     [InlineData(MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH, 362)]
     [InlineData(MarchType.TRANSPORT_MARCH, MarchSubType.RES_GATHER_MARCH, 74)]
@@ -189,7 +188,7 @@ public class MapRuleTests : IDisposable
     public void RallyStateFollowsThePlayersPart(string leader, string alliance, MarchStatus? mine, string target, MarchStatus status, MassStatus expected)
     {
         ProxyMgr p = Proxies();
-        p.GeneralProxy = null;
+        p.GeneralProxy = null; // Seed refreshes the generals' flags only when there is a GeneralProxy
         p.PlayerProxy.Seed(new RpPlayer { id = "me", allianceId = "A" });
         var rally = new MarchInfo { playerInfo = Who(leader, alliance), pvpTargetInfo = Who(target, "C"), marchStatus = status, massMarchInfo = new MassMarchInfo() };
         rally.massMarchInfo.memberList.Add(new MassMarchMember { playerInfo = Who(leader, alliance), marchStatus = MarchStatus.MARCH_STATUS_WAIT_MASS });
