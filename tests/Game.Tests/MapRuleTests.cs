@@ -57,12 +57,20 @@ public class MapRuleTests : IDisposable
         }
     }
 
-    static MarchTeam Team(params string[] generals)
+    static MarchTeam Team(params string[] troops)
     {
         var team = new MarchTeam();
-        foreach (string name in generals)
-            team.generalList.Add(new General { name = name, unitType = "infantry", unitLevel = 1, unitQty = 100, level = 1 });
+        for (int i = 0; i < troops.Length; i++)
+            team.generalList.Add(new General { name = i == 0 ? "Corwin" : "Elia", unitType = troops[i], unitLevel = 1, unitQty = 100, level = 1 });
         return team;
+    }
+
+    void Researched(ProxyMgr p, string name)
+    {
+        Init(p.BuffDataProxy);
+        var list = new RpResearchList();
+        list.researchList.Add(new Research { name = name, level = 1 });
+        typeof(ResearchProxy).GetMethod("OnRpResearchList", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p.ResearchProxy, new object[] { list });
     }
 
     // The march dialog's time: 3600 × tiles / speed + coefficient a, the speed the (slowest) squad's table speed with
@@ -76,7 +84,7 @@ public class MapRuleTests : IDisposable
     {
         ProxyMgr p = Proxies();
         Init(p.BuffDataProxy);
-        Assert.Equal(seconds, p.MarchTeamProxy.GetMarchTimeSecond(10, Team("Corwin", "Elia"), type, sub));
+        Assert.Equal(seconds, p.MarchTeamProxy.GetMarchTimeSecond(10, Team("infantry", "infantry"), type, sub));
     }
 
     // A researched march speed for sieges (0.25) speeds each squad before coefficient b, rounded up (10 → 13, 130 a
@@ -85,13 +93,21 @@ public class MapRuleTests : IDisposable
     public void ResearchedSiegeSpeedOnlySpeedsCityAttacks()
     {
         ProxyMgr p = Proxies();
-        Init(p.BuffDataProxy);
-        var list = new RpResearchList();
-        list.researchList.Add(new Research { name = "march_speed", level = 1 });
-        typeof(ResearchProxy).GetMethod("OnRpResearchList", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p.ResearchProxy, new object[] { list });
-        MarchTeam team = Team("Corwin");
+        Researched(p, "march_speed");
+        MarchTeam team = Team("infantry");
         Assert.Equal(279, p.MarchTeamProxy.GetMarchTimeSecond(10, team, MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH));
         Assert.Equal(362, p.MarchTeamProxy.GetMarchTimeSecond(10, team, MarchType.ATTACK_MARCH, MarchSubType.PVE_MARCH));
+    }
+
+    // A squad research (squad_speed: a cavalry squad +0.5 for each cavalry squad in the team) speeds cavalry alone
+    // (15 → 242 s), but a team with infantry goes at its slowest squad's speed (362 s).
+    [Fact]
+    public void TeamGoesAtItsSlowestSquadsSpeed()
+    {
+        ProxyMgr p = Proxies();
+        Researched(p, "squad_speed");
+        Assert.Equal(242, p.MarchTeamProxy.GetMarchTimeSecond(10, Team("cavalry"), MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH));
+        Assert.Equal(362, p.MarchTeamProxy.GetMarchTimeSecond(10, Team("cavalry", "infantry"), MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH));
     }
 
     // Across camps the city's march centre speeds the team (its level's 2500/10000) after coefficient b, rounded up:
@@ -105,7 +121,7 @@ public class MapRuleTests : IDisposable
         buildings.buildingList.Add(new Building { id = "mc", name = "secondary_marchcenter", level = 1, slot = 900 });
         p.CityProxy.SeedBuilidingList(buildings);
         App.EventMgr.Post(EventId.BuildingListReceived);
-        MarchTeam team = Team("Corwin");
+        MarchTeam team = Team("infantry");
         Assert.Equal(290, p.MarchTeamProxy.GetMarchTimeSecond(10, team, MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH, false));
         Assert.Equal(362, p.MarchTeamProxy.GetMarchTimeSecond(10, team, MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH, true));
     }
@@ -157,7 +173,7 @@ public class MapRuleTests : IDisposable
         ProxyMgr p = Proxies();
         Init(p.BuffDataProxy);
         Assert.Equal(0, p.MarchTeamProxy.GetMarchTimeSecond(10, null, MarchType.ATTACK_MARCH, MarchSubType.PVP_MARCH));
-        Assert.Throws<NotSupportedException>(() => p.MarchTeamProxy.GetMarchTimeSecond(10, Team("Corwin"), MarchType.ATTACK_MARCH, MarchSubType.RES_GATHER_MARCH));
+        Assert.Throws<NotSupportedException>(() => p.MarchTeamProxy.GetMarchTimeSecond(10, Team("infantry"), MarchType.ATTACK_MARCH, MarchSubType.RES_GATHER_MARCH));
     }
 
     // A rally's countdown is its end less the server's now, and 0 once the end has passed (not a wrapped ulong).
