@@ -3,7 +3,7 @@ using Xunit;
 // The city's jobs as a user runs them from the job menu; the costs, times and gold shown come from the tables and the
 // stand-in's replies.
 [Collection("GameServer")]
-public class CityJobTests
+public class CityJobTests : System.IDisposable
 {
     const string Chrome = "GUIMgr(Clone)/uiContainer/MainChrome(Clone)/";
     const string Dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/";
@@ -207,29 +207,40 @@ public class CityJobTests
         }
     }
 
-    // The proxies the screens read, without the socket: the tables loaded, App's proxies made afresh, the account's
-    // farm (level 2) and research levels given.
-    static ProxyMgr Proxies(int constructionSpeed, int foodProduction)
+    // The proxies the screens read, without the socket: the tables loaded, App's proxies made afresh (put back after
+    // each test), the account's farm (level 2) and research levels given.
+    const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+    static readonly System.Reflection.FieldInfo ProxyMgrField = typeof(App).GetField("_proxyMgr", Hidden), GdsMgrField = typeof(App).GetField("_gdsMgr", Hidden);
+    readonly object savedProxyMgr = ProxyMgrField.GetValue(null), savedGdsMgr = GdsMgrField.GetValue(null);
+    readonly System.Collections.Generic.List<Proxy> inited = new System.Collections.Generic.List<Proxy>();
+
+    public void Dispose()
     {
-        System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", System.IO.Path.GetTempPath());
+        inited.ForEach(p => p.Destroy());
+        ProxyMgrField.SetValue(null, savedProxyMgr);
+        GdsMgrField.SetValue(null, savedGdsMgr);
+    }
+
+    ProxyMgr Proxies(int constructionSpeed, int foodProduction)
+    {
+        if (string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH")))
+            System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "city-rule-tests-" + System.Guid.NewGuid().ToString("N")));
         var gds = new GDSKit.GDSMgr();
         foreach (var routine in new[] { gds.StartInit(), gds.InitGDSData(), gds.FinishInit() }) while (routine.MoveNext()) { }
         if (App.EventMgr == null) App.EventMgr = new EventKit.EventMgr();
         var pm = new UnityEngine.GameObject("ProxyMgr").AddComponent<ProxyMgr>();
         pm.CreateProxys();
-        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
-        typeof(App).GetField("_proxyMgr", flags).SetValue(null, pm);
-        typeof(App).GetField("_gdsMgr", flags).SetValue(null, gds);
-        typeof(PlayerProxy).GetField("_player", flags).SetValue(pm.PlayerProxy, new proto_structs.RpPlayer());
-        pm.VIPProxy.Init();
-        pm.BuffDataProxy.Init();
+        ProxyMgrField.SetValue(null, pm);
+        GdsMgrField.SetValue(null, gds);
+        typeof(PlayerProxy).GetField("_player", Hidden).SetValue(pm.PlayerProxy, new proto_structs.RpPlayer());
+        foreach (Proxy p in new Proxy[] { pm.VIPProxy, pm.BuffDataProxy }) { p.Init(); inited.Add(p); }
         pm.CityProxy.SeedCity(new proto_structs.RpCity { food = 12000, wood = 9000, silver = 5000 });
         var farm = new proto_structs.Building { id = "b19", slot = 19, name = "farm", level = 2 };
         pm.CityProxy.SeedBuilidingList(new proto_structs.RpBuildingList { buildingList = { farm } });
         var research = new proto_structs.RpResearchList();
         research.researchList.Add(new proto_structs.Research { name = "construction_speed", level = constructionSpeed });
         research.researchList.Add(new proto_structs.Research { name = "food_production", level = foodProduction });
-        typeof(ResearchProxy).GetMethod("OnRpResearchList", flags).Invoke(pm.ResearchProxy, new object[] { research });
+        typeof(ResearchProxy).GetMethod("OnRpResearchList", Hidden).Invoke(pm.ResearchProxy, new object[] { research });
         pm.BuffDataProxy.OnEvent(EventId.ResearchDataReceived, null);
         return pm;
     }
