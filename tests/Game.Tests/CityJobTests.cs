@@ -26,7 +26,8 @@ public class CityJobTests : System.IDisposable
 
     // The feature tours (FTETrigger*): opening the shop starts the inventory tour (the NPC's line, the arrow on the
     // inventory tab, whose click goes through); a level pushed by the server starts, after a claimed quest's toaster,
-    // the first unlocked tour (general_skill at level 3: the generals' skill tab, the arrow on a skill's upgrade).
+    // the first unlocked tour not done (general_skill at level 3: the generals' skill tab, the arrow on a skill's
+    // upgrade; then daily_quest).
     [Fact]
     public void FeatureToursFromTheShopAndALevelUp()
     {
@@ -42,6 +43,11 @@ public class CityJobTests : System.IDisposable
                 "tglSkill [UIToggle value=true|" + skill, "texArrow|" + Mask + "|" + skill + "generalSkillsAnchor/GeneralSkills/generalSkillList/listView/GeneralSkillItem(Clone)/grpLevelup/btnLevelup",
                 "general_skill.step_4" + Tap, "no object|" + Mask);
             Assert.Contains("H_PUT_UPGRADE_GENERAL_SKILL", s.ServerOutput);
+            // The next level-up, equipment and arena done, the daily quests' tour over the Lua daily activity's kingdom tab.
+            s.Server("push GET_TRIGGER_FTE {\"steps\": [\"Equipment\", \"Arena\"]}\npush QUESTS {\"completedQuests\": [2], \"onGoingQuests\": []}");
+            s.Server("push PLAYER {\"id\": \"100001\", \"name\": \"Tester\", \"level\": 5, \"realmId\": 1, \"gold\": 500, \"campType\": 1, \"shareExp\": 500}");
+            Steps(s, "wait 2\ntap " + Chrome + "QuestMenu(Clone)/btnClaim", "daily_quest.step_1" + Tap, "text=\"kq_gather|GUIMgr(Clone)/uiContainer/DailyActivityLayout",
+                "daily_quest.step_2" + Tap, "daily_quest.step_3" + Tap, "no object|" + Mask);
         }
     }
 

@@ -61,7 +61,10 @@ Show = function(root, tab)
   LuaScreen.SetText(root, "lblTitle", tab)
   LuaScreen.Find(root, "btnRefresh"):SetActive(tab == "kingdom")
   LuaScreen.Find(root, "rewards"):SetActive(tab == "kingdom")
-  if tab == "kingdom" then Kingdom(root) else Active(root) end
+  if tab == "kingdom" then
+    FTETriggerCondition.StartPreparedFTE(5) -- TriggerFTE.KingdomQuest, as the C# daily activity's quest tab did
+    Kingdom(root)
+  else Active(root) end
 end
 
 local function Open(tab)
