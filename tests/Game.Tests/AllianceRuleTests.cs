@@ -1,0 +1,126 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using common;
+using proto_structs;
+using Xunit;
+
+// The rules under the alliance, boss and arena screens, through the proxies they call, in process: App started as the
+// start-up starts it, the game's tables loaded by InitGDSTask, replies handed to the proxies through SocketMgr.FakeDispatch.
+public class AllianceRuleTests
+{
+    static void Drain(IEnumerator routine)
+    {
+        while (routine.MoveNext()) if (routine.Current is IEnumerator inner) Drain(inner);
+    }
+
+    // The player (with a title, in an alliance of the level, none at level 0) and the alliance.
+    static AllianceProxy Alliance(AllianceTitle title, uint level, ulong fund = 0, ulong upgradeAt = 0)
+    {
+        if (App.ProxyMgr == null)
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH")))
+                Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "alliance-rules-" + Guid.NewGuid().ToString("N")));
+            if (App.EventMgr == null) App.EventMgr = new EventKit.EventMgr();
+            App.Init();
+            App.FileDepInit();
+            Drain(new InitGDSTask().Exec());
+        }
+        App.ProxyMgr.PlayerProxy.Seed(new RpPlayer { id = "100001", allianceId = level > 0 ? "a1" : "", allianceTitle = title });
+        App.SocketMgr.FakeDispatch(ResponseId.ALLIANCE_INFO, new RpAllianceInfo
+        {
+            allianceInfo = new AllianceInfo { id = "a1", level = level, gold = fund, upgradeAt = upgradeAt }
+        });
+        return App.ProxyMgr.AllianceProxy;
+    }
+
+    // Each right reaches down the titles (leader, vice leader, officer, elite, member) to its lowest; summoning a boss
+    // is the leader's and vice leader's, as the summon dialog checks; without a title there is no right.
+    [Fact]
+    public void EachRightReachesDownToItsLowestTitle()
+    {
+        AllianceProxy alliance = Alliance(AllianceTitle.ALLIANCE_TITLE_VICE_LEADER, 1);
+        Assert.Equal(new[] { true, false, false, false, false }, alliance.getPurviewTitleData(AlliancePurview.dismiss_alliance));
+        Assert.Equal(new[] { true, true, false, false, false }, alliance.getPurviewTitleData(AlliancePurview.kick_off_alliance_member));
+        Assert.Equal(new[] { true, true, true, false, false }, alliance.getPurviewTitleData(AlliancePurview.deal_application));
+        Assert.Equal(new[] { true, true, false, false, false }, alliance.getPurviewTitleData(AlliancePurview.boss_summon));
+        Assert.True(alliance.isPlayerHasPurView(AlliancePurview.change_rank));
+        Assert.False(alliance.hasPurView(AllianceTitle.ALLIANCE_TITLE_NONE, AlliancePurview.boss_summon));
+    }
+
+    // A title outranks only the titles below it; how many may hold a title grows with the alliance level (level 3: three
+    // vice leaders, fifty members); a title outside the five has no places.
+    [Fact]
+    public void TitlesRankInOrderAndTheirPlacesGrowWithTheLevel()
+    {
+        Assert.True(AllianceProxy.isTitleHigher(AllianceTitle.ALLIANCE_TITLE_LEADER, AllianceTitle.ALLIANCE_TITLE_VICE_LEADER));
+        Assert.False(AllianceProxy.isTitleHigher(AllianceTitle.ALLIANCE_TITLE_OFFICER, AllianceTitle.ALLIANCE_TITLE_OFFICER));
+        Assert.False(AllianceProxy.isTitleHigher(AllianceTitle.ALLIANCE_TITLE_MEMBER, AllianceTitle.ALLIANCE_TITLE_ELITE));
+        AllianceProxy alliance = Alliance(AllianceTitle.ALLIANCE_TITLE_LEADER, 3);
+        Assert.Equal(3, alliance.getTitleLimitCount(AllianceTitle.ALLIANCE_TITLE_VICE_LEADER));
+        Assert.Equal(50, alliance.getTitleLimitCount(AllianceTitle.ALLIANCE_TITLE_MEMBER));
+        Assert.Equal(0, alliance.getTitleLimitCount(AllianceTitle.ALLIANCE_TITLE_NONE));
+    }
+
+    // The upgrade needs an alliance, no upgrade running, a level left, the leader's right and the level's fund (1000 at
+    // level 1).
+    [Fact]
+    public void UpgradeNeedsTheLeaderTheFundAndALevelLeft()
+    {
+        Assert.True(Alliance(AllianceTitle.ALLIANCE_TITLE_LEADER, 1, 1000).CanDoUpgrade());
+        Assert.False(Alliance(AllianceTitle.ALLIANCE_TITLE_LEADER, 1, 999).CanDoUpgrade());
+        Assert.False(Alliance(AllianceTitle.ALLIANCE_TITLE_VICE_LEADER, 1, 1000).CanDoUpgrade());
+        Assert.False(Alliance(AllianceTitle.ALLIANCE_TITLE_LEADER, 1, 1000, App.ProxyMgr.ApplicationProxy.CurrentServerTime + 60).CanDoUpgrade());
+        Assert.False(Alliance(AllianceTitle.ALLIANCE_TITLE_LEADER, 3, 100000).CanDoUpgrade());
+        Assert.Equal(-1, App.ProxyMgr.AllianceProxy.GetUpgradeNeedGold());
+        Assert.False(Alliance(AllianceTitle.ALLIANCE_TITLE_NONE, 0).CanDoUpgrade());
+    }
+
+    // A donation gives each bundle's points (food 1 a 1000, the item 10 each) up to what is left of the day's limit
+    // (100000 at level 1): none once the limit is passed, none without an alliance.
+    [Fact]
+    public void DonationGivesPointsPerBundleUpToTheDailyLimit()
+    {
+        AllianceProxy alliance = Alliance(AllianceTitle.ALLIANCE_TITLE_MEMBER, 1);
+        var what = new[] { new AllianceProxy.DonateWhat(ContributionHardcoded.FOOD_ID, 3000), new AllianceProxy.DonateWhat(ContributionHardcoded.ITEM_ID, 2) }.ToList();
+        Assert.Equal(23UL, alliance.EstimateDonateGain(what, 0));
+        Assert.Equal(5UL, alliance.EstimateDonateGain(what, 100000 - 5));
+        Assert.Equal(0UL, alliance.EstimateDonateGain(what, 100000 + 5));
+        Assert.Equal(0UL, Alliance(AllianceTitle.ALLIANCE_TITLE_NONE, 0).EstimateDonateGain(what, 0));
+    }
+
+    // A boss costs alliance fund by its cost row; summons a day follow the alliance level (level 3: two by fund, one by
+    // gold), none without an alliance. A boss already out comes first and leaves no other to summon.
+    [Fact]
+    public void BossCostTimesAndTheOneAlreadySummoned()
+    {
+        Alliance(AllianceTitle.ALLIANCE_TITLE_LEADER, 3);
+        AllianceBossProxy boss = App.ProxyMgr.AllianceBossProxy;
+        int fund, gold;
+        boss.GetSummonCost(GDSKit.alliance_boss.GetInstance("boss_bear"), out fund, out gold);
+        Assert.Equal(300, fund);
+        Assert.Equal(0, gold);
+        Assert.Equal(2, boss.GetMaxAllianceCallTimes());
+        Assert.Equal(1, boss.GetMaxGoldCallTimes());
+        var page = boss.GetAllianceBossPageList(new RpBossSummonIndexPage { allianceBossId = "boss_bear" });
+        Assert.Equal(new[] { "boss_bear", "boss_wolf" }, page.Select(p => p.bossId));
+        Assert.True(page[0].isSummoned);
+        Assert.True(page[1].canSummon);
+        Assert.Equal(1, page[1].allianceSummonBossNum);
+        Alliance(AllianceTitle.ALLIANCE_TITLE_NONE, 0);
+        Assert.Equal(0, boss.GetMaxAllianceCallTimes());
+    }
+
+    // An arena rank falls in the band whose first and last rank hold it (1, 2-10, 11-100), which gives its reward; a rank
+    // past the bands has none.
+    [Fact]
+    public void ArenaRanksFallInTheirBands()
+    {
+        Alliance(AllianceTitle.ALLIANCE_TITLE_NONE, 0);
+        ArenaProxy arena = App.ProxyMgr.ArenaProxy;
+        Assert.Equal(new[] { 1, 2, 2, 3, 3 }, new[] { 1, 2, 10, 11, 100 }.Select(r => arena.GetArenaRank(r).range));
+        Assert.Equal("speedup_5m", arena.GetArenaRank(10).rank_reward[0].id);
+        Assert.Null(arena.GetArenaRank(101));
+    }
+}
