@@ -1,7 +1,7 @@
 /// <summary>
 /// The rights of alliance ranks; the number indexes the rows of AllianceProxy's rights table.
-/// The numbers follow those rows: 0-2 the leader's alone, 3-9 also the vice leader's, 10-13 and
-/// 17 also officers'.
+/// The numbers follow those rows: 0-2 the leader's alone, 3-9 and 17 also the vice leader's,
+/// 10-13 also officers'.
 /// </summary>
 public enum AlliancePurview
 {

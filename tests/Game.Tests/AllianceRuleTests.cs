@@ -123,4 +123,22 @@ public class AllianceRuleTests
         Assert.Equal("speedup_5m", arena.GetArenaRank(10).rank_reward[0].id);
         Assert.Null(arena.GetArenaRank(101));
     }
+
+    // The arena shop view offers a ware while some are left to buy and the score pays its price: score 700 buys the
+    // march recall (200), not the move (800), nor the rebuild (600), whose one is bought already.
+    [Fact]
+    public void ArenaShopSellsWhatTheScorePaysAndIsLeft()
+    {
+        Alliance(AllianceTitle.ALLIANCE_TITLE_NONE, 0);
+        if (App.ResMgr == null) App.ResMgr = new UnityEngine.GameObject("ResMgr").AddComponent<ResMgr>();
+        App.SocketMgr.FakeDispatch(ResponseId.ARENA_INFO, new RpArenaInfo { Score = 700 });
+        var bought = new RpArenaShopBuyTimes();
+        bought.records.Add(new ArenaShopRecord { id = 3, times = 1 });
+        App.SocketMgr.FakeDispatch(ResponseId.ARENA_BUY_TIMES, bought);
+        var view = UnityEngine.Object.Instantiate(App.ResMgr.LoadSync<UnityEngine.GameObject>("ArenaShopView"));
+        App.Game.AttachMediator<ArenaShopMediator>(view);
+        var wares = view.GetComponentsInChildren<ArenaShopItem>().Where(i => i.gameObject.activeInHierarchy).ToList();
+        Assert.Equal(new[] { "800 False", "200 True", "600 False" }, wares.Select(w => w.lblPrice.text + " " + w.btnBuy.isEnabled));
+        Assert.EndsWith(":0", wares[2].shopItem.canBuyNumLb.text);
+    }
 }
