@@ -49,18 +49,31 @@ public class AllianceRuleTests
         Assert.False(alliance.hasPurView(AllianceTitle.ALLIANCE_TITLE_NONE, AlliancePurview.boss_summon));
     }
 
-    // A title outranks only the titles below it; how many may hold a title grows with the alliance level (level 3: three
-    // vice leaders, fifty members); a title outside the five has no places.
+    // Appointing a member, a vice leader may give the titles below their own that have room (officer, elite, member: not
+    // the vice leader's, 2 of 2 at level 1); the leader may also hand on their own, full as it is; at level 3 there are
+    // three vice leader places.
     [Fact]
-    public void TitlesRankInOrderAndTheirPlacesGrowWithTheLevel()
+    public void TitlesAreGivenBelowOnesOwnWhereThereIsRoom()
     {
-        Assert.True(AllianceProxy.isTitleHigher(AllianceTitle.ALLIANCE_TITLE_LEADER, AllianceTitle.ALLIANCE_TITLE_VICE_LEADER));
-        Assert.False(AllianceProxy.isTitleHigher(AllianceTitle.ALLIANCE_TITLE_OFFICER, AllianceTitle.ALLIANCE_TITLE_OFFICER));
-        Assert.False(AllianceProxy.isTitleHigher(AllianceTitle.ALLIANCE_TITLE_MEMBER, AllianceTitle.ALLIANCE_TITLE_ELITE));
-        AllianceProxy alliance = Alliance(AllianceTitle.ALLIANCE_TITLE_LEADER, 3);
-        Assert.Equal(3, alliance.getTitleLimitCount(AllianceTitle.ALLIANCE_TITLE_VICE_LEADER));
-        Assert.Equal(50, alliance.getTitleLimitCount(AllianceTitle.ALLIANCE_TITLE_MEMBER));
-        Assert.Equal(0, alliance.getTitleLimitCount(AllianceTitle.ALLIANCE_TITLE_NONE));
+        Alliance(AllianceTitle.ALLIANCE_TITLE_VICE_LEADER, 1);
+        if (App.ResMgr == null) App.ResMgr = new UnityEngine.GameObject("ResMgr").AddComponent<ResMgr>();
+        var counts = new RpAllianceTitleCount();
+        counts.titleList.Add(new AllianceTitleCount { title = AllianceTitle.ALLIANCE_TITLE_VICE_LEADER, count = 2 });
+        counts.titleList.Add(new AllianceTitleCount { title = AllianceTitle.ALLIANCE_TITLE_MEMBER, count = 5 });
+        App.SocketMgr.FakeDispatch(ResponseId.ALLIANCE_TITLE_COUNT, counts);
+        var member = new RpPlayerInfo { playerId = "100002", allianceTitle = AllianceTitle.ALLIANCE_TITLE_MEMBER };
+        Func<string> givable = () =>
+        {
+            var dialog = UnityEngine.Object.Instantiate(App.ResMgr.LoadSync<UnityEngine.GameObject>("AllianceChangeTitle"));
+            App.Game.AttachMediator<AllianceChangeTitleMediator>(dialog, member);
+            return string.Join(" ", dialog.GetComponentsInChildren<AllianceTitleItem>()
+                .Where(i => i.name.StartsWith("ALLIANCE_TITLE_") && i.togSelect.enabled).Select(i => i.name.Substring(15)));
+        };
+        Assert.Equal("OFFICER ELITE MEMBER", givable());
+        Alliance(AllianceTitle.ALLIANCE_TITLE_LEADER, 1);
+        Assert.Equal("LEADER OFFICER ELITE MEMBER", givable());
+        Alliance(AllianceTitle.ALLIANCE_TITLE_LEADER, 3);
+        Assert.Equal("LEADER VICE_LEADER OFFICER ELITE MEMBER", givable());
     }
 
     // The upgrade needs an alliance, no upgrade running, a level left, the leader's right and the level's fund (1000 at
