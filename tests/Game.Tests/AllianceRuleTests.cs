@@ -103,17 +103,13 @@ public class AllianceRuleTests
         Assert.Equal(0UL, Alliance(AllianceTitle.ALLIANCE_TITLE_NONE, 0).EstimateDonateGain(what, 0));
     }
 
-    // A boss costs alliance fund by its cost row; summons a day follow the alliance level (level 3: two by fund, one by
-    // gold), none without an alliance. A boss already out comes first and leaves no other to summon.
+    // Summons a day follow the alliance level (level 3: two by fund, one by gold), none without an alliance. A boss
+    // already out comes first on the boss page and leaves the others out of reach.
     [Fact]
-    public void BossCostTimesAndTheOneAlreadySummoned()
+    public void BossSummonsADayByLevelAndTheOneAlreadyOut()
     {
         Alliance(AllianceTitle.ALLIANCE_TITLE_LEADER, 3);
         AllianceBossProxy boss = App.ProxyMgr.AllianceBossProxy;
-        int fund, gold;
-        boss.GetSummonCost(GDSKit.alliance_boss.GetInstance("boss_bear"), out fund, out gold);
-        Assert.Equal(300, fund);
-        Assert.Equal(0, gold);
         Assert.Equal(2, boss.GetMaxAllianceCallTimes());
         Assert.Equal(1, boss.GetMaxGoldCallTimes());
         var page = boss.GetAllianceBossPageList(new RpBossSummonIndexPage { allianceBossId = "boss_bear" });
@@ -123,6 +119,37 @@ public class AllianceRuleTests
         Assert.Equal(1, page[1].allianceSummonBossNum);
         Alliance(AllianceTitle.ALLIANCE_TITLE_NONE, 0);
         Assert.Equal(0, boss.GetMaxAllianceCallTimes());
+    }
+
+    // The summon dialog (a boss of fund 100 or gold 50, level 1: one summon a day of each): only a leader or vice leader
+    // of an alliance may summon, by fund while the fund summon lasts and the fund pays, by gold likewise (its hint last);
+    // none left of both says so; a locked boss names its need; one out already says so.
+    [Theory]
+    [InlineData(AllianceTitle.ALLIANCE_TITLE_OFFICER, 100, 50, 0, 0, true, 0, "condition3 False False")]
+    [InlineData(AllianceTitle.ALLIANCE_TITLE_VICE_LEADER, 100, 50, 0, 0, true, 0, " True True")]
+    [InlineData(AllianceTitle.ALLIANCE_TITLE_LEADER, 99, 50, 0, 0, true, 0, " False True")]
+    [InlineData(AllianceTitle.ALLIANCE_TITLE_LEADER, 100, 49, 0, 0, true, 0, "condition8 True False")]
+    [InlineData(AllianceTitle.ALLIANCE_TITLE_LEADER, 100, 50, 1, 0, true, 0, "condition5 True False")]
+    [InlineData(AllianceTitle.ALLIANCE_TITLE_LEADER, 100, 50, 1, 1, true, 0, "condition6 False False")]
+    [InlineData(AllianceTitle.ALLIANCE_TITLE_LEADER, 100, 50, 0, 0, false, 0, "condition1 False False")]
+    [InlineData(AllianceTitle.ALLIANCE_TITLE_LEADER, 100, 50, 0, 0, true, 1, "have_summon_already False False")]
+    public void OnlyTheLeadersSummonABossWhileTimesLast(AllianceTitle title, int fund, int gold, int goldTimes, int fundTimes,
+        bool unlocked, int outAlready, string shown)
+    {
+        Alliance(title, 1, (ulong)fund);
+        App.ProxyMgr.PlayerProxy.player.gold = (ulong)gold;
+        if (App.ResMgr == null) App.ResMgr = new UnityEngine.GameObject("ResMgr").AddComponent<ResMgr>();
+        var dialog = UnityEngine.Object.Instantiate(App.ResMgr.LoadSync<UnityEngine.GameObject>("AllianceCallDialog"));
+        var wolf = GDSKit.alliance_boss.GetInstance("boss_wolf");
+        var boss = new AllianceBossPageItem("boss_wolf", unlocked, false) { needStatus = { unlocked }, allianceSummonBossNum = outAlready };
+        boss.bossGds = new GDSKit.alliance_boss { alliance_boss_name = "boss_wolf", alliance_boss_icon = wolf.alliance_boss_icon,
+            alliance_boss_need = wolf.alliance_boss_need, victory_rewards = wolf.victory_rewards, alliance_boss_cost = new[] {
+                new GDSKit.alliance_boss.composed_alliance_boss_cost { cost_type = 1, cost_count = 100 },
+                new GDSKit.alliance_boss.composed_alliance_boss_cost { cost_type = 2, cost_count = 50 } } };
+        App.Game.AttachMediator<AllianceCallMediator>(dialog, new ArrayList { boss, fundTimes, goldTimes });
+        var d = dialog.GetComponent<AllianceCallDialog>();
+        Assert.Equal(shown, d.lbConditionDesc.text.Replace("attention.alliance_boss_summon_", "").Replace("attention.alliance_boss_", "") + " " +
+            d.btnAllianceCall.isEnabled + " " + d.btnGoldCall.isEnabled);
     }
 
     // An arena rank falls in the band whose first and last rank hold it (1, 2-10, 11-100), which gives its reward; a rank
