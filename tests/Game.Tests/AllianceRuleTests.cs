@@ -181,4 +181,22 @@ public class AllianceRuleTests
         Assert.Equal(new[] { "800 False", "200 True", "600 False" }, wares.Select(w => w.lblPrice.text + " " + w.btnBuy.isEnabled));
         Assert.EndsWith(":0", wares[2].shopItem.canBuyNumLb.text);
     }
+
+    // A tournament ranking row carries a medal for the top three, the rank below them, and "N/A" without a score,
+    // whatever rank it came with: the player's own row (rank 2, no score) too.
+    [Fact]
+    public void TournamentRowsMedalTheTopThreeAndLeaveNoScoreUnranked()
+    {
+        Alliance(AllianceTitle.ALLIANCE_TITLE_NONE, 0);
+        if (App.ResMgr == null) App.ResMgr = new UnityEngine.GameObject("ResMgr").AddComponent<ResMgr>();
+        var dialog = UnityEngine.Object.Instantiate(App.ResMgr.LoadSync<UnityEngine.GameObject>("TournamentPlayerRankDialog"));
+        var ranks = new RpTournamentPlayerRankList { myRank = 2, myScore = 0 };
+        ranks.rankList.Add(new TournamentPlayerRankInfo { rank = 3, score = 500, name = "Champion" });
+        ranks.rankList.Add(new TournamentPlayerRankInfo { rank = 4, score = 100, name = "Runner" });
+        var view = dialog.GetComponent<TournamentPlayerRankDialog>();
+        view.SetData(ranks);
+        Assert.Equal(new[] { "Champion icon_3rd", "Runner 4", " N/A" }, dialog.GetComponentsInChildren<TournamentPlayerRankListItem>()
+            .Where(r => r != view.pfbListItem)
+            .Select(r => r.lblPlayerName.text + " " + (r.sprRank.gameObject.activeSelf ? r.sprRank.spriteName : r.lblRank.text)));
+    }
 }
