@@ -6,8 +6,8 @@ using common;
 using proto_structs;
 using Xunit;
 
-// The rules under the alliance, boss and arena screens, through the proxies they call, in process: App started as the
-// start-up starts it, the game's tables loaded by InitGDSTask, replies handed to the proxies through SocketMgr.FakeDispatch.
+// The rules under the alliance, boss, arena and tournament screens, through their proxies, mediators and dialogs, in
+// process: App started as the start-up starts it, the tables loaded by InitGDSTask, replies through SocketMgr.FakeDispatch.
 public class AllianceRuleTests
 {
     static void Drain(IEnumerator routine)
@@ -35,6 +35,13 @@ public class AllianceRuleTests
         return App.ProxyMgr.AllianceProxy;
     }
 
+    // A screen's prefab as ResMgr loads it.
+    static UnityEngine.GameObject Open(string prefab)
+    {
+        if (App.ResMgr == null) App.ResMgr = new UnityEngine.GameObject("ResMgr").AddComponent<ResMgr>();
+        return UnityEngine.Object.Instantiate(App.ResMgr.LoadSync<UnityEngine.GameObject>(prefab));
+    }
+
     // Each right reaches down the titles (leader, vice leader, officer, elite, member) to its lowest; summoning a boss
     // is the leader's and vice leader's, as the summon dialog checks; without a title there is no right.
     [Fact]
@@ -56,7 +63,6 @@ public class AllianceRuleTests
     public void TitlesAreGivenBelowOnesOwnWhereThereIsRoom()
     {
         Alliance(AllianceTitle.ALLIANCE_TITLE_VICE_LEADER, 1);
-        if (App.ResMgr == null) App.ResMgr = new UnityEngine.GameObject("ResMgr").AddComponent<ResMgr>();
         var counts = new RpAllianceTitleCount();
         counts.titleList.Add(new AllianceTitleCount { title = AllianceTitle.ALLIANCE_TITLE_VICE_LEADER, count = 2 });
         counts.titleList.Add(new AllianceTitleCount { title = AllianceTitle.ALLIANCE_TITLE_MEMBER, count = 5 });
@@ -64,7 +70,7 @@ public class AllianceRuleTests
         var member = new RpPlayerInfo { playerId = "100002", allianceTitle = AllianceTitle.ALLIANCE_TITLE_MEMBER };
         Func<string> givable = () =>
         {
-            var dialog = UnityEngine.Object.Instantiate(App.ResMgr.LoadSync<UnityEngine.GameObject>("AllianceChangeTitle"));
+            var dialog = Open("AllianceChangeTitle");
             App.Game.AttachMediator<AllianceChangeTitleMediator>(dialog, member);
             return string.Join(" ", dialog.GetComponentsInChildren<AllianceTitleItem>()
                 .Where(i => i.name.StartsWith("ALLIANCE_TITLE_") && i.togSelect.enabled).Select(i => i.name.Substring(15)));
@@ -138,8 +144,7 @@ public class AllianceRuleTests
     {
         Alliance(title, 1, (ulong)fund);
         App.ProxyMgr.PlayerProxy.player.gold = (ulong)gold;
-        if (App.ResMgr == null) App.ResMgr = new UnityEngine.GameObject("ResMgr").AddComponent<ResMgr>();
-        var dialog = UnityEngine.Object.Instantiate(App.ResMgr.LoadSync<UnityEngine.GameObject>("AllianceCallDialog"));
+        var dialog = Open("AllianceCallDialog");
         var wolf = GDSKit.alliance_boss.GetInstance("boss_wolf");
         var boss = new AllianceBossPageItem("boss_wolf", unlocked, false) { needStatus = { unlocked }, allianceSummonBossNum = outAlready };
         boss.bossGds = new GDSKit.alliance_boss { alliance_boss_name = "boss_wolf", alliance_boss_icon = wolf.alliance_boss_icon,
@@ -170,12 +175,11 @@ public class AllianceRuleTests
     public void ArenaShopSellsWhatTheScorePaysAndIsLeft()
     {
         Alliance(AllianceTitle.ALLIANCE_TITLE_NONE, 0);
-        if (App.ResMgr == null) App.ResMgr = new UnityEngine.GameObject("ResMgr").AddComponent<ResMgr>();
         App.SocketMgr.FakeDispatch(ResponseId.ARENA_INFO, new RpArenaInfo { Score = 700 });
         var bought = new RpArenaShopBuyTimes();
         bought.records.Add(new ArenaShopRecord { id = 3, times = 1 });
         App.SocketMgr.FakeDispatch(ResponseId.ARENA_BUY_TIMES, bought);
-        var view = UnityEngine.Object.Instantiate(App.ResMgr.LoadSync<UnityEngine.GameObject>("ArenaShopView"));
+        var view = Open("ArenaShopView");
         App.Game.AttachMediator<ArenaShopMediator>(view);
         var wares = view.GetComponentsInChildren<ArenaShopItem>().Where(i => i.gameObject.activeInHierarchy).ToList();
         Assert.Equal(new[] { "800 False", "200 True", "600 False" }, wares.Select(w => w.lblPrice.text + " " + w.btnBuy.isEnabled));
@@ -188,8 +192,7 @@ public class AllianceRuleTests
     public void TournamentRowsMedalTheTopThreeAndLeaveNoScoreUnranked()
     {
         Alliance(AllianceTitle.ALLIANCE_TITLE_NONE, 0);
-        if (App.ResMgr == null) App.ResMgr = new UnityEngine.GameObject("ResMgr").AddComponent<ResMgr>();
-        var dialog = UnityEngine.Object.Instantiate(App.ResMgr.LoadSync<UnityEngine.GameObject>("TournamentPlayerRankDialog"));
+        var dialog = Open("TournamentPlayerRankDialog");
         var ranks = new RpTournamentPlayerRankList { myRank = 2, myScore = 0 };
         ranks.rankList.Add(new TournamentPlayerRankInfo { rank = 3, score = 500, name = "Champion" });
         ranks.rankList.Add(new TournamentPlayerRankInfo { rank = 4, score = 100, name = "Runner" });
