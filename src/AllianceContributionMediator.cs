@@ -97,7 +97,7 @@ public class AllianceContributionMediator : ShowHideMediator<AllianceContributio
                 if (vo.scoreInfos[i].playerId == myId)
                 {
                     vo.myRank = i + 1;
-                    vo.myScore = (ulong)vo.scoreInfos[i].score;
+                    vo.myScore = (ulong)vo.scoreInfos[i].donateScore;
                     break;
                 }
             }

@@ -119,7 +119,7 @@ public class AllianceContributionView : GUIView
 			var item = go.GetComponent<AllianceDonateListItem>();
 			var score = rankVO.scoreInfos[idx];
 			// Ranks shown are 1-based, and the local player's own row is flagged for highlighting.
-			item.SetData(idx +1, score.playerName, score.score, score.playerId == App.ProxyMgr.PlayerProxy.playerId);
+			item.SetData(idx +1, score.playerName, score.donateScore, score.playerId == App.ProxyMgr.PlayerProxy.playerId);
 		};
 
 		// Each row is wired by index, so sliderArray and iptArray need at least four entries.

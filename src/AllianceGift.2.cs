@@ -1,6 +1,10 @@
 using UnityEngine;
 
+using JsonFx.Json;
+using Logic;
 
+using Module.Log;
+using Module.ValueAnim;
 using GDSKit;
 
 public partial class AllianceGift : MonoBehaviour

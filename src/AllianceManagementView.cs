@@ -234,7 +234,7 @@ public partial class AllianceManagementView : GUIView
     {
         // 解散倒计时: shown only while a disband is pending (dismissAt still ahead of server time).
         ulong now = App.ProxyMgr.ApplicationProxy.CurrentServerTime;
-        bool pending = allianceInfo != null && allianceInfo.dismissAt > now;
+        bool pending = allianceInfo.dismissAt > now;
         Utils.SetActive(lblRemainTime.gameObject, pending);
         lblRemainTime.text = pending ? TimeFormatter.FormatH2M2S2Trim(allianceInfo.dismissAt - now) : string.Empty;
     }

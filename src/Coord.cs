@@ -49,11 +49,6 @@ public struct Coord : System.IEquatable<Coord>
         return new Coord(a.x + b.x, a.y + b.y);
     }
 
-    public static Coord operator -(Coord a, Coord b)
-    {
-        return new Coord(a.x - b.x, a.y - b.y);
-    }
-
     public override string ToString()
     {
         return string.Format("X:{0} Y:{1}", x, y);

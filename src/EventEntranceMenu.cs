@@ -7,7 +7,6 @@ using UnityEngine;
 public class EventEntranceMenu : ChromeIconsMenu
 {
     public UpgradeHintFlag updateHintHandle;
-    public UILabel nameLb;
     public GameObject btnIcon;
 
     void Awake()

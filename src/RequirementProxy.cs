@@ -375,7 +375,7 @@ public class RequirementProxy : Proxy
         //resource
         foreach (CityProxy.ResType resType in Enum.GetValues(typeof (CityProxy.ResType)))
         {
-            // ANY is skipped.
+            // NONE is skipped.
             if (CityProxy.ResType.NONE == resType)
             {
                 continue;

@@ -19,7 +19,6 @@ public class Toaster : MonoBehaviour, IEventListener
         Effect,
         OnlineGift,
         MandAExpire,
-        UseChestItem,
     }
 
     public class ToasterInfo

@@ -39,14 +39,14 @@ public class TournamentAllianceRankDialog: GUIDialog
 
         lsvAllianceRank.getItemHeightHandler = delegate(int idx) { return 62f; };
         // The handlers capture this call's vo; calling SetData again rebinds them.
-        lsvAllianceRank.getItemCountHandler = delegate { return vo.list.Count; };
+        lsvAllianceRank.getItemCountHandler = delegate { return vo.rankList.Count; };
         lsvAllianceRank.getItemHandler = delegate(int idx)
         {
             // Rows come from the pool. returnItemHandler clears them and recycles them under the
             // prefab name.
             var item = App.GameObjectPool.SpawnGo(pfbListItem.gameObject).GetComponent<TournamentAllianceRankListItem>();
             item.Init(this.hdlItemClick);
-            item.SetData(vo.list[idx], false);
+            item.SetData(vo.rankList[idx], false);
             return item.gameObject;
         };
         lsvAllianceRank.returnItemHandler = delegate(GameObject go, int idx)

@@ -95,14 +95,6 @@ public static class Utils
         }
     }
 
-    public static void SetActive(Component component, bool active)
-    {
-        if (component != null)
-        {
-            SetActive(component.gameObject, active);
-        }
-    }
-
     public static void SetActiveBatch(bool active, GameObject[] gos)
     {
         foreach (GameObject go in gos)

@@ -7,7 +7,7 @@ namespace proto_structs
     [Serializable, ProtoContract(Name="AllianceDonateScore")]
     public class AllianceDonateScore : IExtensible
     {
-        private uint _score;
+        private uint _donateScore;
         private string _playerId = "";
         private string _playerName = "";
         private IExtension extensionObject;
@@ -16,16 +16,16 @@ namespace proto_structs
             return Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
 
-        [DefaultValue(0L), ProtoMember(1, IsRequired=false, Name="score", DataFormat=DataFormat.TwosComplement)]
-        public uint score
+        [DefaultValue(0L), ProtoMember(1, IsRequired=false, Name="donateScore", DataFormat=DataFormat.TwosComplement)]
+        public uint donateScore
         {
             get
             {
-                return this._score;
+                return this._donateScore;
             }
             set
             {
-                this._score = value;
+                this._donateScore = value;
             }
         }
 

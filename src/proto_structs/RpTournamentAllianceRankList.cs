@@ -10,7 +10,7 @@ namespace proto_structs
         private RpData _rpData;
         private int _myRank;
         private int _myScore;
-        private readonly List<TournamentAllianceRankInfo> _list = new List<TournamentAllianceRankInfo>();
+        private readonly List<TournamentAllianceRankInfo> _rankList = new List<TournamentAllianceRankInfo>();
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         {
@@ -56,12 +56,12 @@ namespace proto_structs
             }
         }
 
-        [ProtoMember(4, Name="list", DataFormat=DataFormat.Default)]
-        public List<TournamentAllianceRankInfo> list
+        [ProtoMember(4, Name="rankList", DataFormat=DataFormat.Default)]
+        public List<TournamentAllianceRankInfo> rankList
         {
             get
             {
-                return this._list;
+                return this._rankList;
             }
         }
     }
