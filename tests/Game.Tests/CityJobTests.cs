@@ -3,7 +3,7 @@ using Xunit;
 // The city's jobs as a user runs them from the job menu; the costs, times and gold shown come from the tables and the
 // stand-in's replies.
 [Collection("GameServer")]
-public class CityJobTests
+public class CityJobTests : System.IDisposable
 {
     const string Chrome = "GUIMgr(Clone)/uiContainer/MainChrome(Clone)/";
     const string Dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/";
@@ -22,6 +22,27 @@ public class CityJobTests
             "labelName [UILabel text=\"Farm\"]|" + item + "labelName|" + item + "buttonBuild", "text=\"09:5|" + item + "labelRemainingTime|" + item + "buttonAccelrate",
             "text=\"2\"|" + finish + "lblGoldDemand|" + finish + "btnInstant", "0/2|" + Chrome + "JobMenu(Clone)/BuildingAnch/JobTemplate(Clone)/lblJobCount");
         Assert.Contains("H_PUT_INSTNANT_JOB", server);
+    }
+
+    // The feature tours (FTETrigger*): opening the shop starts the inventory tour (the NPC's line, the arrow on the
+    // inventory tab, whose click goes through); a level pushed by the server starts, after a claimed quest's toaster,
+    // the first unlocked tour (general_skill at level 3: the generals' skill tab, the arrow on a skill's upgrade).
+    [Fact]
+    public void FeatureToursFromTheShopAndALevelUp()
+    {
+        const string Mask = "GUIMgr(Clone)/uiContainer/FTEMask(Clone)", Tap = "|" + Mask + "|wait 1\ntap " + Mask + "/fteCollider";
+        string skill = Channel + "GeneralView(Clone)/generalManageViewContainer/GeneralManageView(Clone)/";
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            Steps(s, "tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)", "use_item.step_1" + Tap, "texArrow|" + Mask + "|" + Channel + "ItemShopView(Clone)/togType0",
+                "use_item.step_2" + Tap, "togType0 [UIToggle value=true|" + Channel + "ItemShopView(Clone)", "no object|" + Mask);
+            s.Server("push PLAYER {\"id\": \"100001\", \"name\": \"Tester\", \"level\": 4, \"realmId\": 1, \"gold\": 500, \"campType\": 1, \"shareExp\": 500}");
+            Steps(s, "tap " + Chrome + "QuestMenu(Clone)/btnClaim", "general_skill.step_1" + Tap, "general_skill.step_2" + Tap, "general_skill.step_3" + Tap,
+                "tglSkill [UIToggle value=true|" + skill, "texArrow|" + Mask + "|" + skill + "generalSkillsAnchor/GeneralSkills/generalSkillList/listView/GeneralSkillItem(Clone)/grpLevelup/btnLevelup",
+                "general_skill.step_4" + Tap, "no object|" + Mask);
+            Assert.Contains("H_PUT_UPGRADE_GENERAL_SKILL", s.ServerOutput);
+        }
     }
 
     // Logs in, then runs Steps; returns the server's log.
@@ -184,6 +205,89 @@ public class CityJobTests
             s.WaitFor("spriteName=\"icon_chest_L\"", 30, chest);
             Assert.Contains("H_POST_CLAIM_CONTINUOUS_RECHARGE_QUEST", s.ServerOutput);
         }
+    }
+
+    // The proxies the screens read, without the socket: the tables loaded, App's proxies made afresh (put back after
+    // each test), the account's farm (level 2) and research levels given.
+    const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+    static readonly System.Reflection.FieldInfo ProxyMgrField = typeof(App).GetField("_proxyMgr", Hidden), GdsMgrField = typeof(App).GetField("_gdsMgr", Hidden);
+    readonly object savedProxyMgr = ProxyMgrField.GetValue(null), savedGdsMgr = GdsMgrField.GetValue(null);
+    readonly System.Collections.Generic.List<Proxy> inited = new System.Collections.Generic.List<Proxy>();
+
+    public void Dispose()
+    {
+        inited.ForEach(p => p.Destroy());
+        ProxyMgrField.SetValue(null, savedProxyMgr);
+        GdsMgrField.SetValue(null, savedGdsMgr);
+    }
+
+    ProxyMgr Proxies(int constructionSpeed, int foodProduction)
+    {
+        if (string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH")))
+            System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "city-rule-tests-" + System.Guid.NewGuid().ToString("N")));
+        var gds = new GDSKit.GDSMgr();
+        foreach (var routine in new[] { gds.StartInit(), gds.InitGDSData(), gds.FinishInit() }) while (routine.MoveNext()) { }
+        if (App.EventMgr == null) App.EventMgr = new EventKit.EventMgr();
+        var pm = new UnityEngine.GameObject("ProxyMgr").AddComponent<ProxyMgr>();
+        pm.CreateProxys();
+        ProxyMgrField.SetValue(null, pm);
+        GdsMgrField.SetValue(null, gds);
+        typeof(PlayerProxy).GetField("_player", Hidden).SetValue(pm.PlayerProxy, new proto_structs.RpPlayer());
+        foreach (Proxy p in new Proxy[] { pm.VIPProxy, pm.BuffDataProxy }) { p.Init(); inited.Add(p); }
+        pm.CityProxy.SeedCity(new proto_structs.RpCity { food = 12000, wood = 9000, silver = 5000 });
+        var farm = new proto_structs.Building { id = "b19", slot = 19, name = "farm", level = 2 };
+        pm.CityProxy.SeedBuilidingList(new proto_structs.RpBuildingList { buildingList = { farm } });
+        var research = new proto_structs.RpResearchList();
+        research.researchList.Add(new proto_structs.Research { name = "construction_speed", level = constructionSpeed });
+        research.researchList.Add(new proto_structs.Research { name = "food_production", level = foodProduction });
+        typeof(ResearchProxy).GetMethod("OnRpResearchList", Hidden).Invoke(pm.ResearchProxy, new object[] { research });
+        pm.BuffDataProxy.OnEvent(EventId.ResearchDataReceived, null);
+        return pm;
+    }
+
+    // Instant finish: a building inside the free 300 s costs nothing, a research pays for the time past it at
+    // instant_finish_1hour_gold (20), a training for all its time, a march one gold a started 10 s.
+    [Fact]
+    public void InstantFinishGoldByItsBranches()
+    {
+        JobProxy jobs = Proxies(0, 0).JobProxy;
+        ulong now = App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+        var left = new[] { (int)JobVO.JobType.Building, 200, 0, (int)JobVO.JobType.Research, 3900, 20, (int)JobVO.JobType.Training, 3600, 20, (int)JobVO.JobType.March, 95, 10 };
+        for (int i = 0; i < left.Length; i += 3)
+        {
+            jobs.Jobs["j" + i] = new JobVO(new proto_structs.RpJobInfo { id = "j" + i, type = (uint)left[i], runAt = now + (ulong)left[i + 1] });
+            Assert.Equal(left[i + 2], jobs.GetInstantFinishRuby("j" + i));
+        }
+    }
+
+    // Instant training of 100 infantry (troop_stats: 30 ms and 20 food each): 3 s at 80 gold an hour, 1, and the
+    // 2000 food as hours of production (the farm's 20 an hour raised to the floor of 18000), 9.
+    [Fact]
+    public void InstantTrainingPaysTimeAndFoodAtTheProductionFloor()
+    {
+        Assert.Equal(1 + 9, Proxies(0, 0).TroopProxy.GetInstantTrainRuby(GDSKit.troop_stats.GetInstance("infantry", 1), 100));
+    }
+
+    // A level of construction_speed (buff_table build 0.1) cuts a building's time; food_production (0.1) raises
+    // the farm's 20 an hour.
+    [Fact]
+    public void ResearchCutsBuildTimeAndRaisesProduction()
+    {
+        CityProxy city = Proxies(0, 0).CityProxy;
+        int needTime = GDSKit.city_building.GetInstance("farm", 3).need_time;
+        Assert.Equal(needTime / 1000, city.GetNeedTime(needTime));
+        Assert.Equal(20f, App.ProxyMgr.CityProxy.GetProductRateOfType(CityProxy.ResType.FOOD) * 3600, 2);
+        Assert.Equal((int)System.Math.Ceiling(needTime / 1.1 / 1000), Proxies(1, 1).CityProxy.GetNeedTime(needTime));
+        Assert.Equal(22f, App.ProxyMgr.CityProxy.GetProductRateOfType(CityProxy.ResType.FOOD) * 3600, 2);
+    }
+
+    // A research opens in its tree once the researches it needs (food_production: construction_speed 1) are done.
+    [Fact]
+    public void ResearchOpensAfterItsPrerequisite()
+    {
+        System.Func<ResearchProxy, bool> open = r => System.Array.Find(r.TreeHelper.GenerateTree("economy")[1], vo => vo != null && vo.name == "food_production").isGraphicUnlocked;
+        Assert.False(open(Proxies(0, 0).ResearchProxy));
+        Assert.True(open(Proxies(1, 0).ResearchProxy));
     }
 
     // A new device's tutorial: the camp is chosen, the narration speaks and a tap on the mask goes on to the offline city.
