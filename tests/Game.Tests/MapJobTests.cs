@@ -24,6 +24,12 @@ public class MapJobTests
         s.LogIn();
         s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
         s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
+        Locate(s, x, y);
+        return s;
+    }
+
+    static void Locate(GameSession s, int x, int y)
+    {
         s.Type("tap " + Chrome + "MapCoordMenu(Clone)/btnSearch");
         s.WaitFor("inpX", 20, Dialog + "MapLocateDialog(Clone)");
         s.Type("type " + Dialog + "MapLocateDialog(Clone)/inpX " + x);
@@ -33,7 +39,6 @@ public class MapJobTests
         s.WaitFor("X:" + x + " Y:" + y, 20, Chrome + "MapCoordMenu(Clone)");
         s.Type("wait 1");
         s.Type("touch 640 360");
-        return s;
     }
 
     // World map: the blocks around the city arrive, a located tile shows its info, the bookmarks list, back to the city.
@@ -131,7 +136,8 @@ public class MapJobTests
     }
 
     // Battle replay: an enemy march fights at the own city; a tap on the battling tile watches the city's
-    // defence live (H_GET_BATTLE_INFO), played to the result.
+    // defence live (H_GET_BATTLE_INFO), played to the result. Back on the map, the own march fighting the
+    // monster next to it is watched the same way, as a PvE battle of its own.
     [Fact]
     public void CityDefenceIsWatchedToTheResult()
     {
@@ -140,12 +146,21 @@ public class MapJobTests
             s.WaitFor("lblPlayerName [UILabel text=\"Tester\"", 20, Chrome + "CityInfoMenu(Clone)");
             s.Server("push UPDATE_MARCHES_IN_BLOCKS {\"marchList\": [{\"id\": \"e1\", \"marchType\": \"ATTACK_MARCH\", \"marchTeamId\": \"et1\", \"from\": {\"x\": 260, \"y\": 470}, "
                 + "\"to\": {\"x\": 245, \"y\": 462}, \"marchStatus\": \"MARCH_STATUS_BATTLE\", \"playerInfo\": {\"rpPlayerInfo\": {\"playerId\": \"300003\", \"playerName\": \"Cao\", \"camp\": 2}}, "
-                + "\"jobParams\": {\"startAt\": 1700000000, \"endAt\": 1900000000, \"duration\": 60, \"marchTeamId\": \"et1\", \"x\": 245, \"y\": 462, \"id\": \"ej1\"}}]}");
+                + "\"jobParams\": {\"startAt\": 1700000000, \"endAt\": 1900000000, \"duration\": 60, \"marchTeamId\": \"et1\", \"x\": 245, \"y\": 462, \"id\": \"ej1\"}}, "
+                + "{\"id\": \"m1\", \"marchType\": \"ATTACK_MARCH\", \"marchTeamId\": \"t1\", \"from\": {\"x\": 245, \"y\": 462}, \"to\": {\"x\": 247, \"y\": 457}, \"marchStatus\": \"MARCH_STATUS_BATTLE\", "
+                + "\"playerInfo\": {\"rpPlayerInfo\": {\"playerId\": \"100001\", \"playerName\": \"Tester\", \"camp\": 1}}, \"jobParams\": {\"startAt\": 1700000000, \"endAt\": 1900000000, \"duration\": 60, \"marchTeamId\": \"t1\", \"x\": 247, \"y\": 457, \"id\": \"j1\"}}]}");
             s.Type("touch 640 360");
             s.Type("wait 2");
             s.Type("touch 640 360");
             s.WaitFor("defenderHPBar", 30, "GUIMgr(Clone)/uiContainer/BattleUI(Clone)");
             s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 90, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            s.Type("wait 2");
+            s.Type("tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)/mask");
+            s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
+            int before = s.ServerOutput.Length;
+            Locate(s, 247, 457);
+            s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 90, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("H_GET_BATTLE_INFO", s.ServerOutput.Substring(before));
         }
     }
 
