@@ -114,6 +114,41 @@ public class MapJobTests
         }
     }
 
+    // Treasures: a treasure item from the bag is used (H_USE_ITEM) and its dialog goes to the treasure on the map; the
+    // trigger tips then list both treasures, and a row goes to its tile.
+    [Fact]
+    public void TreasureItemIsUsedAndTheTreasuresListed()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string shop = Chrome + "EventMenuClick(Clone)/subViewContent/ItemShopView(Clone)/", tips = Chrome + "TriggerTipsMenu(Clone)/";
+            s.Server("push PLAYER_ITEM_LIST {\"itemList\": [{\"name\": \"treasure_map_1\", \"quantity\": 1}]}");
+            s.Type("tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
+            s.WaitFor("togType0", 30, shop);
+            s.Type("wait 1");
+            s.Type("tap " + shop + "togType0");
+            s.Type("wait 1");
+            s.Type("tap " + shop + "listGroup/itemFilterView/filterList/filterItemTmp(Clone)[3]");
+            s.WaitFor("item.treasure_map_1.name", 30, shop + "listGroup/itemListView");
+            s.Type("wait 1");
+            s.Type("tap " + shop + "listGroup/itemListView/listView/itemListItemTmp(Clone)[0]/inventoryGroup/btnUse");
+            s.WaitFor("lbCoord [UILabel text=\"(250,460)\"]", 30, Dialog + "TreasureItemDilog(Clone)");
+            s.Type("tap " + Dialog + "TreasureItemDilog(Clone)/buttonGo");
+            s.WaitFor("X:250 Y:460", 60, Chrome + "MapCoordMenu(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + tips + "button");
+            s.WaitFor("icon_button_treasure", 30, tips + "unfoldView/itemTemplate(Clone)[2]");
+            s.Type("wait 1");
+            s.Type("tap " + tips + "unfoldView/itemTemplate(Clone)[2]");
+            string list = s.WaitFor("lbCoord [UILabel text=\"(240,450)\"]", 30, Dialog + "TreasureListDialog(Clone)/treasureList");
+            Assert.Contains("lbCoord [UILabel text=\"(250,460)\"]", list);
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "TreasureListDialog(Clone)/treasureList/itemTemplete(Clone)[1]/btnGo");
+            s.WaitFor("X:240 Y:450", 30, Chrome + "MapCoordMenu(Clone)");
+        }
+    }
+
     // Battle replay: a PvP report's battle replays from the Lua simulation in the city battle scene, to the result.
     [Fact]
     public void ReportBattleReplaysToTheResult()
