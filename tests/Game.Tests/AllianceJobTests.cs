@@ -290,6 +290,46 @@ public class AllianceJobTests
         }
     }
 
+    // Moves the map to a tile and touches it (the screen's centre).
+    static void TouchTile(GameSession s, int x, int y)
+    {
+        string locate = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/MapLocateDialog(Clone)/";
+        s.Type("tap " + Chrome + "MapCoordMenu(Clone)/btnSearch");
+        s.WaitFor("inpX", 20, locate);
+        s.Type("type " + locate + "inpX " + x);
+        s.Type("type " + locate + "inpY " + y);
+        s.Type("wait 1");
+        s.Type("tap " + locate + "btnConfirm");
+        s.WaitFor("X:" + x + " Y:" + y, 20, Chrome + "MapCoordMenu(Clone)");
+        s.Type("wait 1");
+        s.Type("touch 640 360");
+    }
+
+    // The map block's alliance boss, city war spot and buff point each open their own info: the boss's health from the
+    // boss list, the spot held by another alliance with its defenders, the buff point with its table row.
+    [Fact]
+    public void BossSpotAndBuffTilesOnTheMap()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string info = Chrome + "CityInfoMenu(Clone)/subViewContent/";
+            s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
+            s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
+            TouchTile(s, 249, 458);
+            Assert.Contains("lbAllianceName [UILabel text=\"[HRW]  Harrowmen\"]", s.WaitFor("lbProgress [UILabel text=\"50000/", 30, info + "AllianceBossMapView(Clone)"));
+            s.Type("touch 640 360");
+            TouchTile(s, 244, 455);
+            s.WaitFor("citywartile.detail.station_squads : 2/5", 30, info + "CityWarSpotView(Clone)");
+            s.Type("tap " + info + "CityWarSpotView(Clone)/menuGo/button.station_info");
+            Assert.Contains("spriteName=\"archer_1\"", s.WaitFor("n1 [UILabel text=\"300\"]", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)"));
+            s.Type("key Escape");
+            s.Type("wait 2");
+            TouchTile(s, 253, 455);
+            s.WaitFor("buffNameLb [UILabel text=\"citywarbufftile.detailbuff_attack.title\"]", 30, info + "CityWarBuffPointView(Clone)");
+        }
+    }
+
     // On the map, the border fortress tile shows the fortress info: its actions and the buff of its rule row; its
     // spectator action opens the battle dialog with the fortress's defenders and log.
     [Fact]
@@ -298,18 +338,9 @@ public class AllianceJobTests
         using (var s = new GameSession())
         {
             s.LogIn();
-            string locate = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/MapLocateDialog(Clone)/";
             s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
             s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
-            s.Type("tap " + Chrome + "MapCoordMenu(Clone)/btnSearch");
-            s.WaitFor("inpX", 20, locate);
-            s.Type("type " + locate + "inpX 242");
-            s.Type("type " + locate + "inpY 468");
-            s.Type("wait 1");
-            s.Type("tap " + locate + "btnConfirm");
-            s.WaitFor("X:242 Y:468", 20, Chrome + "MapCoordMenu(Clone)");
-            s.Type("wait 1");
-            s.Type("touch 640 360");
+            TouchTile(s, 242, 468);
             string info = s.WaitFor("lbBuffName [UILabel text=\"border_fortress.ff_south.buff.name\"]", 30, Chrome + "CityInfoMenu(Clone)");
             Assert.Contains("lblMenu [UILabel text=\"button.spectator\"]", info);
             Assert.Contains("sprBuffIcon [UISprite spriteName=\"icon_buff_build\"]", info);
