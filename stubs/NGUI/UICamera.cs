@@ -166,7 +166,7 @@ public class UICamera : MonoBehaviour
 
     // Typing into the input field on an object (or its parents): tapping it to focus, then the
     // text as the keyboard enters it, then the keyboard's done key, which submits and leaves focus.
-    // On a pop-up list, the text is the item chosen.
+    // On a pop-up list, the text is the item chosen; on a slider, the fraction it is dragged to.
     public static bool Type(GameObject go, string text)
     {
         if (go == null) return false;
@@ -179,6 +179,13 @@ public class UICamera : MonoBehaviour
             input.value = text;
             input.Submit();
             selectedObject = null;
+            return true;
+        }
+        UISlider slider = NGUITools.FindInParents<UISlider>(go);
+        float f;
+        if (slider != null && CanHit(slider.gameObject) && float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f))
+        {
+            slider.value = f;
             return true;
         }
         UIPopupList popup = NGUITools.FindInParents<UIPopupList>(go);
