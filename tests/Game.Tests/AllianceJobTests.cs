@@ -290,6 +290,47 @@ public class AllianceJobTests
         }
     }
 
+    // A member's operate dialog sends a transport of the resources the sliders choose, and its reinforcement moves the
+    // map to the member's city, whose reinforcement sends a march there.
+    [Fact]
+    public void TransportAndReinforceAMember()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnJoin");
+            s.WaitFor("[SHK]Silver Hawks", 30, Pages);
+            s.Type("tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin");
+            s.WaitFor("alliance.func_menu.quite", 30, View);
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[5]");
+            string rook = "tap " + Pages + "AllianceMembersView(Clone)/memberListView/listView/AllianceMemberListItem(Clone)[1]";
+            s.WaitFor("text=\"Rook\"", 30, Pages);
+            s.Type(rook);
+            string dialogs = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/";
+            s.WaitFor("button.transport", 30, dialogs);
+            s.Type("tap " + dialogs + "PlayerOperateDialog(Clone)/btnGrid/btnTemplate(Clone)[3]");
+            string transport = dialogs + "AllianceTransportDialog(Clone)/";
+            s.WaitFor("sldFood", 30, transport);
+            s.Type("type " + transport + "sldFood 0.5");
+            // Half of the market's load of 10 (its level 1 row), the city holding more food than that.
+            s.WaitFor("[fff8ca]5 [f0c067]/ 10", 10, transport);
+            s.Type("wait 1");
+            s.Type("tap " + transport + "btnTransport");
+            for (int i = 0; i < 10 && !s.ServerOutput.Contains("H_PUT_TRANSPORT_MARCH"); i++) s.Show();
+            Assert.Contains("GameServer: H_PUT_TRANSPORT_MARCH", s.ServerOutput);
+            s.Type("wait 1");
+            s.Type(rook);
+            s.WaitFor("button.reinforcement", 30, dialogs);
+            s.Type("tap " + dialogs + "PlayerOperateDialog(Clone)/btnGrid/btnTemplate(Clone)[2]");
+            s.WaitFor("X:252 Y:462", 60, Chrome + "MapCoordMenu(Clone)");
+            s.Type("wait 1");
+            s.Type("touch 640 360");
+            s.WaitFor("lblPlayerName [UILabel text=\"Rook\"", 30, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/button.reinforcement");
+            s.WaitFor("MarchLine", 20, "MapView");
+            Assert.Contains("GameServer: H_PUT_REINFORCE_MARCH", s.ServerOutput);
+        }
+    }
+
     // Moves the map to a tile and touches it (the screen's centre).
     static void TouchTile(GameSession s, int x, int y)
     {
@@ -331,7 +372,7 @@ public class AllianceJobTests
     }
 
     // On the map, the border fortress tile shows the fortress info: its actions and the buff of its rule row; its
-    // spectator action opens the battle dialog with the fortress's defenders and log.
+    // spectator action opens the battle dialog with the fortress's fight, its sides and log.
     [Fact]
     public void FortressInfoFromItsMapTile()
     {
@@ -350,6 +391,9 @@ public class AllianceJobTests
             Assert.Contains("lblPower [UILabel text=\"64000\"]", battle);
             Assert.Contains("lblEnemyCampStatus [UILabel text=\"border_fortress.spectator.defenders\"]", battle);
             Assert.Contains("lblContent [UILabel text=\"[000000]border_fortress.spectator.log.change_side[-]\"]", battle);
+            // A match within the occupy time is a fight: its bar is the attackers' share of the power (32000 of 96000).
+            Assert.Contains("lblFortressState [UILabel text=\"border_fortress.spectator.inbattle\"]", battle);
+            Assert.Contains("pbOccupy [UIProgressBar value=0.3333", battle);
         }
     }
 }
