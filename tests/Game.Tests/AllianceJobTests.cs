@@ -290,8 +290,8 @@ public class AllianceJobTests
         }
     }
 
-    // A member's operate dialog sends a transport of the resources the sliders choose, and its reinforcement moves the
-    // map to the member's city, whose reinforcement sends a march there.
+    // A member's operate dialog sends a transport of the resources the sliders choose; the alliance move item moves the
+    // city beside a member; the operate dialog's reinforcement moves the map to the member's city, which sends a march.
     [Fact]
     public void TransportAndReinforceAMember()
     {
@@ -318,6 +318,34 @@ public class AllianceJobTests
             for (int i = 0; i < 10 && !s.ServerOutput.Contains("H_PUT_TRANSPORT_MARCH"); i++) s.Show();
             Assert.Contains("GameServer: H_PUT_TRANSPORT_MARCH", s.ServerOutput);
             s.Type("wait 1");
+            // The alliance move item lists the other members; an exile is refused with the code's toaster, a member's
+            // city is moved to (confirmed), and the map follows the city.
+            string shop = Chrome + "EventMenuClick(Clone)/subViewContent/ItemShopView(Clone)/";
+            s.Type("tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
+            s.WaitFor("togType0", 30, shop);
+            s.Type("wait 2");
+            s.Type("tap " + shop + "togType0");
+            s.Type("wait 2");
+            s.Type("tap " + shop + "listGroup/itemFilterView/filterList/filterItemTmp(Clone)[2]");
+            s.WaitFor("item.alliance_movecity.name", 30, shop + "listGroup/itemListView/listView/itemListItemTmp(Clone)[1]");
+            s.Type("wait 2");
+            s.Type("tap " + shop + "listGroup/itemListView/listView/itemListItemTmp(Clone)[1]/inventoryGroup/btnUse");
+            string move = dialogs + "AllianceMoveCityDialog(Clone)/";
+            s.WaitFor("exileLabel [UILabel text=\"dialog.exile\"]", 30, move);
+            s.Type("tap " + move + "listView/itemTemplate(Clone)[1]");
+            s.WaitFor("dialog.ally_exile", 10, "GUIMgr(Clone)/toaster");
+            s.Type("wait 3");
+            s.Type("tap " + move + "listView/itemTemplate(Clone)[0]");
+            s.WaitFor("HighlightSpr", 10, move + "listView/itemTemplate(Clone)[0]");
+            s.Type("wait 1");
+            s.Type("tap " + move + "MoveCityBtn");
+            s.WaitFor("popup.alliance_movecity.confirm", 30, "GUIMgr(Clone)/uiContainer");
+            s.Type("tap " + dialogs + "DoubleConfirmDialogTemp(Clone)/btnConfirm");
+            s.WaitFor("X:253 Y:460", 30, Chrome + "MapCoordMenu(Clone)");
+            s.Type("tap " + Chrome + "MapMenu(Clone)/btnAlliance");
+            s.WaitFor("alliance.func_menu.quite", 30, View);
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[5]");
+            s.WaitFor("text=\"Rook\"", 30, Pages);
             s.Type(rook);
             s.WaitFor("button.reinforcement", 30, dialogs);
             s.Type("tap " + dialogs + "PlayerOperateDialog(Clone)/btnGrid/btnTemplate(Clone)[2]");
