@@ -149,6 +149,49 @@ public class MapJobTests
         }
     }
 
+    // Rallies: in an alliance (a PLAYER push), another alliance's city starts a rally after its wait time
+    // (H_CREATE_MASS_MARCH); the trigger tips list the alliance's rallies (H_GET_MASS_MARCH_LIST), and an ally's
+    // rally goes to its city, whose info joins it (H_JOIN_MASS_MARCH).
+    [Fact]
+    public void RallyIsStartedListedAndJoined()
+    {
+        using (GameSession s = OnMap(250, 455))
+        {
+            string info = Chrome + "CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/", list = Dialog + "MassListDialog(Clone)/";
+            s.Server("push PLAYER {\"id\": \"100001\", \"userId\": \"dev-tester\", \"name\": \"Tester\", \"level\": 10, \"realmId\": 1, \"campType\": 1, \"icon\": \"Defalut_01\", \"allianceId\": \"a1\", \"energy\": 50}");
+            s.Type("wait 1");
+            s.Type("touch 640 360");
+            s.Type("wait 1");
+            s.Type("touch 640 360");
+            s.WaitFor("button.mass", 20, info);
+            s.Type("tap " + info + "button.mass");
+            s.WaitFor("popup.rob_protection.case1", 20, Dialog + "DoubleConfirmDialogTemp(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "DoubleConfirmDialogTemp(Clone)/btnConfirm");
+            s.WaitFor("lblTime [UILabel text=\"01:00:00\"]", 20, Dialog + "MassTimeSelectDialog(Clone)/time3");
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "MassTimeSelectDialog(Clone)/btnMass");
+            s.Type("wait 2");
+            s.Type("tap " + Chrome + "TriggerTipsMenu(Clone)/button");
+            s.WaitFor("job_mass", 20, Chrome + "TriggerTipsMenu(Clone)/unfoldView/itemTemplate(Clone)[2]");
+            Assert.Contains("GameServer: H_CREATE_MASS_MARCH", s.ServerOutput);
+            s.Type("wait 1");
+            s.Type("tap " + Chrome + "TriggerTipsMenu(Clone)/unfoldView/itemTemplate(Clone)[2]");
+            s.WaitFor("labelName [UILabel text=\"Wren\"]", 20, list + "massItemListView/massItemTemplate(Clone)[1]");
+            s.Type("wait 1");
+            s.Type("tap " + list + "massItemListView/massItemTemplate(Clone)[1]");
+            s.WaitFor("label [UILabel text=\"button.joinmass\"]", 20, list + "buttonMass");
+            s.Type("wait 1");
+            s.Type("tap " + list + "buttonMass");
+            s.WaitFor("lblPlayerName [UILabel text=\"Wren\"", 30, Chrome + "CityInfoMenu(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + info + "button.JoinMass");
+            s.Type("wait 2");
+            s.Show(Chrome + "MapCoordMenu(Clone)");
+            Assert.Contains("GameServer: H_JOIN_MASS_MARCH", s.ServerOutput);
+        }
+    }
+
     // Battle replay: a PvP report's battle replays from the Lua simulation in the city battle scene, to the result.
     [Fact]
     public void ReportBattleReplaysToTheResult()
