@@ -192,6 +192,28 @@ public class MapJobTests
         }
     }
 
+    // Attackers: a hostile march the sentry sees coming to the city (TARGET_MARCH_LIST) shows on the chrome's
+    // warning icon, whose detail names the attacker, his power and the time left (the sentry's level 1 hides his squad).
+    [Fact]
+    public void AttackerComingShowsItsDetail()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            long endAt = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 600;
+            s.Server("push TARGET_MARCH_LIST {\"marchList\": [{\"id\": \"e2\", \"marchType\": \"ATTACK_MARCH\", \"marchTeamId\": \"et2\", \"from\": {\"x\": 250, \"y\": 455}, \"to\": {\"x\": 245, \"y\": 462}, "
+                + "\"marchStatus\": \"MARCH_STATUS_MARCHING\", \"playerInfo\": {\"rpPlayerInfo\": {\"playerId\": \"200002\", \"playerName\": \"Harrow\", \"playerLevel\": 4, \"allianceId\": \"a2\", \"allianceTag\": \"HRW\", \"camp\": 2, \"playerIcon\": \"Defalut_01\"}}, "
+                + "\"pvpTargetInfo\": {\"rpPlayerInfo\": {\"playerId\": \"100001\"}}, \"jobParams\": {\"startAt\": 1700000000, \"endAt\": " + endAt + ", \"duration\": 600}}], "
+                + "\"detailList\": [{\"id\": \"e2\", \"power\": 2100, \"marchTeam\": {\"marchTeamId\": \"et2\", \"power\": 2100, \"generalList\": [{\"id\": \"hg1\", \"name\": \"Brienne\", \"teamPosition\": 2}]}}]}");
+            s.WaitFor("lblCount [UILabel text=\"1\"]", 20, Chrome + "AttackersMenu(Clone)");
+            s.Type("tap " + Chrome + "AttackersMenu(Clone)/btnIcon");
+            string detail = s.WaitFor("lblPlayerName [UILabel text=\"[HRW]Harrow\"]", 20, Dialog + "AttackersDetailDialog(Clone)/teamAnchor");
+            Assert.Contains("lblPower [UILabel text=\"[000000]2,100\"]", detail);
+            Assert.Contains("goUnknown", detail);
+            Assert.Contains("lblTime [UILabel text=\"09:5", s.Show(Dialog + "AttackersDetailDialog(Clone)/lblTime"));
+        }
+    }
+
     // Battle replay: a PvP report's battle replays from the Lua simulation in the city battle scene, to the result.
     [Fact]
     public void ReportBattleReplaysToTheResult()
