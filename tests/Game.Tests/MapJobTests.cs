@@ -151,7 +151,7 @@ public class MapJobTests
 
     // Rallies: in an alliance (a PLAYER push), another alliance's city starts a rally after its wait time
     // (H_CREATE_MASS_MARCH); the trigger tips list the alliance's rallies (H_GET_MASS_MARCH_LIST), and an ally's
-    // rally goes to its city, whose info joins it (H_JOIN_MASS_MARCH).
+    // rally goes to its city, whose info joins it (H_JOIN_MASS_MARCH); the alliance's super resource lists its teams.
     [Fact]
     public void RallyIsStartedListedAndJoined()
     {
@@ -189,6 +189,11 @@ public class MapJobTests
             s.Type("wait 2");
             s.Show(Chrome + "MapCoordMenu(Clone)");
             Assert.Contains("GameServer: H_JOIN_MASS_MARCH", s.ServerOutput);
+            Locate(s, 246, 449);
+            s.WaitFor("button.spec_garrison", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapSuperResourceView(Clone)/menuGo/button.spec_garrison");
+            string teams = s.WaitFor("lblPlayerName [UILabel text=\"Osric\"]", 20, Dialog + "SuperResourceTeamInfoDialog(Clone)");
+            Assert.Contains("lbTitle [UILabel text=\"[000000]2[-][000000]/10[-]\"]", teams);
         }
     }
 
