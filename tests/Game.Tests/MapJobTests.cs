@@ -177,13 +177,13 @@ public class MapJobTests
             Assert.Contains("GameServer: H_CREATE_MASS_MARCH", s.ServerOutput);
             s.Type("wait 1");
             s.Type("tap " + Chrome + "TriggerTipsMenu(Clone)/unfoldView/itemTemplate(Clone)[2]");
-            s.WaitFor("labelName [UILabel text=\"Wren\"]", 20, list + "massItemListView/massItemTemplate(Clone)[1]");
+            s.WaitFor("labelName [UILabel text=\"Rook\"]", 20, list + "massItemListView/massItemTemplate(Clone)[1]");
             s.Type("wait 1");
             s.Type("tap " + list + "massItemListView/massItemTemplate(Clone)[1]");
             s.WaitFor("label [UILabel text=\"button.joinmass\"]", 20, list + "buttonMass");
             s.Type("wait 1");
             s.Type("tap " + list + "buttonMass");
-            s.WaitFor("lblPlayerName [UILabel text=\"Wren\"", 30, Chrome + "CityInfoMenu(Clone)");
+            s.WaitFor("lblPlayerName [UILabel text=\"Rook\"", 30, Chrome + "CityInfoMenu(Clone)");
             s.Type("wait 1");
             s.Type("tap " + info + "button.JoinMass");
             s.Type("wait 2");
