@@ -149,6 +149,76 @@ public class MapJobTests
         }
     }
 
+    // Rallies: in an alliance (a PLAYER push), another alliance's city starts a rally after its wait time
+    // (H_CREATE_MASS_MARCH); the trigger tips list the alliance's rallies (H_GET_MASS_MARCH_LIST), and an ally's
+    // rally goes to its city, whose info joins it (H_JOIN_MASS_MARCH); the alliance's super resource lists its teams.
+    [Fact]
+    public void RallyIsStartedListedAndJoined()
+    {
+        using (GameSession s = OnMap(250, 455))
+        {
+            string info = Chrome + "CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/", list = Dialog + "MassListDialog(Clone)/";
+            s.Server("push PLAYER {\"id\": \"100001\", \"userId\": \"dev-tester\", \"name\": \"Tester\", \"level\": 10, \"realmId\": 1, \"campType\": 1, \"icon\": \"Defalut_01\", \"allianceId\": \"a1\", \"energy\": 50}");
+            s.Type("wait 1");
+            s.Type("touch 640 360");
+            s.Type("wait 1");
+            s.Type("touch 640 360");
+            s.WaitFor("button.mass", 20, info);
+            s.Type("tap " + info + "button.mass");
+            s.WaitFor("popup.rob_protection.case1", 20, Dialog + "DoubleConfirmDialogTemp(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "DoubleConfirmDialogTemp(Clone)/btnConfirm");
+            s.WaitFor("lblTime [UILabel text=\"01:00:00\"]", 20, Dialog + "MassTimeSelectDialog(Clone)/time3");
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "MassTimeSelectDialog(Clone)/btnMass");
+            s.Type("wait 2");
+            s.Type("tap " + Chrome + "TriggerTipsMenu(Clone)/button");
+            s.WaitFor("job_mass", 20, Chrome + "TriggerTipsMenu(Clone)/unfoldView/itemTemplate(Clone)[2]");
+            Assert.Contains("GameServer: H_CREATE_MASS_MARCH", s.ServerOutput);
+            s.Type("wait 1");
+            s.Type("tap " + Chrome + "TriggerTipsMenu(Clone)/unfoldView/itemTemplate(Clone)[2]");
+            s.WaitFor("labelName [UILabel text=\"Rook\"]", 20, list + "massItemListView/massItemTemplate(Clone)[1]");
+            s.Type("wait 1");
+            s.Type("tap " + list + "massItemListView/massItemTemplate(Clone)[1]");
+            s.WaitFor("label [UILabel text=\"button.joinmass\"]", 20, list + "buttonMass");
+            s.Type("wait 1");
+            s.Type("tap " + list + "buttonMass");
+            s.WaitFor("lblPlayerName [UILabel text=\"Rook\"", 30, Chrome + "CityInfoMenu(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + info + "button.JoinMass");
+            s.Type("wait 2");
+            s.Show(Chrome + "MapCoordMenu(Clone)");
+            Assert.Contains("GameServer: H_JOIN_MASS_MARCH", s.ServerOutput);
+            Locate(s, 246, 449);
+            s.WaitFor("button.spec_garrison", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapSuperResourceView(Clone)/menuGo/button.spec_garrison");
+            string teams = s.WaitFor("lblPlayerName [UILabel text=\"Osric\"]", 20, Dialog + "SuperResourceTeamInfoDialog(Clone)");
+            Assert.Contains("lbTitle [UILabel text=\"[000000]2[-][000000]/10[-]\"]", teams);
+        }
+    }
+
+    // Attackers: a hostile march the sentry sees coming to the city (TARGET_MARCH_LIST) shows on the chrome's
+    // warning icon, whose detail names the attacker, his power and the time left (the sentry's level 1 hides his squad).
+    [Fact]
+    public void AttackerComingShowsItsDetail()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            long endAt = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 600;
+            s.Server("push TARGET_MARCH_LIST {\"marchList\": [{\"id\": \"e2\", \"marchType\": \"ATTACK_MARCH\", \"marchTeamId\": \"et2\", \"from\": {\"x\": 250, \"y\": 455}, \"to\": {\"x\": 245, \"y\": 462}, "
+                + "\"marchStatus\": \"MARCH_STATUS_MARCHING\", \"playerInfo\": {\"rpPlayerInfo\": {\"playerId\": \"200002\", \"playerName\": \"Harrow\", \"playerLevel\": 4, \"allianceId\": \"a2\", \"allianceTag\": \"HRW\", \"camp\": 2, \"playerIcon\": \"Defalut_01\"}}, "
+                + "\"pvpTargetInfo\": {\"rpPlayerInfo\": {\"playerId\": \"100001\"}}, \"jobParams\": {\"startAt\": 1700000000, \"endAt\": " + endAt + ", \"duration\": 600}}], "
+                + "\"detailList\": [{\"id\": \"e2\", \"power\": 2100, \"marchTeam\": {\"marchTeamId\": \"et2\", \"power\": 2100, \"generalList\": [{\"id\": \"hg1\", \"name\": \"Brienne\", \"teamPosition\": 2}]}}]}");
+            s.WaitFor("lblCount [UILabel text=\"1\"]", 20, Chrome + "AttackersMenu(Clone)");
+            s.Type("tap " + Chrome + "AttackersMenu(Clone)/btnIcon");
+            string detail = s.WaitFor("lblPlayerName [UILabel text=\"[HRW]Harrow\"]", 20, Dialog + "AttackersDetailDialog(Clone)/teamAnchor");
+            Assert.Contains("lblPower [UILabel text=\"[000000]2,100\"]", detail);
+            Assert.Contains("goUnknown", detail);
+            Assert.Contains("lblTime [UILabel text=\"09:5", s.Show(Dialog + "AttackersDetailDialog(Clone)/lblTime"));
+        }
+    }
+
     // Battle replay: a PvP report's battle replays from the Lua simulation in the city battle scene, to the result.
     [Fact]
     public void ReportBattleReplaysToTheResult()
