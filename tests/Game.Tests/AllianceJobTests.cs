@@ -290,26 +290,126 @@ public class AllianceJobTests
         }
     }
 
+    // A member's operate dialog sends a transport of the resources the sliders choose; the alliance move item moves the
+    // city beside a member; the operate dialog's reinforcement moves the map to the member's city, which sends a march.
+    [Fact]
+    public void TransportAndReinforceAMember()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnJoin");
+            s.WaitFor("[SHK]Silver Hawks", 30, Pages);
+            s.Type("tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin");
+            s.WaitFor("alliance.func_menu.quite", 30, View);
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[5]");
+            string rook = "tap " + Pages + "AllianceMembersView(Clone)/memberListView/listView/AllianceMemberListItem(Clone)[1]";
+            s.WaitFor("text=\"Rook\"", 30, Pages);
+            s.Type(rook);
+            string dialogs = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/";
+            s.WaitFor("button.transport", 30, dialogs);
+            s.Type("tap " + dialogs + "PlayerOperateDialog(Clone)/btnGrid/btnTemplate(Clone)[3]");
+            string transport = dialogs + "AllianceTransportDialog(Clone)/";
+            s.WaitFor("sldFood", 30, transport);
+            s.Type("type " + transport + "sldFood 0.5");
+            // Half of the market's load of 10 (its level 1 row), the city holding more food than that.
+            s.WaitFor("[fff8ca]5 [f0c067]/ 10", 10, transport);
+            s.Type("wait 1");
+            s.Type("tap " + transport + "btnTransport");
+            for (int i = 0; i < 10 && !s.ServerOutput.Contains("H_PUT_TRANSPORT_MARCH"); i++) s.Show();
+            Assert.Contains("GameServer: H_PUT_TRANSPORT_MARCH", s.ServerOutput);
+            s.Type("wait 1");
+            // The alliance move item lists the other members; an exile is refused with the code's toaster, a member's
+            // city is moved to (confirmed), and the map follows the city.
+            string shop = Chrome + "EventMenuClick(Clone)/subViewContent/ItemShopView(Clone)/";
+            s.Type("tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
+            s.WaitFor("togType0", 30, shop);
+            s.Type("wait 2");
+            s.Type("tap " + shop + "togType0");
+            s.Type("wait 2");
+            s.Type("tap " + shop + "listGroup/itemFilterView/filterList/filterItemTmp(Clone)[2]");
+            s.WaitFor("item.alliance_movecity.name", 30, shop + "listGroup/itemListView/listView/itemListItemTmp(Clone)[1]");
+            s.Type("wait 2");
+            s.Type("tap " + shop + "listGroup/itemListView/listView/itemListItemTmp(Clone)[1]/inventoryGroup/btnUse");
+            string move = dialogs + "AllianceMoveCityDialog(Clone)/";
+            s.WaitFor("exileLabel [UILabel text=\"dialog.exile\"]", 30, move);
+            s.Type("tap " + move + "listView/itemTemplate(Clone)[1]");
+            s.WaitFor("dialog.ally_exile", 10, "GUIMgr(Clone)/toaster");
+            s.Type("wait 3");
+            s.Type("tap " + move + "listView/itemTemplate(Clone)[0]");
+            s.WaitFor("HighlightSpr", 10, move + "listView/itemTemplate(Clone)[0]");
+            s.Type("wait 1");
+            s.Type("tap " + move + "MoveCityBtn");
+            s.WaitFor("popup.alliance_movecity.confirm", 30, "GUIMgr(Clone)/uiContainer");
+            s.Type("tap " + dialogs + "DoubleConfirmDialogTemp(Clone)/btnConfirm");
+            s.WaitFor("X:253 Y:460", 30, Chrome + "MapCoordMenu(Clone)");
+            s.Type("tap " + Chrome + "MapMenu(Clone)/btnAlliance");
+            s.WaitFor("alliance.func_menu.quite", 30, View);
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[5]");
+            s.WaitFor("text=\"Rook\"", 30, Pages);
+            s.Type(rook);
+            s.WaitFor("button.reinforcement", 30, dialogs);
+            s.Type("tap " + dialogs + "PlayerOperateDialog(Clone)/btnGrid/btnTemplate(Clone)[2]");
+            s.WaitFor("X:252 Y:462", 60, Chrome + "MapCoordMenu(Clone)");
+            s.Type("wait 1");
+            s.Type("touch 640 360");
+            s.WaitFor("lblPlayerName [UILabel text=\"Rook\"", 30, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/button.reinforcement");
+            s.WaitFor("MarchLine", 20, "MapView");
+            Assert.Contains("GameServer: H_PUT_REINFORCE_MARCH", s.ServerOutput);
+        }
+    }
+
+    // Moves the map to a tile and touches it (the screen's centre).
+    static void TouchTile(GameSession s, int x, int y)
+    {
+        string locate = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/MapLocateDialog(Clone)/";
+        s.Type("tap " + Chrome + "MapCoordMenu(Clone)/btnSearch");
+        s.WaitFor("inpX", 20, locate);
+        s.Type("type " + locate + "inpX " + x);
+        s.Type("type " + locate + "inpY " + y);
+        s.Type("wait 1");
+        s.Type("tap " + locate + "btnConfirm");
+        s.WaitFor("X:" + x + " Y:" + y, 20, Chrome + "MapCoordMenu(Clone)");
+        s.Type("wait 1");
+        s.Type("touch 640 360");
+    }
+
+    // The map block's alliance boss, city war spot and buff point each open their own info: the boss's health from the
+    // boss list, the spot held by another alliance with its defenders, the buff point with its table row.
+    [Fact]
+    public void BossSpotAndBuffTilesOnTheMap()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string info = Chrome + "CityInfoMenu(Clone)/subViewContent/";
+            s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
+            s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
+            TouchTile(s, 249, 458);
+            Assert.Contains("lbAllianceName [UILabel text=\"[HRW]  Harrowmen\"]", s.WaitFor("lbProgress [UILabel text=\"50000/", 30, info + "AllianceBossMapView(Clone)"));
+            s.Type("touch 640 360");
+            TouchTile(s, 244, 455);
+            s.WaitFor("citywartile.detail.station_squads : 2/5", 30, info + "CityWarSpotView(Clone)");
+            s.Type("tap " + info + "CityWarSpotView(Clone)/menuGo/button.station_info");
+            Assert.Contains("spriteName=\"archer_1\"", s.WaitFor("n1 [UILabel text=\"300\"]", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)"));
+            s.Type("key Escape");
+            s.Type("wait 2");
+            TouchTile(s, 253, 455);
+            s.WaitFor("buffNameLb [UILabel text=\"citywarbufftile.detailbuff_attack.title\"]", 30, info + "CityWarBuffPointView(Clone)");
+        }
+    }
+
     // On the map, the border fortress tile shows the fortress info: its actions and the buff of its rule row; its
-    // spectator action opens the battle dialog with the fortress's defenders and log.
+    // spectator action opens the battle dialog with the fortress's fight, its sides and log.
     [Fact]
     public void FortressInfoFromItsMapTile()
     {
         using (var s = new GameSession())
         {
             s.LogIn();
-            string locate = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/MapLocateDialog(Clone)/";
             s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
             s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
-            s.Type("tap " + Chrome + "MapCoordMenu(Clone)/btnSearch");
-            s.WaitFor("inpX", 20, locate);
-            s.Type("type " + locate + "inpX 242");
-            s.Type("type " + locate + "inpY 468");
-            s.Type("wait 1");
-            s.Type("tap " + locate + "btnConfirm");
-            s.WaitFor("X:242 Y:468", 20, Chrome + "MapCoordMenu(Clone)");
-            s.Type("wait 1");
-            s.Type("touch 640 360");
+            TouchTile(s, 242, 468);
             string info = s.WaitFor("lbBuffName [UILabel text=\"border_fortress.ff_south.buff.name\"]", 30, Chrome + "CityInfoMenu(Clone)");
             Assert.Contains("lblMenu [UILabel text=\"button.spectator\"]", info);
             Assert.Contains("sprBuffIcon [UISprite spriteName=\"icon_buff_build\"]", info);
@@ -319,6 +419,9 @@ public class AllianceJobTests
             Assert.Contains("lblPower [UILabel text=\"64000\"]", battle);
             Assert.Contains("lblEnemyCampStatus [UILabel text=\"border_fortress.spectator.defenders\"]", battle);
             Assert.Contains("lblContent [UILabel text=\"[000000]border_fortress.spectator.log.change_side[-]\"]", battle);
+            // A match within the occupy time is a fight: its bar is the attackers' share of the power (32000 of 96000).
+            Assert.Contains("lblFortressState [UILabel text=\"border_fortress.spectator.inbattle\"]", battle);
+            Assert.Contains("pbOccupy [UIProgressBar value=0.3333", battle);
         }
     }
 }

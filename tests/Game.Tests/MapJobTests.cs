@@ -24,6 +24,12 @@ public class MapJobTests
         s.LogIn();
         s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
         s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
+        Locate(s, x, y);
+        return s;
+    }
+
+    static void Locate(GameSession s, int x, int y)
+    {
         s.Type("tap " + Chrome + "MapCoordMenu(Clone)/btnSearch");
         s.WaitFor("inpX", 20, Dialog + "MapLocateDialog(Clone)");
         s.Type("type " + Dialog + "MapLocateDialog(Clone)/inpX " + x);
@@ -33,7 +39,6 @@ public class MapJobTests
         s.WaitFor("X:" + x + " Y:" + y, 20, Chrome + "MapCoordMenu(Clone)");
         s.Type("wait 1");
         s.Type("touch 640 360");
-        return s;
     }
 
     // World map: the blocks around the city arrive, a located tile shows its info, the bookmarks list, back to the city.
@@ -109,6 +114,111 @@ public class MapJobTests
         }
     }
 
+    // Treasures: a treasure item from the bag is used (H_USE_ITEM) and its dialog goes to the treasure on the map; the
+    // trigger tips then list both treasures, and a row goes to its tile.
+    [Fact]
+    public void TreasureItemIsUsedAndTheTreasuresListed()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string shop = Chrome + "EventMenuClick(Clone)/subViewContent/ItemShopView(Clone)/", tips = Chrome + "TriggerTipsMenu(Clone)/";
+            s.Server("push PLAYER_ITEM_LIST {\"itemList\": [{\"name\": \"treasure_map_1\", \"quantity\": 1}]}");
+            s.Type("tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
+            s.WaitFor("togType0", 30, shop);
+            s.Type("wait 1");
+            s.Type("tap " + shop + "togType0");
+            s.Type("wait 1");
+            s.Type("tap " + shop + "listGroup/itemFilterView/filterList/filterItemTmp(Clone)[3]");
+            s.WaitFor("item.treasure_map_1.name", 30, shop + "listGroup/itemListView");
+            s.Type("wait 1");
+            s.Type("tap " + shop + "listGroup/itemListView/listView/itemListItemTmp(Clone)[0]/inventoryGroup/btnUse");
+            s.WaitFor("lbCoord [UILabel text=\"(250,460)\"]", 30, Dialog + "TreasureItemDilog(Clone)");
+            s.Type("tap " + Dialog + "TreasureItemDilog(Clone)/buttonGo");
+            s.WaitFor("X:250 Y:460", 60, Chrome + "MapCoordMenu(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + tips + "button");
+            s.WaitFor("icon_button_treasure", 30, tips + "unfoldView/itemTemplate(Clone)[2]");
+            s.Type("wait 1");
+            s.Type("tap " + tips + "unfoldView/itemTemplate(Clone)[2]");
+            string list = s.WaitFor("lbCoord [UILabel text=\"(240,450)\"]", 30, Dialog + "TreasureListDialog(Clone)/treasureList");
+            Assert.Contains("lbCoord [UILabel text=\"(250,460)\"]", list);
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "TreasureListDialog(Clone)/treasureList/itemTemplete(Clone)[1]/btnGo");
+            s.WaitFor("X:240 Y:450", 30, Chrome + "MapCoordMenu(Clone)");
+        }
+    }
+
+    // Rallies: in an alliance (a PLAYER push), another alliance's city starts a rally after its wait time
+    // (H_CREATE_MASS_MARCH); the trigger tips list the alliance's rallies (H_GET_MASS_MARCH_LIST), and an ally's
+    // rally goes to its city, whose info joins it (H_JOIN_MASS_MARCH); the alliance's super resource lists its teams.
+    [Fact]
+    public void RallyIsStartedListedAndJoined()
+    {
+        using (GameSession s = OnMap(250, 455))
+        {
+            string info = Chrome + "CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/", list = Dialog + "MassListDialog(Clone)/";
+            s.Server("push PLAYER {\"id\": \"100001\", \"userId\": \"dev-tester\", \"name\": \"Tester\", \"level\": 10, \"realmId\": 1, \"campType\": 1, \"icon\": \"Defalut_01\", \"allianceId\": \"a1\", \"energy\": 50}");
+            s.Type("wait 1");
+            s.Type("touch 640 360");
+            s.Type("wait 1");
+            s.Type("touch 640 360");
+            s.WaitFor("button.mass", 20, info);
+            s.Type("tap " + info + "button.mass");
+            s.WaitFor("popup.rob_protection.case1", 20, Dialog + "DoubleConfirmDialogTemp(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "DoubleConfirmDialogTemp(Clone)/btnConfirm");
+            s.WaitFor("lblTime [UILabel text=\"01:00:00\"]", 20, Dialog + "MassTimeSelectDialog(Clone)/time3");
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "MassTimeSelectDialog(Clone)/btnMass");
+            s.Type("wait 2");
+            s.Type("tap " + Chrome + "TriggerTipsMenu(Clone)/button");
+            s.WaitFor("job_mass", 20, Chrome + "TriggerTipsMenu(Clone)/unfoldView/itemTemplate(Clone)[2]");
+            Assert.Contains("GameServer: H_CREATE_MASS_MARCH", s.ServerOutput);
+            s.Type("wait 1");
+            s.Type("tap " + Chrome + "TriggerTipsMenu(Clone)/unfoldView/itemTemplate(Clone)[2]");
+            s.WaitFor("labelName [UILabel text=\"Rook\"]", 20, list + "massItemListView/massItemTemplate(Clone)[1]");
+            s.Type("wait 1");
+            s.Type("tap " + list + "massItemListView/massItemTemplate(Clone)[1]");
+            s.WaitFor("label [UILabel text=\"button.joinmass\"]", 20, list + "buttonMass");
+            s.Type("wait 1");
+            s.Type("tap " + list + "buttonMass");
+            s.WaitFor("lblPlayerName [UILabel text=\"Rook\"", 30, Chrome + "CityInfoMenu(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + info + "button.JoinMass");
+            s.Type("wait 2");
+            s.Show(Chrome + "MapCoordMenu(Clone)");
+            Assert.Contains("GameServer: H_JOIN_MASS_MARCH", s.ServerOutput);
+            Locate(s, 246, 449);
+            s.WaitFor("button.spec_garrison", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapSuperResourceView(Clone)/menuGo/button.spec_garrison");
+            string teams = s.WaitFor("lblPlayerName [UILabel text=\"Osric\"]", 20, Dialog + "SuperResourceTeamInfoDialog(Clone)");
+            Assert.Contains("lbTitle [UILabel text=\"[000000]2[-][000000]/10[-]\"]", teams);
+        }
+    }
+
+    // Attackers: a hostile march the sentry sees coming to the city (TARGET_MARCH_LIST) shows on the chrome's
+    // warning icon, whose detail names the attacker, his power and the time left (the sentry's level 1 hides his squad).
+    [Fact]
+    public void AttackerComingShowsItsDetail()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            long endAt = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 600;
+            s.Server("push TARGET_MARCH_LIST {\"marchList\": [{\"id\": \"e2\", \"marchType\": \"ATTACK_MARCH\", \"marchTeamId\": \"et2\", \"from\": {\"x\": 250, \"y\": 455}, \"to\": {\"x\": 245, \"y\": 462}, "
+                + "\"marchStatus\": \"MARCH_STATUS_MARCHING\", \"playerInfo\": {\"rpPlayerInfo\": {\"playerId\": \"200002\", \"playerName\": \"Harrow\", \"playerLevel\": 4, \"allianceId\": \"a2\", \"allianceTag\": \"HRW\", \"camp\": 2, \"playerIcon\": \"Defalut_01\"}}, "
+                + "\"pvpTargetInfo\": {\"rpPlayerInfo\": {\"playerId\": \"100001\"}}, \"jobParams\": {\"startAt\": 1700000000, \"endAt\": " + endAt + ", \"duration\": 600}}], "
+                + "\"detailList\": [{\"id\": \"e2\", \"power\": 2100, \"marchTeam\": {\"marchTeamId\": \"et2\", \"power\": 2100, \"generalList\": [{\"id\": \"hg1\", \"name\": \"Brienne\", \"teamPosition\": 2}]}}]}");
+            s.WaitFor("lblCount [UILabel text=\"1\"]", 20, Chrome + "AttackersMenu(Clone)");
+            s.Type("tap " + Chrome + "AttackersMenu(Clone)/btnIcon");
+            string detail = s.WaitFor("lblPlayerName [UILabel text=\"[HRW]Harrow\"]", 20, Dialog + "AttackersDetailDialog(Clone)/teamAnchor");
+            Assert.Contains("lblPower [UILabel text=\"[000000]2,100\"]", detail);
+            Assert.Contains("goUnknown", detail);
+            Assert.Contains("lblTime [UILabel text=\"09:5", s.Show(Dialog + "AttackersDetailDialog(Clone)/lblTime"));
+        }
+    }
+
     // Battle replay: a PvP report's battle replays from the Lua simulation in the city battle scene, to the result.
     [Fact]
     public void ReportBattleReplaysToTheResult()
@@ -131,7 +241,8 @@ public class MapJobTests
     }
 
     // Battle replay: an enemy march fights at the own city; a tap on the battling tile watches the city's
-    // defence live (H_GET_BATTLE_INFO), played to the result.
+    // defence live (H_GET_BATTLE_INFO), played to the result. Back on the map, the own march fighting the
+    // monster next to it is watched the same way, as a PvE battle of its own.
     [Fact]
     public void CityDefenceIsWatchedToTheResult()
     {
@@ -140,12 +251,21 @@ public class MapJobTests
             s.WaitFor("lblPlayerName [UILabel text=\"Tester\"", 20, Chrome + "CityInfoMenu(Clone)");
             s.Server("push UPDATE_MARCHES_IN_BLOCKS {\"marchList\": [{\"id\": \"e1\", \"marchType\": \"ATTACK_MARCH\", \"marchTeamId\": \"et1\", \"from\": {\"x\": 260, \"y\": 470}, "
                 + "\"to\": {\"x\": 245, \"y\": 462}, \"marchStatus\": \"MARCH_STATUS_BATTLE\", \"playerInfo\": {\"rpPlayerInfo\": {\"playerId\": \"300003\", \"playerName\": \"Cao\", \"camp\": 2}}, "
-                + "\"jobParams\": {\"startAt\": 1700000000, \"endAt\": 1900000000, \"duration\": 60, \"marchTeamId\": \"et1\", \"x\": 245, \"y\": 462, \"id\": \"ej1\"}}]}");
+                + "\"jobParams\": {\"startAt\": 1700000000, \"endAt\": 1900000000, \"duration\": 60, \"marchTeamId\": \"et1\", \"x\": 245, \"y\": 462, \"id\": \"ej1\"}}, "
+                + "{\"id\": \"m1\", \"marchType\": \"ATTACK_MARCH\", \"marchTeamId\": \"t1\", \"from\": {\"x\": 245, \"y\": 462}, \"to\": {\"x\": 247, \"y\": 457}, \"marchStatus\": \"MARCH_STATUS_BATTLE\", "
+                + "\"playerInfo\": {\"rpPlayerInfo\": {\"playerId\": \"100001\", \"playerName\": \"Tester\", \"camp\": 1}}, \"jobParams\": {\"startAt\": 1700000000, \"endAt\": 1900000000, \"duration\": 60, \"marchTeamId\": \"t1\", \"x\": 247, \"y\": 457, \"id\": \"j1\"}}]}");
             s.Type("touch 640 360");
             s.Type("wait 2");
             s.Type("touch 640 360");
             s.WaitFor("defenderHPBar", 30, "GUIMgr(Clone)/uiContainer/BattleUI(Clone)");
             s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 90, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            s.Type("wait 2");
+            s.Type("tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)/mask");
+            s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
+            int before = s.ServerOutput.Length;
+            Locate(s, 247, 457);
+            s.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 90, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            Assert.Contains("H_GET_BATTLE_INFO", s.ServerOutput.Substring(before));
         }
     }
 
