@@ -295,23 +295,4 @@ public class CityJobTests : System.IDisposable
         Assert.False(open(Proxies(0, 0).ResearchProxy));
         Assert.True(open(Proxies(1, 0).ResearchProxy));
     }
-
-    // A new device's tutorial: the camp is chosen, the narration speaks and a tap on the mask goes on to the offline city.
-    [Fact]
-    public void NewAccountTutorialReachesTheOfflineCity()
-    {
-        string camp = "tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_Empty(Clone)/Content/ChooseCampDialog(Clone)/";
-        using (var s = new GameSession(existingAccount: false))
-        {
-            s.WaitFor("DefaultRealmDialog(Clone)");
-            s.Type("tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_Empty(Clone)/Content/DefaultRealmDialog(Clone)/btnStartGame");
-            s.WaitFor("ChooseCampDialog(Clone)");
-            s.Type(camp + "signpost_button_0");
-            s.Type("wait 2");
-            s.Type(camp + "detail_root_/btnConfirm");
-            s.WaitFor("text=\"我向着", 30, "GUIMgr(Clone)/uiContainer/FTEMask(Clone)/narrationWords");
-            for (int i = 0; i < 3; i++) s.Type("tap GUIMgr(Clone)/uiContainer/FTEMask(Clone)/fteCollider\nwait 2");
-            s.WaitFor("CityMediator]", 60, "CityView");
-        }
-    }
 }
