@@ -290,10 +290,11 @@ public class AllianceJobTests
         }
     }
 
-    // A member's operate dialog sends a transport of the resources the sliders choose; the alliance move item moves the
-    // city beside a member; the operate dialog's reinforcement moves the map to the member's city, which sends a march.
+    // A member's operate dialog sends a transport of the resources the sliders choose; the alliance shop sells for points;
+    // the alliance move item moves the city beside a member; the operate dialog's reinforcement moves the map to the
+    // member's city, which sends a march.
     [Fact]
-    public void TransportAndReinforceAMember()
+    public void TransportShopMoveCityAndReinforce()
     {
         using (var s = new GameSession())
         {
@@ -324,6 +325,13 @@ public class AllianceJobTests
             s.Type("tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
             s.WaitFor("togType0", 30, shop);
             s.Type("wait 2");
+            // The alliance shop: a ware the member's 150 points pay for is bought once, then shown bought.
+            s.Type("tap " + shop + "togType2");
+            string ware = shop + "allianceGroup/gvAllianceShopItems/Content/allianceShopItemTemplate(Clone)[1]/";
+            s.WaitFor("lblPrice [UILabel text=\"100\"]", 30, ware);
+            s.Type("wait 1");
+            s.Type("tap " + ware + "btnBuy");
+            s.WaitFor("lblBtnBuy [UILabel text=\"button.bought\"]", 30, ware);
             s.Type("tap " + shop + "togType0");
             s.Type("wait 2");
             s.Type("tap " + shop + "listGroup/itemFilterView/filterList/filterItemTmp(Clone)[2]");
