@@ -367,6 +367,49 @@ public class AllianceJobTests
         }
     }
 
+    // A member's alliance stronghold on the map: its army pool lists the pooled troops by type, its log the members'
+    // transfers, and a log row the troops it moved; its send-troop dialog marches the chosen troops there.
+    [Fact]
+    public void StrongholdArmyPoolAndLog()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnJoin");
+            s.WaitFor("[SHK]Silver Hawks", 30, Pages);
+            s.Type("tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin");
+            s.WaitFor("alliance.func_menu.quite", 30, View);
+            s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
+            s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
+            TouchTile(s, 248, 460);
+            string info = Chrome + "CityInfoMenu(Clone)/subViewContent/MapTerritoryView(Clone)/";
+            Assert.Contains("button.send_troop", s.WaitFor("lblArmyPool [UILabel text=\"[000000]300[-]", 30, info));
+            s.Type("tap " + info + "armPoolBtn");
+            string garrison = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/AllianceStrongHoldGarrisonDialog(Clone)/";
+            Assert.Contains("troopName [UILabel text=\"Infantry\"]", s.WaitFor("troopName [UILabel text=\"Archer\"]", 30, garrison + "armyPoolList"));
+            s.Type("tap " + garrison + "tglLog");
+            s.WaitFor("lbTroopLogInfo [UILabel text=\"[000000]+300[-]\"]", 30, garrison + "logList");
+            s.Type("wait 1");
+            s.Type("tap " + garrison + "logList/logItemTemplate(Clone)");
+            s.WaitFor("teamCount [UILabel text=\"+200\"]", 30, "GUIMgr(Clone)/uiContainer");
+            // Sending troops there: half of the city's 700 infantry, chosen on its slider, march to the stronghold.
+            s.Type("key Escape");
+            s.Type("wait 2");
+            s.Type("tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/btnClose");
+            s.Type("wait 2");
+            TouchTile(s, 248, 460);
+            s.WaitFor("button.send_troop", 30, info);
+            s.Type("tap " + info + "menuGo/button.send_troop");
+            string send = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/AllianceTransportSoldierDialog(Clone)/";
+            s.WaitFor("UISlider", 30, send + "SoldierList");
+            s.Type("type " + send + "SoldierList/soldierSliderItemTemp(Clone)/UISlider 0.5");
+            s.WaitFor("[fff8ca]350 [f0c067]/ 10,000", 10, send);
+            s.Type("wait 1");
+            s.Type("tap " + send + "btnTransport");
+            s.WaitFor("MarchLine", 20, "MapView");
+            Assert.Contains("GameServer: H_POST_CREATE_ALLIANCE_TERRITORY_TRANSPORT_TROOP_MARCH", s.ServerOutput);
+        }
+    }
+
     // Moves the map to a tile and touches it (the screen's centre).
     static void TouchTile(GameSession s, int x, int y)
     {
