@@ -410,6 +410,26 @@ public class AllianceJobTests
         }
     }
 
+    // The city's reinforcement hall lists the allies' teams stationed there; repatriating one sends its recall and asks
+    // for the list again.
+    [Fact]
+    public void ReinforcementHallRepatriatesATeam()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("touch CityView/BuildingsRoot/Slot_101/building_reinforce_1_1(Clone)");
+            string list = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/ReinforceHallDialog(Clone)/listView/listView/";
+            string shown = s.WaitFor("lblPlayerName [UILabel text=\"Frost\"", 30, list);
+            Assert.Contains("head [UISprite spriteName=\"gnr_icon_icon_sagard\"]", shown);
+            s.Type("wait 1");
+            s.Type("tap " + list + "listItemTemplate(Clone)/btnRepatriate");
+            for (int i = 0; i < 10 && s.ServerOutput.Split("H_GET_REINFORCE_TEAMS").Length < 3; i++) s.Show();
+            Assert.Contains("GameServer: H_RECALL_MARCH_TEAM", s.ServerOutput);
+            Assert.Equal(3, s.ServerOutput.Split("H_GET_REINFORCE_TEAMS").Length);
+        }
+    }
+
     // Moves the map to a tile and touches it (the screen's centre).
     static void TouchTile(GameSession s, int x, int y)
     {
