@@ -367,17 +367,21 @@ public class AllianceJobTests
         }
     }
 
-    // A member's alliance stronghold on the map: its army pool lists the pooled troops by type, its log the members'
-    // transfers, and a log row the troops it moved; its send-troop dialog marches the chosen troops there.
+    // The alliance's stronghold on the map: its army pool lists the pooled troops by type, and the leader dismisses some;
+    // its log lists the members' transfers, a log row the troops it moved; its send-troop dialog marches troops there.
     [Fact]
     public void StrongholdArmyPoolAndLog()
     {
         using (var s = new GameSession())
         {
-            OpenAlliance(s, "btnJoin");
-            s.WaitFor("[SHK]Silver Hawks", 30, Pages);
-            s.Type("tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin");
-            s.WaitFor("alliance.func_menu.quite", 30, View);
+            OpenAlliance(s, "btnCreate");
+            string create = Pages + "AllianceCreateView(Clone)/";
+            s.WaitFor("inpName [UIInput", 30, create);
+            s.Type("type " + create + "inpName Iron Wolves");
+            s.Type("type " + create + "inpTag IWF");
+            s.Type("wait 1");
+            s.Type("tap " + create + "btnCreate");
+            s.WaitFor("alliance.func_menu.management", 30, View);
             s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
             s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
             TouchTile(s, 248, 460);
@@ -386,6 +390,17 @@ public class AllianceJobTests
             s.Type("tap " + info + "armPoolBtn");
             string garrison = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/AllianceStrongHoldGarrisonDialog(Clone)/";
             Assert.Contains("troopName [UILabel text=\"Infantry\"]", s.WaitFor("troopName [UILabel text=\"Archer\"]", 30, garrison + "armyPoolList"));
+            // The leader dismisses half of the pooled infantry (confirmed).
+            s.Type("wait 1");
+            s.Type("tap " + garrison + "armyPoolList/armyPoolItemTemp(Clone)/btnDismiss");
+            string dismiss = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]/DialogTemplate_Blur(Clone)/Content/AllianceStrongHoldTroopDismissDialog(Clone)/";
+            s.WaitFor("dialog.dismiss.title", 30, "GUIMgr(Clone)/uiContainer");
+            s.Type("type " + dismiss + "sldCount 0.5");
+            s.WaitFor("lblCount [UILabel text=\"100\"]", 10, "GUIMgr(Clone)/uiContainer");
+            s.Type("tap " + dismiss + "btnDismiss");
+            s.WaitFor("popup.dismiss.notice", 30, "GUIMgr(Clone)/uiContainer");
+            s.Type("tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)[2]/DialogTemplate_FadeInAndOut(Clone)/Content/DoubleConfirmDialogTemp(Clone)/btnConfirm");
+            s.WaitFor("toaster.dissmiss.success", 30, "GUIMgr(Clone)/toaster");
             s.Type("tap " + garrison + "tglLog");
             s.WaitFor("lbTroopLogInfo [UILabel text=\"[000000]+300[-]\"]", 30, garrison + "logList");
             s.Type("wait 1");
@@ -407,6 +422,7 @@ public class AllianceJobTests
             s.Type("tap " + send + "btnTransport");
             s.WaitFor("MarchLine", 20, "MapView");
             Assert.Contains("GameServer: H_POST_CREATE_ALLIANCE_TERRITORY_TRANSPORT_TROOP_MARCH", s.ServerOutput);
+            Assert.Contains("GameServer: H_POST_DISMISS_ALLIANCE_STRONGHOLD_UNIT", s.ServerOutput);
         }
     }
 
