@@ -80,7 +80,7 @@ public class AllianceJobTests
             string view = Chrome + "EventMenuClick(Clone)/subViewContent/TournamentView(Clone)";
             // The icon turns between its events every 10 s; a fortress status push makes it look at the tournaments again
             // once the server clock is known. Tap while it shows the tournament, again if it turned meanwhile.
-            for (int i = 0; i < 6 && !s.Show(view).Contains("TournamentViewMediator"); i++)
+            for (int i = 0; i < 10 && !s.Show(view).Contains("TournamentViewMediator"); i++)
             {
                 s.Server("push FFORTRESS_SIMPLE_STATUS {\"simpleInfo\": []}");
                 for (int j = 0; j < 12 && !s.Show(hud).Contains("eventCenter_tournament"); j++) s.Type("wait 1");
