@@ -80,7 +80,7 @@ public class AllianceJobTests
             string view = Chrome + "EventMenuClick(Clone)/subViewContent/TournamentView(Clone)";
             // The icon turns between its events every 10 s; a fortress status push makes it look at the tournaments again
             // once the server clock is known. Tap while it shows the tournament, again if it turned meanwhile.
-            for (int i = 0; i < 6 && !s.Show(view).Contains("TournamentViewMediator"); i++)
+            for (int i = 0; i < 10 && !s.Show(view).Contains("TournamentViewMediator"); i++)
             {
                 s.Server("push FFORTRESS_SIMPLE_STATUS {\"simpleInfo\": []}");
                 for (int j = 0; j < 12 && !s.Show(hud).Contains("eventCenter_tournament"); j++) s.Type("wait 1");
@@ -290,10 +290,11 @@ public class AllianceJobTests
         }
     }
 
-    // A member's operate dialog sends a transport of the resources the sliders choose; the alliance move item moves the
-    // city beside a member; the operate dialog's reinforcement moves the map to the member's city, which sends a march.
+    // A member's operate dialog sends a transport of the resources the sliders choose; the alliance shop sells for points;
+    // the alliance move item moves the city beside a member; the operate dialog's reinforcement moves the map to the
+    // member's city, which sends a march.
     [Fact]
-    public void TransportAndReinforceAMember()
+    public void TransportShopMoveCityAndReinforce()
     {
         using (var s = new GameSession())
         {
@@ -324,6 +325,13 @@ public class AllianceJobTests
             s.Type("tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
             s.WaitFor("togType0", 30, shop);
             s.Type("wait 2");
+            // The alliance shop: a ware the member's 150 points pay for is bought once, then shown bought.
+            s.Type("tap " + shop + "togType2");
+            string ware = shop + "allianceGroup/gvAllianceShopItems/Content/allianceShopItemTemplate(Clone)[1]/";
+            s.WaitFor("lblPrice [UILabel text=\"100\"]", 30, ware);
+            s.Type("wait 1");
+            s.Type("tap " + ware + "btnBuy");
+            s.WaitFor("lblBtnBuy [UILabel text=\"button.bought\"]", 30, ware);
             s.Type("tap " + shop + "togType0");
             s.Type("wait 2");
             s.Type("tap " + shop + "listGroup/itemFilterView/filterList/filterItemTmp(Clone)[2]");
@@ -356,6 +364,85 @@ public class AllianceJobTests
             s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/button.reinforcement");
             s.WaitFor("MarchLine", 20, "MapView");
             Assert.Contains("GameServer: H_PUT_REINFORCE_MARCH", s.ServerOutput);
+        }
+    }
+
+    // The alliance's stronghold on the map: its army pool lists the pooled troops by type, and the leader dismisses some;
+    // its log lists the members' transfers, a log row the troops it moved; its send-troop dialog marches troops there.
+    [Fact]
+    public void StrongholdArmyPoolAndLog()
+    {
+        using (var s = new GameSession())
+        {
+            OpenAlliance(s, "btnCreate");
+            string create = Pages + "AllianceCreateView(Clone)/";
+            s.WaitFor("inpName [UIInput", 30, create);
+            s.Type("type " + create + "inpName Iron Wolves");
+            s.Type("type " + create + "inpTag IWF");
+            s.Type("wait 1");
+            s.Type("tap " + create + "btnCreate");
+            s.WaitFor("alliance.func_menu.management", 30, View);
+            s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
+            s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
+            TouchTile(s, 248, 460);
+            string info = Chrome + "CityInfoMenu(Clone)/subViewContent/MapTerritoryView(Clone)/";
+            Assert.Contains("button.send_troop", s.WaitFor("lblArmyPool [UILabel text=\"[000000]300[-]", 30, info));
+            s.Type("tap " + info + "armPoolBtn");
+            string garrison = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/AllianceStrongHoldGarrisonDialog(Clone)/";
+            Assert.Contains("troopName [UILabel text=\"Infantry\"]", s.WaitFor("troopName [UILabel text=\"Archer\"]", 30, garrison + "armyPoolList"));
+            // The leader dismisses half of the pooled infantry (confirmed).
+            s.Type("wait 1");
+            s.Type("tap " + garrison + "armyPoolList/armyPoolItemTemp(Clone)/btnDismiss");
+            string dismiss = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]/DialogTemplate_Blur(Clone)/Content/AllianceStrongHoldTroopDismissDialog(Clone)/";
+            s.WaitFor("dialog.dismiss.title", 30, "GUIMgr(Clone)/uiContainer");
+            s.Type("type " + dismiss + "sldCount 0.5");
+            s.WaitFor("lblCount [UILabel text=\"100\"]", 10, "GUIMgr(Clone)/uiContainer");
+            s.Type("tap " + dismiss + "btnDismiss");
+            s.WaitFor("popup.dismiss.notice", 30, "GUIMgr(Clone)/uiContainer");
+            s.Type("tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)[2]/DialogTemplate_FadeInAndOut(Clone)/Content/DoubleConfirmDialogTemp(Clone)/btnConfirm");
+            s.WaitFor("toaster.dissmiss.success", 30, "GUIMgr(Clone)/toaster");
+            s.Type("tap " + garrison + "tglLog");
+            s.WaitFor("lbTroopLogInfo [UILabel text=\"[000000]+300[-]\"]", 30, garrison + "logList");
+            s.Type("wait 1");
+            s.Type("tap " + garrison + "logList/logItemTemplate(Clone)");
+            s.WaitFor("teamCount [UILabel text=\"+200\"]", 30, "GUIMgr(Clone)/uiContainer");
+            // Sending troops there: half of the city's 700 infantry, chosen on its slider, march to the stronghold.
+            s.Type("key Escape");
+            s.Type("wait 2");
+            s.Type("tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/btnClose");
+            s.Type("wait 2");
+            TouchTile(s, 248, 460);
+            s.WaitFor("button.send_troop", 30, info);
+            s.Type("tap " + info + "menuGo/button.send_troop");
+            string send = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/AllianceTransportSoldierDialog(Clone)/";
+            s.WaitFor("UISlider", 30, send + "SoldierList");
+            s.Type("type " + send + "SoldierList/soldierSliderItemTemp(Clone)/UISlider 0.5");
+            s.WaitFor("[fff8ca]350 [f0c067]/ 10,000", 10, send);
+            s.Type("wait 1");
+            s.Type("tap " + send + "btnTransport");
+            s.WaitFor("MarchLine", 20, "MapView");
+            Assert.Contains("GameServer: H_POST_CREATE_ALLIANCE_TERRITORY_TRANSPORT_TROOP_MARCH", s.ServerOutput);
+            Assert.Contains("GameServer: H_POST_DISMISS_ALLIANCE_STRONGHOLD_UNIT", s.ServerOutput);
+        }
+    }
+
+    // The city's reinforcement hall lists the allies' teams stationed there; repatriating one sends its recall and asks
+    // for the list again.
+    [Fact]
+    public void ReinforcementHallRepatriatesATeam()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Type("touch CityView/BuildingsRoot/Slot_101/building_reinforce_1_1(Clone)");
+            string list = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/ReinforceHallDialog(Clone)/listView/listView/";
+            string shown = s.WaitFor("lblPlayerName [UILabel text=\"Frost\"", 30, list);
+            Assert.Contains("head [UISprite spriteName=\"gnr_icon_icon_sagard\"]", shown);
+            s.Type("wait 1");
+            s.Type("tap " + list + "listItemTemplate(Clone)/btnRepatriate");
+            for (int i = 0; i < 10 && s.ServerOutput.Split("H_GET_REINFORCE_TEAMS").Length < 3; i++) s.Show();
+            Assert.Contains("GameServer: H_RECALL_MARCH_TEAM", s.ServerOutput);
+            Assert.Equal(3, s.ServerOutput.Split("H_GET_REINFORCE_TEAMS").Length);
         }
     }
 
