@@ -17,6 +17,18 @@ public class AllianceJobTests
         s.Type("tap " + Guide + guideButton);
     }
 
+    // Creates the alliance Iron Wolves [IWF] from the guide, as its leader.
+    static void CreateAlliance(GameSession s)
+    {
+        OpenAlliance(s, "btnCreate");
+        string create = Pages + "AllianceCreateView(Clone)/";
+        s.WaitFor("inpName [UIInput", 30, create);
+        s.Type("type " + create + "inpName Iron Wolves");
+        s.Type("type " + create + "inpTag IWF");
+        s.Type("wait 1");
+        s.Type("tap " + create + "btnCreate");
+    }
+
     // Without an alliance the guide's join opens the recommended list; joining one makes the player a member: the
     // info page shows the alliance, and the member list holds both members.
     [Fact]
@@ -144,13 +156,7 @@ public class AllianceJobTests
     {
         using (var s = new GameSession())
         {
-            OpenAlliance(s, "btnCreate");
-            string create = Pages + "AllianceCreateView(Clone)/";
-            s.WaitFor("inpName [UIInput", 30, create);
-            s.Type("type " + create + "inpName Iron Wolves");
-            s.Type("type " + create + "inpTag IWF");
-            s.Type("wait 1");
-            s.Type("tap " + create + "btnCreate");
+            CreateAlliance(s);
             s.WaitFor("alliance.func_menu.boss", 30, View);
             s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[3]");
             string list = Pages + "AllianceBossView(Clone)/listview";
@@ -374,13 +380,7 @@ public class AllianceJobTests
     {
         using (var s = new GameSession())
         {
-            OpenAlliance(s, "btnCreate");
-            string create = Pages + "AllianceCreateView(Clone)/";
-            s.WaitFor("inpName [UIInput", 30, create);
-            s.Type("type " + create + "inpName Iron Wolves");
-            s.Type("type " + create + "inpTag IWF");
-            s.Type("wait 1");
-            s.Type("tap " + create + "btnCreate");
+            CreateAlliance(s);
             s.WaitFor("alliance.func_menu.management", 30, View);
             s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
             s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
