@@ -12,7 +12,7 @@ using proto_structs;
 /// Save point order: CHOOSECAMP (camp, when none is chosen yet, and comics), FIRSTSIEGE (the scripted siege), SHOWZOMBIEINCITY
 /// (zombie and its gift box), PUSHFIRSTLEVEL (first PvE), GETGENERALQUEST (quest reward with a
 /// general), FORMATIONGENERAL (lucky draw), BUILDFRAM (block 29), TRAINSOLDIER (infantry camp,
-/// block 11), PUSHSECONDLEVEL (second PvE). Once the created account has logged in, it ends the
+/// block 12), PUSHSECONDLEVEL (second PvE). Once the created account has logged in, it ends the
 /// tutorial mode (IsFTE, SuppressHUD) and posts FTEFinish.
 /// </summary>
 public class FTEModule : Module
@@ -25,7 +25,7 @@ public class FTEModule : Module
     const uint GainGeneralQuestId = 1;
     const int GachaSlot = 100;
     const int FarmSlot = 29;
-    const int InfantryCampSlot = 11;
+    const int InfantryCampSlot = 12;
 
     private FTEStepBase curStep;
 

@@ -142,6 +142,22 @@ public class CityStartTests
             session.Type("wait 1");
             session.Type("tap " + draw + "list/item2/btn");
             session.WaitFor("fte.dialog.event23", 20, fte + "words0");
+            session.Type("wait 1");
+            session.Type("tap " + fte + "fteCollider");
+            session.WaitFor("btnClose", 20, draw);
+            session.Type("wait 1");
+            session.Type("tap " + draw + "btnClose");
+            session.Type("wait 4");
+            session.Type("tap " + fte + "fteCollider");
+            session.WaitFor("btnBuild [UIButton; FTETrigger]", 30, dialog);
+            session.Type("wait 1");
+            string detail = dialog + "DialogTemplate_FadeInAndOut(Clone)/Content/BuildingDetailDialog(Clone)/";
+            session.Type("tap " + detail + "btnBuild");
+            session.WaitFor("btnFreeSpeedUp [UIButton; FTETrigger]", 20, detail);
+            session.Type("wait 1");
+            session.Type("tap " + detail + "btnFreeSpeedUp");
+            // The farm is built with the free speed-up, beside the infantry camp the training step goes to.
+            Assert.Contains("building_infantrycamp_1_1(Clone)", session.WaitFor("building_farm_1_1(Clone)", 30, "CityView/BuildingsRoot"));
         }
     }
 
