@@ -17,6 +17,14 @@ public class AllianceJobTests
         s.Type("tap " + Guide + guideButton);
     }
 
+    // Joins the first alliance of the guide's recommended list.
+    static void JoinAlliance(GameSession s)
+    {
+        OpenAlliance(s, "btnJoin");
+        s.WaitFor("[SHK]Silver Hawks", 30, Pages);
+        s.Type("tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin");
+    }
+
     // Creates the alliance Iron Wolves [IWF] from the guide, as its leader.
     static void CreateAlliance(GameSession s)
     {
@@ -283,9 +291,7 @@ public class AllianceJobTests
     {
         using (var s = new GameSession())
         {
-            OpenAlliance(s, "btnJoin");
-            s.WaitFor("[SHK]Silver Hawks", 30, Pages);
-            s.Type("tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin");
+            JoinAlliance(s);
             s.WaitFor("alliance.func_menu.territory", 30, View);
             s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[4]");
             string territory = Pages + "AllianceTerritoryView(Clone)/";
@@ -304,9 +310,7 @@ public class AllianceJobTests
     {
         using (var s = new GameSession())
         {
-            OpenAlliance(s, "btnJoin");
-            s.WaitFor("[SHK]Silver Hawks", 30, Pages);
-            s.Type("tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin");
+            JoinAlliance(s);
             s.WaitFor("alliance.func_menu.quite", 30, View);
             s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[5]");
             string rook = "tap " + Pages + "AllianceMembersView(Clone)/memberListView/listView/AllianceMemberListItem(Clone)[1]";
