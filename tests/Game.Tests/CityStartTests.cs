@@ -81,7 +81,8 @@ public class CityStartTests
     // goes on), then the city it plays offline and the tutorial's battle there with its battle UI; then the zombies,
     // whose gift box a touch picks up, and the first PvE on the map: the own city's Enter goes on to its talk and back
     // to the map, the PvE's attack to its squad dialog and battle; back in the city quest 1 is claimed with its
-    // general, and the lucky draw draws free.
+    // general, and the lucky draw draws free. The farm is built, infantry trained in the camp, the second
+    // PvE won; then the account is made on the server, the city is online, and a second start logs it in.
     [Fact]
     public void ANewAccountStartsTheTutorialInTheCity()
     {
@@ -92,6 +93,31 @@ public class CityStartTests
         const string draw = "GUIMgr(Clone)/uiContainer/LuckyDrawLayout/";
         using (var session = new GameSession(existingAccount: false))
         {
+            // A PvE on the map: the own city's Enter, its talk and back to the map, the PvE's attack, its squad
+            // dialog and the battle won; the result dialog's mask goes on.
+            void Pve()
+            {
+                session.Type("wait 3");
+                session.Type("touch MapView/Lod0/SubMapView_3_15/MapTileCityShell");
+                session.WaitFor("button.enter [GUIAnchor; CityInfoMenuItem; UIEventListener; FTETrigger]", 20);
+                session.Type("tap " + chrome + "CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/button.enter");
+                session.WaitFor("FTE_DIALOG_MAGICARMY", 20, fte + "words0");
+                session.WaitFor("MapTileCityShell", 40, "MapView/Lod0");
+                session.Type("wait 2");
+                session.Type("touch 640 360");
+                session.WaitFor("button.attack [GUIAnchor; CityInfoMenuItem; UIEventListener; FTETrigger]", 20, chrome + "CityInfoMenu(Clone)");
+                session.Type("tap " + chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
+                session.WaitFor("btnAttack [UIButton; FTETrigger]", 20, dialog);
+                // The attack takes a tap once the tutorial has swapped the squads and focuses it.
+                for (int i = 0; i < 20 && session.Show(dialog).Contains("PVESquadInfoDialog(Clone)"); i++)
+                {
+                    session.Type("tap " + dialog + "DialogTemplate_FadeInAndOut(Clone)/Content/PVESquadInfoDialog(Clone)/btnAttack");
+                    session.Type("wait 1");
+                }
+                session.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 200, dialog);
+                session.Type("wait 1");
+                session.Type("tap " + dialog + "mask");
+            }
             session.WaitFor("DefaultRealmDialog(Clone)");
             session.Type(content + "DefaultRealmDialog(Clone)/btnStartGame");
             session.WaitFor("title_ [UILabel text=\"Choose Your Camp\"]");
@@ -107,22 +133,7 @@ public class CityStartTests
             session.WaitFor("ZombieChest [BoxCollider; ZombieChest]", 60, "ZombieManagerFTE");
             session.Type("touch ZombieManagerFTE/chest_root/ZombieChest");
             session.WaitFor("MapView [MapView; MapMediator]", 30);
-            session.Type("wait 3");
-            session.Type("touch MapView/Lod0/SubMapView_3_15/MapTileCityShell");
-            session.WaitFor("button.enter [GUIAnchor; CityInfoMenuItem; UIEventListener; FTETrigger]", 20);
-            session.Type("tap " + chrome + "CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/button.enter");
-            session.WaitFor("FTE_DIALOG_MAGICARMY", 20, fte + "words0");
-            session.WaitFor("MapTileCityShell", 40, "MapView/Lod0");
-            session.Type("wait 2");
-            session.Type("touch 640 360");
-            session.WaitFor("button.attack [GUIAnchor; CityInfoMenuItem; UIEventListener; FTETrigger]", 20, chrome + "CityInfoMenu(Clone)");
-            session.Type("tap " + chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
-            session.WaitFor("btnAttack [UIButton; FTETrigger]", 20, dialog);
-            session.Type("wait 5");
-            session.Type("tap " + dialog + "DialogTemplate_FadeInAndOut(Clone)/Content/PVESquadInfoDialog(Clone)/btnAttack");
-            session.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 200, dialog);
-            session.Type("wait 1");
-            session.Type("tap " + dialog + "mask");
+            Pve();
             session.WaitFor("btnClaim [UIButton; UIEventListener; FTETrigger]", 60, chrome + "QuestMenu(Clone)");
             // The claim takes a tap once the tutorial focuses it (the mask refuses it before).
             for (int i = 0; i < 15 && !session.Show("GUIMgr(Clone)").Contains("RewardToaster"); i++)
@@ -158,6 +169,31 @@ public class CityStartTests
             session.Type("tap " + detail + "btnFreeSpeedUp");
             // The farm is built with the free speed-up, beside the infantry camp the training step goes to.
             Assert.Contains("building_infantrycamp_1_1(Clone)", session.WaitFor("building_farm_1_1(Clone)", 30, "CityView/BuildingsRoot"));
+            // A tap on the mask clicks the camp once the farm's step is over; its Train opens the training.
+            string menu = chrome + "CityInfoMenu(Clone)/subViewContent/BaseBuildingInfoView(Clone)/BasicBuildingInfoView(Clone)/menuGo/";
+            for (int i = 0; i < 15 && !session.Show(menu).Contains("button.train"); i++)
+            {
+                session.Type("tap " + fte + "fteCollider");
+                session.Type("wait 1");
+            }
+            session.Type("tap " + menu + "button.train");
+            string training = chrome + "EventMenuClick(Clone)/subViewContent/TroopTrainingView(Clone)/";
+            Assert.Contains("lblTrainingCount [UILabel text=\"6\"]", session.WaitFor("btnTrain [UIButton; FTETrigger]", 20, training));
+            session.Type("wait 1");
+            session.Type("tap " + training + "btnTrain");
+            session.WaitFor("fte.dialog.event18", 20, fte + "words2");
+            // The second PvE, then the account is made on the server and logged in to the city.
+            session.WaitFor("MapTileCityShell", 60, "MapView/Lod0");
+            Pve();
+            session.WaitFor("lblTitle [UILabel text=\"user-", 60, chrome + "PlayerInfoMenu(Clone)");
+            Assert.Contains("H_CREATE_USER", session.ServerOutput);
+            Assert.DoesNotContain("FTEMask(Clone)", session.Show("GUIMgr(Clone)/uiContainer"));
+            // A second start logs the same account in.
+            session.Restart();
+            session.WaitFor("DefaultRealmDialog(Clone)");
+            session.Type(content + "DefaultRealmDialog(Clone)/btnStartGame");
+            session.WaitFor("lblTitle [UILabel text=\"user-", 60, chrome + "PlayerInfoMenu(Clone)");
+            Assert.Contains("H_USER_LOGIN", session.ServerOutput);
         }
     }
 
