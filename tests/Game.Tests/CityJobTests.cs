@@ -156,9 +156,21 @@ public class CityJobTests : System.IDisposable
     public void TransportsFromTheTriggerTips()
     {
         string tips = Chrome + "TriggerTipsMenu(Clone)/", list = Dialog + "TransportListDialog(Clone)/grid/";
-        // The account's two transport jobs, soonest first, with the time left to their runAt.
-        Job("tap " + tips + "button", "job_transport|" + tips + "unfoldView|" + tips + "unfoldView/itemTemplate(Clone)[0]",
-            "Transport to Vex|" + list + "itemTemplate(Clone)[0]/lblDesc", "text=\"14:|" + list + "itemTemplate(Clone)[1]/lblTime");
+        string item = Speed + "itemListView/listView/ListItemTmp(Clone)/";
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            // The second job's march (a transport's march has its job's id); pushed here, as a march out at login
+            // would stop the relocations of other tests.
+            s.Server("push MARCHES {\"marches\": [{\"id\": \"tr2\", \"marchType\": \"TRANSPORT_MARCH\", \"from\": {\"x\": 245, \"y\": 462}, \"to\": {\"x\": 250, \"y\": 460}, \"marchStatus\": \"MARCH_STATUS_MARCHING\", " +
+                "\"playerInfo\": {\"rpPlayerInfo\": {\"playerId\": \"100001\", \"playerName\": \"Tester\"}}, \"pvpTargetInfo\": {\"rpPlayerInfo\": {\"playerName\": \"Mira\"}}, \"jobParams\": {\"endAt\": 1, \"duration\": 900}}]}");
+            // The account's two transport jobs, soonest first, with the time left to their runAt; a march's speed-up
+            // offers march speed-up items only (no gold finish).
+            Steps(s, "tap " + tips + "button", "job_transport|" + tips + "unfoldView|" + tips + "unfoldView/itemTemplate(Clone)[0]",
+                "Transport to Vex|" + list + "itemTemplate(Clone)[0]/lblDesc", "text=\"14:|" + list + "itemTemplate(Clone)[1]/lblTime|" + list + "itemTemplate(Clone)[1]/btnSpeedUp",
+                "Mira|" + Speed + "lblTitle", "text=\"30\"|" + item + "lblPrice|" + item + "objBuyGroup", "toaster.item_speedup.used|GUIMgr(Clone)/toaster");
+            Assert.Contains("H_BUY_AND_USE_ITEM", s.ServerOutput);
+        }
     }
 
     [Fact]
