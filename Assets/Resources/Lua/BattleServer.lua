@@ -88,7 +88,8 @@ function OnStartBattleServer(inputs, battleId, createdAt)
       if squad.life > 0 and target ~= nil then
         squad.cooldown = squad.cooldown - 1
         if d > squad.range and squad.speed > 0 then
-          -- Walk towards the nearest enemy until it is in range; the replay is told again each second.
+          -- Walk towards the nearest enemy until it is in range (a thousandth inside, which rounding cannot undo); the
+          -- replay is told again each second.
           local share = (d - squad.range) / d
           if squad.state ~= FighterState.Moving or squad.target ~= target or squad.moved + TICKS_PER_SECOND <= tick then
             local move = add(MoveInstruction(), tick, squad, FighterState.Moving, true)
@@ -97,7 +98,7 @@ function OnStartBattleServer(inputs, battleId, createdAt)
             move.Speed = squad.speed
             squad.state, squad.target, squad.moved = FighterState.Moving, target, tick
           end
-          local step = math.min(squad.speed / TICKS_PER_SECOND, d - squad.range) / d
+          local step = math.min(squad.speed / TICKS_PER_SECOND, d - squad.range + 0.001) / d
           squad.x, squad.y = squad.x + (target.x - squad.x) * step, squad.y + (target.y - squad.y) * step
         elseif d <= squad.range and squad.attack > 0 and squad.cooldown <= 0 then
           -- Attack: a hit by hit against dodge, a crit by crit, an impale (no defense) by impale.
