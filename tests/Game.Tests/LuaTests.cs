@@ -102,6 +102,19 @@ public class LuaTests
         Assert.True(fighters.GetFighter(1).IsAlive);
     }
 
+    // A squad walking up to an enemy that stands still stops within its range and attacks: the last step left it a
+    // rounding error short of its range, so it walked a hair a tick and never attacked until time was up.
+    [Fact]
+    public void WalkerStopsWithinItsRangeAndAttacks()
+    {
+        var inputs = new List<BattleInputToLua> { Squad(0, 1, 100, 100, 30, 0, 90, 60, 1), Squad(1, 2, 10, 100, 0, 0, 0, 60, 1) };
+
+        Dictionary<string, object> result;
+        Battle(inputs, "b1", 7, out result);
+
+        Assert.Equal(0.0, result["winner"]);
+    }
+
     // The tutorial's battle (PrepareFTEBattle): its id and time, a wall and a tower behind the defending troop; the same
     // inputs give the same battle.
     [Fact]
