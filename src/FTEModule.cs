@@ -207,11 +207,6 @@ public class FTEModule : Module
 
         if (save <= FTEStepSavePoint.PUSHSECONDLEVEL)
         {
-            // The second PvE's team: both generals (miniStep 2), as the save points from FORMATIONGENERAL on have it.
-            steps.Add(new FTEStepAction(() =>
-            {
-                App.SocketMgr.FakeDispatch(common.ResponseId.MARCH_TEAM_LIST, OfflineDataHooker.CreateFakeMarchTeamList(2));
-            }));
             AddPve(steps, camp, PveSecondLogId, OfflineDataHooker.PlaySecondLevelBattle);
         }
         return steps;
