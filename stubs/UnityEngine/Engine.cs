@@ -191,6 +191,12 @@ namespace UnityEngine
             foreach (Transform c in g.transform.children) CollectSubtree(c.go, nodes);
         }
 
+        static bool InSubtree(GameObject n, GameObject root)
+        {
+            for (Transform t = n.transform; t != null; t = t.parentTr) if (t.go == root) return true;
+            return false;
+        }
+
         // ---- finding and calling methods by name ----
         static MethodInfo[] Methods(Type type, string name)
         {
@@ -405,8 +411,11 @@ namespace UnityEngine
                     foreach (Component c in n.components.ToArray())
                     {
                         MonoBehaviour mb = c as MonoBehaviour;
-                        if (mb != null && mb.awoken && !mb.destroyed) { mb.awoken = false; CallMessage(mb, "OnDestroy"); }
+                        if (mb != null && mb.awoken && !mb.destroyed && InSubtree(n, g)) { mb.awoken = false; CallMessage(mb, "OnDestroy"); }
                     }
+                // What an OnDestroy moved out of the hierarchy (a pool taking back its objects) lives on.
+                nodes.Clear();
+                CollectSubtree(g, nodes);
                 foreach (GameObject n in nodes)
                 {
                     foreach (Component c in n.components) Kill(c);

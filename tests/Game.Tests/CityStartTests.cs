@@ -81,8 +81,8 @@ public class CityStartTests
     // goes on), then the city it plays offline and the tutorial's battle there with its battle UI; then the zombies,
     // whose gift box a touch picks up, and the first PvE on the map: the own city's Enter goes on to its talk and back
     // to the map, the PvE's attack to its squad dialog and battle; back in the city quest 1 is claimed with its
-    // general, and the lucky draw draws free. The farm is built, infantry trained in the camp, and the second
-    // PvE's squad dialog opens.
+    // general, and the lucky draw draws free. The farm is built, infantry trained in the camp, the second PvE won;
+    // the account is made on the server and the online city shows it; a second start logs the same account in.
     [Fact]
     public void ANewAccountStartsTheTutorialInTheCity()
     {
@@ -94,8 +94,8 @@ public class CityStartTests
         using (var session = new GameSession(existingAccount: false))
         {
             // A PvE on the map: the own city's Enter, its talk and back to the map, the PvE's attack, its squad
-            // dialog and (to fight) the battle won; the result dialog's mask goes on.
-            void Pve(bool fight)
+            // dialog and the battle won; the result dialog's mask goes on.
+            void Pve()
             {
                 session.Type("wait 3");
                 session.Type("touch MapView/Lod0/SubMapView_3_15/MapTileCityShell");
@@ -108,7 +108,6 @@ public class CityStartTests
                 session.WaitFor("button.attack [GUIAnchor; CityInfoMenuItem; UIEventListener; FTETrigger]", 20, chrome + "CityInfoMenu(Clone)");
                 session.Type("tap " + chrome + "CityInfoMenu(Clone)/subViewContent/MapPVESpaceInfoView(Clone)/menuGo/button.attack");
                 session.WaitFor("btnAttack [UIButton; FTETrigger]", 20, dialog);
-                if (!fight) return;
                 // The attack takes a tap once the tutorial has swapped the squads and focuses it.
                 for (int i = 0; i < 20 && session.Show(dialog).Contains("PVESquadInfoDialog(Clone)"); i++)
                 {
@@ -134,7 +133,7 @@ public class CityStartTests
             session.WaitFor("ZombieChest [BoxCollider; ZombieChest]", 60, "ZombieManagerFTE");
             session.Type("touch ZombieManagerFTE/chest_root/ZombieChest");
             session.WaitFor("MapView [MapView; MapMediator]", 30);
-            Pve(true);
+            Pve();
             session.WaitFor("btnClaim [UIButton; UIEventListener; FTETrigger]", 60, chrome + "QuestMenu(Clone)");
             // The claim takes a tap once the tutorial focuses it (the mask refuses it before).
             for (int i = 0; i < 15 && !session.Show("GUIMgr(Clone)").Contains("RewardToaster"); i++)
@@ -183,9 +182,18 @@ public class CityStartTests
             session.Type("wait 1");
             session.Type("tap " + training + "btnTrain");
             session.WaitFor("fte.dialog.event18", 20, fte + "words2");
-            // The second PvE: its squad dialog (its team is not chosen there, so its attack does not go; see the notes).
+            // The second PvE, then the account is made on the server and logged in to the city.
             session.WaitFor("MapTileCityShell", 60, "MapView/Lod0");
-            Pve(false);
+            Pve();
+            session.WaitFor("lblTitle [UILabel text=\"user-", 60, chrome + "PlayerInfoMenu(Clone)");
+            Assert.Contains("H_CREATE_USER", session.ServerOutput);
+            Assert.DoesNotContain("FTEMask(Clone)", session.Show("GUIMgr(Clone)/uiContainer"));
+            // A second start logs the same account in.
+            session.Restart();
+            session.WaitFor("DefaultRealmDialog(Clone)");
+            session.Type(content + "DefaultRealmDialog(Clone)/btnStartGame");
+            session.WaitFor("lblTitle [UILabel text=\"user-", 60, chrome + "PlayerInfoMenu(Clone)");
+            Assert.Contains("H_USER_LOGIN", session.ServerOutput);
         }
     }
 
