@@ -93,6 +93,13 @@ public class CityStartTests
         const string draw = "GUIMgr(Clone)/uiContainer/LuckyDrawLayout/";
         using (var session = new GameSession(existingAccount: false))
         {
+            // Once the text shows at the path, a second later the tap.
+            void WaitAndTap(string text, int seconds, string at, string tap)
+            {
+                session.WaitFor(text, seconds, at);
+                session.Type("wait 1");
+                session.Type("tap " + tap);
+            }
             // A PvE on the map: the own city's Enter, its talk and back to the map, the PvE's attack, its squad
             // dialog and the battle won; the result dialog's mask goes on.
             void Pve()
@@ -114,9 +121,7 @@ public class CityStartTests
                     session.Type("tap " + dialog + "DialogTemplate_FadeInAndOut(Clone)/Content/PVESquadInfoDialog(Clone)/btnAttack");
                     session.Type("wait 1");
                 }
-                session.WaitFor("resultTitleWin [UILabel text=\"common.win\"", 200, dialog);
-                session.Type("wait 1");
-                session.Type("tap " + dialog + "mask");
+                WaitAndTap("resultTitleWin [UILabel text=\"common.win\"", 200, dialog, dialog + "mask");
             }
             session.WaitFor("DefaultRealmDialog(Clone)");
             session.Type(content + "DefaultRealmDialog(Clone)/btnStartGame");
@@ -146,27 +151,17 @@ public class CityStartTests
             session.Type("tap " + fte + "fteCollider");
             session.Type("wait 3");
             session.Type("tap " + fte + "fteCollider");
-            session.WaitFor("fte.dialog.event22", 20, fte + "words0");
-            session.Type("wait 1");
-            session.Type("tap " + fte + "fteCollider");
-            session.WaitFor("btn [UIButton; UIEventListener; FTETrigger]", 20, draw);
-            session.Type("wait 1");
-            session.Type("tap " + draw + "list/item2/btn");
-            session.WaitFor("fte.dialog.event23", 20, fte + "words0");
-            session.Type("wait 1");
-            session.Type("tap " + fte + "fteCollider");
-            session.WaitFor("btnClose", 20, draw);
-            session.Type("wait 1");
-            session.Type("tap " + draw + "btnClose");
+            WaitAndTap("fte.dialog.event22", 20, fte + "words0", fte + "fteCollider");
+            WaitAndTap("btn [UIButton; UIEventListener; FTETrigger]", 20, draw, draw + "list/item2/btn");
+            WaitAndTap("fte.dialog.event23", 20, fte + "words0", fte + "fteCollider");
+            WaitAndTap("btnClose", 20, draw, draw + "btnClose");
             session.Type("wait 4");
             session.Type("tap " + fte + "fteCollider");
             session.WaitFor("btnBuild [UIButton; FTETrigger]", 30, dialog);
             session.Type("wait 1");
             string detail = dialog + "DialogTemplate_FadeInAndOut(Clone)/Content/BuildingDetailDialog(Clone)/";
             session.Type("tap " + detail + "btnBuild");
-            session.WaitFor("btnFreeSpeedUp [UIButton; FTETrigger]", 20, detail);
-            session.Type("wait 1");
-            session.Type("tap " + detail + "btnFreeSpeedUp");
+            WaitAndTap("btnFreeSpeedUp [UIButton; FTETrigger]", 20, detail, detail + "btnFreeSpeedUp");
             // The farm is built with the free speed-up, beside the infantry camp the training step goes to.
             Assert.Contains("building_infantrycamp_1_1(Clone)", session.WaitFor("building_farm_1_1(Clone)", 30, "CityView/BuildingsRoot"));
             // A tap on the mask clicks the camp once the farm's step is over; its Train opens the training.
