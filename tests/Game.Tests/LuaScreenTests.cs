@@ -107,6 +107,17 @@ public class LuaScreenTests
         Assert.Equal("wood x3", Text("TradePortLayout/lblResult"));
     }
 
+    // A login reward with nothing in it opens no screen and lets the login's pop-ups come at once.
+    [Fact]
+    public void EmptyOfflineRewardIsClaimedWithoutAScreen()
+    {
+        Push(ResponseId.PLAYER_IDLE_REWARD, new RpIdleRewardList { typ = IdleRewardType.R_LOGIN });
+        Event("firstEnterCity", true, 1, "string");
+
+        Assert.Equal("ClaimedOfflineReward", lua.doString("return CSEvent[1]"));
+        Assert.Null(App.GUIMgr.uiContainer.transform.Find("OfflineRewardLayout"));
+    }
+
     [Fact]
     public void GameLevelChallengesTheCurrentLevel()
     {
@@ -251,6 +262,30 @@ public class LuaScreenPlayerTests
 
             Assert.Contains("lblInfo [UILabel text=\"free 0 vip 0\"]", shown);
             Assert.Contains("GameServer: H_POST_TRADE_PORT_DRAW", s.ServerOutput);
+        }
+    }
+
+    // The login shows what was earned offline; a buy brings it once more; the claim closes it and, the server having
+    // said the first pay is paid and not claimed, the first-pay notice follows.
+    [Fact]
+    public void OfflineRewardAtLoginThenTheFirstPayNotice()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string shown = s.WaitFor("buy (3 left)", 20, UI + "OfflineRewardLayout");
+            Assert.Contains("lblInfo [UILabel text=\"300\"]", shown);
+            Assert.Contains("lblName [UILabel text=\"general exp\"]", shown);
+            s.Type("tap " + UI + "OfflineRewardLayout/btnBuy");
+            s.WaitFor("lblName [UILabel text=\"speedup_5m\"]", 20, UI + "OfflineRewardLayout");
+            s.Server("push PAYMENT_STATUS {\"frStatus\": \"NOT_CLAIMED\"}");
+            s.WaitFor("FirstPayMenu(Clone)", 30, UI + "MainChrome(Clone)/TopLeftMenu/gridItem");
+            s.Type("wait 1");
+            s.Type("tap " + UI + "OfflineRewardLayout/btnClaim");
+
+            s.WaitFor("ActivityFirstPayDlg(Clone)", 20, UI + "DialogMask(Clone)");
+            Assert.Contains("OfflineRewardLayout (inactive)", s.Show(UI + "OfflineRewardLayout"));
+            Assert.Contains("GameServer: H_POST_BUY_PLAYER_IDLE_REWARD", s.ServerOutput);
         }
     }
 

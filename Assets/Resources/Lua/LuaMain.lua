@@ -29,6 +29,7 @@ require "DailyActivityLayout"
 require "LuckyDrawLayout"
 require "AllianceGiftsLayout"
 require "EventCenterLayout"
+require "OfflineRewardLayout"
 
 -- ResourceStatDialog: what an attacker takes of the unprotected amount at ratio percent (never more than all of it).
 hijackFormula = {}
