@@ -198,6 +198,27 @@ public class CityJobTests : System.IDisposable
         Assert.Contains("H_BUY_AND_USE_ITEM", server);
     }
 
+    // A city broken while the offline reward is up shows its rebuild dialog once the reward is claimed; the rebuild
+    // goes out and the map opens.
+    [Fact]
+    public void BrokenCityIsRebuiltAfterTheOfflineReward()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.WaitFor("claim", 20, "GUIMgr(Clone)/uiContainer/OfflineRewardLayout/btnClaim");
+            s.Server("push CITY {\"id\": \"c1\", \"playerId\": \"100001\", \"name\": \"Tester\", \"x\": 245, \"y\": 462, \"cityStatus\": \"CITYSTATUS_BROKEN\"}");
+            s.Type("wait 2");
+            s.Type("tap GUIMgr(Clone)/uiContainer/OfflineRewardLayout/btnClaim");
+            s.WaitFor("rebuild_label", 20, Dialog + "ReBuildCityDialog(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Dialog + "ReBuildCityDialog(Clone)/btnReBuild");
+
+            s.WaitFor("MapView [MapView", 30);
+            Assert.Contains("GameServer: H_REBUILD_CITY", s.ServerOutput);
+        }
+    }
+
     // The server pushes a continuous recharge whose first-day chest is complete; the chest opens the common collect
     // dialog and its claim goes out.
     [Fact]
