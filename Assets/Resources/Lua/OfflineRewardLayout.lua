@@ -53,7 +53,7 @@ local function Open()
     LuaNet.Send(H_POST_BUY_PLAYER_IDLE_REWARD, "RqGatherIdleReward", {rewardType = R_BUY_OFFLINE})
   end)
   Show(root, "Offline reward", message)
-  LuaScreen.SendEmpty(H_GET_BUY_PLAYER_IDLE_TIMES, function() ShowTimes(root) end)
+  LuaScreen.SendEmpty(H_GET_BUY_PLAYER_IDLE_TIMES)
 end
 
 LuaNet.AddHandler(221, function(message) -- PLAYER_IDLE_REWARD
