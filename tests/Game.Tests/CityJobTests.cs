@@ -113,7 +113,7 @@ public class CityJobTests : System.IDisposable
         // The troop flag opens the troops on their own-troops tab: owned and in-team counts, 1,646 of the 3,000 capacity.
         Job("touch CityView/BuildingsRoot/Slot_102/building_troopflag_1_1(Clone)", "1,646|" + view + "lblTotalTroopCount",
             "Pikeman|" + view + "troopList|" + view + "troopList/troopOverviewItemTemp(Clone)/btnDismiss",
-            "text=\"1\"|" + dismiss + "lblCount|" + dismiss + "btnDismiss", "popup.dismiss.notice|" + confirm + "lblDesc|" + confirm + "btnConfirm",
+            "text=\"1\"|" + dismiss + "lblCount|" + dismiss + "btnDismiss", "Dismiss 1 Infantry?|" + confirm + "lblDesc|" + confirm + "btnConfirm",
             "toaster.dissmiss.success|GUIMgr(Clone)/toaster");
     }
 
@@ -168,7 +168,7 @@ public class CityJobTests : System.IDisposable
             // offers march speed-up items only (no gold finish).
             Steps(s, "tap " + tips + "button", "job_transport|" + tips + "unfoldView|" + tips + "unfoldView/itemTemplate(Clone)[0]",
                 "Transport to Vex|" + list + "itemTemplate(Clone)[0]/lblDesc", "text=\"14:|" + list + "itemTemplate(Clone)[1]/lblTime|" + list + "itemTemplate(Clone)[1]/btnSpeedUp",
-                "Mira|" + Speed + "lblTitle", "text=\"30\"|" + item + "lblPrice|" + item + "objBuyGroup", "toaster.item_speedup.used|GUIMgr(Clone)/toaster");
+                "Mira|" + Speed + "lblTitle", "text=\"30\"|" + item + "lblPrice|" + item + "objBuyGroup", ".name used.|GUIMgr(Clone)/toaster");
             Assert.Contains("H_BUY_AND_USE_ITEM", s.ServerOutput);
         }
     }
@@ -222,6 +222,40 @@ public class CityJobTests : System.IDisposable
             // The stand-in answers with the activity as at login (its first day unfinished): the chest shows closed.
             s.WaitFor("spriteName=\"icon_chest_L\"", 30, chest);
             Assert.Contains("H_POST_CLAIM_CONTINUOUS_RECHARGE_QUEST", s.ServerOutput);
+        }
+    }
+
+    // A building's Details list the levels 1 to 25 of its table (the lumber camp's wood limit rising to 500 at 25);
+    // Escape closes them, back to the building's info.
+    [Fact]
+    public void LumberCampDetailsListItsLevelsAndClose()
+    {
+        string info = Chrome + "CityInfoMenu(Clone)/subViewContent/BaseBuildingInfoView(Clone)/BasicBuildingInfoView(Clone)/menuGo/";
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            Steps(s, "touch CityView/BuildingsRoot/Slot_20/building_loggingcamp_1_1(Clone)", "button.info|" + info + "|" + info + "button.info",
+                "Details|" + Dialog + "BuildingDetailDialog(Clone)|" + Dialog + "BuildingDetailDialog(Clone)/btnMoreInfo",
+                "text=\"[000000]500\"|" + Second + "BuildingLevelInfoDialog(Clone)/listView");
+            s.Type("wait 1\nkey Escape");
+            s.WaitFor("no object", 30, Second + "BuildingLevelInfoDialog(Clone)");
+            s.WaitFor("Lumber Camp", 30, Dialog + "BuildingDetailDialog(Clone)/lblTitle");
+        }
+    }
+
+    // A build quest's guide leads to a block for its building (the farm quest: an empty farm block's build) and ends
+    // (QuestGuideDone), so the quest menu guides again.
+    [Fact]
+    public void BuildQuestGuideLeadsToABlockAndEnds()
+    {
+        string mask = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)";
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.Server("push QUESTS {\"completedQuests\": [], \"onGoingQuests\": [{\"questId\": 1, \"completedCount\": 0}]}");
+            Steps(s, "wait 1", "[f0c067]/1[-]|" + Chrome + "QuestMenu(Clone)|" + Chrome + "QuestMenu(Clone)/btnGuide",
+                "Farm[-]   [000000]Level 0|" + Dialog + "BuildingDetailDialog(Clone)/lblTitle|" + mask + "/mask", "no object|" + mask + "|" + Chrome + "QuestMenu(Clone)/btnGuide",
+                "Farm[-]   [000000]Level 0|" + Dialog + "BuildingDetailDialog(Clone)/lblTitle");
         }
     }
 
