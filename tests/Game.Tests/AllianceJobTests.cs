@@ -398,11 +398,11 @@ public class AllianceJobTests
             s.Type("wait 1");
             s.Type("tap " + garrison + "armyPoolList/armyPoolItemTemp(Clone)/btnDismiss");
             string dismiss = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]/DialogTemplate_Blur(Clone)/Content/AllianceStrongHoldTroopDismissDialog(Clone)/";
-            s.WaitFor("dialog.dismiss.title", 30, "GUIMgr(Clone)/uiContainer");
+            s.WaitFor("Dismiss Infantry", 30, "GUIMgr(Clone)/uiContainer");
             s.Type("type " + dismiss + "sldCount 0.5");
             s.WaitFor("lblCount [UILabel text=\"100\"]", 10, "GUIMgr(Clone)/uiContainer");
             s.Type("tap " + dismiss + "btnDismiss");
-            s.WaitFor("popup.dismiss.notice", 30, "GUIMgr(Clone)/uiContainer");
+            s.WaitFor("Dismiss 100 Infantry?", 30, "GUIMgr(Clone)/uiContainer");
             s.Type("tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)[2]/DialogTemplate_FadeInAndOut(Clone)/Content/DoubleConfirmDialogTemp(Clone)/btnConfirm");
             s.WaitFor("toaster.dissmiss.success", 30, "GUIMgr(Clone)/toaster");
             s.Type("tap " + garrison + "tglLog");
@@ -511,7 +511,7 @@ public class AllianceJobTests
             Assert.Contains("lblEnemyCampStatus [UILabel text=\"border_fortress.spectator.defenders\"]", battle);
             Assert.Contains("lblContent [UILabel text=\"[000000]border_fortress.spectator.log.change_side[-]\"]", battle);
             // A match within the occupy time is a fight: its bar is the attackers' share of the power (32000 of 96000).
-            Assert.Contains("lblFortressState [UILabel text=\"border_fortress.spectator.inbattle\"]", battle);
+            Assert.Contains("lblFortressState [UILabel text=\"Squads in battle: 1\"]", battle);
             Assert.Contains("pbOccupy [UIProgressBar value=0.3333", battle);
         }
     }

@@ -140,7 +140,7 @@ public class MailChatJobTests
             string guide = Dialog + "FadeInAndOut(Clone)/Content/StrongerGuideDialog(Clone)/";
             s.WaitFor("objSecondBtnTemplate", 30, guide);
             s.Type("tap " + guide + "table/objMainBtnTemplate/childAnchor/objSecondBtnTemplate/btnGoGuide");
-            s.WaitFor("lblDesc [UILabel text=\"toaster.guide_book.lock\"]", 10);
+            s.WaitFor("lblDesc [UILabel text=\"Opens at player level ", 10);
             Tap(s, Dialog + "FadeInAndOut(Clone)/btnClose");
 
             Tap(s, Chrome + "QuestMenu(Clone)/showQuestInfoBtn");
