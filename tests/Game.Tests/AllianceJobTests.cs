@@ -158,7 +158,7 @@ public class AllianceJobTests
     }
 
     // The boss page of a level 1 alliance: a boss needing alliance level 1 can be summoned, one needing level 3 only
-    // looked at; the summon button opens the summon dialog.
+    // looked at; the summon button opens the summon dialog, titled with the boss.
     [Fact]
     public void BossesUnlockByAllianceLevel()
     {
@@ -172,7 +172,7 @@ public class AllianceJobTests
             Assert.Matches("boss_wolf.name[^\\n]*\\n[^\\n]*\\n[^\\n]*btnName \\[UILabel text=\"button.alliance_boss_summon\"", shown);
             Assert.Matches("boss_bear.name[^\\n]*\\n[^\\n]*\\n[^\\n]*btnName \\[UILabel text=\"button.alliance_boss_check\"", shown);
             s.Type("tap " + list + "/AllianceBossListItem(Clone)/btnCall");
-            s.WaitFor("AllianceCallDialog(Clone)", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            s.WaitFor("lbTitle [UILabel text=\"Boss.boss_wolf.name\"]", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
         }
     }
 

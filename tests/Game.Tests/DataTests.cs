@@ -35,6 +35,8 @@ public class DataTests
         Assert.Equal("fortress", farm.need_building[0].name);
         Assert.Equal(1, farm.need_building[0].lv);
         Assert.NotNull(mgr.Getbuilding_wall(1));
+        // The black market's tab opens at the level its mediator and PlayerItemProxy require.
+        Assert.Equal(10, mgr.Getfunction_unlock("mystery_shop").player_level);
     }
 
     [Fact]
