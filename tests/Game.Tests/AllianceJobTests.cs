@@ -158,7 +158,7 @@ public class AllianceJobTests
     }
 
     // The boss page of a level 1 alliance: a boss needing alliance level 1 can be summoned, one needing level 3 only
-    // looked at; the summon button opens the summon dialog.
+    // looked at; the summon button opens the summon dialog, titled with the boss.
     [Fact]
     public void BossesUnlockByAllianceLevel()
     {
@@ -172,7 +172,7 @@ public class AllianceJobTests
             Assert.Matches("boss_wolf.name[^\\n]*\\n[^\\n]*\\n[^\\n]*btnName \\[UILabel text=\"button.alliance_boss_summon\"", shown);
             Assert.Matches("boss_bear.name[^\\n]*\\n[^\\n]*\\n[^\\n]*btnName \\[UILabel text=\"button.alliance_boss_check\"", shown);
             s.Type("tap " + list + "/AllianceBossListItem(Clone)/btnCall");
-            s.WaitFor("AllianceCallDialog(Clone)", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            s.WaitFor("lbTitle [UILabel text=\"Boss.boss_wolf.name\"]", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
         }
     }
 
@@ -398,11 +398,11 @@ public class AllianceJobTests
             s.Type("wait 1");
             s.Type("tap " + garrison + "armyPoolList/armyPoolItemTemp(Clone)/btnDismiss");
             string dismiss = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]/DialogTemplate_Blur(Clone)/Content/AllianceStrongHoldTroopDismissDialog(Clone)/";
-            s.WaitFor("dialog.dismiss.title", 30, "GUIMgr(Clone)/uiContainer");
+            s.WaitFor("Dismiss Infantry", 30, "GUIMgr(Clone)/uiContainer");
             s.Type("type " + dismiss + "sldCount 0.5");
             s.WaitFor("lblCount [UILabel text=\"100\"]", 10, "GUIMgr(Clone)/uiContainer");
             s.Type("tap " + dismiss + "btnDismiss");
-            s.WaitFor("popup.dismiss.notice", 30, "GUIMgr(Clone)/uiContainer");
+            s.WaitFor("Dismiss 100 Infantry?", 30, "GUIMgr(Clone)/uiContainer");
             s.Type("tap GUIMgr(Clone)/uiContainer/DialogMask(Clone)[2]/DialogTemplate_FadeInAndOut(Clone)/Content/DoubleConfirmDialogTemp(Clone)/btnConfirm");
             s.WaitFor("toaster.dissmiss.success", 30, "GUIMgr(Clone)/toaster");
             s.Type("tap " + garrison + "tglLog");
@@ -511,7 +511,7 @@ public class AllianceJobTests
             Assert.Contains("lblEnemyCampStatus [UILabel text=\"border_fortress.spectator.defenders\"]", battle);
             Assert.Contains("lblContent [UILabel text=\"[000000]border_fortress.spectator.log.change_side[-]\"]", battle);
             // A match within the occupy time is a fight: its bar is the attackers' share of the power (32000 of 96000).
-            Assert.Contains("lblFortressState [UILabel text=\"border_fortress.spectator.inbattle\"]", battle);
+            Assert.Contains("lblFortressState [UILabel text=\"Squads in battle: 1\"]", battle);
             Assert.Contains("pbOccupy [UIProgressBar value=0.3333", battle);
         }
     }
