@@ -77,9 +77,9 @@ namespace UnityEngine
         }
 
         public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+        // The object called on is searched whatever its state; below it, only children whose own flag is on.
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy) return null;
             Component c = GetComponent(type);
             if (c != null) return c;
             foreach (Transform ch in tr.children)
