@@ -11,8 +11,9 @@ namespace UnityEngine
         static readonly Dictionary<Type, FieldInfo[]> copyFields = new Dictionary<Type, FieldInfo[]>();
         static readonly HashSet<string> standInAssemblies = new HashSet<string> { "UnityEngine", "NGUI", "Plugins", "SLua" };
 
-        // The fields Instantiate copies: the serialized ones (public or [SerializeField], not [NonSerialized]) of script types;
-        // every field of the stand-ins' own component types, whose state is not marked for serialization.
+        // The fields Instantiate copies: the serialized ones (public or [SerializeField], not [NonSerialized], of a type Unity
+        // serializes) of script types; every field of the stand-ins' own component types, whose state is not marked for
+        // serialization. A field not copied keeps the value its initializer gave the new instance.
         internal static FieldInfo[] CopyFields(Type type)
         {
             FieldInfo[] r;
@@ -24,7 +25,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(InstanceAll))
                 {
                     if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-                    if (standIn || IsSerialized(f)) l.Add(f);
+                    if (standIn || IsSerialized(f) && SerializedType(f.FieldType)) l.Add(f);
                 }
             }
             r = l.ToArray();
@@ -36,6 +37,17 @@ namespace UnityEngine
         {
             if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
             return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+        }
+
+        // Unity serializes primitives, enums, strings, Objects, its own structs, [Serializable] classes and structs, and
+        // one-dimensional arrays and List<T> of these; not dictionaries, other collections, interfaces or abstract types.
+        static bool SerializedType(Type t)
+        {
+            if (t.IsArray && t.GetArrayRank() == 1) t = t.GetElementType();
+            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) t = t.GetGenericArguments()[0];
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray || t.IsInterface || t.IsAbstract || typeof(IEnumerable).IsAssignableFrom(t)) return false;
+            return standInAssemblies.Contains(t.Assembly.GetName().Name) || t.IsSerializable && t.Assembly != typeof(object).Assembly;
         }
 
         internal static Object Clone(Object original)
