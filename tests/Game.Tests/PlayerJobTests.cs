@@ -63,6 +63,35 @@ public class PlayerJobTests
         }
     }
 
+    // An equipment detail closes as its tab is left; the generals screen, left for the illustration book and opened
+    // again, shows Sagard's worn helmet in its own slot, one slot a place, and the equipment list.
+    [Fact]
+    public void GeneralsScreenOpensAgainWithTheWornEquipment()
+    {
+        using (GameSession s = Generals())
+        {
+            string tab = Manage + "generalEquipmentAnchor/GeneralEquipment";
+            Tap(s, Manage + "tglEquipment");
+            s.WaitFor("Equipment_2_WEAPON", 30, tab + "/equipmentGridView");
+            Tap(s, tab + "/equipmentGridView/Content/EquipmentItem(Clone)[1]");
+            s.WaitFor("buttonPutOn", 30, tab + "/parentItem2");
+            Tap(s, Manage + "tglInfo");
+            Tap(s, Manage + "tglEquipment");
+            s.WaitFor("parentItem2 (inactive)", 10, tab + "/parentItem2");
+            Tap(s, Chrome + "EventMenuSwitch(Clone)/menuList/menuItemTemplate(Clone)[1]");
+            s.WaitFor("lblBonusTitle", 30, Menu + "IllustrationView(Clone)");
+            Tap(s, Chrome + "EventMenuSwitch(Clone)/menuList/menuItemTemplate(Clone)[8]");
+            s.WaitFor("GeneralItem_2_0", 30, Manage + "generalGrid");
+            Tap(s, Manage + "generalGrid/gridView/Content/GeneralItem_2_0");
+            Tap(s, Manage + "tglEquipment");
+            string shown = s.WaitFor("Equipment_2_WEAPON", 30, tab);
+            int slot1 = shown.IndexOf("  slot1"), slot2 = shown.IndexOf("  slot2");
+            Assert.Contains("Equipment_1_HELMET", shown.Substring(slot1, slot2 - slot1));
+            Assert.Equal(6, shown.Split("GeneralEquipmentSlot(Clone)").Length - 1);
+            Assert.DoesNotContain("noEquipmentTip", shown);
+        }
+    }
+
     // A store item is bought through the item dialog; a bag item is used and its count drops.
     [Fact]
     public void StoreItemIsBoughtAndABagItemUsed()
