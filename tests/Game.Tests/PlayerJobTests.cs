@@ -56,7 +56,7 @@ public class PlayerJobTests
             Tap(s, Manage + "tglEquipment");
             string list = s.WaitFor("Equipment_2_WEAPON", 30, tab + "equipmentGridView");
             Assert.Contains("Equipment_1_WEAPON", list);
-            Tap(s, tab + "equipmentGridView/Content/EquipmentItem(Clone)[1]");
+            Tap(s, tab + "equipmentGridView/Content/EquipmentItem(Clone)[0]");
             s.WaitFor("buttonPutOn", 30, tab + "parentItem2");
             Tap(s, tab + "parentItem2/EquipmentDetail(Clone)/buttonPutOn");
             s.WaitFor("equipmentIcon [CircleSprite spriteName=\"Equipment_2_WEAPON\"]", 30, tab + "slot3");
@@ -73,7 +73,7 @@ public class PlayerJobTests
             string tab = Manage + "generalEquipmentAnchor/GeneralEquipment";
             Tap(s, Manage + "tglEquipment");
             s.WaitFor("Equipment_2_WEAPON", 30, tab + "/equipmentGridView");
-            Tap(s, tab + "/equipmentGridView/Content/EquipmentItem(Clone)[1]");
+            Tap(s, tab + "/equipmentGridView/Content/EquipmentItem(Clone)[0]");
             s.WaitFor("buttonPutOn", 30, tab + "/parentItem2");
             Tap(s, Manage + "tglInfo");
             Tap(s, Manage + "tglEquipment");
@@ -140,7 +140,7 @@ public class PlayerJobTests
         string tab = Manage + "generalEquipmentAnchor/GeneralEquipment/";
         Tap(s, Manage + "tglEquipment");
         s.WaitFor("Equipment_2_WEAPON", 30, tab + "equipmentGridView");
-        Tap(s, tab + "equipmentGridView/Content/EquipmentItem(Clone)[1]");
+        Tap(s, tab + "equipmentGridView/Content/EquipmentItem(Clone)[0]");
         s.WaitFor("buttonSmelt", 30, tab + "parentItem2/EquipmentDetail(Clone)");
         return tab + "parentItem2/EquipmentDetail(Clone)/";
     }
