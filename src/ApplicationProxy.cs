@@ -103,6 +103,8 @@ public class ApplicationProxy : Proxy
         applicationLocale = locale;
         PlayerPrefs.SetInt(LOCALE_PREF_KEY, (int)locale);
         PlayerPrefs.Save();
+        DI18n.Clear();
+        DI18n.Load(locale);
     }
 
     public static bool IsChineseLocale

@@ -351,6 +351,24 @@ public class PlayerJobTests
         }
     }
 
+    // The language switch: FR picked in the settings and confirmed, the restart shows the realm screen in French.
+    [Fact]
+    public void LanguageSwitchRestartsInTheNewLanguage()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string set = Menu + "GameSettingView(Clone)/scrollRegion/GameSettingGroup(Clone)[4]/", d = Dialog + "FadeInAndOut(Clone)/Content/";
+            Tap(s, Chrome + "MapMenu(Clone)/btnGeneral");
+            Tap(s, Chrome + "EventMenuSwitch(Clone)/menuList/menuItemTemplate(Clone)[0]");
+            s.WaitFor("lblName [UILabel text=\"FR\"", 30, set + "GameSettingItem(Clone)[1]");
+            Tap(s, set + "GameSettingItem(Clone)[1]/tglChecked");
+            s.WaitFor("dialog.setting.changelang.confirm", 30, d + "DoubleConfirmDialogTemp(Clone)");
+            Tap(s, d + "DoubleConfirmDialogTemp(Clone)/btnConfirm");
+            s.WaitFor("lblBtnStartGame [UILabel text=\"Commencer\"]", 60, Dialog + "Empty(Clone)/Content/DefaultRealmDialog(Clone)");
+        }
+    }
+
     static void Drain(IEnumerator routine)
     {
         while (routine.MoveNext())
