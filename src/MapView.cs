@@ -261,7 +261,6 @@ public class MapView : MonoBehaviour
     {
         bool changed = state != LodState.Lod0;
         state = LodState.Lod0;
-        GoTo(c);
         if (changed)
         {
             Lod0.gameObject.SetActive(true);
@@ -271,6 +270,7 @@ public class MapView : MonoBehaviour
             }
             App.EventMgr.Post(EventId.SceneSwitchToLOD0);
         }
+        GoTo(c);
         if (onDone != null)
         {
             onDone();

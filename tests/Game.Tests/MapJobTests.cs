@@ -41,7 +41,8 @@ public class MapJobTests
         s.Type("touch 640 360");
     }
 
-    // World map: the blocks around the city arrive, a located tile shows its info, the bookmarks list, back to the city.
+    // World map: the blocks around the city arrive, a located tile shows its info, the bookmarks list, a tile located from the
+    // overview brings the near view's sub-maps around it, back to the city.
     [Fact]
     public void MapShowsTilesBookmarksAndGoesBack()
     {
@@ -56,6 +57,11 @@ public class MapJobTests
             Assert.Contains("GameServer: H_GET_MAP", s.ServerOutput);
             s.Type("tap " + Dialog + "BookmarkListDialog(Clone)/bookMarkList/bookmarkTipItemTemp(Clone)/btnGoto");
             s.WaitFor("X:250 Y:455", 20, Chrome + "MapCoordMenu(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Chrome + "MapMenu(Clone)/btnTopMap");
+            s.Type("wait 1");
+            Locate(s, 100, 300);
+            s.WaitFor("SubMapView_4_18", 20, "MapView/Lod0");
             s.Type("wait 1");
             s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneCity");
             s.WaitFor("btnSwitchSceneMap", 30, Chrome + "MapMenu(Clone)");
