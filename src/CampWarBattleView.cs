@@ -34,7 +34,7 @@ public class CampWarBattleView : MonoBehaviour
             }
             FrontierFortress fortress = fortresses[i];
             _items[i].lbTip.text = fortress.ffPos == null ? string.Empty : string.Format("X:{0} Y:{1}", fortress.ffPos.x, fortress.ffPos.y);
-            if ((int)fortress.takenBy == 0)
+            if (fortress.takenBy == CampType.CAMP_TYPE_NEUTRAL)
             {
                 _items[i].lbInfo.text = DI18n.T("border_fortress.tile.unoccupied");
             }

@@ -140,7 +140,8 @@ public class AllianceJobTests
         }
     }
 
-    // The camp war menu opens the camp war dialog; the fortresses the server pushes are listed with their holders.
+    // The camp war menu opens the camp war dialog; the fortresses the server pushes are listed with their holders (the north's
+    // held, a neutral one unoccupied).
     [Fact]
     public void CampWarListsThePushedFortresses()
     {
@@ -151,9 +152,12 @@ public class AllianceJobTests
             string dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)";
             s.WaitFor("CampWarDialogMediator", 30, dialog);
             s.Server("push FFORTRESS_WARFARE_INFO {\"frontierFortress\": [{\"takenBy\": \"CAMP_TYPE_W\", \"ffPos\": {\"x\": 300, \"y\": 310}, " +
-                "\"roundBegin\": true}, {\"takenBy\": \"CAMP_TYPE_N\", \"ffPos\": {\"x\": 500, \"y\": 520}}]}");
-            string shown = s.WaitFor("lbTip [UILabel text=\"X:500 Y:520\"]", 30, dialog);
+                "\"roundBegin\": true}, {\"takenBy\": \"CAMP_TYPE_N\", \"ffPos\": {\"x\": 500, \"y\": 520}}, " +
+                "{\"takenBy\": \"CAMP_TYPE_NEUTRAL\", \"ffPos\": {\"x\": 700, \"y\": 720}}]}");
+            string shown = s.WaitFor("lbTip [UILabel text=\"X:700 Y:720\"]", 30, dialog);
             Assert.Contains("lbTip [UILabel text=\"X:300 Y:310\"]", shown);
+            Assert.DoesNotContain("unoccupied", shown.Split("X:500 Y:520")[1].Split("itemTemplate")[0]);
+            Assert.Contains("border_fortress.tile.unoccupied", shown.Split("X:700 Y:720")[1].Split("itemTemplate")[0]);
         }
     }
 
