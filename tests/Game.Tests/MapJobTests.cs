@@ -203,6 +203,19 @@ public class MapJobTests
         }
     }
 
+    // Scouting: a city's scout (H_GET_SPY_INFO) brings its spy report, which opens on the report dialog.
+    [Fact]
+    public void ScoutOpensTheSpyReport()
+    {
+        using (GameSession s = OnMap(250, 455))
+        {
+            s.WaitFor("button.scout", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/button.scout");
+            string report = s.WaitFor("lblHeaderSubject [UILabel text=\"Scouted X:250 Y:455\"]", 20, Dialog + "ReportDialog(Clone)/SpyReportView(Clone)");
+            Assert.Contains("labelValue [UILabel text=\"80/100\"]", report);
+        }
+    }
+
     // Attackers: a hostile march the sentry sees coming to the city (TARGET_MARCH_LIST) shows on the chrome's
     // warning icon, whose detail names the attacker, his power and the time left (the sentry's level 1 hides his squad).
     [Fact]
