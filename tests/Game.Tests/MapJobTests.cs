@@ -203,6 +203,21 @@ public class MapJobTests
         }
     }
 
+    // Gathering: a resource tile's gather sends the march (H_POST_MINING_MARCH), whose troop on the map opens its info.
+    [Fact]
+    public void GatheringMarchOpensItsInfo()
+    {
+        using (GameSession s = OnMap(243, 458))
+        {
+            s.WaitFor("button.gather", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapResourceInfoView(Clone)/menuGo/button.gather");
+            s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
+            s.Type("wait 1");
+            s.Type("touch MapView/MapTroopLoserMarchLine/troop");
+            s.WaitFor("coord [UILabel text=\"X:243 Y:458\"]", 20, Dialog + "MarchInfoDialog(Clone)");
+        }
+    }
+
     // Scouting: a city's scout (H_GET_SPY_INFO) brings its spy report, which opens on the report dialog.
     [Fact]
     public void ScoutOpensTheSpyReport()
