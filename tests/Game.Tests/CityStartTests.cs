@@ -5,7 +5,8 @@ using Xunit;
 [Collection("GameServer")]
 public class CityStartTests
 {
-    // An existing account logs in to the city: the chrome shows its name, level and resources from the login pushes.
+    // An existing account logs in to the city: the chrome shows its name, level and resources from the login pushes; the
+    // resource button collects what the farm grew (H_GATHER_RES_ALL pushes the city before its RC).
     // After the server drops the connection, the client reconnects and logs in again on its own.
     [Fact]
     public void ExistingAccountEntersTheCityAndLogsInAgainAfterADrop()
@@ -17,6 +18,9 @@ public class CityStartTests
             Assert.Contains("lblSource [UILabel text=\"12000\"]", city);
             Assert.Contains("lblRuby [UILabel text=\"500\"]", city);
             Assert.Contains("building_fortress_1_1(Clone)", city);
+            session.Type("wait 1");
+            session.Type("tap GUIMgr(Clone)/uiContainer/MainChrome(Clone)/MapMenu(Clone)/btnResource");
+            session.WaitFor("lblSource [UILabel text=\"12120\"]", 20, "GUIMgr(Clone)/uiContainer/MainChrome(Clone)");
 
             session.Server("drop");
             for (int i = 0; i < 60 && Count(session.ServerOutput, "H_USER_LOGIN") < 2; i++) System.Threading.Thread.Sleep(1000);
