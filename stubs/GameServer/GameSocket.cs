@@ -18,9 +18,10 @@ using proto_structs;
 /// "error": ...}}, the case named by the request's field replaces the reply (no case: the reply as it is). A string "$name" anywhere in a body is replaced
 /// by, in this order: the request's field of that name (top level first, then nested messages, so $seqNum
 /// is rqData.seqNum), the field of that name of the account on this connection (the fields of the
-/// H_CREATE_USER request that made it, plus userId, playerId and createdAt), or one of: hasUser (the device has an
+/// H_CREATE_USER request that made it, plus userId, playerId and createdAt, and the name and tag of the alliance it
+/// created, allianceName and allianceTag), one of: hasUser (the device has an
 /// account), players ([] or the account's "player" entry of account.json), now (Unix seconds), nanoSecs
-/// (Unix nanoseconds); "$name+N" adds N to a number (a job's end, "$now+600"); "${name}" inside a longer string is replaced by the value's text. H_DEVICE_REG's deviceId names the device; H_CREATE_USER makes its account, kept while
+/// (Unix nanoseconds), or the reply's "defaults" object's field; "$name+N" adds N to a number (a job's end, "$now+600"); "${name}" inside a longer string is replaced by the value's text. H_DEVICE_REG's deviceId names the device; H_CREATE_USER makes its account, kept while
 /// the server runs (and in $GAME_SERVER_DATA/accounts.json when that is set). H_CREATE_USER and H_USER_LOGIN
 /// first get account.json's "login" pushes.
 /// </summary>
@@ -133,6 +134,11 @@ public class GameSocket
                 if (accountsFile != null) File.WriteAllText(accountsFile, accounts.ToString());
             }
             user = (JObject)accounts[c.deviceId];
+            if (id == RequestId.H_CREATE_ALLIANCE && user != null)
+            {
+                user["allianceName"] = request["name"];
+                user["allianceTag"] = request["tag"];
+            }
         }
         var vars = new JObject
         {
@@ -148,7 +154,7 @@ public class GameSocket
         if (id == RequestId.H_CREATE_USER || id == RequestId.H_USER_LOGIN) pushes.AddRange(account["login"]);
         if (reply["push"] != null) pushes.AddRange(reply["push"]);
         foreach (JToken push in pushes)
-            frames.Add(Frame((string)push["id"], Fill(push["body"], request, user, vars)));
+            frames.Add(Frame((string)push["id"], Fill(push["body"], request, user, vars, (JObject)reply["defaults"])));
         if (seq != 0)
             frames.Add(reply["error"] != null
                 ? Frame("ERROR", new JObject { ["seqNum"] = seq, ["errorId"] = reply["error"]["errorId"], ["message"] = reply["error"]["message"] })

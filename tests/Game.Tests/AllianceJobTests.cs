@@ -57,8 +57,8 @@ public class AllianceJobTests
         }
     }
 
-    // The create page refuses an empty name with its tip; a name and tag create the alliance, whose leader gets the
-    // management page that a member does not.
+    // The create page refuses an empty name with its tip; a name and tag create the alliance, whose info shows them and
+    // whose leader gets the management page that a member does not.
     [Fact]
     public void CreatingAnAllianceMakesTheLeader()
     {
@@ -69,11 +69,12 @@ public class AllianceJobTests
             s.WaitFor("inpName [UIInput", 30, create);
             s.Type("tap " + create + "btnCreate");
             s.WaitFor("alliance.error.alliance_name_length_too_short", 10, create);
-            s.Type("type " + create + "inpName Iron Wolves");
-            s.Type("type " + create + "inpTag IWF");
+            s.Type("type " + create + "inpName Stone Bears");
+            s.Type("type " + create + "inpTag STB");
             s.Type("wait 1");
             s.Type("tap " + create + "btnCreate");
             Assert.DoesNotContain("func_menu.quite", s.WaitFor("alliance.func_menu.management", 30, View));
+            s.WaitFor("lblName [UILabel text=\"[STB]  Stone Bears\"]", 30, Pages);
             Assert.Contains("GameServer: H_CREATE_ALLIANCE", s.ServerOutput);
             // Donating two bundles of food is estimated at two points (one a bundle, under the daily limit).
             s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[1]");
