@@ -73,7 +73,8 @@ public class MailChatJobTests
     }
 
     // The full chat sends on the channel shown (an empty message goes nowhere), shows what the stand-in pushes on
-    // the camp channel, a shared coordinate as its link; the settings store the channels chosen.
+    // the camp channel (its sender with his icon), a shared coordinate as its link; the settings store the channels
+    // chosen.
     [Fact]
     public void ChatSendsReceivesAndShowsSharedCoordinates()
     {
@@ -88,10 +89,10 @@ public class MailChatJobTests
             s.WaitFor("msg_chat [UILabel text=\" Hello world\"", 30, chat + "chatList");
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(s.ServerOutput, "H_PUT_CHAT_MSG"));
             s.Server("push CHAT_MSG {\"msgType\": \"SHARE_COORD\", \"chatChannelType\": \"CH_CAMP\", \"sendAt\": 1700000901, " +
-                "\"senderPlayerInfo\": {\"playerId\": \"200002\", \"playerName\": \"Liu\", \"camp\": 1}, " +
+                "\"senderPlayerInfo\": {\"playerId\": \"200002\", \"playerName\": \"Liu\", \"camp\": 1, \"playerIcon\": \"Defalut_01\"}, " +
                 "\"messageInfo\": {\"chatMessage\": \"\", \"shareInfo\": {\"shareId\": \"2500460\", \"shareDesc\": \" here\"}}}");
             Tap(s, chat + "CH_CAMP");
-            s.WaitFor("[url=0](250,460)[/url][-][/u] here", 30, chat + "chatList");
+            Assert.Contains("senderName [UILabel text=\"[C65B2E]Liu\"", s.WaitFor("[url=0](250,460)[/url][-][/u] here", 30, chat + "chatList"));
 
             Tap(s, chat + "btnSetting");
             string setting = Dialog + "FadeInAndOut(Clone)/Content/ChatSettingDialog(Clone)/";
