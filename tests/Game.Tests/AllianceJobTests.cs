@@ -57,8 +57,8 @@ public class AllianceJobTests
         }
     }
 
-    // The create page refuses an empty name with its tip; a name and tag create the alliance, whose leader gets the
-    // management page that a member does not.
+    // The create page refuses an empty name with its tip; a name and tag create the alliance, whose info shows them and
+    // whose leader gets the management page that a member does not.
     [Fact]
     public void CreatingAnAllianceMakesTheLeader()
     {
@@ -69,11 +69,12 @@ public class AllianceJobTests
             s.WaitFor("inpName [UIInput", 30, create);
             s.Type("tap " + create + "btnCreate");
             s.WaitFor("alliance.error.alliance_name_length_too_short", 10, create);
-            s.Type("type " + create + "inpName Iron Wolves");
-            s.Type("type " + create + "inpTag IWF");
+            s.Type("type " + create + "inpName Stone Bears");
+            s.Type("type " + create + "inpTag STB");
             s.Type("wait 1");
             s.Type("tap " + create + "btnCreate");
             Assert.DoesNotContain("func_menu.quite", s.WaitFor("alliance.func_menu.management", 30, View));
+            s.WaitFor("lblName [UILabel text=\"[STB]  Stone Bears\"]", 30, Pages);
             Assert.Contains("GameServer: H_CREATE_ALLIANCE", s.ServerOutput);
             // Donating two bundles of food is estimated at two points (one a bundle, under the daily limit).
             s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[1]");
@@ -98,12 +99,16 @@ public class AllianceJobTests
             s.LogIn();
             string hud = "GUIMgr(Clone)/uiContainer/HUD(Clone)/HUDRoot/EventCenterHUD";
             string view = Chrome + "EventMenuClick(Clone)/subViewContent/TournamentView(Clone)";
-            // The icon turns between its events every 10 s; a fortress status push makes it look at the tournaments again
-            // once the server clock is known. Tap while it shows the tournament, again if it turned meanwhile.
-            for (int i = 0; i < 10 && !s.Show(view).Contains("TournamentViewMediator"); i++)
+            // The icon shows the event of the server time % (10 s an event) as a float, so it turns only when that float
+            // does: every 128 s at today's times. With up to three events (the wheel, the tournament, the elite boss) the
+            // tournament comes within three turns. A fortress status push makes it look at the tournaments again once
+            // the server clock is known. Tap while it shows the tournament, again if it turned meanwhile.
+            float now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            int turn = (int)(System.MathF.BitIncrement(now) - now);
+            for (int i = 0; i < 3 && !s.Show(view).Contains("TournamentViewMediator"); i++)
             {
                 s.Server("push FFORTRESS_SIMPLE_STATUS {\"simpleInfo\": []}");
-                for (int j = 0; j < 12 && !s.Show(hud).Contains("eventCenter_tournament"); j++) s.Type("wait 1");
+                s.WaitFor("eventCenter_tournament", 3 * turn + 30, hud);
                 s.Type("tap " + hud);
                 s.Type("wait 2");
             }
@@ -140,7 +145,8 @@ public class AllianceJobTests
         }
     }
 
-    // The camp war menu opens the camp war dialog; the fortresses the server pushes are listed with their holders.
+    // The camp war menu opens the camp war dialog; the fortresses the server pushes are listed with their holders (the north's
+    // held, a neutral one unoccupied).
     [Fact]
     public void CampWarListsThePushedFortresses()
     {
@@ -151,9 +157,12 @@ public class AllianceJobTests
             string dialog = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)";
             s.WaitFor("CampWarDialogMediator", 30, dialog);
             s.Server("push FFORTRESS_WARFARE_INFO {\"frontierFortress\": [{\"takenBy\": \"CAMP_TYPE_W\", \"ffPos\": {\"x\": 300, \"y\": 310}, " +
-                "\"roundBegin\": true}, {\"takenBy\": \"CAMP_TYPE_N\", \"ffPos\": {\"x\": 500, \"y\": 520}}]}");
-            string shown = s.WaitFor("lbTip [UILabel text=\"X:500 Y:520\"]", 30, dialog);
+                "\"roundBegin\": true}, {\"takenBy\": \"CAMP_TYPE_N\", \"ffPos\": {\"x\": 500, \"y\": 520}}, " +
+                "{\"takenBy\": \"CAMP_TYPE_NEUTRAL\", \"ffPos\": {\"x\": 700, \"y\": 720}}]}");
+            string shown = s.WaitFor("lbTip [UILabel text=\"X:700 Y:720\"]", 30, dialog);
             Assert.Contains("lbTip [UILabel text=\"X:300 Y:310\"]", shown);
+            Assert.DoesNotContain("unoccupied", shown.Split("X:500 Y:520")[1].Split("itemTemplate")[0]);
+            Assert.Contains("border_fortress.tile.unoccupied", shown.Split("X:700 Y:720")[1].Split("itemTemplate")[0]);
         }
     }
 

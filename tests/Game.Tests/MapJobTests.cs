@@ -41,7 +41,8 @@ public class MapJobTests
         s.Type("touch 640 360");
     }
 
-    // World map: the blocks around the city arrive, a located tile shows its info, the bookmarks list, back to the city.
+    // World map: the blocks around the city arrive, a located tile shows its info, the bookmarks list, a tile located from the
+    // overview brings the near view's sub-maps around it, back to the city.
     [Fact]
     public void MapShowsTilesBookmarksAndGoesBack()
     {
@@ -56,6 +57,11 @@ public class MapJobTests
             Assert.Contains("GameServer: H_GET_MAP", s.ServerOutput);
             s.Type("tap " + Dialog + "BookmarkListDialog(Clone)/bookMarkList/bookmarkTipItemTemp(Clone)/btnGoto");
             s.WaitFor("X:250 Y:455", 20, Chrome + "MapCoordMenu(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Chrome + "MapMenu(Clone)/btnTopMap");
+            s.Type("wait 1");
+            Locate(s, 100, 300);
+            s.WaitFor("SubMapView_4_18", 20, "MapView/Lod0");
             s.Type("wait 1");
             s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneCity");
             s.WaitFor("btnSwitchSceneMap", 30, Chrome + "MapMenu(Clone)");
@@ -194,6 +200,34 @@ public class MapJobTests
             s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapSuperResourceView(Clone)/menuGo/button.spec_garrison");
             string teams = s.WaitFor("lblPlayerName [UILabel text=\"Osric\"]", 20, Dialog + "SuperResourceTeamInfoDialog(Clone)");
             Assert.Contains("lbTitle [UILabel text=\"[000000]2[-][000000]/10[-]\"]", teams);
+        }
+    }
+
+    // Gathering: a resource tile's gather sends the march (H_POST_MINING_MARCH), whose troop on the map opens its info.
+    [Fact]
+    public void GatheringMarchOpensItsInfo()
+    {
+        using (GameSession s = OnMap(243, 458))
+        {
+            s.WaitFor("button.gather", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapResourceInfoView(Clone)/menuGo/button.gather");
+            s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
+            s.Type("wait 1");
+            s.Type("touch MapView/MapTroopLoserMarchLine/troop");
+            s.WaitFor("coord [UILabel text=\"X:243 Y:458\"]", 20, Dialog + "MarchInfoDialog(Clone)");
+        }
+    }
+
+    // Scouting: a city's scout (H_GET_SPY_INFO) brings its spy report, which opens on the report dialog.
+    [Fact]
+    public void ScoutOpensTheSpyReport()
+    {
+        using (GameSession s = OnMap(250, 455))
+        {
+            s.WaitFor("button.scout", 20, Chrome + "CityInfoMenu(Clone)");
+            s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/button.scout");
+            string report = s.WaitFor("lblHeaderSubject [UILabel text=\"Scouted X:250 Y:455\"]", 20, Dialog + "ReportDialog(Clone)/SpyReportView(Clone)");
+            Assert.Contains("labelValue [UILabel text=\"80/100\"]", report);
         }
     }
 
