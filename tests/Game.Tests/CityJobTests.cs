@@ -66,7 +66,7 @@ public class CityJobTests : System.IDisposable
     }
 
     // Types the first line, then for each step "text|path[|tap]" waits for the text at the path and taps the tap path
-    // (or types a "touch" or "wait" line) if given.
+    // (or types a "touch", "wait" or "type" line) if given.
     static void Steps(GameSession s, string first, params string[] steps)
     {
         s.Type(first);
@@ -74,7 +74,7 @@ public class CityJobTests : System.IDisposable
         {
             string[] p = step.Split('|');
             s.WaitFor(p[0], 30, p[1]);
-            if (p.Length > 2) s.Type("wait 1\n" + (p[2].StartsWith("touch ") || p[2].StartsWith("wait ") ? p[2] : "tap " + p[2]));
+            if (p.Length > 2) s.Type("wait 1\n" + (p[2].StartsWith("touch ") || p[2].StartsWith("wait ") || p[2].StartsWith("type ") ? p[2] : "tap " + p[2]));
         }
     }
 
@@ -82,9 +82,26 @@ public class CityJobTests : System.IDisposable
     public void TrainInfantry()
     {
         string view = Channel + "TroopTrainingView(Clone)/";
-        // 100 (the camp's train capacity) x 20 food.
-        Job("tap " + Chrome + "JobMenu(Clone)/TrainingAnch/JobTemplate(Clone)/collider", "text=\"2000\"|" + view + "lblCost|" + view + "btnTrain",
+        // 100 (the camp's train capacity) x 20 food; the slider at half trains 1 + 99 x 0.5 = 50 for 1,000; the archers' tab
+        // shows the archers.
+        Job("tap " + Chrome + "JobMenu(Clone)/TrainingAnch/JobTemplate(Clone)/collider", "text=\"2000\"|" + view + "lblCost|type " + view + "sldTrainingCount 0.5",
+            "text=\"1000\"|" + view + "lblCost|" + view + "troopCategories/troopCatItemTemp(Clone)[1]", "text=\"Archer\"|" + view + "lblTroopName|" + view + "btnTrain",
             "text=\"09:5|" + view + "lblTimeRemain");
+    }
+
+    // The logging camp's flag shows its collectable wood at the producers' minute heartbeat; a touch on it collects.
+    [Fact]
+    public void ResourceFlagCollects()
+    {
+        string camp = "CityView/BuildingsRoot/Slot_20/building_loggingcamp_1_1(Clone)/";
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            s.WaitFor("text=\"20/20\"", 90, camp + "ResCollectFlag/lblResInfo");
+            Steps(s, "touch " + camp + "ResCollectFlag/ResCollectCollider", "text=\"9020\"|" + Chrome + "ResourceMenu(Clone)/resourceWood/lblSource",
+                "ResCollectFlag (inactive)|" + camp + "ResCollectFlag");
+            Assert.Contains("H_GATHER_RES", s.ServerOutput);
+        }
     }
 
     [Fact]
@@ -96,11 +113,12 @@ public class CityJobTests : System.IDisposable
             s.LogIn();
             Steps(s, "tap " + Chrome + "JobMenu(Clone)/ResearchAnch/JobTemplate(Clone)/collider",
                 "slotTemplate(Clone)|" + Channel + "ResearchView(Clone)/dragContent|" + Channel + "ResearchView(Clone)/dragContent/slotTemplate(Clone)",
-                "Academy Lv.1|" + info + "lblRequire|" + info + "researchBtn", "text=\"09:5|" + info + "lblJobTime|" + info + "researchBtn");
+                "Academy Lv.1|" + info + "lblRequire|" + info + "researchBtn", "text=\"09:5|" + info + "jobRoot/lblJobTime|" + info + "researchBtn");
             string items = s.WaitFor("item.speedup_5m.name", 30, list);
             int row = items.Substring(0, items.IndexOf("item.speedup_5m.name")).Split("ListItemTmp(Clone)").Length - 2;
+            // The finished research hides its job's bar and time; the dialog's X closes it.
             Steps(s, "tap " + list + "/ListItemTmp(Clone)[" + row + "]/objUseGroup", "text=\"2\"|" + Speed + "lblGoldDemand|" + Speed + "btnInstant",
-                "common.research|" + info + "lblResearchBtn");
+                "common.research|" + info + "lblResearchBtn", "jobRoot (inactive)|" + info + "jobRoot|" + Dialog.Replace("Content/", "btnClose"), "no object|" + info);
             Assert.Contains("H_USE_ITEM", s.ServerOutput);
         }
     }

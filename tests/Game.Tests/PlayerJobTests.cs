@@ -28,18 +28,27 @@ public class PlayerJobTests
         return s;
     }
 
-    // The first general levels up from the shared exp pool; a general at the player's level gets the code's limit notice.
+    // The first general levels up from the shared exp pool, and its exp-item button uses an exp item; the next general's
+    // stats replace the first's; a general at the player's level gets the code's limit notice.
     [Fact]
     public void GeneralLevelsUpAndTheLimitIsShown()
     {
         using (GameSession s = Generals())
         {
-            string info = Manage + "generalInfoAnchor/GeneralInfo/levelUpItem";
+            string info = Manage + "generalInfoAnchor/GeneralInfo/levelUpItem", use = Dialog + "Blur(Clone)/Content/ResourceUseDialog(Clone)/listView/itemTemplate(Clone)/";
             s.WaitFor("lblExp [UILabel text=\"10 / 200\"]", 30, info);
             Tap(s, info + "/btnLevelUp");
             s.WaitFor("lblCurrentLevel [UILabel text=\"2\"]", 30, info);
+            Tap(s, info + "/aniBtnUseItem");
+            s.WaitFor("item.general_exp_500.name", 30, use + "labelTitle");
+            Tap(s, use + "buttonUse");
+            Tap(s, Dialog + "Blur(Clone)/Content/ItemOperationDialog(Clone)/btnFunction");
+            s.WaitFor("labelCountValue [UILabel text=\"2\"]", 30, use);
+            Tap(s, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/mask");
+            s.WaitFor("no object", 30, use);
             Tap(s, Manage + "generalGrid/gridView/Content/GeneralItem_1_0");
             s.WaitFor("general.Brienne.name", 30, Manage + "lblGeneralName");
+            s.WaitFor("lblExp [UILabel text=\"100 / 800\"]", 30, info);
             Tap(s, info + "/btnLevelUp");
             s.WaitFor("lblConfirm [UILabel text=\"popup.general_level.limit\"]", 30);
             Assert.Contains("GameServer: H_UPGRADE_GENERAL", s.ServerOutput);
