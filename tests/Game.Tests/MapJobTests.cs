@@ -157,7 +157,7 @@ public class MapJobTests
 
     // Rallies: in an alliance (a PLAYER push), another alliance's city starts a rally after its wait time
     // (H_CREATE_MASS_MARCH); the trigger tips list the alliance's rallies (H_GET_MASS_MARCH_LIST), and an ally's
-    // rally goes to its city, whose info joins it (H_JOIN_MASS_MARCH); the alliance's super resource lists its teams.
+    // rally's member row shows its squads, and the rally goes to its city, whose info joins it (H_JOIN_MASS_MARCH); the alliance's super resource lists its teams.
     [Fact]
     public void RallyIsStartedListedAndJoined()
     {
@@ -187,6 +187,13 @@ public class MapJobTests
             s.Type("wait 1");
             s.Type("tap " + list + "massItemListView/massItemTemplate(Clone)[1]");
             s.WaitFor("label [UILabel text=\"button.joinmass\"]", 20, list + "buttonMass");
+            s.Type("wait 1");
+            s.Type("tap " + list + "infoItemListView/infoItemTemplate(Clone)/buttonDetail");
+            string squads = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]/DialogTemplate_FadeInAndOut(Clone)/Content/MassSquadInfoDialog(Clone)/";
+            s.WaitFor("labelUnitQuantity [UILabel text=\"60\"]", 20, squads + "troopAnchor");
+            s.Type("wait 1");
+            s.Type("tap " + squads + "buttonOK");
+            s.WaitFor("no object", 20, squads);
             s.Type("wait 1");
             s.Type("tap " + list + "buttonMass");
             s.WaitFor("lblPlayerName [UILabel text=\"Rook\"", 30, Chrome + "CityInfoMenu(Clone)");
