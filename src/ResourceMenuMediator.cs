@@ -9,7 +9,7 @@ public class ResourceMenuMediator : Mediator<ResourceMenu>
     public override void OnRegister()
     {
         base.OnRegister();
-        AddListener(EventId.CityResourceUpdate, OnCityResourceUpdate);
+        AddListener(EventId.CityReceived, OnCityResourceUpdate);
         Refresh(false);
     }
 
