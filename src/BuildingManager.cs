@@ -517,8 +517,8 @@ public class BuildingManager
     /// <summary>
     /// Rebuilds the city from fresh server data. It first hides upgrade markers on slots with a
     /// job. It then destroys outdated buildings and records the slots that changed level or status.
-    /// Finally it loads every building in BuildingLoadSort order and adds scaffolds for
-    /// construction jobs.
+    /// Finally it loads the buildings the slots no longer hold in BuildingLoadSort order and adds
+    /// scaffolds for construction jobs.
     /// </summary>
     IEnumerator LoadBuildingListCor(Dictionary<uint, proto_structs.Building> bdlist,
         Dictionary<uint, JobVO> jobList, bool init)
@@ -536,8 +536,9 @@ public class BuildingManager
         //clear old go
         List<UInt32> levelUpSlot = new List<UInt32>();
         // Must run before the load loop: slots it clears are loaded again below, and levelUpSlot
-        // tells the loader which of them play the completion animation. It compares against
-        // BuildingVODict, not the bdlist passed in here.
+        // tells the loader which of them play the completion animation. It compares the buildings
+        // held against the bdlist passed in here.
+        BuildingVODict = bdlist;
         UnLoadUnuseBuilding(levelUpSlot);
 
         //load building gameobject
@@ -555,8 +556,10 @@ public class BuildingManager
                 continue;
             string goname = GetBuildingPrefabName(building.name, building.level, slot.buildingIndex,
                 App.ProxyMgr.CityProxy.GetBuildingStatus(key));
+            // A slot whose building is still held keeps it; only the slots cleared above load again.
             CityBuilding cb = null;
-            if (App.ResMgr.Contains(typeof(GameObject), goname))
+            BuildingGameObjectDict.TryGetValue(key, out cb);
+            if (cb == null && App.ResMgr.Contains(typeof(GameObject), goname))
             {
                 App.ResMgr.LoadAsync<GameObject>(this,
                     goname,
