@@ -5,7 +5,8 @@ using EventKit;
 /// <summary>
 /// A short notice GUIMgr loads by type (GetPrefabNameByType), fills with Init and plays with
 /// Show: the toaster's own animation, then it stays for showDuration seconds (or until a tap or a
-/// HideToaster event naming its type), then GUIMgr's hide and destroy steps run.
+/// HideToaster event naming its type; in the tutorial, whose steps hide it on a tap, until then),
+/// then GUIMgr's hide and destroy steps run.
 /// ToasterShown and ToasterHided are posted with the type.
 /// </summary>
 public class Toaster : MonoBehaviour, IEventListener
@@ -95,7 +96,7 @@ public class Toaster : MonoBehaviour, IEventListener
         yield return StartAnim();
 
         float end = Time.realtimeSinceStartup + Duration;
-        while (!_hideRequested && (Time.realtimeSinceStartup < end || _isAnimating))
+        while (!_hideRequested && (Time.realtimeSinceStartup < end || _isAnimating || AppEnv.IsFTE))
         {
             yield return null;
         }
