@@ -28,6 +28,7 @@ public class UICamera : MonoBehaviour
     public static GameObject hoveredObject;
 
     static GameObject mSelected;
+    static MouseOrTouch mFinger;
     static float mLastClickTime = float.MinValue;
     static int mNotifying = 0;
 
@@ -54,6 +55,37 @@ public class UICamera : MonoBehaviour
             if (old != null) Notify(old, "OnSelect", false);
             if (value != null) Notify(value, "OnSelect", true);
         }
+    }
+
+    // As NGUI does for each touch it takes: the UI ray cast where the finger comes down sets lastHit (a miss clears it),
+    // so the scene's gestures leave a touch that the UI took alone; the object hit gets the press there, and the
+    // release and click as the finger lifts.
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            mFinger = Raycast(Input.mousePosition) && Press(lastHit.collider.gameObject) ? currentTouch : null;
+            if (mFinger != null) lastTouchPosition = mFinger.pos = Input.mousePosition;
+        }
+        else if (Input.GetMouseButtonUp(0) && mFinger != null && mFinger == currentTouch)
+        {
+            Release(mFinger.pressed);
+        }
+    }
+
+    // The nearest UI collider under a screen point that a touch can hit now (CanHit); the screen is the UIRoot's
+    // activeHeight units tall around its centre.
+    bool Raycast(Vector3 screen)
+    {
+        lastHit = default(RaycastHit);
+        UIRoot root = NGUITools.FindInParents<UIRoot>(gameObject);
+        if (root == null) return false;
+        float k = root.activeHeight / (float)Screen.height;
+        Vector3 p = root.transform.TransformPoint(new Vector3((screen.x - Screen.width * 0.5f) * k, (screen.y - Screen.height * 0.5f) * k, 0f));
+        foreach (RaycastHit h in Physics.RaycastAll(new Ray(p - Vector3.forward * 10000f, Vector3.forward), float.PositiveInfinity, cachedCamera.cullingMask))
+            if (NGUITools.FindInParents<UIRoot>(h.collider.gameObject) == root && CanHit(h.collider.gameObject)
+                && (lastHit.collider == null || h.distance < lastHit.distance)) lastHit = h;
+        return lastHit.collider != null;
     }
 
     // Local addition: whether an object may receive input now.
@@ -110,6 +142,7 @@ public class UICamera : MonoBehaviour
             }
         }
         lastTouchPosition = screen;
+        lastHit = new RaycastHit { collider = go.GetComponent<Collider>() };
         currentTouch = new MouseOrTouch();
         currentTouch.pos = screen;
         currentTouch.current = go;
