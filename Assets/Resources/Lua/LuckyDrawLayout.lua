@@ -103,10 +103,15 @@ LuaEvents.gotoLuckyTurnTable = function() Open("wheel") end
 LuaScreen.layouts[NAME] = function() Open("draw") end
 
 -- The tutorial (FTEStepLuckyDraw, FTETriggerLuckydraw) opens the draw tab and draws the super draw once or ten times.
+-- Played offline, no server answers the draw: its records come as the server's LUCKY_DRAW_RECORDS would bring them.
 local function TutorialDraw(times)
   local root = Open("draw")
   for _, row in ipairs(Lucky(root)) do
-    if row.luckydraw_type == "superluckydraw" then Draw(root, row, times) end
+    if row.luckydraw_type == "superluckydraw" then
+      Draw(root, row, times)
+      OnProtobufCallBack(66, LuaUtils.EncodeRequest("RpLuckDrawRecords",
+        {recs = {{type = row.luckydraw_type, dayDrawTimes = times, drawTimes = times}}}))
+    end
   end
 end
 
