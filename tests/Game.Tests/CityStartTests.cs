@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 [Collection("GameServer")]
@@ -22,6 +23,34 @@ public class CityStartTests
             for (int i = 0; i < 60 && Count(session.ServerOutput, "H_USER_LOGIN") < 2; i++) System.Threading.Thread.Sleep(1000);
             Assert.Equal(2, Count(session.ServerOutput, "H_USER_LOGIN"));
             session.WaitFor("lblTitle [UILabel text=\"Tester\"]");
+        }
+    }
+
+    // Pushed building lists refresh the city: each slot keeps one building, and the farm that went up a level shows it;
+    // once the city is left for the map, its buildings' mediators are gone with it and the log shows no exception.
+    [Fact]
+    public void ARefreshedCityKeepsOneBuildingASlot()
+    {
+        string root = Path.GetDirectoryName(typeof(CityStartTests).Assembly.Location);
+        while (!File.Exists(Path.Combine(root, "Game.csproj"))) root = Path.GetDirectoryName(root);
+        string login = File.ReadLines(Path.Combine(root, "stubs", "GameServer", "account.json")).First(l => l.Contains("\"BUILDING_LIST\""));
+        int start = login.IndexOf("{\"buildingList\"");
+        string list = "push BUILDING_LIST " + login.Substring(start, login.LastIndexOf('}') - start);
+        using (var session = new GameSession())
+        {
+            session.LogIn();
+            session.Server(list);
+            session.Type("wait 1");
+            session.Server(list.Replace("\"farm\", \"level\": 2", "\"farm\", \"level\": 3"));
+            session.WaitFor("lblLevel [TextMesh text=\"3\"]", 20, "CityView/BuildingsRoot/Slot_19");
+            string slots = session.Show("CityView/BuildingsRoot");
+            foreach (string slot in slots.Split("Slot_").Skip(1))
+                Assert.True(Count(slot, "(Clone) [CityBuilding") <= 1, "Slot_" + slot);
+            session.Type("tap GUIMgr(Clone)/uiContainer/MainChrome(Clone)/MapMenu(Clone)/btnSwitchSceneMap");
+            session.WaitFor("MapTileCityShell", 60, "MapView/Lod0");
+            session.Type("wait 3");
+            session.Show();
+            Assert.DoesNotContain("[Exception]", session.Log);
         }
     }
 
@@ -79,10 +108,12 @@ public class CityStartTests
 
     // A new device goes into the first-time tutorial: its camp screen, the narration (a tap on the tutorial's mask
     // goes on), then the city it plays offline and the tutorial's battle there with its battle UI; then the zombies,
-    // whose gift box a touch picks up, and the first PvE on the map: the own city's Enter goes on to its talk and back
-    // to the map, the PvE's attack to its squad dialog and battle; back in the city quest 1 is claimed with its
-    // general, and the lucky draw draws free. The farm is built, infantry trained in the camp, the second PvE won;
-    // the account is made on the server and the online city shows it; a second start logs the same account in.
+    // whose gift box a touch picks up (the mask keeps a touch on the fortress from the city), and the first PvE on the
+    // map: the own city's Enter goes on to its talk and back to the map, the PvE's attack to its squad dialog and
+    // battle; back in the city quest 1 is claimed with its general (its toasters wait for a slow tap) and the resource
+    // bar shows the reward, and the lucky draw draws free and shows the draw. The farm is built (the bar shows its
+    // cost, slot 1 keeps one fortress), infantry trained in the camp, the second PvE won; the account is made on the
+    // server and the online city shows it; a second start logs the same account in.
     [Fact]
     public void ANewAccountStartsTheTutorialInTheCity()
     {
@@ -136,6 +167,10 @@ public class CityStartTests
             Assert.Contains("FTEModule [FTEModule]", city);
             Assert.Contains("CityView [SceneCameraMgr; CityView; CityMediator]", city);
             session.WaitFor("ZombieChest [BoxCollider; ZombieChest]", 60, "ZombieManagerFTE");
+            // The tutorial's mask takes a touch on the fortress: its info does not open under it.
+            session.Type("touch CityView/BuildingsRoot/Slot_1/building_fortress_1_1(Clone)");
+            session.Type("wait 1");
+            Assert.DoesNotContain("BaseBuildingInfoView(Clone)", session.Show(chrome));
             session.Type("touch ZombieManagerFTE/chest_root/ZombieChest");
             session.WaitFor("MapView [MapView; MapMediator]", 30);
             Pve();
@@ -146,13 +181,20 @@ public class CityStartTests
                 session.Type("tap " + chrome + "QuestMenu(Clone)/btnClaim");
                 session.Type("wait 1");
             }
+            // The reward's toaster waits for a slow player's tap.
+            session.Type("wait 8");
             session.Type("tap " + fte + "fteCollider");
             session.WaitFor("GainGeneralToaster", 20, "GUIMgr(Clone)");
             session.Type("tap " + fte + "fteCollider");
             session.Type("wait 3");
+            // The resource bar shows quest 1's reward.
+            string bar = session.WaitFor("lblSource [UILabel text=\"1500\"]", 10, chrome + "ResourceMenu(Clone)");
+            Assert.Equal(3, Count(bar, "lblSource [UILabel text=\"1500\"]"));
             session.Type("tap " + fte + "fteCollider");
             WaitAndTap("fte.dialog.event22", 20, fte + "words0", fte + "fteCollider");
             WaitAndTap("btn [UIButton; UIEventListener; FTETrigger]", 20, draw, draw + "list/item2/btn");
+            // The free draw shows as an online draw does.
+            session.WaitFor("lblInfo [UILabel text=\"draws 1\"]", 20, draw + "list/item2");
             WaitAndTap("fte.dialog.event23", 20, fte + "words0", fte + "fteCollider");
             WaitAndTap("btnClose", 20, draw, draw + "btnClose");
             session.Type("wait 4");
@@ -164,6 +206,10 @@ public class CityStartTests
             WaitAndTap("btnFreeSpeedUp [UIButton; FTETrigger]", 20, detail, detail + "btnFreeSpeedUp");
             // The farm is built with the free speed-up, beside the infantry camp the training step goes to.
             Assert.Contains("building_infantrycamp_1_1(Clone)", session.WaitFor("building_farm_1_1(Clone)", 30, "CityView/BuildingsRoot"));
+            // The resource bar shows the farm's cost taken; the city's refreshes leave slot 1 its one fortress.
+            bar = session.WaitFor("lblSource [UILabel text=\"1450\"]", 10, chrome + "ResourceMenu(Clone)");
+            Assert.Equal(2, Count(bar, "lblSource [UILabel text=\"1400\"]"));
+            Assert.Equal(1, Count(session.Show("CityView/BuildingsRoot/Slot_1"), "building_fortress_1_1(Clone)"));
             // A tap on the mask clicks the camp once the farm's step is over; its Train opens the training.
             string menu = chrome + "CityInfoMenu(Clone)/subViewContent/BaseBuildingInfoView(Clone)/BasicBuildingInfoView(Clone)/menuGo/";
             for (int i = 0; i < 15 && !session.Show(menu).Contains("button.train"); i++)

@@ -24,6 +24,7 @@ public sealed class GameSession : IDisposable
     public readonly string Data = Path.Combine(Path.GetTempPath(), "game-server-" + Guid.NewGuid().ToString("N"));
     readonly StringBuilder serverOutput = new StringBuilder();
     readonly StringBuilder output = new StringBuilder();
+    readonly StringBuilder log = new StringBuilder();
     Process server, player;
     readonly string servedFiles;
 
@@ -50,7 +51,8 @@ public sealed class GameSession : IDisposable
     public void StartPlayer()
     {
         lock (output) output.Clear();
-        player = Start("Player.dll", output);
+        lock (log) log.Clear();
+        player = Start("Player.dll", output, log);
     }
 
     /// <summary>
@@ -103,6 +105,12 @@ public sealed class GameSession : IDisposable
         get { lock (output) return output.ToString(); }
     }
 
+    /// <summary>What the Player wrote to its log (standard error) since it started.</summary>
+    public string Log
+    {
+        get { lock (log) return log.ToString(); }
+    }
+
     public void Mark()
     {
         lock (output) output.Clear();
@@ -149,7 +157,7 @@ public sealed class GameSession : IDisposable
         try { Directory.Delete(Persistent, true); Directory.Delete(Data, true); } catch (Exception) { }
     }
 
-    Process Start(string dll, StringBuilder into)
+    Process Start(string dll, StringBuilder into, StringBuilder errors = null)
     {
         var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(dir, dll) + "\"")
         {
@@ -165,7 +173,7 @@ public sealed class GameSession : IDisposable
         info.Environment["PLAYER_EOF_SECONDS"] = "0";
         Process p = Process.Start(info);
         p.OutputDataReceived += (s, e) => { lock (into) into.AppendLine(e.Data); };
-        p.ErrorDataReceived += (s, e) => { };
+        p.ErrorDataReceived += (s, e) => { if (errors != null) lock (errors) errors.AppendLine(e.Data); };
         p.BeginOutputReadLine();
         p.BeginErrorReadLine();
         return p;
