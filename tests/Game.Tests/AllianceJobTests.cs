@@ -332,6 +332,8 @@ public class AllianceJobTests
             // The alliance move item lists the other members; an exile is refused with the code's toaster, a member's
             // city is moved to (confirmed), and the map follows the city.
             string shop = Chrome + "EventMenuClick(Clone)/subViewContent/ItemShopView(Clone)/";
+            // The account has had the shop's inventory tour, whose mask would take the map's touch below.
+            s.Server("push GET_TRIGGER_FTE {\"steps\": [\"Inventory\"]}");
             s.Type("tap " + Chrome + "TopLeftMenu/gridItem/ShopMenu(Clone)");
             s.WaitFor("togType0", 30, shop);
             s.Type("wait 2");
