@@ -54,7 +54,9 @@ public class UIInput : MonoBehaviour
         {
             if (!value)
             {
-                if (isSelected) UICamera.selectedObject = null;
+                // As NGUI's UICamera, the focus leaves at the end of the frame, after the code that dropped it has run.
+                if (isSelected && gameObject.activeInHierarchy) StartCoroutine(Deselect());
+                else if (isSelected) UICamera.selectedObject = null;
             }
             else
             {
@@ -96,6 +98,12 @@ public class UIInput : MonoBehaviour
         int len = 0;
         if (text != null) foreach (char c in text) len += CharLength(c);
         return len;
+    }
+
+    System.Collections.IEnumerator Deselect()
+    {
+        yield return new WaitForEndOfFrame();
+        if (isSelected) UICamera.selectedObject = null;
     }
 
     internal void Submit()
