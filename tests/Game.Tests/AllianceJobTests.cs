@@ -38,7 +38,7 @@ public class AllianceJobTests
     }
 
     // Without an alliance the guide's join opens the recommended list; joining one makes the player a member: the
-    // info page shows the alliance, and the member list holds both members.
+    // info page shows the alliance, and the member list holds both members; the side menu's mask closes it.
     [Fact]
     public void JoinAnAllianceFromTheRecommendedList()
     {
@@ -54,11 +54,14 @@ public class AllianceJobTests
             s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[5]");
             Assert.Contains("lblName [UILabel text=\"Tester\"]", s.WaitFor("lblName [UILabel text=\"Rook\"]", 30, Pages));
             Assert.Contains("GameServer: H_APPLY_ALLIANCE", s.ServerOutput);
+            s.Type("wait 1");
+            s.Type("tap " + Chrome + "EventMenuClick(Clone)/mask");
+            s.WaitFor("subViewContent [GUIAnchor]\n  widget", 30, Chrome + "EventMenuClick(Clone)");
         }
     }
 
     // The create page refuses an empty name with its tip; a name and tag create the alliance, whose leader gets the
-    // management page that a member does not.
+    // management page that a member does not; the donation ranks' total tab lists the all-time donations.
     [Fact]
     public void CreatingAnAllianceMakesTheLeader()
     {
@@ -85,6 +88,9 @@ public class AllianceJobTests
             s.Type("tap " + donate + "btnDonate");
             s.WaitFor("ipt1 [UIInput value=\"0\"]", 10, donate);
             Assert.Contains("GameServer: H_POST_ALLIANCE_DONATE", s.ServerOutput);
+            s.Type("wait 1");
+            s.Type("tap " + donate + "tglTotalRank");
+            s.WaitFor("lblScore [UILabel text=\"5400\"]", 30, donate + "lsvRankList");
         }
     }
 
@@ -140,7 +146,8 @@ public class AllianceJobTests
         }
     }
 
-    // The camp war menu opens the camp war dialog; the fortresses the server pushes are listed with their holders.
+    // The camp war menu opens the camp war dialog; the fortresses the server pushes are listed with their holders; the
+    // score tab shows the score view in the battle view's place.
     [Fact]
     public void CampWarListsThePushedFortresses()
     {
@@ -154,11 +161,15 @@ public class AllianceJobTests
                 "\"roundBegin\": true}, {\"takenBy\": \"CAMP_TYPE_N\", \"ffPos\": {\"x\": 500, \"y\": 520}}]}");
             string shown = s.WaitFor("lbTip [UILabel text=\"X:500 Y:520\"]", 30, dialog);
             Assert.Contains("lbTip [UILabel text=\"X:300 Y:310\"]", shown);
+            s.Type("wait 1");
+            s.Type("tap " + dialog + "/DialogTemplate_FadeInAndOut(Clone)/Content/CampWarDialog(Clone)/tglScore");
+            Assert.DoesNotContain("battleView", s.WaitFor("lblScoreTitle", 30, dialog));
         }
     }
 
     // The boss page of a level 1 alliance: a boss needing alliance level 1 can be summoned, one needing level 3 only
-    // looked at; the summon button opens the summon dialog.
+    // looked at; the history tab lists the past summons, a summon's rank opens the rank dialog, whose reward tab shows;
+    // the summon button opens the summon dialog.
     [Fact]
     public void BossesUnlockByAllianceLevel()
     {
@@ -171,8 +182,57 @@ public class AllianceJobTests
             string shown = s.WaitFor("Boss.boss_bear.name", 30, list);
             Assert.Matches("boss_wolf.name[^\\n]*\\n[^\\n]*\\n[^\\n]*btnName \\[UILabel text=\"button.alliance_boss_summon\"", shown);
             Assert.Matches("boss_bear.name[^\\n]*\\n[^\\n]*\\n[^\\n]*btnName \\[UILabel text=\"button.alliance_boss_check\"", shown);
+            s.Type("wait 1");
+            s.Type("tap " + Pages + "AllianceBossView(Clone)/tglHistory");
+            s.WaitFor("dialog.alliance_boss_victory", 30, list);
+            // The summon tab's rows went back to the pool, hidden: the history's row is the one that takes the tap.
+            for (int i = 0; i < 2; i++) s.Type("wait 1\ntap " + list + "/AllianceBossListItem(Clone)[" + i + "]/rankBtn");
+            string rank = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)/DialogTemplate_FadeInAndOut(Clone)/Content/AllianceBossRankDialog(Clone)/";
+            s.WaitFor("lbTitle [UILabel text=\"button.boss_rank\"]", 30, rank);
+            s.Type("wait 1");
+            s.Type("tap " + rank + "tglRankAward");
+            s.WaitFor("lbTitle [UILabel text=\"button.boss_rank_reward\"]", 30, rank);
+            s.Type("wait 1");
+            s.Type("tap " + Pages + "AllianceBossView(Clone)/tglSummon");
+            s.WaitFor("button.alliance_boss_summon", 30, list);
+            s.Type("wait 1");
             s.Type("tap " + list + "/AllianceBossListItem(Clone)/btnCall");
-            s.WaitFor("AllianceCallDialog(Clone)", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            s.WaitFor("AllianceCallDialog(Clone)", 30, "GUIMgr(Clone)/uiContainer");
+        }
+    }
+
+    // The leader's info page: the banner picker's random banner is saved (the banner picker closes and the page shows
+    // the banner the server sends back); a typed announcement is sent and shown; the management page sends a required
+    // level, kept within 1-100.
+    [Fact]
+    public void LeaderEditsTheBannerAnnouncementAndRequiredLevel()
+    {
+        using (var s = new GameSession())
+        {
+            CreateAlliance(s);
+            string info = Pages + "AllianceInfoView(Clone)/";
+            s.WaitFor("inpAnnouncementInner [UIInput value=\"Gather at dawn\"", 30, info);
+            s.Type("tap " + info + "btnModifyFlag");
+            s.WaitFor("btnRandomize", 30, info + "AllianceBannerView(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + info + "AllianceBannerView(Clone)/btnRandomize");
+            s.Type("wait 1");
+            var picked = System.Text.RegularExpressions.Regex.Matches(s.Show(info + "AllianceBannerView(Clone)/bannerRoot"), "spriteName=\"[^\"]+\"");
+            s.Type("tap " + info + "AllianceBannerView(Clone)/btnSave");
+            string banner = s.WaitFor(picked[2].Value, 30, info + "bannerRoot");
+            Assert.Contains(picked[0].Value, banner);
+            Assert.Contains(picked[1].Value, banner);
+            Assert.DoesNotContain("AllianceBannerView", s.Show(info));
+            s.Type("wait 1");
+            s.Type("type " + info + "inpAnnouncementInner Meet at the fort");
+            s.WaitFor("inpAnnouncementInner [UIInput value=\"Meet at the fort\"", 30, info);
+            s.Type("wait 1");
+            s.Type("tap " + View + "menuListView/menuItemTemplate(Clone)[6]");
+            string manage = Pages + "AllianceManagementView(Clone)/";
+            s.WaitFor("inputReqLevel [UIInput value=\"1\"]", 30, manage);
+            s.Type("type " + manage + "inputReqLevel 250");
+            s.WaitFor("lblReqLevel [UILabel text=\"100\"", 30, manage);
+            Assert.Equal(4, s.ServerOutput.Split("H_ALLIANCE_MANAGEMENT").Length);
         }
     }
 

@@ -14,7 +14,8 @@ public class MailChatJobTests
     }
 
     // The mailbox lists the stand-in's mails from the mail store; a mail opens with its text, the next one's
-    // attachment is claimed and the mail deleted; a new mail without a recipient is not sent, with one it is.
+    // attachment is claimed and the mail deleted; a new mail without a recipient is not sent, with one it is; with the
+    // mailbox open, the report button shows the reports in its place.
     [Fact]
     public void MailboxReadsClaimsDeletesAndWrites()
     {
@@ -45,6 +46,8 @@ public class MailChatJobTests
             Tap(s, write + "btnSend");
             for (int i = 0; i < 30 && !s.ServerOutput.Contains("H_SEND_PLAYER_MESSAGE"); i++) System.Threading.Thread.Sleep(1000);
             Assert.Contains("H_SEND_PLAYER_MESSAGE", s.ServerOutput);
+            Tap(s, Chrome + "ConsoleMenu(Clone)/btnReport/sprBackground");
+            Assert.DoesNotContain("MailboxView", s.WaitFor("lblTitle [UILabel text=\"Troops transferred\"]", 30, Chrome + "ConsoleMenu(Clone)/subViewContent"));
         }
     }
 

@@ -41,7 +41,8 @@ public class MapJobTests
         s.Type("touch 640 360");
     }
 
-    // World map: the blocks around the city arrive, a located tile shows its info, the bookmarks list, back to the city.
+    // World map: the blocks around the city arrive, a located tile shows its info, the bookmarks list (the enemy filter
+    // lists the enemy alone; an edit files it under favourites with a new note), back to the city.
     [Fact]
     public void MapShowsTilesBookmarksAndGoesBack()
     {
@@ -51,10 +52,29 @@ public class MapJobTests
             s.Type("touch 640 360");
             s.Type("wait 1");
             s.Type("tap " + Chrome + "MapCoordMenu(Clone)/btnBookmark");
-            string list = s.WaitFor("lblNotes [UILabel text=\"Food field\"]", 20, Dialog + "BookmarkListDialog(Clone)");
+            string bookmarks = Dialog + "BookmarkListDialog(Clone)/";
+            string list = s.WaitFor("lblNotes [UILabel text=\"Food field\"]", 20, bookmarks);
             Assert.Contains("lblNotes [UILabel text=\"Harrow's city\"]", list);
             Assert.Contains("GameServer: H_GET_MAP", s.ServerOutput);
-            s.Type("tap " + Dialog + "BookmarkListDialog(Clone)/bookMarkList/bookmarkTipItemTemp(Clone)/btnGoto");
+            s.Type("wait 1");
+            s.Type("tap " + bookmarks + "catetoryEnemy/tglButton");
+            s.WaitFor("tglButton [UIToggle value=true]", 20, bookmarks + "catetoryEnemy");
+            Assert.DoesNotContain("Food field", s.Show(bookmarks + "bookMarkList"));
+            s.Type("wait 1");
+            s.Type("tap " + bookmarks + "bookMarkList/bookmarkTipItemTemp(Clone)/btnEdit");
+            string edit = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]/DialogTemplate_FadeInAndOut(Clone)/Content/BookmarkEditView(Clone)/";
+            s.WaitFor("tglEnemy [UIToggle value=true]", 20, edit);
+            s.Type("wait 1");
+            s.Type("tap " + edit + "tglFavor");
+            s.Type("type " + edit + "inputDesc Watch him");
+            s.Type("wait 1");
+            s.Type("tap " + edit + "btnConfirm");
+            s.WaitFor("neutral(2)", 20, bookmarks);
+            s.Type("wait 1");
+            s.Type("tap " + bookmarks + "catetoryFavor/tglButton");
+            s.WaitFor("lblNotes [UILabel text=\"Watch him\"]", 20, bookmarks + "bookMarkList");
+            s.Type("wait 1");
+            s.Type("tap " + bookmarks + "bookMarkList/bookmarkTipItemTemp(Clone)[1]/btnGoto");
             s.WaitFor("X:250 Y:455", 20, Chrome + "MapCoordMenu(Clone)");
             s.Type("wait 1");
             s.Type("tap " + Chrome + "MapMenu(Clone)/btnSwitchSceneCity");
