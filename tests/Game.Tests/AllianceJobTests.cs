@@ -206,7 +206,7 @@ public class AllianceJobTests
             s.WaitFor("button.alliance_boss_summon", 30, list);
             s.Type("wait 1");
             s.Type("tap " + list + "/AllianceBossListItem(Clone)/btnCall");
-            s.WaitFor("lbTitle [UILabel text=\"Boss.boss_wolf.name\"]", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            s.WaitFor("lbTitle [UILabel text=\"Boss.boss_wolf.name\"]", 30, "GUIMgr(Clone)/uiContainer");
         }
     }
 
