@@ -178,7 +178,7 @@ public class AllianceJobTests
 
     // The boss page of a level 1 alliance: a boss needing alliance level 1 can be summoned, one needing level 3 only
     // looked at; the history tab lists the past summons, a summon's rank opens the rank dialog, whose reward tab shows;
-    // the summon button opens the summon dialog, titled with the boss.
+    // the summon button opens the summon dialog, titled with the boss, whose alliance-fund summon is sent.
     [Fact]
     public void BossesUnlockByAllianceLevel()
     {
@@ -206,7 +206,12 @@ public class AllianceJobTests
             s.WaitFor("button.alliance_boss_summon", 30, list);
             s.Type("wait 1");
             s.Type("tap " + list + "/AllianceBossListItem(Clone)/btnCall");
-            s.WaitFor("lbTitle [UILabel text=\"Boss.boss_wolf.name\"]", 30, "GUIMgr(Clone)/uiContainer");
+            string call = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)[1]/DialogTemplate_FadeInAndOut(Clone)/Content/AllianceCallDialog(Clone)";
+            s.WaitFor("lbTitle [UILabel text=\"Boss.boss_wolf.name\"]", 30, call);
+            s.Type("wait 1");
+            s.Type("tap " + call + "/btnAllianceCall");
+            s.WaitFor("no object", 30, call);
+            Assert.Contains("GameServer: H_POST_BOSS_SUMMON_OPEN", s.ServerOutput);
         }
     }
 
