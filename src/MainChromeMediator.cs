@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Mediator of the main chrome. It attaches the mediator of each chrome menu that has one, removes
 /// them again with the chrome, and keeps the top-left icons and the menus that have no mediator
-/// (attackers, event entrance) in step with their data.
+/// (attackers, event entrance, alliance help) in step with their data.
 /// </summary>
 public class MainChromeMediator : Mediator<MainChrome>
 {
@@ -39,9 +39,13 @@ public class MainChromeMediator : Mediator<MainChrome>
         AddListener(EventId.LoginRewardReceived, OnTopLeftIconsChanged);
         AddListener(EventId.AttackerMarchesReceived, OnAttackerMarchesReceived);
         AddListener(EventId.SceneSwitched, OnSceneSwitched);
+        AddListener(EventId.AllianceHelpUpdated, OnAllianceHelpUpdated);
+        AddListener(EventId.OnChangeAlliance, OnChangeAlliance);
+        View.allianceHelpMenu.hdlBtnAllianceClicked = App.ProxyMgr.AllianceProxy.DoAllianceHelp;
 
         View.attackersMenu.Refresh();
         View.entranceMenu.Refresh();
+        OnChangeAlliance(null);
         View.LayoutTopLeftIconMenus();
     }
 
@@ -73,6 +77,20 @@ public class MainChromeMediator : Mediator<MainChrome>
     {
         View.attackersMenu.Refresh();
         View.entranceMenu.Refresh();
+    }
+
+    void OnAllianceHelpUpdated(object param)
+    {
+        View.allianceHelpMenu.SetData(App.ProxyMgr.AllianceProxy.GetAllianceHelpCount());
+    }
+
+    void OnChangeAlliance(object param)
+    {
+        OnAllianceHelpUpdated(param);
+        if (App.ProxyMgr.AllianceProxy.HasAlliance())
+        {
+            App.ProxyMgr.AllianceProxy.GetAllianceHelp();
+        }
     }
 
     public override void OnRemove()
