@@ -19,7 +19,7 @@ using proto_structs;
 /// by, in this order: the request's field of that name (top level first, then nested messages, so $seqNum
 /// is rqData.seqNum), the field of that name of the account on this connection (the fields of the
 /// H_CREATE_USER request that made it, plus userId, playerId and createdAt, and the name and tag of the alliance it
-/// created, allianceName and allianceTag), one of: hasUser (the device has an
+/// created or last joined (named by the join's ALLIANCE_INFO push), allianceName and allianceTag), one of: hasUser (the device has an
 /// account), players ([] or the account's "player" entry of account.json), now (Unix seconds), nanoSecs
 /// (Unix nanoseconds), or the reply's "defaults" object's field; "$name+N" adds N to a number (a job's end, "$now+600"); "${name}" inside a longer string is replaced by the value's text. H_DEVICE_REG's deviceId names the device; H_CREATE_USER makes its account, kept while
 /// the server runs (and in $GAME_SERVER_DATA/accounts.json when that is set). H_CREATE_USER and H_USER_LOGIN
@@ -139,6 +139,13 @@ public class GameSocket
                 user["allianceName"] = request["name"];
                 user["allianceTag"] = request["tag"];
             }
+            if (id == RequestId.H_APPLY_ALLIANCE && user != null)
+                foreach (JToken push in reply["push"] ?? new JArray())
+                    if ((string)push["id"] == "ALLIANCE_INFO")
+                    {
+                        user["allianceName"] = push["body"]["allianceInfo"]["name"];
+                        user["allianceTag"] = push["body"]["allianceInfo"]["tag"];
+                    }
         }
         var vars = new JObject
         {
