@@ -25,25 +25,29 @@ public class AllianceJobTests
         s.Type("tap " + Pages + "AllianceRecommendView(Clone)/allianceListView/listView/AllianceListItem(Clone)/btnJoin");
     }
 
-    // Creates the alliance Iron Wolves [IWF] from the guide, as its leader.
-    static void CreateAlliance(GameSession s)
+    // Creates the alliance Iron Wolves [IWF] (or the one named) from the guide, as its leader.
+    static void CreateAlliance(GameSession s, string name = "Iron Wolves", string tag = "IWF")
     {
         OpenAlliance(s, "btnCreate");
         string create = Pages + "AllianceCreateView(Clone)/";
         s.WaitFor("inpName [UIInput", 30, create);
-        s.Type("type " + create + "inpName Iron Wolves");
-        s.Type("type " + create + "inpTag IWF");
+        s.Type("type " + create + "inpName " + name);
+        s.Type("type " + create + "inpTag " + tag);
         s.Type("wait 1");
         s.Type("tap " + create + "btnCreate");
     }
 
     // Without an alliance the guide's join opens the recommended list; joining one makes the player a member: the
-    // info page shows the alliance, and the member list holds both members; the side menu's mask closes it.
+    // info page shows the alliance (not one the account created before, which the login after a restart no longer
+    // names), and the member list holds both members; the side menu's mask closes it.
     [Fact]
     public void JoinAnAllianceFromTheRecommendedList()
     {
         using (var s = new GameSession())
         {
+            CreateAlliance(s, "Night Owls", "NOW");
+            s.WaitFor("lblName [UILabel text=\"[NOW]  Night Owls\"]", 30, Pages);
+            s.Restart();
             OpenAlliance(s, "btnJoin");
             string list = s.WaitFor("[SHK]Silver Hawks", 30, Pages);
             Assert.Contains("[IWF]Iron Wolves", list);
@@ -57,6 +61,28 @@ public class AllianceJobTests
             s.Type("wait 1");
             s.Type("tap " + Chrome + "EventMenuClick(Clone)/mask");
             s.WaitFor("subViewContent [GUIAnchor]\n  widget", 30, Chrome + "EventMenuClick(Clone)");
+        }
+    }
+
+    // In an alliance the chrome's alliance help button shows how many members' jobs wait for help, and a tap sends the
+    // help: the toaster says so and the button goes. Without an alliance (the login after a restart names none) the
+    // button stays hidden.
+    [Fact]
+    public void AllianceHelpFromTheChrome()
+    {
+        using (var s = new GameSession())
+        {
+            string help = Chrome + "AllianceHelpMenu(Clone)";
+            JoinAlliance(s);
+            Assert.Contains("lblHelp [UILabel text=\"common.help\"]", s.WaitFor("lblCount [UILabel text=\"3\"]", 30, help));
+            s.Type("tap " + Chrome + "EventMenuClick(Clone)/mask");
+            s.Type("wait 1");
+            s.Type("tap " + help + "/btnAllianceHelp");
+            s.WaitFor("toaster.alliance_help_self", 10, "GUIMgr(Clone)/toaster");
+            s.WaitFor("subViewContent [GUIAnchor]\n    widget [UIWidget]\n  widget", 10, help);
+            Assert.Contains("GameServer: H_PUT_DO_ALLIANCE_HELP", s.ServerOutput);
+            s.Restart();
+            Assert.DoesNotContain("btnAllianceHelp", s.LogIn());
         }
     }
 
