@@ -53,6 +53,7 @@ public class ConsoleMenuMediator : Mediator<ConsoleMenu>
 
         AddListener(EventId.MarchTeamsReceived, OnTeamsChanged);
         AddListener(EventId.MarchTeamStatUpdated, OnTeamsChanged);
+        AddListener(EventId.HeartBeat, OnHeartBeat);
         AddListener(EventId.RaiseMarchTeamNavMenu, OnRaiseMarchTeamNavMenu);
         AddListener(EventId.LowerMarchTeamNavMenu, OnLowerMarchTeamNavMenu);
         AddListener(EventId.CloseAllSubMenus, OnCloseAllSubMenus);
@@ -81,7 +82,36 @@ public class ConsoleMenuMediator : Mediator<ConsoleMenu>
             var team = App.ProxyMgr.MarchTeamProxy.GetTeamAtPos(item.teamPosition);
             item.Locked = item.teamPosition >= activeCount;
             item.SetData(team, App.ProxyMgr.MarchTeamProxy.GetGeneralSprNameByMarchTeam(team));
-            item.CloseJobAreaDisplay();
+        }
+        RefreshJobAreas();
+    }
+
+    void OnHeartBeat(object param)
+    {
+        RefreshJobAreas();
+    }
+
+    // A team whose march has a job shows its time left and bar; a waiting team shows its place; the others close it.
+    void RefreshJobAreas()
+    {
+        foreach (var item in _items)
+        {
+            var team = App.ProxyMgr.MarchTeamProxy.GetTeamAtPos(item.teamPosition);
+            MarchVO march = team == null ? null : App.ProxyMgr.MarchProxy.GetMarchByMarchTeamId(team.marchTeamId);
+            if (march != null && march.HasJob() && march.MarchInfo.jobParams != null)
+            {
+                var job = march.MarchInfo.jobParams;
+                item.StartJobAreaDisplay();
+                item.UpdateJobProgress((long)job.endAt - (long)App.ProxyMgr.ApplicationProxy.CurrentServerTime, job.duration);
+            }
+            else
+            {
+                item.CloseJobAreaDisplay();
+                if (march != null && team.status == MarchTeamStatus.TEAM_WAITING)
+                {
+                    item.UpdateWaitingDesc(march.MarchInfo.battleOrder);
+                }
+            }
         }
     }
 
