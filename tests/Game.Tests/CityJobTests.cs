@@ -160,6 +160,39 @@ public class CityJobTests : System.IDisposable
         }
     }
 
+    // A march out (MapJobTests' gather march, 60 s) shows its slot's time left, going down each second.
+    [Fact]
+    public void MarchOutShowsItsSlotTimeLeftGoingDown()
+    {
+        string slot = Chrome + "ConsoleMenu(Clone)/navMenu/ConsoleNavigationMenu0/jobArea";
+        using (GameSession s = MapJobTests.OnMap(243, 458))
+        {
+            Steps(s, "wait 1", "button.gather|" + Chrome + "CityInfoMenu(Clone)|" + Chrome + "CityInfoMenu(Clone)/subViewContent/MapResourceInfoView(Clone)/menuGo/button.gather",
+                "jobTime [UILabel text=\"5|" + slot, "jobTime [UILabel text=\"4|" + slot);
+        }
+    }
+
+    // The buildings' own buttons (buildingInfo.json's handlers): the research center's opens the research view, the
+    // wall's the city defence dialog and, in an alliance, the rally point's the rally list.
+    [Fact]
+    public void BuildingButtonsOpenTheirScreens()
+    {
+        string menu = Chrome + "CityInfoMenu(Clone)/subViewContent/BaseBuildingInfoView(Clone)/BasicBuildingInfoView(Clone)/menuGo/";
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            Steps(s, "touch CityView/BuildingsRoot/Slot_6/building_researchcenter_1_1(Clone)", "Research|" + menu + "button.research_center|" + menu + "button.research_center",
+                "research.sort.military|" + Channel + "ResearchView(Clone)|" + Chrome + "EventMenuClick(Clone)/mask",
+                "no object|" + Channel + "ResearchView(Clone)|touch CityView/BuildingsRoot/Slot_2/building_wall_1_1(Clone)",
+                "City Defense|" + menu + "button.city_defense|" + menu + "button.city_defense",
+                "labelDefense [UILabel text=\"60/100\"]|" + Dialog + "CityDefenseDialog(Clone)|GUIMgr(Clone)/uiContainer/DialogMask(Clone)/mask",
+                "no object|GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            s.Server("push PLAYER {\"id\": \"100001\", \"userId\": \"dev-tester\", \"name\": \"Tester\", \"level\": 10, \"realmId\": 1, \"campType\": 1, \"icon\": \"Defalut_01\", \"allianceId\": \"a1\", \"alreadyJoinedAlliance\": true, \"energy\": 50}");
+            Steps(s, "wait 1\ntouch CityView/BuildingsRoot/Slot_4/building_rallypoint_1_1(Clone)", "Rallies|" + menu + "button.rally_list|" + menu + "button.rally_list",
+                "labelName [UILabel text=\"Harrow\"]|" + Dialog + "MassListDialog(Clone)");
+        }
+    }
+
     [Fact]
     public void CityDefenseRepairFromTheTriggerTips()
     {

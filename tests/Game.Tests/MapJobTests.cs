@@ -18,7 +18,7 @@ public class MapJobTests
     }
 
     // From the city to the map, then the tile in the middle after locating it by its coordinates.
-    static GameSession OnMap(int x, int y)
+    internal static GameSession OnMap(int x, int y)
     {
         var s = new GameSession();
         s.LogIn();
