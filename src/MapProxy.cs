@@ -63,12 +63,14 @@ public class MapProxy : Proxy
     {
         App.SocketMgr.AddListener(ResponseId.MAP, OnRpMap);
         App.SocketMgr.AddListener(ResponseId.MAP_TILE, OnRpMapTile);
+        App.SocketMgr.AddListener(ResponseId.MAP_CITY_DESTORYED, OnRpCityBroken);
     }
 
     public override void DoDestroy()
     {
         App.SocketMgr.RmListener(ResponseId.MAP, OnRpMap);
         App.SocketMgr.RmListener(ResponseId.MAP_TILE, OnRpMapTile);
+        App.SocketMgr.RmListener(ResponseId.MAP_CITY_DESTORYED, OnRpCityBroken);
     }
 
     public void OnDdsLoaded()
@@ -342,6 +344,11 @@ public class MapProxy : Proxy
             block.UpdateTile(rp);
         }
         App.EventMgr.Post(EventId.MapDataReceived, new Coord((int)rp.x, (int)rp.y));
+    }
+
+    void OnRpCityBroken(object vo)
+    {
+        App.EventMgr.Post(EventId.CityBroken, vo as RpCityBroken);
     }
     #endregion
 

@@ -129,7 +129,13 @@ public class SubMapView : MonoBehaviour
 
     public void ShowCityBrokenEffect(RpCityBroken data)
     {
-        RecreateSingleTile(new Coord((int)data.x, (int)data.y));
+        Coord c = new Coord((int)data.x, (int)data.y);
+        RecreateSingleTile(c);
+        MapTileShellBase shell;
+        if (shells.TryGetValue(c, out shell) && shell is MapTileShellCity)
+        {
+            ((MapTileShellCity)shell).ShowCityBroken();
+        }
     }
 
     /// <summary>
