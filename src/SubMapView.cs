@@ -139,7 +139,8 @@ public class SubMapView : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the battle effect on the tiles where a battle is going on.
+    /// Shows the battle effect on the tiles where a battle is going on, and the collecting effect
+    /// on the fields being gathered.
     /// </summary>
     public void RefreshTileEffects()
     {
@@ -156,6 +157,48 @@ public class SubMapView : MonoBehaviour
             else
             {
                 pair.Value.RmBattlingEffect();
+            }
+            RefreshCollectingEffect(pair.Key, pair.Value);
+        }
+    }
+
+    /// <summary>
+    /// A resource field with an owner, or a super resource with members, is being gathered.
+    /// </summary>
+    void RefreshCollectingEffect(Coord c, MapTileShellBase shell)
+    {
+        TileData td = App.ProxyMgr.MapProxy.GetTileData(c.x, c.y);
+        var resource = shell as MapTileShellResource;
+        if (resource != null)
+        {
+            ResourceTileOwner owner = td != null && td.resourceData != null ? td.resourceData.owner : null;
+            if (owner != null)
+            {
+                resource.ShowCollectingEffect(TempRelationFunc.GetRelation(owner.playerId, owner.allianceId, owner.playerCamp), td.resourceData.resourceType);
+            }
+            else
+            {
+                resource.HideCollectingEffect();
+            }
+        }
+        var superResource = shell as MapTileSuperResourceShell;
+        if (superResource != null)
+        {
+            if (td != null && td.superResourceData != null)
+            {
+                superResource.SetData(c, td.superResourceData);
+            }
+            else
+            {
+                superResource.SetData(c);
+            }
+            if (td != null && td.superResourceData != null && td.superResourceData.members.Count > 0)
+            {
+                superResource.ShowCollectEffect();
+            }
+            else
+            {
+                superResource.HideCollectEffect();
             }
         }
     }
@@ -254,6 +297,18 @@ public class SubMapView : MonoBehaviour
                 return MapPrefabDef.MAP_TILE_SUPERPVE;
             case MapTileType.Stronghold:
                 return MapPrefabDef.MAP_TILE_SHELL_STRONGHOLD;
+            case MapTileType.SuperResource:
+                switch (td != null && td.superResourceData != null ? td.superResourceData.resourceType : (ResourceType)tile.camp1)
+                {
+                    case ResourceType.RES_FOOD:
+                        return MapPrefabDef.MAP_TILE_SUPER_RESOURCE_FOOD;
+                    case ResourceType.RES_WOOD:
+                        return MapPrefabDef.MAP_TILE_SUPER_RESOURCE_WOOD;
+                    case ResourceType.RES_SILVER:
+                        return MapPrefabDef.MAP_TILE_SUPER_RESOURCE_SILVER;
+                    default:
+                        return null;
+                }
             default:
                 return null;
         }
@@ -275,6 +330,10 @@ public class SubMapView : MonoBehaviour
         shell.SetPitch(pitch);
         shell.SetMapCameraForwardAndPos(cameraForward, cameraPos);
         shells[c] = shell;
+        if (shell is MapTileStrongholdShell)
+        {
+            ((MapTileStrongholdShell)shell).InitTile();
+        }
     }
 
     void RecycleShell(MapTileShellBase shell)

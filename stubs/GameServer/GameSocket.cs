@@ -15,7 +15,7 @@ using proto_structs;
 ///   {"request": "RqX", "push": [{"id": "&lt;ResponseId name&gt;", "body": {...}}], "error": {"errorId": 5, "message": "..."}}
 /// every key optional; with "error" an ERROR goes instead of the RC. "request" names the proto_structs type
 /// the request is read as (without it only seqNum is known). With "by": "<field>" and "cases": {"<value>": {"push": ...,
-/// "error": ...}}, the case named by the request's field replaces the reply (no case: the reply as it is). A string "$name" anywhere in a body is replaced
+/// "error": ...}}, the case named by the request's field (a list: its items joined by commas) replaces the reply (no case: the reply as it is). A string "$name" anywhere in a body is replaced
 /// by, in this order: the request's field of that name (top level first, then nested messages, so $seqNum
 /// is rqData.seqNum), the field of that name of the account on this connection (the fields of the
 /// H_CREATE_USER request that made it, plus userId, playerId and createdAt, and the name and tag of the alliance it
@@ -117,7 +117,8 @@ public class GameSocket
             Type type = typeof(RqData).Assembly.GetType("proto_structs." + reply["request"]);
             request = JObject.FromObject(ProtoBuf.Meta.RuntimeTypeModel.Default.Deserialize(new MemoryStream(body), null, type));
         }
-        JToken chosen = reply["cases"]?[(string)Field(request, (string)reply["by"] ?? "") ?? ""];
+        JToken by = Field(request, (string)reply["by"] ?? "");
+        JToken chosen = reply["cases"]?[(by is JArray ? string.Join(",", by) : (string)by) ?? ""];
         if (chosen != null) reply = (JObject)chosen;
         if (id == RequestId.H_DEVICE_REG) c.deviceId = (string)Field(request, "deviceId") ?? "";
         JObject user;

@@ -330,6 +330,25 @@ public class MapJobTests
         }
     }
 
+    // Tiles the map fills: the field Harrow gathers shows its collecting effect, the alliance's super resource its
+    // members' collecting, the border fortress its holder's marker (H_GET_FRONTIER_FORTRESS_WARFARE_INFO); the located
+    // city, reported destroyed (a pushed MAP_CITY_DESTORYED), shows its collapse.
+    [Fact]
+    public void MapTilesShowGatheringFortressAndDestroyedCity()
+    {
+        using (GameSession s = OnMap(250, 455))
+        {
+            string block = "MapView/Lod0/SubMapView_15_28";
+            Assert.Contains("pfbCollectingFoodEffect(Clone)", s.WaitFor("sprCollectingIcon", 20, block));
+            Assert.Contains("pfbCollectingSilverEffect", s.Show(block + "/Alliance_super_silver_tile"));
+            s.WaitFor("Spr [SpriteRenderer", 30, "MapView/Lod0/SubMapView_15_29/MapTileStrongholdShell");
+            Assert.Contains("GameServer: H_GET_FRONTIER_FORTRESS_WARFARE_INFO", s.ServerOutput);
+            Assert.DoesNotContain("EffectMapCityCollapse", s.Show(block));
+            s.Server("push MAP_CITY_DESTORYED {\"blockId\": 911, \"x\": 250, \"y\": 455, \"status\": \"MAPCITY_DESTROYED\"}");
+            s.WaitFor("EffectMapCityCollapse", 20, block);
+        }
+    }
+
     // A tile's block is the one whose sub-map holds it, and MapViewLod0 numbers sub-maps the same way.
     [Theory]
     [InlineData(0, 0, 0u)]
