@@ -325,6 +325,7 @@ public class MapProxy : Proxy
             builds.Add(new TerritoryBuildBase(t));
         }
         territoryData.UpdateTerritoryCacheData(rp.blockId, builds);
+        App.EventMgr.Post(EventId.TerritoryDataUpdate);
         // The event carries a tile of the block: its first one.
         Coord sub = MapBlockData.BlockId2SubMapCoord(rp.blockId);
         App.EventMgr.Post(EventId.MapDataReceived, new Coord(sub.x * MapBlockData.BLOCK_TILES, sub.y * MapBlockData.BLOCK_TILES));

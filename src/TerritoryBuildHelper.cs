@@ -4,17 +4,21 @@ using EventKit;
 
 /// <summary>
 /// Places a new alliance territory building on the map: between AllianceTerritoryStartBuild
-/// (building name and tile) and AllianceTerritoryEndBuild it holds what is being placed and where,
-/// with the TerritoryBuildUI (confirm / cancel and costs) at that tile.
+/// (building name and tile) and AllianceTerritoryEndBuild it holds what is being placed and where:
+/// its tile, a TerritoryBuildUI from the template (confirm / cancel and costs) at that tile, and
+/// its tiles in the alliance's territory border. A new start for the building being placed moves it.
 /// </summary>
 public class TerritoryBuildHelper : MonoBehaviour, IEventListener
 {
     public MapLayout Layout;
+    [System.NonSerialized]
     public GameObject currentBuildObj;
     public string currentBuildName;
     public Coord currentBuildPos;
+    public TerritoryBuildUI buildUITemplate;
 
     private TerritoryBuildUI buildUI;
+    private TerritoryAllianceData allianceData;
 
     /// <summary>
     /// The main tile and the tiles around it that the building covers (alliance_building cover).
@@ -66,17 +70,46 @@ public class TerritoryBuildHelper : MonoBehaviour, IEventListener
 
     void StartBuild(string buildName, Coord pos)
     {
+        if (buildUI != null && buildName == currentBuildName)
+        {
+            MoveBuild(pos);
+            return;
+        }
         EndBuild();
         currentBuildName = buildName;
         currentBuildPos = pos;
-        var go = new GameObject("TerritoryBuildUI");
-        Utils.AddChild(gameObject, go, false, true);
+        currentBuildObj = ObjectPoolManager.Instance().GetObject(MapPrefabDef.MAP_TILE_TERRITORY);
+        Utils.AddChild(gameObject, currentBuildObj, false, true);
+        var build = new TerritoryBuildBase();
+        build.allianceID = App.ProxyMgr.PlayerProxy.player.allianceId;
+        build.type = buildName;
+        build.pos = pos;
+        GDSKit.alliance_building data = GDSKit.alliance_building.GetInstance(buildName);
+        build.range = data != null ? data.range : 0;
+        allianceData = App.ProxyMgr.MapProxy.territoryData.GetAllianceDataByID(build.allianceID);
+        if (allianceData != null)
+        {
+            allianceData.AddBuildHelperBuild(build);
+        }
+        buildUI = Instantiate(buildUITemplate) as TerritoryBuildUI;
+        buildUI.name = "TerritoryBuildUI";
+        Utils.AddChild(gameObject, buildUI.gameObject, false, true);
+        buildUI.Init(buildName);
+        MoveBuild(pos);
+    }
+
+    void MoveBuild(Coord pos)
+    {
+        currentBuildPos = pos;
         if (Layout != null)
         {
-            go.transform.position = Layout.HexCenter(pos);
+            currentBuildObj.transform.position = Layout.HexCenter(pos);
+            buildUI.transform.position = Layout.HexCenter(pos);
         }
-        buildUI = go.AddComponent<TerritoryBuildUI>();
-        buildUI.Init(buildName);
+        if (allianceData != null)
+        {
+            allianceData.UpdateBuildHelperBuild(pos);
+        }
         buildUI.UpdateButtonState();
     }
 
@@ -86,6 +119,16 @@ public class TerritoryBuildHelper : MonoBehaviour, IEventListener
         {
             Destroy(buildUI.gameObject);
             buildUI = null;
+        }
+        if (currentBuildObj != null)
+        {
+            ObjectPoolManager.Instance().ReturnObject(MapPrefabDef.MAP_TILE_TERRITORY, currentBuildObj);
+            currentBuildObj = null;
+        }
+        if (allianceData != null)
+        {
+            allianceData.RemoveBuildHelperBuild();
+            allianceData = null;
         }
         currentBuildName = null;
     }

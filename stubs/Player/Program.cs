@@ -296,6 +296,7 @@ public static class Program
                 object v = Read(c, m);
                 if (v != null) part += " " + m + "=" + Quote(v);
             }
+            if (c is MeshFilter && ((MeshFilter)c).sharedMesh != null) part += " vertices=" + ((MeshFilter)c).sharedMesh.vertexCount;
             parts.Add(part);
         }
         if (parts.Count > 0) b.Append(" [").Append(string.Join("; ", parts)).Append(']');

@@ -360,6 +360,9 @@ public class AllianceJobTests
     }
 
     // A member's territory page: its flag tab lists the alliance's two flags at their coordinates, at the cap of two.
+    // With one flag lost (the server's list now holds one), the free slot's build places a flag at the city on the map:
+    // its tile with the placing buttons, and the alliance's border around its stronghold's and the flag's tiles (a
+    // stronghold's or flag's alone is 84 vertices); its cancel takes both away.
     [Fact]
     public void TerritoryListsTheFlags()
     {
@@ -373,6 +376,16 @@ public class AllianceJobTests
             s.Type("wait 1");
             s.Type("tap " + territory + "flag_toggle");
             Assert.Contains("text=\"[u](256,470)[/u]\"", s.WaitFor("text=\"[u](250,466)[/u]\"", 30, territory + "flag_grid"));
+            s.Server("push ALLIANCE_TERRITORY_LIST {\"list\": [{\"id\": \"f1\", \"aid\": \"a1\", \"type\": \"flag\", \"index\": 1, \"x\": 250, \"y\": 466, \"completed\": true, \"endurance\": 1000}]}");
+            s.WaitFor("alliance_building.flag.title", 30, territory + "flag_grid");
+            s.Type("wait 1");
+            s.Type("tap " + territory + "flag_grid/Content/flag_item_temp(Clone)/new_build_ctrl/build_btn");
+            string helper = "MapView/Lod0/territoryBuildHelper/";
+            Assert.Contains("AllianceTerritory [MapTileTerritoryShell]", s.WaitFor("btnTwoGold [UIButton; UIEventListener]", 60, helper));
+            s.WaitFor("builtMesh [MeshFilter vertices=116]", 60, "MapView/Lod0");
+            s.Type("tap " + helper + "TerritoryBuildUI/btnTwoCancel");
+            s.WaitFor("no object", 20, helper + "AllianceTerritory");
+            Assert.DoesNotContain("vertices=116", s.Show("MapView/Lod0"));
         }
     }
 
