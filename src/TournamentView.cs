@@ -6,7 +6,8 @@ using UnityEngine;
 /// <summary>
 /// Tournament channel of the event menu: the player and alliance category tabs (the alliance tab
 /// flagged while a new tournament is out), the list of visible tournaments of the category as
-/// slogans with the selected one marked, and its board, whose rank button opens its ranking.
+/// slogans with the selected one marked, and its board, whose rank button opens its ranking and
+/// whose reward list button the rewards of that ranking.
 /// The mediator decides what is shown and assigns the handlers.
 /// </summary>
 public class TournamentView : GUIView
@@ -36,7 +37,7 @@ public class TournamentView : GUIView
         EventDelegate.Add(tglPlayer.onChange, () => OnToggle(tglPlayer, hdlPlayerCategoryChosen));
         EventDelegate.Add(tglAlliance.onChange, () => OnToggle(tglAlliance, hdlAllianceCategoryChosen));
         rewardBoard.hdlBtnRank = OnRankClicked;
-        rewardBoard.hdlBtnAllRewardList = null;
+        rewardBoard.hdlBtnAllRewardList = OnAllRewardListClicked;
         UpdateNewFlag();
     }
 
@@ -165,6 +166,18 @@ public class TournamentView : GUIView
         GUIDialogId dialog = _shown.category == TournamentCategory.TOURNAMENT_CATEGORY_ALLIANCE
             ? GUIDialogId.TournamentAllianceRanks : GUIDialogId.TournamentPlayerRanks;
         App.GUIMgr.OpenDialog(dialog, new Tupple<string, bool>(_shown.id, true));
+    }
+
+    /// <summary>
+    /// The rewards of the total ranking of the tournament shown, by rank range.
+    /// </summary>
+    void OnAllRewardListClicked()
+    {
+        if (_shown == null)
+        {
+            return;
+        }
+        App.GUIMgr.OpenDialog(GUIDialogId.TournamentRewards, _shown.totalRankRewards);
     }
 
     void OnDestroy()

@@ -97,7 +97,8 @@ public class AllianceJobTests
     }
 
     // The event center's tournament icon opens the tournament channel: the player tournaments (one running, one not
-    // started) with the running one's summary; its rank button lists the player ranks.
+    // started) with the running one's summary; its reward list button lists the total ranking's rank ranges with their
+    // rewards, and the dialog's close returns to the board; its rank button lists the player ranks.
     [Fact]
     public void TournamentFromTheEventCenter()
     {
@@ -123,8 +124,18 @@ public class AllianceJobTests
             Assert.Contains("lblTitle [UILabel text=\"tournament.gather.name\"]", shown);
             s.Type("tap " + view + "/sloganGrid/sloganTemplate(Clone)[1]/btnSelf");
             s.Type("wait 2");
+            string dialogs = "GUIMgr(Clone)/uiContainer/DialogMask(Clone)";
+            s.Type("tap " + view + "/rewardBoard/btnAllRewardList");
+            shown = s.WaitFor("Rank [ffd340]4-10[-]", 30, dialogs);
+            Assert.Contains("Rank [ffd340]1[-]", shown.Split("2-3")[0]);
+            Assert.Contains("spriteName=\"icon_speedup_1h\"", shown.Split("2-3")[0]);
+            Assert.Contains("count [UILabel text=\"5K\"]", shown.Split("4-10")[1]);
+            s.Type("wait 1");
+            s.Type("tap " + dialogs + "/mask");
+            s.WaitFor("no object", 10, dialogs);
+            s.Type("wait 1");
             s.Type("tap " + view + "/rewardBoard/btnRank");
-            shown = s.WaitFor("text=\"Runner\"", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
+            shown = s.WaitFor("text=\"Runner\"", 30, dialogs);
             Assert.Contains("text=\"Champion\"", shown);
             Assert.Contains("GameServer: H_GET_TOURNAMENT_SUMMARY", s.ServerOutput);
         }
