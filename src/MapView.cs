@@ -150,6 +150,7 @@ public class MapView : MonoBehaviour
         }
         GoTo(target);
         Lod0.UpdateVisibleBlocks(true);
+        App.ProxyMgr.MarchProxy.CreateMarchlines();
         if (march != null)
         {
             SetFocusMarch(enterArg.marchId, true);

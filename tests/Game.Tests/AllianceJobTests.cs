@@ -448,7 +448,7 @@ public class AllianceJobTests
             s.Type("touch 640 360");
             s.WaitFor("lblPlayerName [UILabel text=\"Rook\"", 30, Chrome + "CityInfoMenu(Clone)");
             s.Type("tap " + Chrome + "CityInfoMenu(Clone)/subViewContent/MapCityInfoView(Clone)/menuGo/button.reinforcement");
-            s.WaitFor("MarchLine", 20, "MapView");
+            s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
             Assert.Contains("GameServer: H_PUT_REINFORCE_MARCH", s.ServerOutput);
         }
     }
@@ -500,7 +500,7 @@ public class AllianceJobTests
             s.WaitFor("[fff8ca]350 [f0c067]/ 10,000", 10, send);
             s.Type("wait 1");
             s.Type("tap " + send + "btnTransport");
-            s.WaitFor("MarchLine", 20, "MapView");
+            s.WaitFor("MapTroopLoserMarchLine", 20, "MapView");
             Assert.Contains("GameServer: H_POST_CREATE_ALLIANCE_TERRITORY_TRANSPORT_TROOP_MARCH", s.ServerOutput);
             Assert.Contains("GameServer: H_POST_DISMISS_ALLIANCE_STRONGHOLD_UNIT", s.ServerOutput);
         }

@@ -354,6 +354,8 @@ public class PlayerJobTests
             s.Type("key Escape");
 
             s.Server("push PLAYER {\"id\": \"100001\", \"userId\": \"dev-tester\", \"name\": \"Tester\", \"desc\": \"\", \"level\": 20, \"exp\": 120, \"power\": 1500, \"realmId\": 1, \"gold\": 500, \"campType\": 1, \"icon\": \"Defalut_01\", \"allianceId\": \"\", \"energy\": 50, \"shareExp\": 500, \"shareSkillPoint\": 5, \"vipExperience\": 150, \"growthPoint\": 300, \"createAt\": 1700000000}");
+            // The account's transport march out at login is home: no march out stops the relocation.
+            s.Server("push MARCHES {\"marches\": []}");
             Tap(s, Chrome + "MapMenu(Clone)/btnSwitchSceneMap");
             s.WaitFor("MapTileResourceShell", 60, "MapView/Lod0");
             Tap(s, Chrome + "MapCoordMenu(Clone)/btnSearch");
