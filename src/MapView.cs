@@ -64,7 +64,7 @@ public class MapView : MonoBehaviour
     private LodState state = LodState.Lod0;
     private Coord at;
     private string focusMarchId;
-    private HashSet<Coord> highlights = new HashSet<Coord>();
+    private Dictionary<Coord, GameObject> highlights = new Dictionary<Coord, GameObject>();
     private Dictionary<string, MarchLine> marchLines = new Dictionary<string, MarchLine>();
     private InputWrapper _input;
     private InputKit.ClickGesture _clickGesture;
@@ -95,7 +95,7 @@ public class MapView : MonoBehaviour
         get { return focusMarchId; }
     }
 
-    public HashSet<Coord> Highlights
+    public Dictionary<Coord, GameObject> Highlights
     {
         get { return highlights; }
     }
@@ -336,14 +336,30 @@ public class MapView : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Puts the highlight object on the tile, coloured by the tile.
+    /// </summary>
     public void ShowHighLight(Coord c)
     {
-        highlights.Add(c);
+        if (highlights.ContainsKey(c))
+        {
+            return;
+        }
+        GameObject go = ObjectPoolManager.Instance().GetObject(MapPrefabDef.MAP_HIGHLIGHT);
+        Utils.AddChild(gameObject, go, false, true);
+        go.transform.position = Layout.HexCenter(c);
+        go.GetComponent<MapTileHighlightEffect>().SetColorByTile(App.ProxyMgr.MapProxy.GetTile(c, null));
+        highlights[c] = go;
     }
 
     public void HideHighlight(Coord c)
     {
-        highlights.Remove(c);
+        GameObject go;
+        if (highlights.TryGetValue(c, out go))
+        {
+            highlights.Remove(c);
+            ObjectPoolManager.Instance().ReturnObject(MapPrefabDef.MAP_HIGHLIGHT, go);
+        }
     }
 
     /// <summary>
