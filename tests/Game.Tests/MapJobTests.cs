@@ -330,6 +330,33 @@ public class MapJobTests
         }
     }
 
+    // Map parts joined to the map view: the transport march out at login, located from the transport list, opens the
+    // map on its line; a tapped tile is highlighted until its menu closes.
+    [Fact]
+    public void MarchOutAtLoginAndTileHighlight()
+    {
+        using (var s = new GameSession())
+        {
+            s.LogIn();
+            string tips = Chrome + "TriggerTipsMenu(Clone)/", list = Dialog + "TransportListDialog(Clone)/grid/itemTemplate(Clone)[0]";
+            s.Type("tap " + tips + "button");
+            s.WaitFor("job_transport", 20, tips + "unfoldView/itemTemplate(Clone)[0]");
+            s.Type("wait 1");
+            s.Type("tap " + tips + "unfoldView/itemTemplate(Clone)[0]");
+            s.WaitFor("Transport to Vex", 20, list);
+            s.Type("wait 1");
+            s.Type("tap " + list + "/btnLocate");
+            s.WaitFor("MapTroopResourceFullMarchLine", 60, "MapView");
+            Assert.DoesNotContain("X:245 Y:462", s.Show(Chrome + "MapCoordMenu(Clone)"));
+            Locate(s, 243, 458);
+            s.WaitFor("button.gather", 20, Chrome + "CityInfoMenu(Clone)");
+            Assert.Contains("MapHighlight [MapTileHighlightEffect]", s.Show("MapView"));
+            s.Type("wait 1");
+            s.Type("touch 640 360");
+            s.WaitFor("no object", 20, "MapView/MapHighlight");
+        }
+    }
+
     // A tile's block is the one whose sub-map holds it, and MapViewLod0 numbers sub-maps the same way.
     [Theory]
     [InlineData(0, 0, 0u)]
