@@ -330,14 +330,35 @@ public class MapJobTests
         }
     }
 
-    // Tiles the map fills: the field Harrow gathers shows its collecting effect, the alliance's super resource its
-    // members' collecting, the border fortress its holder's marker (H_GET_FRONTIER_FORTRESS_WARFARE_INFO); the located
-    // city, reported destroyed (a pushed MAP_CITY_DESTORYED), shows its collapse.
+    // Map parts joined to the map view: the transport march out at login, located from the transport list, opens the
+    // map on its line; a tapped tile is highlighted until its menu closes. Tiles the map fills: the field Harrow gathers
+    // shows its collecting effect, the alliance's super resource its members' collecting, the border fortress its holder's
+    // marker (H_GET_FRONTIER_FORTRESS_WARFARE_INFO); the located city, reported destroyed (a pushed MAP_CITY_DESTORYED),
+    // shows its collapse.
     [Fact]
-    public void MapTilesShowGatheringFortressAndDestroyedCity()
+    public void MapJoinsMarchLinesHighlightAndTheTilesItFills()
     {
-        using (GameSession s = OnMap(250, 455))
+        using (var s = new GameSession())
         {
+            s.LogIn();
+            string tips = Chrome + "TriggerTipsMenu(Clone)/", list = Dialog + "TransportListDialog(Clone)/grid/itemTemplate(Clone)[0]";
+            s.Type("tap " + tips + "button");
+            s.WaitFor("job_transport", 20, tips + "unfoldView/itemTemplate(Clone)[0]");
+            s.Type("wait 1");
+            s.Type("tap " + tips + "unfoldView/itemTemplate(Clone)[0]");
+            s.WaitFor("Transport to Vex", 20, list);
+            s.Type("wait 1");
+            s.Type("tap " + list + "/btnLocate");
+            s.WaitFor("MapTroopResourceFullMarchLine", 60, "MapView");
+            Assert.DoesNotContain("X:245 Y:462", s.Show(Chrome + "MapCoordMenu(Clone)"));
+            Locate(s, 243, 458);
+            s.WaitFor("button.gather", 20, Chrome + "CityInfoMenu(Clone)");
+            Assert.Contains("MapHighlight [MapTileHighlightEffect]", s.Show("MapView"));
+            s.Type("wait 1");
+            s.Type("touch 640 360");
+            s.WaitFor("no object", 20, "MapView/MapHighlight");
+            s.Type("wait 1");
+            Locate(s, 250, 455);
             string block = "MapView/Lod0/SubMapView_15_28";
             Assert.Contains("pfbCollectingFoodEffect(Clone)", s.WaitFor("sprCollectingIcon", 20, block));
             Assert.Contains("pfbCollectingSilverEffect", s.Show(block + "/Alliance_super_silver_tile"));
