@@ -9,9 +9,10 @@ using proto_structs;
 /// <summary>
 /// Application-wide state: the locale, the server list from get_server and the chosen game, chat
 /// and resource servers, the platform login (mobileId, channel, token), the user, the random key,
-/// the server clock and the trigger-FTE record.
+/// the server clock (announcing each hour of the server day: EventId.OnEnterNewDay with the hour)
+/// and the trigger-FTE record.
 /// </summary>
-public class ApplicationProxy : Proxy
+public class ApplicationProxy : Proxy, EventKit.IEventListener
 {
     /// <summary>
     /// The JSON reply of POST /get_server.
@@ -73,6 +74,7 @@ public class ApplicationProxy : Proxy
     private Stopwatch serverTimeWatch = new Stopwatch();
     private bool serverTimeSynced = false;
     private ulong newDayTimeSecond;
+    private ulong nextHourTime;
 
     private HashSet<string> triggerFTERecord = new HashSet<string>();
 
@@ -85,11 +87,21 @@ public class ApplicationProxy : Proxy
     public override void DoInit()
     {
         App.SocketMgr.AddListener(ResponseId.GET_TRIGGER_FTE, OnTriggerFTERecord);
+        App.EventMgr.Register(EventId.HeartBeat, this);
     }
 
     public override void DoDestroy()
     {
         App.SocketMgr.RmListener(ResponseId.GET_TRIGGER_FTE, OnTriggerFTERecord);
+        App.EventMgr.Remove(EventId.HeartBeat, this);
+    }
+
+    public void OnEvent(EventId eventId, object param)
+    {
+        if (eventId == EventId.HeartBeat)
+        {
+            CheckNewHour();
+        }
     }
 
     #region locale
@@ -296,6 +308,25 @@ public class ApplicationProxy : Proxy
     public void SetNewDayTimeSecond(ulong nextRefreshTime)
     {
         newDayTimeSecond = nextRefreshTime;
+        nextHourTime = 0;
+    }
+
+    /// <summary>
+    /// Each heartbeat: once the next hour of the server day has begun, posts OnEnterNewDay with
+    /// that hour (0-23), then waits for the one after it; the first beat after the refresh time is
+    /// told only sets the next hour.
+    /// </summary>
+    private void CheckNewHour()
+    {
+        if (newDayTimeSecond == 0 || CurrentServerTime < nextHourTime)
+        {
+            return;
+        }
+        if (nextHourTime != 0)
+        {
+            App.EventMgr.Post(EventId.OnEnterNewDay, ServerDateTime.Hour);
+        }
+        nextHourTime = GetNewDayTime((ServerDateTime.Hour + 1) % 24);
     }
 
     /// <summary>

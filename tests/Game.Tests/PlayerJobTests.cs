@@ -212,6 +212,7 @@ public class PlayerJobTests
     }
 
     // At level 10 the black market lists its wares; a buy uses up a ware's count, a paid refresh (confirmed) lists others.
+    // At the server day's noon (30 s after the login, by the login's refresh time) the wares are asked again.
     [Fact]
     public void BlackMarketBuysAndRefreshes()
     {
@@ -230,6 +231,8 @@ public class PlayerJobTests
             s.WaitFor("dialog.blackmarket.confirm_spend", 30, "GUIMgr(Clone)/uiContainer/DialogMask(Clone)");
             Tap(s, Dialog + "FadeInAndOut(Clone)/Content/DoubleConfirmDialogTemp(Clone)/btnConfirm");
             s.WaitFor("[fabb30]0[-]", 30, market + "/tipRefreTimesLb");
+            for (int i = 0; i < 40 && s.ServerOutput.Split("H_GET_BLACKMARKET_ITEMS").Length < 3; i++) System.Threading.Thread.Sleep(1000);
+            Assert.Equal(3, s.ServerOutput.Split("H_GET_BLACKMARKET_ITEMS").Length);
         }
     }
 
