@@ -70,6 +70,8 @@ public class FTEModule : Module
         FTEStepSavePoint save = App.ProxyMgr.LoginProxy.FteBeginSavePoint;
         App.EventMgr.PostHandler += OnPost;
         App.GUIMgr.CreateFTE(false);
+        // FTEStart stopped all music; the city and the map play none of theirs while the tutorial runs.
+        App.SoundMgr.PlayFteBgm();
         // Offline: requests are not sent; the steps answer them (FakeReceivedAllRCs).
         AppEnv.IsFTEFakeFode = true;
 

@@ -279,7 +279,7 @@ public static class Program
         Console.Out.Flush();
     }
 
-    static readonly string[] shownMembers = { "text", "spriteName", "value" };
+    static readonly string[] shownMembers = { "text", "spriteName", "value", "clip" };
 
     static void ShowNode(GameObject g, int depth, StringBuilder b)
     {

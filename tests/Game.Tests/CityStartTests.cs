@@ -117,7 +117,8 @@ public class CityStartTests
     // battle; back in the city quest 1 is claimed with its general (its toasters wait for a slow tap) and the resource
     // bar shows the reward, and the lucky draw draws free and shows the draw. The farm is built (the bar shows its
     // cost, slot 1 keeps one fortress), infantry trained in the camp, the second PvE won; the account is made on the
-    // server and the online city shows it; a second start logs the same account in.
+    // server and the online city shows it; a second start logs the same account in. The tutorial's music plays from the
+    // camp screen on.
     [Fact]
     public void ANewAccountStartsTheTutorialInTheCity()
     {
@@ -161,6 +162,7 @@ public class CityStartTests
             session.WaitFor("DefaultRealmDialog(Clone)");
             session.Type(content + "DefaultRealmDialog(Clone)/btnStartGame");
             session.WaitFor("title_ [UILabel text=\"Choose Your Camp\"]");
+            Assert.Contains("AudioSource clip=bgm_fte", session.Show("Main/SoundMgr"));
             session.Type(content + "ChooseCampDialog(Clone)/signpost_button_1");
             session.WaitFor("detail_name_ [UILabel text=\"Camp 1\"]");
             session.Type("wait 1");
