@@ -436,12 +436,12 @@ public class MapView : MonoBehaviour
         MarchLine line = go.GetComponent<MarchLine>();
         Utils.AddChild(gameObject, go, false, true);
         line.InitMarchLine(vo, PathCorners(vo), vo.IsMine());
+        line.Arriving += OnMarchArriving;
+        marchLines[id] = line;
         if (vo.MarchInfo.jobParams != null)
         {
             line.UpdateMarchState(vo.MarchInfo.jobParams.endAt, vo.MarchInfo.jobParams.duration);
         }
-        line.Arriving += OnMarchArriving;
-        marchLines[id] = line;
     }
 
     public void OnCalcNewPath(MarchVO vo)
