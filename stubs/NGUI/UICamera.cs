@@ -138,6 +138,8 @@ public class UICamera : MonoBehaviour
             if (uc.enabled && uc.cachedCamera != null)
             {
                 screen = uc.cachedCamera.WorldToScreenPoint(world);
+                BoxCollider box = w == null ? go.GetComponent<BoxCollider>() : null;
+                if (box != null) screen = OnScreenCentre(uc.cachedCamera, box);
                 break;
             }
         }
@@ -148,6 +150,15 @@ public class UICamera : MonoBehaviour
         currentTouch.current = go;
         currentTouch.pressed = go;
         hoveredObject = go;
+    }
+
+    // A finger taps a collider where it is on the screen: the middle of that part (a full-screen mask's is the screen's).
+    static Vector2 OnScreenCentre(Camera cam, BoxCollider box)
+    {
+        Vector3 a = cam.WorldToScreenPoint(box.transform.TransformPoint(box.center - box.size * 0.5f));
+        Vector3 b = cam.WorldToScreenPoint(box.transform.TransformPoint(box.center + box.size * 0.5f));
+        return new Vector2((Mathf.Clamp(Mathf.Min(a.x, b.x), 0f, Screen.width) + Mathf.Clamp(Mathf.Max(a.x, b.x), 0f, Screen.width)) * 0.5f,
+            (Mathf.Clamp(Mathf.Min(a.y, b.y), 0f, Screen.height) + Mathf.Clamp(Mathf.Max(a.y, b.y), 0f, Screen.height)) * 0.5f);
     }
 
     static void EndTouch()
