@@ -495,6 +495,7 @@ public class MainChrome : Chrome
         Utils.SetActive(mapGuideMenu.gameObject, true);
         // Entering the map folds the top-left icons. ExitMapScene unfolds them.
         ToggleTopLeftMenu(false);
+        ShowHomeCompass();
     }
 
     public void ExitMapScene()
@@ -503,6 +504,7 @@ public class MainChrome : Chrome
         Utils.SetActive(questMenu.gameObject, !App.ProxyMgr.MarchProxy.HasCityAttackers());
         Utils.SetActive(mapGuideMenu.gameObject, false);
         ToggleTopLeftMenu(true);
+        HideHomeCompass();
     }
 
     public IEnumerator CloseEventMenuCoroutine(AfterCloseCallback callback = null)

@@ -163,6 +163,11 @@ public class MapView : MonoBehaviour
             App.EventMgr.Post(EventId.AllianceTerritoryStartBuild, build);
         }
         enterArg = null;
+        // The chrome showed its home compass on entering the map, before this view existed.
+        if (App.GUIMgr.MainChrome != null && App.GUIMgr.MainChrome.homeCompass != null)
+        {
+            App.GUIMgr.MainChrome.homeCompass.Show();
+        }
         App.EventMgr.Post(EventId.MapViewUncoverCloud);
     }
 
