@@ -334,7 +334,7 @@ public class MapJobTests
     // map on its line; a tapped tile is highlighted until its menu closes. Tiles the map fills: the field Harrow gathers
     // shows its collecting effect, the alliance's super resource its members' collecting, the border fortress its holder's
     // marker (H_GET_FRONTIER_FORTRESS_WARFARE_INFO); the located city, reported destroyed (a pushed MAP_CITY_DESTORYED),
-    // shows its collapse.
+    // shows its collapse. Away from the city the home compass counts the way home, and its tap goes back to the city.
     [Fact]
     public void MapJoinsMarchLinesHighlightAndTheTilesItFills()
     {
@@ -367,6 +367,13 @@ public class MapJobTests
             Assert.DoesNotContain("EffectMapCityCollapse", s.Show(block));
             s.Server("push MAP_CITY_DESTORYED {\"blockId\": 911, \"x\": 250, \"y\": 455, \"status\": \"MAPCITY_DESTROYED\"}");
             s.WaitFor("EffectMapCityCollapse", 20, block);
+            s.Type("touch 640 360");
+            s.WaitFor("no object", 20, "MapView/MapHighlight");
+            Locate(s, 230, 440);
+            s.WaitFor("distance [UILabel text=\"13\"]", 20, Chrome + "HomeCompass(Clone)");
+            s.Type("wait 1");
+            s.Type("tap " + Chrome + "HomeCompass(Clone)");
+            s.WaitFor("X:245 Y:462", 20, Chrome + "MapCoordMenu(Clone)");
         }
     }
 
