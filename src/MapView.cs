@@ -136,6 +136,11 @@ public class MapView : MonoBehaviour
         Lod0.MapCamera = MapCamera;
         Lod0.Layout = Layout;
         MapCamera.transform.rotation = Quaternion.Euler(60f, 0f, 0f);
+        // The chrome showed its home compass on entering the map, before this view existed.
+        if (App.GUIMgr.MainChrome != null && App.GUIMgr.MainChrome.homeCompass != null)
+        {
+            App.GUIMgr.MainChrome.homeCompass.Show();
+        }
         yield return StartCoroutine(Lod0.Init());
         Coord target = App.ProxyMgr.CityProxy.city != null ? VOExtension.Coord(App.ProxyMgr.CityProxy.city) : at;
         if (enterArg != null && enterArg.action != SceneMap.EnterArg.Action.FocusOnMarch)
@@ -163,11 +168,6 @@ public class MapView : MonoBehaviour
             App.EventMgr.Post(EventId.AllianceTerritoryStartBuild, build);
         }
         enterArg = null;
-        // The chrome showed its home compass on entering the map, before this view existed.
-        if (App.GUIMgr.MainChrome != null && App.GUIMgr.MainChrome.homeCompass != null)
-        {
-            App.GUIMgr.MainChrome.homeCompass.Show();
-        }
         App.EventMgr.Post(EventId.MapViewUncoverCloud);
     }
 
