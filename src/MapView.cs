@@ -301,6 +301,8 @@ public class MapView : MonoBehaviour
     {
         GoTo(c);
         Lod0.RefreshSingleTile(c);
+        // Every relocation (chosen, random, the alliance move) ends here on the map, whose entry showed the compass.
+        App.GUIMgr.MainChrome.RefreshHomeCompass();
         yield break;
     }
     #endregion

@@ -337,7 +337,8 @@ public class PlayerJobTests
     }
 
     // The arena's buy-times dialog buys a fight; a fixed relocation to a level-1 tile pops the rating, whose yes is
-    // thanked; settings: a sound toggle, a language (its confirm, cancelled, keeps EN), a push toggle.
+    // thanked, and the home compass counts from the new place; settings: a sound toggle, a language (its confirm,
+    // cancelled, keeps EN), a push toggle.
     [Fact]
     public void ArenaTimesRelocationRatingAndSettings()
     {
@@ -375,6 +376,7 @@ public class PlayerJobTests
             s.WaitFor("lblOwn [UILabel text=\"[000000]Own: [000000]1\"", 30, d + "ItemConsumeDialog(Clone)");
             Tap(s, d + "ItemConsumeDialog(Clone)/useGroup/btnUse");
             s.WaitFor("desc_label [UILabel text=\"dialog.comment.is_enjoy\"]", 30, d + "CommentDialog(Clone)");
+            s.WaitFor("distance [UILabel text=\"1\"]", 20, Chrome + "HomeCompass(Clone)");
             Tap(s, d + "CommentDialog(Clone)/btnPositive");
             s.WaitFor("gold_num [UILabel text=\"50\"]", 30, d + "GoToCommentDialog(Clone)");
             s.Type("key Escape");
