@@ -216,18 +216,18 @@ public class CityStartTests
             bar = session.WaitFor("lblSource [UILabel text=\"1450\"]", 10, chrome + "ResourceMenu(Clone)");
             Assert.Equal(2, Count(bar, "lblSource [UILabel text=\"1400\"]"));
             Assert.Equal(1, Count(session.Show("CityView/BuildingsRoot/Slot_1"), "building_fortress_1_1(Clone)"));
-            // A tap on the mask clicks the camp once the farm's step is over; its Train opens the training.
+            // A tap on the mask clicks the camp once the farm's step is over; its Train opens the training. The tutorial
+            // refuses taps until its arrow points at the button (a second after the camp's click, in game time).
             string menu = chrome + "CityInfoMenu(Clone)/subViewContent/BaseBuildingInfoView(Clone)/BasicBuildingInfoView(Clone)/menuGo/";
             for (int i = 0; i < 15 && !session.Show(menu).Contains("button.train"); i++)
             {
                 session.Type("tap " + fte + "fteCollider");
                 session.Type("wait 1");
             }
-            session.Type("tap " + menu + "button.train");
+            WaitAndTap("texArrow", 20, fte, menu + "button.train");
             string training = chrome + "EventMenuClick(Clone)/subViewContent/TroopTrainingView(Clone)/";
             Assert.Contains("lblTrainingCount [UILabel text=\"6\"]", session.WaitFor("btnTrain [UIButton; FTETrigger]", 20, training));
-            session.Type("wait 1");
-            session.Type("tap " + training + "btnTrain");
+            WaitAndTap("texArrow", 20, fte, training + "btnTrain");
             session.WaitFor("fte.dialog.event18", 20, fte + "words2");
             // The second PvE, then the account is made on the server and logged in to the city.
             session.WaitFor("MapTileCityShell", 60, "MapView/Lod0");
