@@ -5,7 +5,7 @@ using proto_structs;
 /// <summary>
 /// The near view of one sub-map (16 x 16 tiles): one tile shell per tile that has something on
 /// it (server data, or a PVE, super PVE or stronghold point of the layout), taken from and
-/// returned to the object pool. PVE points in cooldown show no shell.
+/// returned to the object pool, and given its tile's data. PVE points in cooldown show their countdown.
 /// </summary>
 public class SubMapView : MonoBehaviour
 {
@@ -107,6 +107,10 @@ public class SubMapView : MonoBehaviour
             if (!shells.ContainsKey(pair.Key))
             {
                 AddShell(pair.Key, pair.Value);
+            }
+            else
+            {
+                SetShellData(pair.Key, shells[pair.Key], false);
             }
         }
         RefreshTileEffects();
@@ -279,21 +283,12 @@ public class SubMapView : MonoBehaviour
         {
             return null;
         }
-        ulong endAt;
         switch (tile.type)
         {
             case MapTileType.PVE:
-                if (App.ProxyMgr.RaidRecordProxy.IsInCoolDown(tile.type, (uint)x, (uint)y, tile.pveLevel, out endAt))
-                {
-                    return null;
-                }
                 return tile.pveLevel <= 10 ? MapPrefabDef.MAP_TILE_PVE_1To10
                     : tile.pveLevel <= 20 ? MapPrefabDef.MAP_TILE_PVE_11To20 : MapPrefabDef.MAP_TILE_PVE_21To30;
             case MapTileType.SuperPVE:
-                if (App.ProxyMgr.RaidRecordProxy.IsInCoolDown(tile.type, (uint)x, (uint)y, tile.pveLevel, out endAt))
-                {
-                    return null;
-                }
                 return MapPrefabDef.MAP_TILE_SUPERPVE;
             case MapTileType.Stronghold:
                 return MapPrefabDef.MAP_TILE_SHELL_STRONGHOLD;
@@ -333,6 +328,79 @@ public class SubMapView : MonoBehaviour
         if (shell is MapTileStrongholdShell)
         {
             ((MapTileStrongholdShell)shell).InitTile();
+        }
+        if (shell is MapTileAllianceFlagShell)
+        {
+            ((MapTileAllianceFlagShell)shell).Init();
+        }
+        SetShellData(c, shell, true);
+    }
+
+    /// <summary>
+    /// Gives a shell its tile's data through its own setter; isNew for a shell just added. A city gets
+    /// its model part (by camp and level) before its data, which the part takes too.
+    /// </summary>
+    void SetShellData(Coord c, MapTileShellBase shell, bool isNew)
+    {
+        TileData td = App.ProxyMgr.MapProxy.GetTileData(c.x, c.y);
+        MapTileVO tile = App.ProxyMgr.MapProxy.GetTile(c.x, c.y, new MapTileVO());
+        ulong endAt;
+        if (shell is MapTileShellCity)
+        {
+            MapCity city = td.cityData;
+            uint key = MapPrefabDef.GetMapTileCityPfbKey(city.camp, city.cityLevel);
+            if (shell.PartKey != key)
+            {
+                shell.RecyclePart();
+                shell.AttachPart(ObjectPoolManager.Instance().GetObject(MapPrefabDef.GetMapTileCityPfbName(city.camp, city.cityLevel)));
+                shell.PartKey = key;
+            }
+            ((MapTileShellCity)shell).SetData(city.cityName, city, city.satelliteCities, city.cityLevel, city.camp, city.defenseUntil,
+                TempRelationFunc.GetRelation(city.playerId, city.allianceId, city.camp), city.placedFlagAlliance, city.allianceTag, city.allianceFlag);
+        }
+        else if (shell is MapTileShellResource)
+        {
+            ((MapTileShellResource)shell).SetResourceInfo(td.resourceData.resourceType);
+        }
+        else if (shell is MapTileShellPVE)
+        {
+            ((MapTileShellPVE)shell).SetCamp(tile.campType);
+            if (App.ProxyMgr.RaidRecordProxy.IsInCoolDown(tile.type, (uint)c.x, (uint)c.y, tile.pveLevel, out endAt))
+            {
+                ((MapTileShellPVE)shell).ShowRuinCooldown(endAt);
+            }
+        }
+        else if (shell is MapTileShellSuperPVE)
+        {
+            ((MapTileShellSuperPVE)shell).SetCamp(tile.campType);
+            if (App.ProxyMgr.RaidRecordProxy.IsInCoolDown(tile.type, (uint)c.x, (uint)c.y, tile.pveLevel, out endAt))
+            {
+                ((MapTileShellSuperPVE)shell).ShowRuinCooldown(endAt);
+            }
+        }
+        else if (shell is MapTileTreasureShell)
+        {
+            ((MapTileTreasureShell)shell).Init(td.treasureData);
+        }
+        else if (shell is MapTileTerritoryShell)
+        {
+            ((MapTileTerritoryShell)shell).SetTerrData(td.allianceTerritoryData);
+        }
+        else if (shell is MapTileAllianceStrongholdShell)
+        {
+            ((MapTileAllianceStrongholdShell)shell).SetTerrData(td.allianceTerritoryData);
+        }
+        else if (shell is MapTileAllianceFlagShell)
+        {
+            ((MapTileAllianceFlagShell)shell).SetTerrData(td.allianceTerritoryData);
+        }
+        else if (shell is MapTileShellBuff)
+        {
+            ((MapTileShellBuff)shell).SetData();
+        }
+        else if (shell is MapTileShellPVEBoss)
+        {
+            ((MapTileShellPVEBoss)shell).SetData(td.bossPveData, isNew);
         }
     }
 
