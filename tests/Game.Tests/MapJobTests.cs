@@ -360,6 +360,10 @@ public class MapJobTests
             s.Type("wait 1");
             Locate(s, 250, 455);
             string block = "MapView/Lod0/SubMapView_15_28";
+            // The shells have their tiles' data: Harrow's city its title and tag, the world boss its power; no prefab is missing.
+            Assert.Contains("lblAllianceTag [TextMesh text=\"[HRW]\"]", s.WaitFor("lblTitle [TextMesh text=\"Harrow\"]", 20, block));
+            s.WaitFor("powerPercentage [TextMesh text=\"80\"]", 20, block + "/MapTileShellPveBoss");
+            Assert.DoesNotContain("no prefab", s.Log);
             Assert.Contains("pfbCollectingFoodEffect(Clone)", s.WaitFor("sprCollectingIcon", 20, block));
             Assert.Contains("pfbCollectingSilverEffect", s.Show(block + "/Alliance_super_silver_tile"));
             s.WaitFor("Spr [SpriteRenderer", 30, "MapView/Lod0/SubMapView_15_29/MapTileStrongholdShell");
