@@ -335,6 +335,8 @@ public class MapJobTests
     // shows its collecting effect, the alliance's super resource its members' collecting, the border fortress its holder's
     // marker (H_GET_FRONTIER_FORTRESS_WARFARE_INFO); the located city, reported destroyed (a pushed MAP_CITY_DESTORYED),
     // shows its collapse. Away from the city the home compass counts the way home, and its tap goes back to the city.
+    // Alliance territories: the flag shows its alliance's banner, and one pushed to the neutral middle of the map its
+    // camp icon, with no exception on their data.
     [Fact]
     public void MapJoinsMarchLinesHighlightAndTheTilesItFills()
     {
@@ -364,6 +366,7 @@ public class MapJobTests
             Assert.Contains("lblAllianceTag [TextMesh text=\"[HRW]\"]", s.WaitFor("lblTitle [TextMesh text=\"Harrow\"]", 20, block));
             s.WaitFor("powerPercentage [TextMesh text=\"80\"]", 20, block + "/MapTileShellPveBoss");
             Assert.DoesNotContain("no prefab", s.Log);
+            Assert.Contains("sprSymbol [SpriteRenderer]", s.WaitFor("sprAllianceBanner [MapAllianceBanner]", 20, block + "/AllianceTerritory"));
             Assert.Contains("pfbCollectingFoodEffect(Clone)", s.WaitFor("sprCollectingIcon", 20, block));
             Assert.Contains("pfbCollectingSilverEffect", s.Show(block + "/Alliance_super_silver_tile"));
             s.WaitFor("Spr [SpriteRenderer", 30, "MapView/Lod0/SubMapView_15_29/MapTileStrongholdShell");
@@ -378,6 +381,12 @@ public class MapJobTests
             s.Type("wait 1");
             s.Type("tap " + Chrome + "HomeCompass(Clone)");
             s.WaitFor("X:245 Y:462", 20, Chrome + "MapCoordMenu(Clone)");
+            s.Type("wait 1");
+            Locate(s, 256, 256);
+            s.Server("push MAP {\"blockId\": 528, \"mapAllianceTerritories\": [{\"terr\": {\"id\": \"f2\", \"aid\": \"a2\", \"type\": \"flag\", \"x\": 256, \"y\": 256, "
+                + "\"completed\": true, \"endurance\": 500}, \"allianceId\": \"a2\", \"allianceTag\": \"HRW\", \"allianceFlag\": \"0-1-2-3-4-5\", \"campType\": \"CAMP_TYPE_W\"}]}");
+            s.WaitFor("CampIcon [SpriteRenderer", 20, "MapView/Lod0/SubMapView_16_16/AllianceTerritory");
+            Assert.DoesNotContain("at MapTileTerritoryShell.SetTerrData", s.Log);
         }
     }
 
