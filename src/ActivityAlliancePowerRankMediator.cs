@@ -35,8 +35,12 @@ public class ActivityAlliancePowerRankMediator : Mediator<ActivityAlliancePowerR
         base.OnRemove();
     }
 
+	private Vector3? rankLabelPos;
+
 	private void OnAlliancePowerRankInfoReceived(object param)
 	{
+		if (rankLabelPos == null)
+			rankLabelPos = View.lblRank.transform.localPosition;
 		proto_structs.RpAllianceRkAcInfo proto = param as proto_structs.RpAllianceRkAcInfo;
 		View.SetData(proto.rankList);
 		
@@ -46,11 +50,12 @@ public class ActivityAlliancePowerRankMediator : Mediator<ActivityAlliancePowerR
 		{
             View.lblTextRank.text = string.Empty;
             View.lblRank.text = DI18n.T("dialog.new_tournament.no_alliance");
-            View.lblRank.transform.localPosition -= new Vector3(180, 0, 0);
+            View.lblRank.transform.localPosition = rankLabelPos.Value - new Vector3(180, 0, 0);
 		}
 		else
 		{
 			View.lblRank.text = proto.rank.ToString();
+            View.lblRank.transform.localPosition = rankLabelPos.Value;
             View.lblTextRank.text = DI18n.T("dialog.new_tournament.my_rank");
 		}
 	}
