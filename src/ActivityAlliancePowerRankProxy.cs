@@ -69,7 +69,8 @@ public class ActivityAlliancePowerRankProxy : Proxy, IActivityProxy
 
     public int GetRemainingTime()
     {
-        return System.Convert.ToInt32(endAt - App.ProxyMgr.ApplicationProxy.CurrentServerTime);
+        ulong now = App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+        return endAt > now ? System.Convert.ToInt32(endAt - now) : 0;
     }
 	
     /// <summary>
