@@ -68,6 +68,7 @@ public class ActivityBindPhoneView : GUIView {
             btnBindPhone.isEnabled = true;
             btnGetCode.isEnabled = true;
             lblBindPhone.text = DI18n.T("button.bind_phone");
+            lblGetCode.text = DI18n.T("button.obtain_identify_code");
             phone.value = string.Empty;
             code.value = string.Empty;
         }
