@@ -54,6 +54,7 @@ public class ActivityContinuousChargeListItem : MonoBehaviour
             }
 
             DropItem item = item_pool[i];
+            Utils.SetActive(item.gameObject, true);
             DropItemVO di = item_array[i];
             item.SetData(di);
         }
