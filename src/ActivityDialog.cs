@@ -130,6 +130,10 @@ public class ActivityDialog : GUIDialog
         }
 
         // Ticks once a second to update countdowns and notification dots.
+        if (timerId > 0)
+        {
+            TimerManager.Instance().DestroyTimer(timerId);
+        }
         timerId = TimerManager.Instance().RepeatCallFunc(UpdateTime, 1, 0);
     }
 
