@@ -38,7 +38,8 @@ public class ActivityPaymentView : GUIView
         bool flag2 = false;
         List<string> allPaymnetIds = App.ProxyMgr.PaymentProxy.GetAllPaymnetIds();
         // After the loop, rec is the first claimable card. If no card is claimable, it is the last
-        // card looked at, which may be null. Its remaining days are shown.
+        // card with days remaining, else the first card, or null if there is none. Its remaining
+        // days are shown.
         PaymentGoldMineRec rec = null;
         Dictionary<string, object> vars = new Dictionary<string, object>();
         for (int i = 0; i < allPaymnetIds.Count; i++)
@@ -50,7 +51,10 @@ public class ActivityPaymentView : GUIView
                 rec = goldmine;
                 break;
             }
-            rec = goldmine;
+            if ((goldmine != null) && ((rec == null) || (PaymentProxy.GetGoldmineRemainTimes(goldmine) > 0)))
+            {
+                rec = goldmine;
+            }
         }
         // There are three states. With no card bought, claim is disabled and the days are hidden.
         // With a card bought but nothing to claim, the button is disabled and shows claimed plus
@@ -65,8 +69,8 @@ public class ActivityPaymentView : GUIView
         {
             this.GotBtn.isEnabled = false;
             this.btnGotLb.text = DI18n.T("button.claimed");
-            this.lbLeftTime.gameObject.SetActive(true);
-            ulong goldmineRemainTimes = PaymentProxy.GetGoldmineRemainTimes(rec);
+            this.lbLeftTime.gameObject.SetActive(rec != null);
+            ulong goldmineRemainTimes = (rec != null) ? PaymentProxy.GetGoldmineRemainTimes(rec) : 0UL;
             vars.Clear();
             vars.Add("month_card_remaining_days", goldmineRemainTimes.ToString());
             this.lbLeftTime.text = DI18n.T("monthly_card.remainingdays", vars);
