@@ -296,6 +296,8 @@ public class AllianceBattleReportPvpItem : MonoBehaviour
                 }
 
                 this.lblLeftPlayerName.text = strPlayerName;
+                this.objLeftLevel.SetActive(true);
+                Utils.SetActive(this.sprLeftCamp.gameObject, true);
                 this.sprLeftCamp.spriteName = PlayerInfoProxy.GetCampSmallIcon(leftPlayerInfo.camp);
                 this.lblLeftPosition.text = string.Format("X:{0}, Y:{1}", leftPlayerInfo.x, leftPlayerInfo.y);
 
@@ -368,6 +370,8 @@ public class AllianceBattleReportPvpItem : MonoBehaviour
                 }
 
                 this.lblRightPlayerName.text = strPlayer;
+                this.objRightLevel.SetActive(true);
+                Utils.SetActive(this.sprRightCamp.gameObject, true);
                 this.sprRightCamp.spriteName = PlayerInfoProxy.GetCampSmallIcon(rightPlayerInfo.camp);
                 this.lblRightPosition.text = string.Format("X:{0}, Y:{1}", rightPlayerInfo.x, rightPlayerInfo.y);
 
@@ -403,6 +407,8 @@ public class AllianceBattleReportPvpItem : MonoBehaviour
 
             this.lblLeftPlayerName.text = strPlayerName;
             this.lblLeftPosition.text = string.Format("X:{0}, Y:{1}", leftPlayerInfo.x, leftPlayerInfo.y);
+            this.objLeftLevel.SetActive(true);
+            Utils.SetActive(this.sprLeftCamp.gameObject, true);
             this.sprLeftCamp.spriteName = PlayerInfoProxy.GetCampSmallIcon(leftPlayerInfo.camp);
 
             Utils.SetActive(this.texRightHeadIcon.gameObject, true);
