@@ -142,7 +142,7 @@ public class AllianceBossView : GUIView
             InitLabels();
             isInitBase = true;
         }
-        if (currPageType == pageType.history)
+        if (currPageType == pageType.summon)
         {
             RefreshData();
         }
