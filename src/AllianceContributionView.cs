@@ -139,7 +139,7 @@ public class AllianceContributionView : GUIView
 
 		for (int i = 0; i < lblInputSuffixArray.Length; i++)
 		{
-			var num = GDSKit.alliance_contribute.GetInstance(i + 1).contribute_content.contribute_quantity;
+			var num = GDSKit.alliance_contribute.GetInstance(i == 0 ? 3 : (i == 3 ? 4 : i)).contribute_content.contribute_quantity;
 			string suffix = ContributionHardcoded.PoorNamedSuffix(num);
 			lblInputSuffixArray[i].text = suffix;
 		}
@@ -374,7 +374,7 @@ public class AllianceContributionView : GUIView
 			maxPossible += GetMaxInput(i) * config[i];
 		}
 		// The cap also cannot exceed what current stock could reach at all.
-		dailyLimit = Math.Min(dailyLimit, maxPossible);
+		dailyLimit = Math.Min(dailyLimit, maxPossible + donateData.dailyContributeAllianceGold);
 
 		if (totalGain > dailyLimit)
 		{
@@ -458,7 +458,7 @@ public class AllianceContributionView : GUIView
 					{
 						if ((ulong)inputValues[i] * config[i] >= overFlow)
 						{
-							inputValues[i] -= (ulong)((float) overFlow / (float) config[i]) ;
+							inputValues[i] -= (ulong) Mathf.Ceil((float) overFlow / (float) config[i]) ;
 							overFlow = 0;
 							break;
 						}
