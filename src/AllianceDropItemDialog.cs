@@ -168,6 +168,9 @@ public class AllianceDropItemDialog : GUIDialog {
 			// The VO comes from the proxy on each update, and the name flag is forced off for grid
 			// cells.
 			DropItemVO vo = App.ProxyMgr.AllianceBossProxy.GetDropVo(gridItems[index]);
+			if (vo == null) {
+				return;
+			}
 			vo.isShowName = false;
 			DropItem dropItem = item.GetComponent<DropItem>();
 			dropItem.SetData(vo);
