@@ -182,8 +182,12 @@ public partial class AllianceManagementView : GUIView
     {
         if (hdlChangeReqLevel != null)
         {
-            // Sends the number shown in lblReqLevel, not the raw input text.
-            hdlChangeReqLevel(uint.Parse(lblReqLevel.text));
+            // Sends the number typed into inputReqLevel; text that is not a number is not sent.
+            uint level;
+            if (uint.TryParse(inputReqLevel.value, out level))
+            {
+                hdlChangeReqLevel(level);
+            }
         }
     }
 
