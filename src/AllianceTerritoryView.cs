@@ -322,10 +322,11 @@ public class AllianceTerritoryView : GUIView
                     {
                         return -1;
                     }
-                    else
+                    else if (a_attack.jobParams.startAt > b_attack.jobParams.startAt)
                     {
                         return 1;
                     }
+                    return 0;
                 }
                 if (a_attack.marchStatus == proto_structs.MarchStatus.MARCH_STATUS_MARCHING && b_attack.marchStatus == proto_structs.MarchStatus.MARCH_STATUS_MARCHING)
                 {
@@ -333,10 +334,11 @@ public class AllianceTerritoryView : GUIView
                     {
                         return -1;
                     }
-                    else
+                    else if (a_attack.jobParams.endAt > b_attack.jobParams.endAt)
                     {
                         return 1;
                     }
+                    return 0;
                 }
                 if (a_attack.marchStatus == proto_structs.MarchStatus.MARCH_STATUS_BATTLE)
                 {
