@@ -47,6 +47,11 @@ public abstract class BaseAnimation
             yield return tween.waitForCompletion();
         }
 
+        if (_interruptted)
+        {
+            yield break;
+        }
+
         _completed = true;
 
         if(null != completeHandler)
@@ -76,10 +81,12 @@ public abstract class BaseAnimation
             tween.complete();
         }
         
-        if(null != completeHandler)
+        if(!_completed && null != completeHandler)
         {
             completeHandler();
         }
+
+        _completed = true;
     }
 
     /// <summary>
