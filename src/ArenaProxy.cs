@@ -623,7 +623,7 @@ public class ArenaProxy : Proxy
 	{
 		var order = App.ProxyMgr.GeneralProxy.GetGeneralListForGeneralHall();
 		// Only the filled copy is tested. The reassignment of g stays inside the lambda, so order
-		// keeps the original generals, and the unit values used below come from them.
+		// keeps the original generals, and each one is filled again when it is placed below.
 		order = order.FindAll(g => {
 			g = FullfilGeneral(g);
 			return CheckGeneralArmyOpen(g);
@@ -655,7 +655,7 @@ public class ArenaProxy : Proxy
 						continue;
 					}
 
-					var general = order[0];
+					var general = FullfilGeneral(order[0]);
 					var squadInfo = ArenaSquadInfo.Create(general.name, j, general.unitType, general.unitLevel, (int)general.unitQty);
 					squadList.Add(squadInfo);
 					order.RemoveAt(0);
