@@ -24,8 +24,8 @@ public class AssetBundleResourceProvider : MonoBehaviour, IResourceProvider
     private static string BUNDLE_LOOKUP_TABLE_FILE = Path.Combine(CONFIG_ASSET_ROOT_PATH, "asset_bundle_lookup.txt");
     private static string ASSET_NAME_MAPPING_FILE = Path.Combine(CONFIG_ASSET_ROOT_PATH, "asset_name_mapping.txt");
 
-    private static string StreamingBundlePath = Path.Combine(Application.streamingAssetsPath, "NewFileSystem/Data/Bundle");
-    private static string AndroidStreamingBundlePath = Path.Combine(Application.dataPath + "!assets", "NewFileSystem/Data/Bundle");
+    private static string StreamingBundlePath;
+    private static string AndroidStreamingBundlePath;
 
     // From name to full path
     private Dictionary<string, string> assetNameMapping = new Dictionary<string, string>();
@@ -56,6 +56,12 @@ public class AssetBundleResourceProvider : MonoBehaviour, IResourceProvider
 
     public AssetBundleResourceProvider()
     {
+    }
+
+    private void Awake()
+    {
+        StreamingBundlePath = Path.Combine(Application.streamingAssetsPath, "NewFileSystem/Data/Bundle");
+        AndroidStreamingBundlePath = Path.Combine(Application.dataPath + "!assets", "NewFileSystem/Data/Bundle");
         InitBundleUsageInfo();
     }
 
@@ -354,6 +360,10 @@ public class AssetBundleResourceProvider : MonoBehaviour, IResourceProvider
             pair.Value.Substance.Unload(false);
         }
         aliveBundles.Clear();
+        foreach (var pair in recycledBundles)
+        {
+            pair.Value.Substance.Unload(false);
+        }
         recycledBundles.Clear();
 
         Resources.UnloadUnusedAssets();
