@@ -542,6 +542,7 @@ public class BattleReportSideItem:MonoBehaviour
         for (int i = 0; i < teamCount; i++)
         {
             int index = teamIndexDic[i];
+            unitTeams[index].gameObject.SetActive(true);
             // Locked slots show only the attacker or defender placeholder and never receive troop
             // data.
             if (lockTeams.Contains(i))
