@@ -65,6 +65,8 @@ public class BattleUIView : MonoBehaviour
     {
         //默认隐藏头像
         btnShowGeneralHead.gameObject.SetActive(false);
+        btnHideGeneralHead.gameObject.SetActive(true);
+        parent.gameObject.SetActive(true);
         lblShowGeneralHead.text = DI18n.T("button.show_portrait");
         lblHideGeneralHead.text = DI18n.T("button.hide_portrait");
         UpdateTroopRelationPos();//刷新位置
