@@ -202,7 +202,7 @@ namespace BattleV3
             mOnHitEffect.OnDestroy();
             if (mDustEffect != null)
             {
-                mOnHitEffect.OnDestroy();
+                mDustEffect.OnDestroy();
             }
         }
 
