@@ -373,8 +373,8 @@ namespace BattleV3
         int tmpIndent = (((num>>i)&1) == 0 ? 0 : 1);
         if(0 == tmpIndent)
           continue;
-        FighterData data = CreateTowerData(i, 1, 1175, 1500, 1, 0, 0, 0);
-        FighterInfo info = CreateTowerInfo(i, 1, 1175, 1500, 1, 0, 0, 0);
+        FighterData data = CreateTowerData(i, 1, 1175 / 1000f, 1500, 1, 0, 0, 0);
+        FighterInfo info = CreateTowerInfo(i, 1, 1175 / 1000f, 1500, 1, 0, 0, 0);
         FighterInput towerInput = new FighterInput();
         towerInput.Data = data;
         towerInput.Info = info;
