@@ -152,6 +152,7 @@ namespace BattleV3
         {
             App.SoundMgr.StopAllBgm();
             App.SoundMgr.Stop(CavalryMoveSound);
+            App.SoundMgr.Stop(ZombieCavalryMoveSound);
             App.SoundMgr.Stop(FootSoldierMoveSound);
             App.SoundMgr.Stop(MeleeAttackSound);
             App.SoundMgr.Stop(ArrowUnamiousSound);
