@@ -93,6 +93,11 @@ public class BookmarkMediator : Mediator<BookmarkView>
     private void OnBookmarkAdded(object param)
     {
         var bookmark = param as Bookmark;
+        if (bookmark == null)
+        {
+            OnBookmarksReceived(param);
+            return;
+        }
         // The lookup throws if no panel exists for the bookmark's category, for example before
         // BookmarksReceived has built the panels.
         _categories[bookmark.category].AddBookmark(bookmark);
@@ -101,6 +106,11 @@ public class BookmarkMediator : Mediator<BookmarkView>
     private void OnBookmarkUpdated(object param)
     {
         var pair = param as Tupple<Bookmark, Bookmark>;
+        if (pair == null)
+        {
+            OnBookmarksReceived(param);
+            return;
+        }
         // If the category is unchanged, the entry is updated in place. Otherwise it is removed
         // from the old panel and added to the new one.
         if (pair.Item1.category == pair.Item2.category)
@@ -117,6 +127,11 @@ public class BookmarkMediator : Mediator<BookmarkView>
     private void OnBookmarkRemoved(object param)
     {
         var bookmark = param as Bookmark;
+        if (bookmark == null)
+        {
+            OnBookmarksReceived(param);
+            return;
+        }
         _categories[bookmark.category].RemoveBookmark(bookmark);
     }
 
@@ -127,6 +142,10 @@ public class BookmarkMediator : Mediator<BookmarkView>
             return;
         }
 
+        foreach (var kv in _categories)
+        {
+            UnityEngine.Object.Destroy(kv.Value.gameObject);
+        }
         _categories.Clear();
 
         var favorites = App.ProxyMgr.BookmarkProxy.Favorites();
