@@ -561,9 +561,10 @@ public class BuffDataProxy : Proxy, EventKit.IEventListener
         AppendBuff(territoryCluster, string.Empty, tbBuff, RESOURCE_PRODUCE, FOOD);
         AppendBuff(territoryCluster, string.Empty, twBuff, RESOURCE_PRODUCE, WOOD);
         AppendBuff(territoryCluster, string.Empty, tgepsBuff, RESOURCE_PRODUCE, SILVER);
-        // Territory attack and defence hold for all troops, but only under PVE_RAIDING.
+        AppendBuff(territoryCluster, string.Empty, tgesBuff, GATHER_SPEED);
+        // Territory attack and life hold for all troops, but only under PVE_RAIDING.
         AppendBuff(territoryCluster, string.Empty, tatBuff, TROOP_ATTACK, WILDCARD, PVE_RAIDING);
-        AppendBuff(territoryCluster, string.Empty, thpBuff, TROOP_DEFENCE, WILDCARD, PVE_RAIDING);
+        AppendBuff(territoryCluster, string.Empty, thpBuff, TROOP_LIFE, WILDCARD, PVE_RAIDING);
     }
 
     #region Append Buff
@@ -968,7 +969,7 @@ public class BuffDataProxy : Proxy, EventKit.IEventListener
                 if (item.march_team_buff_condition == "count" && item.march_team_buff_effect == "buff_foreach_count")
                 {
                     // Rows aimed at another troop type are skipped.
-                    if (troopType != interactionMap[item.march_team_buff_effect_target])
+                    if (interactionMap[item.march_team_buff_effect_target] != WILDCARD && troopType != interactionMap[item.march_team_buff_effect_target])
                         continue;
                     foreach (var g in team.generalList)
                     {
