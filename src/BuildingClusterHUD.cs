@@ -41,6 +41,7 @@ public class BuildingClusterHUD :HUD
         Utils.AssertNotNull(arg);
         Utils.Assert(arg.cbsList.Count > 0, string.Empty);
         Vector3 pt = new Vector3();
+        int count = 0;
         foreach (CityBuildingSlot cbs in arg.cbsList)
         {
             CityBuilding building = cbs.building;
@@ -50,10 +51,13 @@ public class BuildingClusterHUD :HUD
             }
 
             pt += arg.provider(building.transform.position, Vector2.zero);
+            count++;
         }
-        // Divides by the full list count, including slots skipped for having no building, so empty
-        // slots pull the point towards zero.
-        pt /= arg.cbsList.Count;
+        // Divides by the number of slots that have a building.
+        if (count > 0)
+        {
+            pt /= count;
+        }
 
         gameObject.transform.position = pt;
         gameObject.transform.SetLocalZ(0f);
