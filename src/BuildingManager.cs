@@ -101,7 +101,8 @@ public class BuildingManager
         }
 
         string slotName = SlotPrefix + slotId;
-        return (CityBuildingSlot)BuildingsRoot.Find(slotName).GetComponent(typeof(CityBuildingSlot));
+        Transform slotTransform = BuildingsRoot.Find(slotName);
+        return slotTransform != null ? (CityBuildingSlot)slotTransform.GetComponent(typeof(CityBuildingSlot)) : null;
     }
 
     public void LoadBuildingList(Dictionary<UInt32, proto_structs.Building> bdlist, Dictionary<UInt32, JobVO> jobList, bool init)
@@ -110,16 +111,16 @@ public class BuildingManager
     }
 
     /// <summary>
-    /// Runs every frame and walks tobeLoadPrefabNameList from nHandledCount. Each entry tops the
+    /// Runs every frame and walks tobeLoadPrefabNameList from nIssuedCount. Each entry tops the
     /// object pool up to one instance per queued slot, e.g. 3 slots with 1 pooled object loads the
     /// prefab once and instantiates 2. An entry counts as handled on success, on load error, or
     /// when the pool already holds enough.
     /// </summary>
     public void Update()
     {
-        while (tobeLoadPrefabNameList.Count > 0 && nHandledCount < tobeLoadPrefabNameList.Count)
+        while (tobeLoadPrefabNameList.Count > 0 && nIssuedCount < tobeLoadPrefabNameList.Count)
         {
-            LoadData loadData = tobeLoadPrefabNameList[nHandledCount];
+            LoadData loadData = tobeLoadPrefabNameList[nIssuedCount++];
             int nCount = App.GameObjectPool.GetGoCount(loadData.prefabName);
             if (nCount == 0)  //一个都没有
             {
@@ -487,6 +488,8 @@ public class BuildingManager
 
     //counting handled
     private int nHandledCount = 0;
+    //counting entries whose handling has started
+    private int nIssuedCount = 0;
     bool mLoadingBuilding = false;
 
     /// <summary>
@@ -602,6 +605,9 @@ public class BuildingManager
                         }
                         cb.SetData(building);
                         OnBuildingLoad(cb, key);
+                        JobVO upgradeJob;
+                        if (jobList.TryGetValue(key, out upgradeJob) && upgradeJob.id == 2)
+                            cb.icon_upgrade.gameObject.SetActive(true);
                     },
                     error =>
                     {
