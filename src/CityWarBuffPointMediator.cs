@@ -71,7 +71,7 @@ public class CityWarBuffPointMediator : Mediator<CityWarBuffPointView>
 			return;
 		}
 
-		App.ProxyMgr.MarchTeamProxy.GetTeamAtPos(tuple.Item1, null);
+		_playerTeam = App.ProxyMgr.MarchTeamProxy.GetTeamAtPos(tuple.Item1, null);
 	}
 	
 	void OnClickAttack()
