@@ -290,7 +290,7 @@ public class DailyActiveView : MonoBehaviour
         // 620.
         if (fOffset == -1f)
         {
-            fOffset = GetFrameSize(DailyActivityData.GetInstance().TotalScore).x - sorceViewWidth;
+            fOffset = Mathf.Max(0f, GetFrameSize(DailyActivityData.GetInstance().TotalScore).x - sorceViewWidth);
         }
         MoveSourceScrollView(fOffset);
         // Arrows are set after the move, because scrollbar value 0 means the left end and 1 the
