@@ -48,7 +48,8 @@ public class DailyActivityCollectDialog : GUIDialog {
 
 	public void SetData(List<Reward> rewards)
 	{
-		// Appends without clearing, so calling SetData twice shows both reward lists.
+		// Replaces any earlier rewards, so each call shows only the given list.
+		voList.Clear();
 		for (int i = 0; i < rewards.Count; i++){
 			voList.Add(DropItemVO.CreatDropItemVO(rewards[i], DropItemVO.DropStyle.CountBelowIcon, true, false));
 		}
