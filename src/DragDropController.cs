@@ -121,6 +121,9 @@ public class DragDropController
                 return;
             }
 
+            if (dragState == DragState.None)
+                return;
+
             var result = Drop(sender, param);
 
             if (notifyDroppedHdl != null)
