@@ -459,6 +459,7 @@ public class DropItem : MonoBehaviour {
                     break;
                 case DropItemVO.DropStyle.CountBesidesIcon:
                 case DropItemVO.DropStyle.CountBesidesIconNoScale:
+                case DropItemVO.DropStyle.SmallIconWithCountAtRight:
                     lblCountBesides.text = countStr;
                     lblCountBesides.color = countColor;
                     Utils.SetActive(lblCountBesides.gameObject, true);
