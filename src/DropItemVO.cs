@@ -201,7 +201,7 @@ public class DropItemVO
                 resultItem.quality = generalProperty.general_quality;
                 resultItem.count = num;
                 resultItem.style = dropStyle;
-                var genName = DI18n.T("general." + generalProperty.general_name + ".name");
+                var genName = DI18n.T("general." + generalProperty.general_name.ToLower() + ".name");
                 var arg = new Dictionary<string, object> { { "general_name", genName }, { "piece_number", property.generl_exchange_fragment } };
                 resultItem.desc = DI18n.T("general.piece.desc", arg);
                 resultItem.name = GetFragmentText(generalProperty.general_name);
