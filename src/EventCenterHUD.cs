@@ -192,12 +192,13 @@ public class EventCenterHUD : BuildingSingleHUD, EventKit.IEventListener {
         // Also guards the modulo below against an empty list, since internalVisible is false when
         // there are no activities.
         if (!internalVisible || null == App.ProxyMgr || App.ProxyMgr.ApplicationProxy == null) {
+            SyncFinalVisible();
             return;
         }
         // 根据服务器时间判定
         // Time.realtimeSinceStartup测试转换会有误差
-        float activeTime = App.ProxyMgr.ApplicationProxy.CurrentServerTime % (switchInterval * activitys.Count);
-        showingIndex = Mathf.FloorToInt(activeTime / switchInterval);
+        double activeTime = App.ProxyMgr.ApplicationProxy.CurrentServerTime % ((double)switchInterval * activitys.Count);
+        showingIndex = (int)(activeTime / switchInterval);
         texIcon.spriteName = activitys[showingIndex].icon;
 
         // 透传当前internal
@@ -220,7 +221,7 @@ public class EventCenterHUD : BuildingSingleHUD, EventKit.IEventListener {
     /// </summary>
     public void OnTipClick() {
         // Uses the index from the last UpdateSelf, so the tap opens the screen for the icon shown.
-        Activity activity = activitys[showingIndex];
+        Activity activity = showingIndex < activitys.Count ? activitys[showingIndex] : null;
 		if(null != activity){
 			if(ActivityType.Tournament == activity.type){
 	            App.GUIMgr.MainChrome.OpenEventMenu(GUIViewId.TournamentView);

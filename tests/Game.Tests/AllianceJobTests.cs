@@ -133,16 +133,14 @@ public class AllianceJobTests
             s.LogIn();
             string hud = "GUIMgr(Clone)/uiContainer/HUD(Clone)/HUDRoot/EventCenterHUD";
             string view = Chrome + "EventMenuClick(Clone)/subViewContent/TournamentView(Clone)";
-            // The icon shows the event of the server time % (10 s an event) as a float, so it turns only when that float
-            // does: every 128 s at today's times. With up to three events (the wheel, the tournament, the elite boss) the
-            // tournament comes within three turns. A fortress status push makes it look at the tournaments again once
-            // the server clock is known. Tap while it shows the tournament, again if it turned meanwhile.
-            float now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            int turn = (int)(System.MathF.BitIncrement(now) - now);
+            // The icon shows the event of the server time % (10 s an event). With up to three events (the wheel, the
+            // tournament, the elite boss) the tournament comes within three turns. A fortress status push makes it look
+            // at the tournaments again once the server clock is known. Tap while it shows the tournament, again if it
+            // turned meanwhile.
             for (int i = 0; i < 3 && !s.Show(view).Contains("TournamentViewMediator"); i++)
             {
                 s.Server("push FFORTRESS_SIMPLE_STATUS {\"simpleInfo\": []}");
-                s.WaitFor("eventCenter_tournament", 3 * turn + 30, hud);
+                s.WaitFor("eventCenter_tournament", 60, hud);
                 s.Type("tap " + hud);
                 s.Type("wait 2");
             }
