@@ -132,7 +132,7 @@ public class FTEMask : SingleInstanceComponent<FTEMask>
         sprTopAnchor.Position = new Vector3(0f, 0f, 0f);
         GUIAnchor sprBottomAnchor = sprBottomMask.gameObject.GetComponent<GUIAnchor>();
         sprBottomAnchor.Position = new Vector3(0, 0, 0);
-        // Both bars post NPCActionFinish on completion, so one hide raises the event twice.
+        // Only the top bar's completion posts NPCActionFinish, so one hide raises the event once.
         Go.to(sprTopAnchor, npcMaskTweenDuration, new GoTweenConfig().vector2Prop("Position", new Vector3(0f, panelHeight, 0f)))
             .setOnCompleteHandler(obj =>
             {
@@ -143,7 +143,6 @@ public class FTEMask : SingleInstanceComponent<FTEMask>
             .setOnCompleteHandler(obj =>
             {
                 sprBottomAnchor.gameObject.SetActive(false);
-                App.EventMgr.Post(EventId.NPCActionFinish, null);
             });
 
     }
@@ -346,7 +345,7 @@ public class FTEMask : SingleInstanceComponent<FTEMask>
         // The speaker moves to its own row height. The other NPC, if active, is grayed and dropped
         // 20 below that row: with NpcNormalY -26 it goes to -46.
         float normalLocationY = npcpos == Position.LeftBottom || npcpos == Position.RightBottom ? NpcBottomY : NpcNormalY;
-        Go.to(speakNpcAnchor.Position, npcSwitchDuration, new GoTweenConfig().floatProp("y", (float)normalLocationY, false));
+        Go.to(speakNpcAnchor, npcSwitchDuration, new GoTweenConfig().vector2Prop("Position", new Vector2(speakNpcAnchor.Position.x, normalLocationY), false));
         if (grayNpc.gameObject.activeSelf)
         {
             Go.to(new SkeletonGoTweenHelper(grayNpc), npcSwitchDuration, new GoTweenConfig().colorProp("color", Color.gray, false));
