@@ -65,6 +65,7 @@ public class FTETriggerSupperPve : FTETriggerBaseTask {
             var clickTarget = (Vector2)(App.GUIMgr.currentCamera.cachedCamera.WorldToScreenPoint(targetAttackButton.transform.position) + new Vector3(120, -20));
             SingleInstanceComponent<FTEMask>.Get().SetHollowPos(clickTarget, 0.2f);
         }));
+        _steps.Add(new FTEStepUIClick_Trigger("PveSpaceInfoDialogAttackButton"));
         
         _steps.Add(new FTEStepAction(() => {
             SingleInstanceComponent<FTEMask>.Get().HideHollow();
