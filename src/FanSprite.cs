@@ -36,11 +36,15 @@ public class FanSprite : MonoBehaviour
             this.update_dur_time = 0.0f;
             if (this.sprite != null)
             {
-                // preSprite is never assigned, so once a sprite is set its UV info is re-read on
-                // every throttled tick.
+                // UV info is re-read only when the assigned sprite changes, and the mesh is rebuilt
+                // with it.
                 if (this.sprite != this.preSprite)
                 {
+                    this.preSprite = this.sprite;
                     this.GetSpriteInfo();
+                    this.preRate = this.fillRate;
+                    this.preColor = this.setColor;
+                    this.RecalcMesh(this.fillRate, this.preColor);
                 }
 
                 if (this.fillRate != this.preRate
