@@ -69,9 +69,11 @@ public class FortressBattleLogBlackboard : MonoBehaviour
 			}
 		}
 
-		// A null or empty list keeps the id from the last build.
+		// A null or empty list clears the id from the last build.
 		if (logs != null && logs.Count > 0) {
 			savedLogId = logs[0].id;
+		} else {
+			savedLogId = string.Empty;
 		}
 	}
 
