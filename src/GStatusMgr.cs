@@ -69,7 +69,7 @@ public class GStatusMgr
         mCurStatus = System.Activator.CreateInstance(mStatusTypeDic[statusId]) as GStatus;
 
         mCurStatus.Init(this);
-        mCurStatus.Enter(lastStatusId, null);
+        mCurStatus.Enter(lastStatusId, param);
     }
 
     public void Update()
