@@ -670,6 +670,11 @@ public class GUIAnchor : MonoBehaviour
 		}
 	}
 
+	void OnDestroy()
+	{
+		OnDestory();
+	}
+
 	/// <summary>
 	/// 做具体的更新操作
 	/// Update
