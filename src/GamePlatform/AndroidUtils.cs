@@ -126,10 +126,13 @@ namespace GamePlatform
 		/// </summary>
 		private bool NativeAlert(NativeAlertDlgParam arg, string style)
 		{
-			if (mNativeAlerts.ContainsKey(arg.tagId))
-				return false;
-			
-			mNativeAlerts.Add(arg.tagId, arg);
+			lock (mNativeAlerts)
+			{
+				if (mNativeAlerts.ContainsKey(arg.tagId))
+					return false;
+				
+				mNativeAlerts.Add(arg.tagId, arg);
+			}
 			
 			// Argument order is the Java signature. OK and CANCEL are handed over so the native
 			// side sends one of them back as the result.
@@ -149,9 +152,13 @@ namespace GamePlatform
 		public void OnConfirmationResult(string confirmType, string result)
 		{
 			int typeIndex = int.Parse(confirmType);
-			Utils.Assert(mNativeAlerts.ContainsKey(typeIndex), string.Empty);
-			var arg = mNativeAlerts[typeIndex];
-			mNativeAlerts.Remove(typeIndex);
+			NativeAlertDlgParam arg;
+			lock (mNativeAlerts)
+			{
+				Utils.Assert(mNativeAlerts.ContainsKey(typeIndex), string.Empty);
+				arg = mNativeAlerts[typeIndex];
+				mNativeAlerts.Remove(typeIndex);
+			}
 			
 			if (RESULT_OK.Equals(result))
 			{
