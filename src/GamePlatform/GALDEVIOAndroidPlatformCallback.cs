@@ -60,8 +60,13 @@ namespace GamePlatform
                 case "cancel":
                 {
                     // Cancelling re-opens login at once. The player cannot dismiss sign-in, and
-                    // this call runs on the callback thread, not through the queue.
-                    mPlatformSDK.Login();
+                    // this call is queued onto the main thread.
+                    App.TaskMgr.AddMainThreadTasks(
+                        () =>
+                        {
+                            mPlatformSDK.Login();
+                        }
+                    );
                 }
                     break;
                 default:
