@@ -100,7 +100,7 @@ public class GeneralFragmentProxy : Proxy {
     public void Composite(string fragmentName, int universalFragmentNumber, SocketMgr.SuccessCallback sc) {
         RqCompositeGeneral request = RequestVO.Create<RqCompositeGeneral>();
         request.type = fragmentName;
-        request.uniFragQty = 0;
+        request.uniFragQty = (uint)universalFragmentNumber;
         App.SocketMgr.SendProto(RequestId.H_PUT_COMPOSITE_GENERAL, request.rqData.seqNum, request, true, sc);
     }
 
