@@ -147,7 +147,7 @@ public class GeneralItemGrid : MonoBehaviour
             GeneralItem gnrItem = item.GetComponent<GeneralItem>();
             // This reads the general set by updateItemDataHandler. A card returned before it was
             // filled would have none.
-            if (activeItems.ContainsKey(gnrItem.general.id))
+            if (gnrItem.general != null && activeItems.ContainsKey(gnrItem.general.id))
             {
                 activeItems.Remove(gnrItem.general.id);
             }
