@@ -97,6 +97,8 @@ public class GeneralManageMediator : Mediator<GeneralManageView>
 
     public void OnCityRefresh(object param)
     {
+        if (_curGeneral == null)
+            return;
         var infos = App.ProxyMgr.GeneralProxy.GeneralFinalInfos;
         GeneralProxy.GeneralFinalInfo info = infos.ContainsKey(_curGeneral.name) ? infos[_curGeneral.name] : null;
         if (info != null)
@@ -444,10 +446,10 @@ public class GeneralManageMediator : Mediator<GeneralManageView>
             return;
         }
 
-        // Checks run in order: being in a march team blocks rebirth outright, arena membership
-        // offers removal and then opens the rebirth dialog directly, and Rebornable is consulted
-        // last.
-        if (App.ProxyMgr.ArenaProxy.IsGeneralInArenaTeam(_curGeneral.name))
+        // Checks run in order: being in a march team blocks rebirth outright, arena membership of
+        // a rebornable hero offers removal and then opens the rebirth dialog directly, and any
+        // other hero that is not rebornable gets the toast below.
+        if (App.ProxyMgr.ArenaProxy.IsGeneralInArenaTeam(_curGeneral.name) && App.ProxyMgr.GeneralProxy.Rebornable(info.generalName))
         {
             App.GUIMgr.OpenDialog(GUIDialogId.DoubleConfirm, 
                 new Tupple<string, string, System.Action>(DI18n.T("popup.off_squad_and_reborn"), DI18n.T("button.off_squad_and_reborn"), () =>
