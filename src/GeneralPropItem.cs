@@ -44,8 +44,8 @@ public class GeneralPropItem : MonoBehaviour
             val2 = Math.Round(val2 - val, 4) * 100;
             val = Math.Round(val, 4) * 100;
             lblPropValue.text = (val).ToString() + "%";
-            // This compares the raw next value with the scaled percentage, not with propVal.
-            if (nextPropVal > val)
+            // This compares the raw next value with propVal, the current level.
+            if (nextPropVal > propVal)
             {
                 lblNextPropValue.text = "+ " + val2.ToString() + "%";
                 upFlag = true;
