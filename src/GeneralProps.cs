@@ -152,7 +152,7 @@ public class GeneralProps : MonoBehaviour
         {
 			Utils.Assert(propItemDict.ContainsKey(pair.Key), string.Empty);
 			propItemDict[pair.Key].lblPropValue.text = pair.Value.ToString();
-			propItemDict[pair.Key].SetData(pair.Value, GetNextInfo(pair.Key));
+			propItemDict[pair.Key].SetData(pair.Key, pair.Value, GetNextInfo(pair.Key), showUpLine.Contains(pair.Key));
         }
     }
 
