@@ -37,6 +37,13 @@ public class GlobalCloudMask : MonoBehaviour
 
     private AnimState animState;
 
+    // 回放期间新的首次调用的参数，回放结束后生效
+    private CloudMaskArg pendingArg;
+    private bool hasPendingArg;
+
+    // 前台匿影协程是否仍在执行
+    private bool underCoverRunning;
+
     void Start()
     {
         gameObject.SetActive(false);
@@ -62,14 +69,29 @@ public class GlobalCloudMask : MonoBehaviour
         // ignored.
         if (c == 0)
         {
-            onStartCover = arg.onStartCover;
-            onFinishCover = arg.onFinishCover;
-            onStartUncover = arg.onStartUncover;
-            onFinishUncover = arg.onFinishUncover;
-            underCoverCor = arg.underCoverCor;
+            // The uncover has already begun when the state is still WAITTING after the
+            // under-cover work: PLAYING_BACK is set only on the next frame.
+            if (animState == AnimState.PLAYING_BACK || (animState == AnimState.WAITTING && !underCoverRunning))
+            {
+                pendingArg = arg;
+                hasPendingArg = true;
+            }
+            else
+            {
+                TakeCallbacks(arg);
+            }
         }
         c++;
         SyncState();
+    }
+
+    private void TakeCallbacks(CloudMaskArg arg)
+    {
+        onStartCover = arg.onStartCover;
+        onFinishCover = arg.onFinishCover;
+        onStartUncover = arg.onStartUncover;
+        onFinishUncover = arg.onFinishUncover;
+        underCoverCor = arg.underCoverCor;
     }
 
     // 完成匿影
@@ -128,7 +150,7 @@ public class GlobalCloudMask : MonoBehaviour
         }
 
         // Uncover starts only after the cover has finished and any under-cover work is done.
-        if (!ShowMask && animState == AnimState.WAITTING)
+        if (!ShowMask && animState == AnimState.WAITTING && !underCoverRunning)
         {
             animator.Play("ani_loading_yun_back", 0, 0);
             OnStartPlaybackAnimation();
@@ -140,6 +162,7 @@ public class GlobalCloudMask : MonoBehaviour
     {
         Utils.AssertNotNull(underCoverCor);
         yield return underCoverCor;
+        underCoverRunning = false;
         OnPlayAnimFinished();
         SyncState();
     }
@@ -156,6 +179,7 @@ public class GlobalCloudMask : MonoBehaviour
                     // The state moves to WAITTING before the work starts, so later updates don't
                     // launch it again.
                     ChangeState(AnimState.WAITTING);
+                    underCoverRunning = true;
                     App.TaskMgr.Exec(RunUnderCoverCoroutine());
                 }
                 else
@@ -173,6 +197,11 @@ public class GlobalCloudMask : MonoBehaviour
             {
                 ChangeState(AnimState.NOT_STARTED);
                 OnPlaybackAnimFinished();
+                if (hasPendingArg)
+                {
+                    TakeCallbacks(pendingArg);
+                    hasPendingArg = false;
+                }
                 SyncState();
             }
         }
