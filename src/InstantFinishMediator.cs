@@ -386,6 +386,7 @@ public class InstantFinishMediator : Mediator<InstantFinishDialog>
             case JobVO.JobType.SatelliteCityBuilding:
             case JobVO.JobType.MassMarch:
             case JobVO.JobType.TroopMarch:
+            case JobVO.JobType.Mining:
                 if (!vo.HasFinish)
                 {
                     View.Refresh(GetFinishInfo(vo));
