@@ -36,10 +36,13 @@ public class LoadingModule : Module {
 
     /// <summary>
     /// Continues only once scene, main chrome and loading animation have all arrived, in any order.
-    /// The flags are never reset, so each later one of these events calls ContinueLoadChrome again.
+    /// The flags are reset after continuing, so the next load waits for all three again.
     /// </summary>
     private void CheckLoadingComplete() {
         if (_sceneLoaded && _mainChromeLoaded && _loadingAnimCompleted) {
+            _sceneLoaded = false;
+            _mainChromeLoaded = false;
+            _loadingAnimCompleted = false;
             App.GUIMgr.ContinueLoadChrome();
         }
     }
