@@ -323,7 +323,7 @@ internal class LocalNotification
 		long left = App.ProxyMgr.CityProxy.city.defenseUntil - serverTime;
 
 		// Only a shield that is still active gets a reminder.
-		if(left > 0)
+		if(left > 0 && App.ProxyMgr.NotificationProxy.GetNotificationState((int)GDS_LN_ID.ShieldExpire) == true)
 		{
 			notification ln = notification.GetInstance((int)GDS_LN_ID.ShieldExpire);
 			SendNotification((int)LNType.ShieldExpire, (long)left, DI18n.T("common.game_name"), DI18n.T("ln.shield_expire"), new Color32((byte)255, (byte) 68, (byte) 68, (byte) 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
