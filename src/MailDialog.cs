@@ -189,6 +189,7 @@ public class MailDialog : GUIDialog
         {
             sprPlayer.spriteName = "npc_fte01";
             allianceName.gameObject.SetActive(false);
+            allianceBannerAnchor.SetActive(false);
             campFlag.spriteName = "console_mail";
             senderLv.gameObject.SetActive(false);
             btnReply.isEnabled = false;
@@ -206,8 +207,12 @@ public class MailDialog : GUIDialog
                 allianceName.gameObject.SetActive(true);
                 allianceBannerAnchor.SetActive(true);
                 allianceName.text = "[" + mVO.senderInfo.allianceTag + "]" + mVO.senderInfo.allianceName;
-                GameObject bannerObj = Utils.AddPrefab(allianceBannerTemplate, allianceBannerAnchor, Vector3.zero);
-                AllianceBanner banner = bannerObj.GetComponent<AllianceBanner>();
+                AllianceBanner banner = allianceBannerAnchor.GetComponentInChildren<AllianceBanner>();
+                if (banner == null)
+                {
+                    GameObject bannerObj = Utils.AddPrefab(allianceBannerTemplate, allianceBannerAnchor, Vector3.zero);
+                    banner = bannerObj.GetComponent<AllianceBanner>();
+                }
                 banner.SetFlagStr(mVO.senderInfo.allianceFlag);
             }
             else
@@ -232,6 +237,10 @@ public class MailDialog : GUIDialog
         mMailAttachments.Sort(delegate(MailAttachment x, MailAttachment y)
         {
             //把金币放前面
+            if (x.type == ItemType.ITEM_GOLD && y.type == ItemType.ITEM_GOLD)
+            {
+                return 0;
+            }
             if (x.type == ItemType.ITEM_GOLD)
             {
                 return -1;
