@@ -163,7 +163,10 @@ public class MailMediator : Mediator<MailDialog>
 			_mailList.AddData(mailList);
 			_mailList.currentPage++;
 			_mailList.totalPage = mailList.totalPage;
-			this.ShowMail(nextIdx);
+			if (nextIdx < _mailList.GetCount())
+				this.ShowMail(nextIdx);
+			else
+				UpdateBtnState();
 		}
 		else
 		{
