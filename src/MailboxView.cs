@@ -220,7 +220,7 @@ public class MailboxView : GUIView {
         mailitem.SetData(mails[index]);
         // Rows built during this state get the edit look at once without animation, and their
         // toggle reflects whether the mail is already picked, so scrolling keeps selections.
-        if (curState == MailboxViewState.EDIT_OUT) {
+        if (curState != MailboxViewState.EDIT_OUT) {
             mailitem.tglSelect.value = prepare2Delete.Contains(mails[index]);
             mailitem.ChangeToEditImmediately();
         } else {
