@@ -573,7 +573,7 @@ public class MapCityInfoMediator : Mediator<MapCityInfoView>
         // The tile is read again at click time. The spy goes only if a city is still there,
         // addressed to its current owner.
         TileData tileData = App.ProxyMgr.MapProxy.GetTileData(c);
-        if (tileData.cityData != null)
+        if (tileData != null && tileData.cityData != null)
         {
             App.ProxyMgr.MarchProxy.RequestSpy((uint)c.x, (uint)c.y, tileData.cityData.playerId);
         }
