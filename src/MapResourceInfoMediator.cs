@@ -88,11 +88,11 @@ public class MapResourceInfoMediator : Mediator<MapResourceInfoView>
 
             if (eType == RelationType.my)
             {
-                _curStatus = eShowStatus.eSS_OwnMy;
+                _curStatus = isInBattle ? eShowStatus.eSS_OwnMyInBattle : eShowStatus.eSS_OwnMy;
             }
             else
             {
-                _curStatus = eShowStatus.eSS_OwnOther;
+                _curStatus = isInBattle ? eShowStatus.eSS_OwnOtherInBattle : eShowStatus.eSS_OwnOther;
                 OpenSquadMenu();
                 // No path is calculated for an alliance member's tile, because its gather button
                 // is always disabled.
@@ -280,7 +280,7 @@ public class MapResourceInfoMediator : Mediator<MapResourceInfoView>
         App.GUIMgr.MainChrome.CloseCityInfoView();
 		TileData tileData = App.ProxyMgr.MapProxy.GetTileData(c);
 
-        if (tileData.resourceData != null)
+        if (tileData != null && tileData.resourceData != null)
             App.ProxyMgr.MarchProxy.RequestSpy((uint)c.x, (uint)c.y, tileData.resourceData.owner.playerId);
     }
 
