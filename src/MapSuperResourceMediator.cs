@@ -173,7 +173,7 @@ public class MapSuperResourceMediator : Mediator<MapSuperResourceView>
         TileData data = App.ProxyMgr.MapProxy.GetTileData(c);
 
 
-        if (mapData == null)
+        if (mapData == null || data == null)
         {
             return;
         }
