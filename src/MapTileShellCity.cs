@@ -117,6 +117,7 @@ public class MapTileShellCity : MapTileShellBase
         // This resets the status to Fine, so the next defence update that lands in a damaged band
         // differs from it and spawns the matching effect again.
         cityStatus = CityStatus.Fine;
+        ClearCityStatusEffect();
         mcityData = cityData;
         uiRoot.SetActive(true);
         SetLevel(level);
