@@ -298,7 +298,7 @@ public class MapTileShellPVEBoss : MapTileShellBase
     {
         uint partKey = MapPrefabDef.GetPveBossPartKey(level);
 
-        if (this.PartKey != 0 && this.PartKey == level)
+        if (this.PartKey != 0 && this.PartKey != partKey)
         {
             this.RecyclePart();
         }
