@@ -337,8 +337,8 @@ public class MapTreasureMediator : Mediator<MapTreasureView>
     }
 
     /// <summary>
-    /// Info for other tiles is ignored by matching x and y. The record is stored even when the menu
-    /// is not rebuilt because the treasure counts as the player's.
+    /// Info for other tiles is ignored by matching x and y. The record is stored and the menu
+    /// rebuilt only when the treasure counts as the player's.
     /// </summary>
     void OnRecvTreasureInfo(object param)
     {
@@ -352,12 +352,11 @@ public class MapTreasureMediator : Mediator<MapTreasureView>
         {
             return;
         }
-        myTreasureInfo = tdata;
-
-        if (App.ProxyMgr.TreasureProxy.CheckIsMyTreasure(tdata.id))
+        if (!App.ProxyMgr.TreasureProxy.CheckIsMyTreasure(tdata.id))
         {
             return;
         }
+        myTreasureInfo = tdata;
         RefreshMenuItems();
     }
 
