@@ -222,8 +222,6 @@ public class MarchProxy : Proxy, EventKit.IEventListener
             if (!marchVo.HasMarchLine())
                 continue;
 
-            if (!NeedCalcNewPath(marchVo.MarchInfo))
-                continue;
             MarchInfo info = marchVo.MarchInfo;
             // Joined members of a rally travel inside the leader's march, so no route is
             // calculated for them while they are marching or being recalled.
@@ -231,6 +229,8 @@ public class MarchProxy : Proxy, EventKit.IEventListener
             {
                 continue;
             }
+            if (!NeedCalcNewPath(marchVo.MarchInfo))
+                continue;
             // Data is reset before a new calculation so the old route does not stay attached to
             // the march while the new one is pending.
             marchVo.ResetData();
@@ -1069,13 +1069,13 @@ public class MarchProxy : Proxy, EventKit.IEventListener
         void OnRpUpdateMarchesInBlocks(object vo)
         {
             var proto = vo as RpUpdateMarchesInBlock;
-            // Only the first march in the update is registered in the block set, and it is
-            // registered before the illegal entries are filtered out. The block cache is not
-            // rebuilt here.
-            if (proto.marchList.Count > 0 && !_blockMarchesSet.Contains(proto.marchList[0].id))
-                _blockMarchesSet.Add(proto.marchList[0].id);
+            // Only the first march in the update is registered in the block set, and only if it
+            // survives the illegal-entry filter. The block cache is not rebuilt here.
+            string firstId = proto.marchList.Count > 0 ? proto.marchList[0].id : null;
 
             proto.marchList.RemoveAll(_marchInfo => { return IsMarchIllegal(_marchInfo); });
+            if (firstId != null && proto.marchList.Exists(m => m.id == firstId) && !_blockMarchesSet.Contains(firstId))
+                _blockMarchesSet.Add(firstId);
             UpdateMarchesInfo(proto.marchList);
             UpdateTileMarches();
 
