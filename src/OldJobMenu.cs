@@ -211,9 +211,14 @@ public class OldJobMenu : ChromeIconsMenu
     private IEnumerator RemoveAndFallCoroutine(string itemId,Action sc)
     {
         // Polls each frame, so a removal that runs before its item has been registered waits for
-        // it.
+        // it. Before the first open the rebuild has not run, so the entry is only dropped.
         while (!_items.ContainsKey(itemId))
         {
+            if (_firstTimeOpened)
+            {
+                sc();
+                yield break;
+            }
             yield return null;
         }
         yield return RemoveOneJobItemCoroutine(itemId);
@@ -375,7 +380,10 @@ public class OldJobMenu : ChromeIconsMenu
         OldJobMenuItemPrompt.JobMenuPromptInfo prompt,
         bool isInTop = false)
     {
-        _prompts.Add(prompt);
+        if (!isInTop)
+        {
+            _prompts.Add(prompt);
+        }
         var promptItem = GameObject.Instantiate(jobMenuPromptTemplate)
             as OldJobMenuItemPrompt;
         promptItem.SetDate(prompt);
@@ -485,7 +493,7 @@ public class OldJobMenu : ChromeIconsMenu
         }
         _items.Clear();
         MultiTask jobComeInTask = new MultiTask();
-        foreach (var prompt in _prompts)
+        foreach (var prompt in Enumerable.Reverse(_prompts))
         {
             jobComeInTask.AddSubTask(
                 new DelayTask(AddOnePromptItemCoroutine(prompt, true), 0.1f));
