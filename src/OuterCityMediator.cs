@@ -60,12 +60,17 @@ public class OuterCityMediator : Mediator<OuterCityView>
     private void InitBuildingList()
     {
         var jobs = App.ProxyMgr.JobProxy.GetJobsByType(JobVO.JobType.Building);
+        var sateliteJobs = App.ProxyMgr.JobProxy.GetJobsByType(JobVO.JobType.SatelliteCityBuilding);
         var uiDic = new Dictionary<uint, JobVO>();
         foreach (var job in jobs)
         {
             // Dictionary.Add throws if two jobs share a slot id, so each slot may hold at most one
             // job.
             uiDic.Add(job.GetSlotId(), job);
+        }
+        foreach (var sateliteJob in sateliteJobs)
+        {
+            uiDic.Add(sateliteJob.GetSlotId(), sateliteJob);
         }
         var bldsDic = App.ProxyMgr.OuterCityProxy.GetBuildingsByOuterCityIndex(View.outerCityIndex);
         View.buildingManager.LoadAllBuildings(bldsDic, uiDic);
