@@ -32,12 +32,13 @@ public class PatrolPath : MonoBehaviour
 			if( null != mPatrolActorAIController )
 			{
 				actorControllerList.Add(mPatrolActorAIController);
-
-				// Actors are attached here, so a node list built later in this loop is not yet
-				// complete when an early actor picks its start node.
-				mPatrolActorAIController.SetParentPath(this);
 			}
 		}
+
+		// Actors are attached once the node list is complete, so every actor picks its start
+		// node from all nodes.
+		foreach(PatrolActorAIController actorController in actorControllerList)
+			actorController.SetParentPath(this);
 	}
 	
 	// Update is called once per frame
