@@ -137,7 +137,7 @@ public class PlayerRenameDialog : GUIDialog
     {
         inputPlayerName.isSelected = false;
         string name = Utils.FormatInputFinalString(inputPlayerName.value);
-        name = UIInput.InterceptionByLength(lblPlayerName.text, mCharacterLimit);
+        name = UIInput.InterceptionByLength(name, mCharacterLimit);
         inputPlayerName.value = name;
         CheckPlayerName();
     }
