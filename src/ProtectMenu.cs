@@ -10,14 +10,14 @@ public class ProtectMenu : ChromeIconsMenu
 	private int prev_remain_time = 0;
 
 	/// <summary>
-	/// Only the first value, or one at least 3600 lower than the last shown, updates the label. For
+	/// Only the first value, one higher than the last shown, or one at least 3600 lower than the last shown, updates the label. For
 	/// example, after showing 7200, a value of 5000 is ignored and 3600 is shown. A stored value of
 	/// 0 lets the next call through.
 	/// </summary>
 	public void SetTime(int remain_time)
 	{
 		if(prev_remain_time!=0){
-			if(prev_remain_time - remain_time>=3600){
+			if(prev_remain_time - remain_time>=3600 || remain_time > prev_remain_time){
 				prev_remain_time = remain_time;	
 			}
 			else{
