@@ -371,6 +371,8 @@ public class ProxyMgr : MonoBehaviour
         BattleProxy = null;
         MarchProxy.Destroy();
         MarchProxy = null;
+        QuestProxy.Destroy();
+        QuestProxy = null;
         RaidRecordProxy.Destroy();
         RaidRecordProxy = null;
 
