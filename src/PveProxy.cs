@@ -129,8 +129,8 @@ public class PveProxy : Proxy, IEventListener
     private void OnSuperPveLeftAttackTimes(object vo)
     {
         RpLeftSuperPveAttackTimes rp = vo as RpLeftSuperPveAttackTimes;
-        // The first reply becomes the cache object itself. Later replies only replace entries for
-        // levels already cached: new levels are dropped and missing levels keep their old counts.
+        // The first reply becomes the cache object itself. Later replies replace entries for
+        // levels already cached and add new levels; missing levels keep their old counts.
         if (superPveLeftAttackTimes == null)
         {
             superPveLeftAttackTimes = rp;
@@ -142,13 +142,19 @@ public class PveProxy : Proxy, IEventListener
             for (int i = 0; i < rp.list.Count; i++)
             {
                 SuperPveTime sp = rp.list[i];
+                bool found = false;
                 for (int j = 0; j < superPveLeftAttackTimes.list.Count; j++)
                 {
                     if (superPveLeftAttackTimes.list[j].lv == sp.lv)
                     {
                         superPveLeftAttackTimes.list[j] = sp;
+                        found = true;
                         break;
                     }
+                }
+                if (!found)
+                {
+                    superPveLeftAttackTimes.list.Add(sp);
                 }
             }
         }
@@ -169,13 +175,19 @@ public class PveProxy : Proxy, IEventListener
             for (int i = 0; i < rp.list.Count; i++)
             {
                 SuperPveTime sp = rp.list[i];
+                bool found = false;
                 for (int j = 0; j < boughtSuperPveTimes.list.Count; j++)
                 {
                     if (boughtSuperPveTimes.list[j].lv == sp.lv)
                     {
                         boughtSuperPveTimes.list[j] = sp;
+                        found = true;
                         break;
                     }
+                }
+                if (!found)
+                {
+                    boughtSuperPveTimes.list.Add(sp);
                 }
             }
         }
