@@ -51,7 +51,7 @@ public class RealmViewMediator : Mediator<UIRealmView>
         if( builder.TryJudgement(r1.id == curRealmId, r2.id == curRealmId) ) { return builder.GetResult(); }
         if( builder.TryJudgement(r1.hasPlayer, r2.hasPlayer) ) { return builder.GetResult(); }
         if( builder.TryJudgement(r1.locale == curLocale, r2.locale == curLocale) ) { return builder.GetResult(); }
-        return -1;
+        return 0;
     }
 
     private bool CanEnterRealm(Realm r) {
