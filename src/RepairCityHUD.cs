@@ -40,7 +40,7 @@ public class RepairCityHUD:BuildingSingleHUD
     /// </summary>
     private void SyncFinalVisible()
     {
-        Utils.SetActive(gameObject, internalVisible && externalVisible);
+        Utils.SetActive(gameObject, internalVisible && externalVisible && !AppEnv.IsFTE && !AppEnv.SuppressHUD);
     }
 
     public override void UpdateSelf()
