@@ -121,9 +121,9 @@ public class ReportboxView : GUIView {
 		reportList.updateItemDataHandler = delegate(GameObject item, int index) {
 			ReportItem rptItem = item.GetComponent<ReportItem>();
 			rptItem.SetData(reports[index]);
-            // In the EDIT_OUT state a reused row restores its tick from prepare2Delete and
+            // Outside the EDIT_OUT state a reused row restores its tick from prepare2Delete and
             // switches to the edit layout immediately.
-            if (this.curState == MailboxViewState.EDIT_OUT) {
+            if (this.curState != MailboxViewState.EDIT_OUT) {
                 rptItem.tglSelect.value = this.prepare2Delete.Contains(this.reports[index]);
                 rptItem.ChangeToEditImmediately();
             }
