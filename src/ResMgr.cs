@@ -41,7 +41,11 @@ public class ResMgr : MonoBehaviour
 
     public ResMgr()
     {
-        // The provider is chosen once at construction; AddComponent needs this object's
+    }
+
+    private void Awake()
+    {
+        // The provider is chosen once when the component awakes; AddComponent needs this object's
         // gameObject.
         if (AppEnv.UseAssetBundle)
         {
