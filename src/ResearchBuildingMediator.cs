@@ -51,9 +51,12 @@ public class ResearchBuildingMediator : CityBuildingMediator
 			return;
 
 		var jobList = App.ProxyMgr.JobProxy.GetJobsByType(JobVO.JobType.Research);
-		// With no research jobs this returns early, leaving the root's active state as it is.
+		// With no research jobs this hides the root and returns early.
 		if(jobList.Count <= 0)
+		{
+			Utils.SetActive(researchEffectRoot, false);
 			return;
+		}
 
 		// Loads only while the root has no children, so repeated heartbeats do not stack
 		// instances.
