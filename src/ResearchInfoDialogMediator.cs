@@ -221,7 +221,7 @@ public class ResearchInfoDialogMediator : Mediator<ResearchInfoDialog>
 			{
 				GDSKit.research.composed_need_building nb = mdata.need_building[i];
 				proto_structs.Building building = App.ProxyMgr.CityProxy.GetBuilding(nb.name);
-				if((long)building.level < nb.lv)
+				if(building == null || (long)building.level < nb.lv)
 				{	
 					return false;
 				}
@@ -259,7 +259,7 @@ public class ResearchInfoDialogMediator : Mediator<ResearchInfoDialog>
 			{
 				GDSKit.research.composed_need_building nb = mdata.need_building[i];
 				proto_structs.Building building = App.ProxyMgr.CityProxy.GetBuilding(nb.name);
-				if((long)building.level < nb.lv)
+				if(building == null || (long)building.level < nb.lv)
 				{
 					return false;
 				}
