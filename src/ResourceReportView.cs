@@ -175,8 +175,13 @@ public class ResourceReportView : GUIView
                 mAlliBanner = banner.GetComponent<AllianceBanner>();
                 Utils.AddChildAndReset(bannerTarget.gameObject, mAlliBanner.gameObject);
             }
+            mAlliBanner.gameObject.SetActive(true);
             mAlliBanner.SetFlagStr(playerInfo.allianceFlag);
             allianceTag = "[" + playerInfo.allianceTag + "]";
+        }
+        else if (mAlliBanner != null)
+        {
+            mAlliBanner.gameObject.SetActive(false);
         }
         mPlayerCoord.SetData(c);
         mPlayerCoord.SetFontSize(false);
@@ -226,6 +231,7 @@ public class ResourceReportView : GUIView
             if (child.name != strViewName)
             {
                 ObjectPoolManager.Instance().ReturnObject(child.name, child.gameObject);
+                pool_gameobjects_.Remove(child.name);
             }
             else
             {
