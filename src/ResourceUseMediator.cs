@@ -47,14 +47,15 @@ public class ResourceUseMediator : Mediator<ResourceUseDialog>
    }
 
    /// <summary>
-   /// Closes the dialog once no matching packs remain; otherwise it refreshes the list and tells
-   /// the stat screen to recompute.
+   /// Closes the dialog once no matching packs remain, otherwise refreshes the list; either way it
+   /// tells the stat screen to recompute.
    /// </summary>
    void HandleItemUpdated(object param)
    {
       List<ItemVO> items = GetItemList();
       if (items.Count == 0)
       {
+         App.EventMgr.Post(EventId.ResourceStatUpdate, null);
          View.CloseSelf(GUIMgr.GUIDialogWaitOption.IfFailIgnore);
       }
       else
