@@ -429,11 +429,6 @@ public class SocketMgr : MonoBehaviour, IEventListener
                     seqRequestId.Item1 = kvp.Key;
                     seqRequestId.Item2 = kvp.Value.requestId;
                     timedoutSeqs.Add(seqRequestId);
-
-                    if (failCallbacks.ContainsKey(kvp.Key))
-                    {
-                        failCallbacks[kvp.Key].Invoke();
-                    }
                 }
             }
             foreach (Tupple<uint, RequestId> requestTimedout in timedoutSeqs)
