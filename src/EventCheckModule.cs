@@ -297,7 +297,7 @@ public class EventCheckModule : Module
 		_eventType.Add((int)EventId.OnClaimFrontierFortressRewardReceived, typeof(proto_structs.RpClaimFrontierFortressReward)); 
 		_eventType.Add((int)EventId.OnUpgradeLevelQuestReceived, typeof(proto_structs.RpUpgradeLevelQuest)); 
 		_eventType.Add((int)EventId.OnGrowthFundQuestReceived, typeof(proto_structs.RpGrowthFundQuest)); 
-		// SocketWatchModule posts this with null on every server error.
+		// SocketWatchModule posts this with null on a kick-off or missing-user error.
 		_eventType.Add((int)EventId.OnShowRestartDialog, null); 
 		_eventType.Add((int)EventId.OnGoldChanged, null); 
 		// Any non-null object is accepted, so the check cannot tell payloads for this event apart.

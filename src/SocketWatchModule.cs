@@ -22,8 +22,6 @@ public class SocketWatchModule : Module {
     /// </summary>
     private void OnRpErrorReceived( object param ) {
         RpError rpErrorReceived = param as RpError;
-        // Posted for every error code, before the switch runs.
-        App.EventMgr.Post(EventId.OnShowRestartDialog, null);
         switch ((ErrorId)rpErrorReceived.errorId) {
             case ErrorId.E_KICK_OFF_BY_ANOTHER_DEV:
                 // The kick-off and missing-user codes clear reconnect and offer a forced restart
