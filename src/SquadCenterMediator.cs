@@ -658,6 +658,7 @@ public class SquadCenterMediator : Mediator<SquadCenterView>
         if (theSquadUnit.curState != SquadUnit.SquadUnitState.EMPTY)
         {
             General genPing = GetGeneralAtPosition(theSquadUnit.position);
+            bool isSavedGeneral = genPing != null;
 
             // The slot's general may exist only locally (placed but not saved), in which case it
             // is curGeneral.
@@ -672,13 +673,16 @@ public class SquadCenterMediator : Mediator<SquadCenterView>
             genPing.unitType = String.Empty;
             View.generalGrid.AddGeneral(genPing, true);
 
-            MarchTeamVO mt = new MarchTeamVO();
-            mt.cityId = App.ProxyMgr.CityProxy.city.id;
-            mt.marchTeamId = curSquad.marchTeamId;
-            mt.teamConfiguration = new List<MarchTeamVO.TeamConfiguration>(1);
-            mt.teamConfiguration.Add(new MarchTeamVO.TeamConfiguration());
-            mt.teamConfiguration[0].generalId = genPing.id;
-            App.ProxyMgr.MarchTeamProxy.DismissGeneralInMarchTeam(mt);
+            if (isSavedGeneral)
+            {
+                MarchTeamVO mt = new MarchTeamVO();
+                mt.cityId = App.ProxyMgr.CityProxy.city.id;
+                mt.marchTeamId = curSquad.marchTeamId;
+                mt.teamConfiguration = new List<MarchTeamVO.TeamConfiguration>(1);
+                mt.teamConfiguration.Add(new MarchTeamVO.TeamConfiguration());
+                mt.teamConfiguration[0].generalId = genPing.id;
+                App.ProxyMgr.MarchTeamProxy.DismissGeneralInMarchTeam(mt);
+            }
         }
         
         // A different slot was open with an unsaved general, so that general returns to the grid
