@@ -510,16 +510,17 @@ public class SquadCenterView : GUIDialog
             return 0;
         });
 
-        // The i-th general in teamPosition order is paired with generals[i], so generals has to be
-        // in the same order and at least as long as the squad's general list.
+        // Rows follow teamPosition order; each general's info is generals at its index in the
+        // squad's general list.
         for (int i = 0; i < tempArr.Count; i++)
         {
             General general = tempArr[i];
+            GeneralLeadershipInfo info = generals[this.curSquad.generalList.IndexOf(general)];
             GameObject go = this.troopsInfo.FindChild("troop" + (i + 1)).gameObject;
             go.SetActive(true);
 
-            go.GetComponent<TroopInfo>().setData(generals[i].name, general.unitQty, generals[i].leadership);
-            go.GetComponent<TroopInfo>().teamPos = curSquad.generalList[i].teamPosition;
+            go.GetComponent<TroopInfo>().setData(info.name, general.unitQty, info.leadership);
+            go.GetComponent<TroopInfo>().teamPos = general.teamPosition;
 
             // The handler looks up curSquad when it is clicked, not when it was built, so it
             // follows a squad that was switched in the meantime.
