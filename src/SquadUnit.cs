@@ -68,6 +68,11 @@ public class SquadUnit : Draggable {
 	private bool mCurIsDefense = false;
 
 	private bool isLoading = false;
+	private bool hasPending = false;
+	private string pendingTroopType = null;
+	private int pendingTroopNumber = 0;
+	private bool pendingIsDefense = false;
+	private bool pendingIsHuman = false;
 	
 	public bool IsAttacker() {
         return !isDefense;
@@ -213,6 +218,7 @@ public class SquadUnit : Draggable {
     // remove all soldiers creatd from UnitSquads.
     public void RemoveAllSoldiers()
     {
+        hasPending = false;
         // Take a copy of the children first, so the loop does not walk the live child list while
         // objects are recycled.
         Transform[] trans = new Transform[soldiers.transform.childCount];
@@ -234,10 +240,18 @@ public class SquadUnit : Draggable {
 
     private void CreateSquadSoldiersCo(string troopType, int troopNumber, bool isDefense, bool isHuman)
     {
-        // A request that arrives while a load is in progress is dropped. The flag is cleared only
-        // at the end of DoCreateSoldiers, so a load that reports an error leaves it set and later
-        // requests return here.
-        if (isLoading) return;
+        // A request that arrives while a load is in progress is kept and run once that load has
+        // built its soldiers. The flag is cleared at the end of DoCreateSoldiers, or when a load
+        // reports an error.
+        if (isLoading)
+        {
+            hasPending = true;
+            pendingTroopType = troopType;
+            pendingTroopNumber = troopNumber;
+            pendingIsDefense = isDefense;
+            pendingIsHuman = isHuman;
+            return;
+        }
         isLoading = true;
 
         actorName = BattleV3.BattleConfig.GetActorShellResName(troopType, isHuman);
@@ -337,6 +351,12 @@ public class SquadUnit : Draggable {
         LayoutSoldiers(troopType, squads, mCurIsDefense);
 
         isLoading = false;
+        if (hasPending)
+        {
+            hasPending = false;
+            RemoveAllSoldiers();
+            CreateSquadSoldiersCo(pendingTroopType, pendingTroopNumber, pendingIsDefense, pendingIsHuman);
+        }
     }
 
     private void LoadPrefabs(string prefabName, System.Action<GameObject> callbackComplete)
@@ -356,6 +376,7 @@ public class SquadUnit : Draggable {
             }, (error) =>
             {
                 Debug.LogError("prefab loadAsync error: " + error);
+                isLoading = false;
             });
         }
     }
