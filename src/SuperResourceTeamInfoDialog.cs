@@ -97,6 +97,7 @@ public class SuperResourceTeamInfoDialog : GUIDialog
             owners = new List<SuperResourceTileOwner>();
         }
 
+        owners.Clear();
         owners.AddRange(members);
         listView.ReloadData();
 
