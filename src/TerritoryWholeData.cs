@@ -313,7 +313,7 @@ public class TerritoryWholeData
 		List<Coord> tileList = TerritoryBuildHelper.GetMainAndSubTiles (pos, buildname);
 		bool result = false;
 		for (int i = 0; i < tileList.Count; i++) {
-			if (IsCoordInOtherCamp (pos)) {
+			if (IsCoordInOtherCamp (tileList [i])) {
 				result = true;
 				break;
 			}
