@@ -243,7 +243,12 @@ public class TreasureReportView : GUIView
                 Utils.AddChildAndReset (bannerTarget.gameObject, mAlliBanner.gameObject, true, true);
             }
             mAlliBanner.SetFlagStr (playerInfo.allianceFlag);
+            mAlliBanner.gameObject.SetActive (true);
             allianceTag = "[" + playerInfo.allianceTag + "]";
+        }
+        else if (mAlliBanner != null)
+        {
+            mAlliBanner.gameObject.SetActive (false);
         }
         mPlayerCoord.SetData (c);
         mPlayerCoord.SetFontSize (false);
@@ -271,6 +276,7 @@ public class TreasureReportView : GUIView
             Transform child = treasureIconTarget.GetChild (0);
             if (child.name != buildName)
             {
+                pool_gameobjects_.Remove (child.name);
                 GameObject.Destroy (child.gameObject);
             } else
             {
@@ -291,14 +297,14 @@ public class TreasureReportView : GUIView
             Utils.AddChildAndReset (treasureIconTarget.gameObject, shell.gameObject, true, true);
             pool_gameobjects_.Add (buildName, shell.gameObject);
         }
-        // The coordinate is created and filled only on first use.
+        // The coordinate is created on first use and filled for every report.
         if (mTreasureCoord == null)
         {
             mTreasureCoord = CreateCoord ();
             Utils.AddChildAndReset (treasureCoordTarget, mTreasureCoord.gameObject, true,true);
-            mTreasureCoord.SetData (new Coord ((int)treasureReport.X, (int)treasureReport.Y));
             mTreasureCoord.SetFontSize (false);
         }
+        mTreasureCoord.SetData (new Coord ((int)treasureReport.X, (int)treasureReport.Y));
         
         // Looks up a localisation key such as "treasure.3.name" for tid 3.
         lbltreasureBuildName.text = DI18n.T ("treasure." + tresareId + ".name");
