@@ -566,6 +566,8 @@ public class TroopTrainingView : GUIView
             // The building requirement takes the first slot. The research requirement takes the
             // next free slot, which is reqItem0 when there is no building dependency.
             TroopTrainingRequirementItem requirementItem = reqItem0;
+            reqItem0.gameObject.SetActive(false);
+            reqItem1.gameObject.SetActive(false);
 
             RequirementProxy.CheckResult.DependencyStatus bDepData = chkResult.GetDependency(RequirementProxy.Dependency.DepType.BUILDING);
             RequirementProxy.CheckResult.DependencyStatus rDepData = chkResult.GetDependency(RequirementProxy.Dependency.DepType.RESEARCH);
