@@ -86,7 +86,7 @@ public class UIExpProgressBarAcc : MonoBehaviour
         }
         else
         {
-            totalTargetExp = currentExp + exp;
+            totalTargetExp = accExpList[0] + currentExp + exp;
         }
 
         // Jumps straight to the target. CallbackAnimEnds is invoked without a null check, so it
@@ -212,6 +212,8 @@ public class UIExpProgressBarAcc : MonoBehaviour
             if (animExpStep == 0)
             {
                 isPlaying = false;
+                animExp = animTargetExp;
+                UpdateExp(animExp);
                 CallbackAnimEnds();
             }
             animExp += animExpStep;
