@@ -27,7 +27,7 @@ public class UnlockItem : MonoBehaviour
 
         title_label.text = DI18n.T("unlock." + functionName + ".name");
 
-        title_bg.spriteName = isLocked ? unlockTitleBgName : lockTitleBgName;
+        title_bg.spriteName = isLocked ? lockTitleBgName : unlockTitleBgName;
 
         Utils.SetActive(lock_icon, isLocked ? true : false);
 
@@ -41,7 +41,7 @@ public class UnlockItem : MonoBehaviour
 
         unlock_content.spriteName = "unlock_" + functionName;
 
-        string shaderName = isLocked ? origShaderName : greyShaderName;
+        string shaderName = isLocked ? greyShaderName : origShaderName;
         // Shader.Find runs only when the wanted shader differs, so refreshing a row in the same
         // state skips the lookup.
         if (unlock_content.shader.name != shaderName)
