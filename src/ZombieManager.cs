@@ -25,7 +25,7 @@ public class ZombieManager : MonoBehaviour
 	[Header("Path")]
 	public ZombiePath[] path_list;
 
-	int block_mask = LayerMask.GetMask(new string[] { "UI", "Default" });
+	int block_mask;
 
 	ZombieAI[] ai_list;
 
@@ -57,6 +57,7 @@ public class ZombieManager : MonoBehaviour
 	{
 		// timer starts at 0, so the first raid begins on the first frame.
 		state = ZombieRaidState.Wait;
+		block_mask = LayerMask.GetMask(new string[] { "UI", "Default" });
 		// Pools and AI slots must exist before any spawn. InitBirth must fill birth_index_list
 		// before InitRaid shuffles it in Start.
 		PreloadResources();
@@ -67,6 +68,7 @@ public class ZombieManager : MonoBehaviour
 	void Start()
 	{
 		InitRaid();
+		update_id = TimerManager.Instance().RepeatCallFunc(UpdateWallGuns, 1f, 0f);
 	}
 
 	void OnDestroy()
@@ -205,7 +207,6 @@ public class ZombieManager : MonoBehaviour
         zombie_died_count = 0;
         // Indexed by gun_index, so path gun indices must be 0..4.
         zombie_target_count_list = new int[5];
-        update_id = TimerManager.Instance().RepeatCallFunc(UpdateWallGuns, 1f, 0f);
     }
 
     private void AddZombie(ZombiePath path)
