@@ -25,7 +25,7 @@ public class ZombieManagerFTE : MonoBehaviour
     /// The raycast also hits UI-layer colliders. A tap over UI hits that collider first, its name
     /// is not the chest's, and nothing is picked up.
     /// </summary>
-    int block_mask = LayerMask.GetMask("UI", "Default");
+    int block_mask;
 
     ZombieAI[] ai_list;
 
@@ -60,6 +60,7 @@ public class ZombieManagerFTE : MonoBehaviour
     void Awake()
     {
         state = ZombieRaidStateFte.None;
+        block_mask = LayerMask.GetMask("UI", "Default");
         // Pools are filled and AIs built before any state change, because CreatZombieFte and
         // AddZombie withdraw from the pool right away.
         PreloadResources();
@@ -256,6 +257,7 @@ public class ZombieManagerFTE : MonoBehaviour
         zombie_target_count_list = new int[5];
 
         // The id is kept so OnDestroy can stop the wall-gun refresh.
+        TimerManager.Instance().DestroyTimer(update_id);
         update_id = TimerManager.Instance().RepeatCallFunc(UpdateWallGuns, 1, 0f);
     }
 
