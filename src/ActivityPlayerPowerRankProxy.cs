@@ -83,9 +83,9 @@ public class ActivityPlayerPowerRankProxy : Proxy, IActivityProxy
 
     public int GetRemainingTime()
     {
-        // Only meaningful while IsOpen is true. Past EndTime the unsigned difference wraps, and
-        // Convert.ToInt32 throws OverflowException.
-        return Convert.ToInt32(this.EndTime - App.ProxyMgr.ApplicationProxy.CurrentServerTime);
+        // Past EndTime the remaining time is 0.
+        ulong now = App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+        return this.EndTime > now ? Convert.ToInt32(this.EndTime - now) : 0;
     }
 
     /// <summary>
