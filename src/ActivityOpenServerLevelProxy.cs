@@ -75,9 +75,9 @@ public class ActivityOpenServerLevelProxy : Proxy, IActivityProxy
 
     public int GetRemainingTime()
     {
-        // Only meaningful while IsOpen is true. Past endAt the unsigned difference wraps, and
-        // Convert.ToInt32 throws OverflowException.
-        return Convert.ToInt32(this.endAt - App.ProxyMgr.ApplicationProxy.CurrentServerTime);
+        // Past endAt the remaining time is 0.
+        ulong now = App.ProxyMgr.ApplicationProxy.CurrentServerTime;
+        return this.endAt > now ? Convert.ToInt32(this.endAt - now) : 0;
     }
 
     private void OnLevelRankInfoReceived(object param)
