@@ -116,6 +116,11 @@ public class AllianceJobTests
             s.Type("tap " + donate + "btnDonate");
             s.WaitFor("ipt1 [UIInput value=\"0\"]", 10, donate);
             Assert.Contains("GameServer: H_POST_ALLIANCE_DONATE", s.ServerOutput);
+            // With 200 gained today, 12 food and 9 wood bundles (+210) stay under the cap of 1000: neither is cut.
+            s.Type("type " + donate + "ipt1 12");
+            s.Type("type " + donate + "ipt2 9");
+            s.WaitFor("ipt2 [UIInput value=\"9\"]", 10, donate);
+            Assert.Contains("ipt1 [UIInput value=\"12\"]", s.Show(donate));
             s.Type("wait 1");
             s.Type("tap " + donate + "tglTotalRank");
             s.WaitFor("lblScore [UILabel text=\"5400\"]", 30, donate + "lsvRankList");
