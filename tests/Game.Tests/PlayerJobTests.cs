@@ -144,12 +144,12 @@ public class PlayerJobTests
         }
     }
 
-    static string EquipmentDetail(GameSession s)
+    static string EquipmentDetail(GameSession s, int row = 0)
     {
         string tab = Manage + "generalEquipmentAnchor/GeneralEquipment/";
         Tap(s, Manage + "tglEquipment");
         s.WaitFor("Equipment_2_WEAPON", 30, tab + "equipmentGridView");
-        Tap(s, tab + "equipmentGridView/Content/EquipmentItem(Clone)[0]");
+        Tap(s, tab + "equipmentGridView/Content/EquipmentItem(Clone)[" + row + "]");
         s.WaitFor("buttonSmelt", 30, tab + "parentItem2/EquipmentDetail(Clone)");
         return tab + "parentItem2/EquipmentDetail(Clone)/";
     }
@@ -168,6 +168,13 @@ public class PlayerJobTests
             Tap(s, smelt + "buttonSmelt");
             string after = s.WaitFor("labelLevelNow [UILabel text=\"Lv. 3\"]", 30, smelt);
             Assert.Contains("star2 [UISprite", after);
+        }
+        // A level-1 weapon's bar reads its level's 300 exp (400 - 100), as at level 2.
+        using (GameSession s = Generals())
+        {
+            string smelt = Dialog + "Empty(Clone)/Content/EquipmentDialog(Clone)/smeltView/";
+            Tap(s, EquipmentDetail(s, 1) + "buttonSmelt");
+            s.WaitFor("labelExp [UILabel text=\"0 / 300\"]", 30, smelt);
         }
     }
 
