@@ -51,8 +51,8 @@ public class MailChatJobTests
         }
     }
 
-    // Every report kind opens in its own view from the report box, stepping with the next button; the resource,
-    // treasure and transport-army views draw their map tile.
+    // Every report kind opens in its own view from the report box (whose rows show their time outside editing),
+    // stepping with the next button; the resource, treasure and transport-army views draw their map tile.
     [Fact]
     public void EachReportKindOpensInItsView()
     {
@@ -62,6 +62,7 @@ public class MailChatJobTests
             string box = Chrome + "ConsoleMenu(Clone)/subViewContent/ReportboxView(Clone)/";
             Tap(s, Chrome + "ConsoleMenu(Clone)/btnReport/sprBackground");
             s.WaitFor("lblTitle [UILabel text=\"Troops transferred\"]", 30, box);
+            Assert.Contains("lblTime [UILabel", s.Show(box + "reportList/ReportItemTemplate(Clone)"));
             Tap(s, box + "reportList/ReportItemTemplate(Clone)");
             string report = Dialog + "FadeInAndOut(Clone)/Content/ReportDialog(Clone)";
             s.WaitFor("lblPlayerName [UILabel text=\"[000000]Cao\"", 30, report);
