@@ -287,6 +287,12 @@ public class AllianceJobTests
             s.Type("type " + manage + "inputReqLevel 250");
             s.WaitFor("lblReqLevel [UILabel text=\"100\"", 30, manage);
             Assert.Equal(4, s.ServerOutput.Split("H_ALLIANCE_MANAGEMENT").Length);
+            // A cleared level, submitted, sends nothing and throws nothing.
+            int logged = s.Log.Length;
+            s.Type("type " + manage + "inputReqLevel");
+            s.WaitFor("inputReqLevel [UIInput", 30, manage);
+            Assert.DoesNotContain("Exception", s.Log.Substring(logged));
+            Assert.Equal(4, s.ServerOutput.Split("H_ALLIANCE_MANAGEMENT").Length);
         }
     }
 
