@@ -25,6 +25,8 @@ public class MailChatJobTests
             string box = Chrome + "ConsoleMenu(Clone)/subViewContent/MailboxView(Clone)/";
             Tap(s, Chrome + "ConsoleMenu(Clone)/btnMail/sprBackground");
             s.WaitFor("lblSummary [UILabel text=\"Trade route\"]", 30, box);
+            // Outside edit mode a row shows its time, not the edit look.
+            Assert.Contains("lblTime [UILabel", s.Show(box + "mailList/itemTemplate(Clone)"));
             Tap(s, box + "mailList/itemTemplate(Clone)");
             string mail = Dialog + "FadeInAndOut(Clone)/Content/MailDialog(Clone)/";
             s.WaitFor("Our alliance is recruiting", 30, mail);
