@@ -117,7 +117,7 @@ using common;
             // Today's slot is accCounts - 1 once today is claimed, else accCounts; e.g. accCounts
             // 3 gives slot 2 if claimed, slot 3 if not. With accCounts 0 and isTodayClaimed set,
             // the uint subtraction wraps and no index matches.
-            if (rewardsData.isTodayClaimed && index == (App.ProxyMgr.PlayerProxy.player.accCounts - (uint)1) ||
+            if (rewardsData.isTodayClaimed && index == (App.ProxyMgr.PlayerProxy.player.accCounts - 1) ||
             !rewardsData.isTodayClaimed && index == App.ProxyMgr.PlayerProxy.player.accCounts)
             {
                 return App.ProxyMgr.PlayerProxy.player.claimedAcc;            
@@ -128,7 +128,7 @@ using common;
 
         public bool IsRewardCanCliaimedToday(int index)
         {
-            if (rewardsData.isTodayClaimed && index == (App.ProxyMgr.PlayerProxy.player.accCounts - (uint)1) ||
+            if (rewardsData.isTodayClaimed && index == (App.ProxyMgr.PlayerProxy.player.accCounts - 1) ||
             !rewardsData.isTodayClaimed && index == App.ProxyMgr.PlayerProxy.player.accCounts)
             {
                 // Only today's slot can be claimable, and only while claimedAcc is false.

@@ -52,7 +52,7 @@ using UnityEngine;
                 dropItem.SetData(dropItemVO);
             }            
             // The VIP badge shows only when times is non-zero; its count label is always "X2".
-            vipRoot.gameObject.SetActive(reward.times != (uint)0);
+            vipRoot.gameObject.SetActive(reward.times != 0);
             lblVipLevel.text = reward.level.ToString();
             lblVipGetCount.text = "X2";
 

@@ -23,7 +23,7 @@ public class BuffDataCluster {
         dependencies.TryGetValue(root, out hash);
 
         if (null == hash) {
-            ((BuffData)GetBuffData(parts, true)).buffValue += value;
+            GetBuffData(parts, true).buffValue += value;
         }
         else {
             AppendBuffWithDependency(value, hash, parts);
@@ -32,7 +32,7 @@ public class BuffDataCluster {
 
     private void AppendBuffWithDependency(double value, HashSet<BuffData> hash, string[] parts) {
         string root = parts[0];
-        BuffData rootData = (BuffData)GetBuffData(new string[] { root }, true);
+        BuffData rootData = GetBuffData(new string[] { root }, true);
         Utils.Assert(parts.Length <= rootData.parts.Length, "Buff dependency not registered!");
 
         int len = Math.Max(parts.Length, rootData.parts.Length);

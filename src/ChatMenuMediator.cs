@@ -20,7 +20,7 @@ public class ChatMenuMediator : Mediator<ChatMenu>
     public int AHeight = 230;
     public int BHeight = 610;
 
-    private int channelsFilter = (int)(-1);
+    private int channelsFilter = -1;
 
 
     private float scaleDuration = 0.1f;

@@ -361,7 +361,7 @@ public class CityProxy : Proxy {
 	public int GetNeedTime(int needTime)
 	{
 		double diff  = App.ProxyMgr.BuffDataProxy.GetBuff("build");
-		return (int)Mathf.Max((int)System.Math.Ceiling(needTime / (1 + diff) / 1000), 1);
+		return Mathf.Max((int)System.Math.Ceiling(needTime / (1 + diff) / 1000), 1);
 	}
 
 	/// <summary>
@@ -999,7 +999,7 @@ public class CityProxy : Proxy {
 		{
 			needTime = 0;
 		}
-		return (int)Mathf.CeilToInt(needTime);
+		return Mathf.CeilToInt(needTime);
 	}
     
     public bool IsCityDemaged()

@@ -142,7 +142,7 @@ public class EnergyMediator : Mediator<EnergyDialog> {
 
         // Rounds the remaining milliseconds up to whole seconds. For example, 1500 ms shows 2 s.
         View.lblResumeTime.text = TimeFormatter.FormatH2M2S2Trim(
-            (int)(UnityEngine.Mathf.CeilToInt((float)(mEnergySpawnFullTimeMS - App.ProxyMgr.ApplicationProxy.CurrentServerTimeMS) / 1000f)),
+            UnityEngine.Mathf.CeilToInt((float)(mEnergySpawnFullTimeMS - App.ProxyMgr.ApplicationProxy.CurrentServerTimeMS) / 1000f),
             -1);
     }
 

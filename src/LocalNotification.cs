@@ -148,7 +148,7 @@ internal class LocalNotification
 			string message = DI18n.T("ln.training_completed", parameters);
 
 			notification ln = notification.GetInstance((int)GDS_LN_ID.Training);
-			SendNotification(lnType, job.TimeRemain, DI18n.T("common.game_name"), message, new Color32((byte)255, (byte)68, (byte)68, (byte) 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
+			SendNotification(lnType, job.TimeRemain, DI18n.T("common.game_name"), message, new Color32(255, 68, 68, 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
 		}
 	}
 
@@ -170,7 +170,7 @@ internal class LocalNotification
 		ulong serverTimeMs = App.ProxyMgr.ApplicationProxy.CurrentServerTimeMS;
 		long left = (long)(staminaFullTime - serverTimeMs)/1000;
 		notification ln = notification.GetInstance((int)GDS_LN_ID.StaminaRefull);
-		SendNotification((int)LNType.StaminaRefull, left, DI18n.T("common.game_name"), DI18n.T("ln.stamina_refulled"), new Color32((byte)255, (byte)68, (byte)68, (byte) 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
+		SendNotification((int)LNType.StaminaRefull, left, DI18n.T("common.game_name"), DI18n.T("ln.stamina_refulled"), new Color32(255, 68, 68, 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
 	}
 
 	private static void SetLoginRemindLN()
@@ -192,7 +192,7 @@ internal class LocalNotification
 		
 		Dictionary<string,object> parameters = new Dictionary<string, object>();
 		parameters.Add("player_name", App.ProxyMgr.PlayerProxy.player.name);
-		SendNotification((int)LNType.LoginRemind, left, DI18n.T("common.game_name"), DI18n.T("ln.login_remind",parameters), new Color32((byte)255, (byte)68, (byte)68, (byte) 255), "se_other_reward.mp3",true,true,true,string.Empty,NotificationExecuteMode.Inexact);
+		SendNotification((int)LNType.LoginRemind, left, DI18n.T("common.game_name"), DI18n.T("ln.login_remind",parameters), new Color32(255, 68, 68, 255), "se_other_reward.mp3",true,true,true,string.Empty,NotificationExecuteMode.Inexact);
 	}
 
 	private static void SetBorderwarLN()
@@ -212,7 +212,7 @@ internal class LocalNotification
 		long serverTime = (long)App.ProxyMgr.ApplicationProxy.CurrentServerTime;
 		// The notice fires one hour (3600 s) before the round starts. If the round is less than an
 		// hour away, this is zero or negative and only the begin reminder is scheduled.
-		long warNoticeLeft = (long)simpInfo.roundTime - serverTime - (long)3600;
+		long warNoticeLeft = (long)simpInfo.roundTime - serverTime - 3600;
 		long warBeginLeft = (long)simpInfo.roundTime - serverTime;
 		
 		Dictionary<string,object> parameters = new Dictionary<string, object>();
@@ -221,12 +221,12 @@ internal class LocalNotification
 		if(App.ProxyMgr.NotificationProxy.GetNotificationState((int)GDS_LN_ID.BorderwarNotice) == true)
 		{
 			notification ln = notification.GetInstance((int)GDS_LN_ID.BorderwarNotice);
-			SendNotification((int)LNType.BorderwarNotice, warNoticeLeft, DI18n.T("common.game_name"), DI18n.T("ln.borderwar_notice"), new Color32((byte) 255, (byte) 68, (byte) 68, (byte) 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
+			SendNotification((int)LNType.BorderwarNotice, warNoticeLeft, DI18n.T("common.game_name"), DI18n.T("ln.borderwar_notice"), new Color32(255, 68, 68, 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
 		}
 		if(App.ProxyMgr.NotificationProxy.GetNotificationState((int)GDS_LN_ID.BorderwarBegin) == true)
 		{
 			notification ln = notification.GetInstance((int)GDS_LN_ID.BorderwarBegin);
-			SendNotification((int)LNType.BorderwarBegin, warBeginLeft, DI18n.T("common.game_name"), DI18n.T("ln.borderwar_begin",parameters), new Color32((byte) 255, (byte) 68, (byte) 68, (byte) 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
+			SendNotification((int)LNType.BorderwarBegin, warBeginLeft, DI18n.T("common.game_name"), DI18n.T("ln.borderwar_begin",parameters), new Color32(255, 68, 68, 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
 		}
 	}
 
@@ -245,7 +245,7 @@ internal class LocalNotification
 		if(App.ProxyMgr.NotificationProxy.GetNotificationState((int)GDS_LN_ID.BlackMarketRefresh) == true)
 		{
 			notification ln = notification.GetInstance((int)GDS_LN_ID.BlackMarketRefresh);
-			SendNotification((int)LNType.BlackMarketRefresh, refreshLeft, DI18n.T("common.game_name"), DI18n.T("ln.blackmarket_free_refresh"), new Color32((byte) 255, (byte) 68, (byte) 68, (byte) 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
+			SendNotification((int)LNType.BlackMarketRefresh, refreshLeft, DI18n.T("common.game_name"), DI18n.T("ln.blackmarket_free_refresh"), new Color32(255, 68, 68, 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
 		}
 	}
 
@@ -267,7 +267,7 @@ internal class LocalNotification
 		if(App.ProxyMgr.NotificationProxy.GetNotificationState((int)GDS_LN_ID.LuckyDraw) == true)
 		{
 			notification ln = notification.GetInstance((int)GDS_LN_ID.LuckyDraw);
-			SendNotification((int)LNType.LuckyDraw, cdLeft, DI18n.T("common.game_name"), DI18n.T("ln.elite_general_contract_active"), new Color32((byte) 255, (byte) 68, (byte) 68, (byte) 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
+			SendNotification((int)LNType.LuckyDraw, cdLeft, DI18n.T("common.game_name"), DI18n.T("ln.elite_general_contract_active"), new Color32(255, 68, 68, 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
 		}
 	}
 
@@ -285,7 +285,7 @@ internal class LocalNotification
 		if(App.ProxyMgr.NotificationProxy.GetNotificationState((int)GDS_LN_ID.TrpRsourceTimesFull) == true)
 		{
 			notification ln = notification.GetInstance((int)GDS_LN_ID.TrpRsourceTimesFull);
-			SendNotification((int)LNType.TapRsource, (long)left, DI18n.T("common.game_name"), DI18n.T("ln.tap_resource_free_times_limit"), new Color32((byte) 255, (byte) 68, (byte) 68, (byte) 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
+			SendNotification((int)LNType.TapRsource, (long)left, DI18n.T("common.game_name"), DI18n.T("ln.tap_resource_free_times_limit"), new Color32(255, 68, 68, 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
 		}
 	}
 
@@ -307,7 +307,7 @@ internal class LocalNotification
 			// If newDayTime is already past, the unsigned difference wraps. Cast to long, it comes
 			// out negative and is skipped.
 			ulong left = newDayTime - App.ProxyMgr.ApplicationProxy.CurrentServerTime;
-			SendNotification((int)LNType.Arena, (long)left, DI18n.T("common.game_name"), DI18n.T("ln.arena"), new Color32((byte) 255, (byte) 68, (byte) 68, (byte) 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
+			SendNotification((int)LNType.Arena, (long)left, DI18n.T("common.game_name"), DI18n.T("ln.arena"), new Color32(255, 68, 68, 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
 		}
 	}
 
@@ -326,7 +326,7 @@ internal class LocalNotification
 		if(left > 0 && App.ProxyMgr.NotificationProxy.GetNotificationState((int)GDS_LN_ID.ShieldExpire) == true)
 		{
 			notification ln = notification.GetInstance((int)GDS_LN_ID.ShieldExpire);
-			SendNotification((int)LNType.ShieldExpire, (long)left, DI18n.T("common.game_name"), DI18n.T("ln.shield_expire"), new Color32((byte)255, (byte) 68, (byte) 68, (byte) 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
+			SendNotification((int)LNType.ShieldExpire, (long)left, DI18n.T("common.game_name"), DI18n.T("ln.shield_expire"), new Color32(255, 68, 68, 255), ln.noti_sfx,true,true,true,string.Empty,NotificationExecuteMode.Inexact);
 		}
 	}
 

@@ -80,13 +80,13 @@ public class MailRewardToaster : Toaster
         items.GetComponent<UIPanel>().sortingOrder = GetComponentInParent<UIPanel>().sortingOrder + 1;
 
         // Load the drop item template only once per toaster instance; later Init calls reuse it.
-        if ((UnityEngine.Object)this.dropItemTemplate == (UnityEngine.Object)null)
+        if (this.dropItemTemplate == null)
         {
-            App.ResMgr.LoadAsync<UnityEngine.GameObject>((object)this, "DropItem", new ResMgr.OnAssetLoadedSuccess<UnityEngine.GameObject>(obj =>
+            App.ResMgr.LoadAsync<UnityEngine.GameObject>(this, "DropItem", new ResMgr.OnAssetLoadedSuccess<UnityEngine.GameObject>(obj =>
             {
                 this.dropItemTemplate = obj;
                 this.dropItemTemplate.SetActive(true);
-            }), (ResMgr.OnAssetLoadedFailed)null);
+            }), null);
         }
         // Runs after the load request is issued because the asset may arrive on a later frame;
         // StartAnim waits for it.
@@ -149,8 +149,8 @@ public class MailRewardToaster : Toaster
     {
         // The async load in Init may not have finished yet; both branches below instantiate
         // dropItemTemplate, so wait frame by frame until it arrives.
-        while ((UnityEngine.Object)this.dropItemTemplate == (UnityEngine.Object)null)
-            yield return (object)null;
+        while (this.dropItemTemplate == null)
+            yield return null;
         this.isShowingEffect = true;
         this.mask.SetActive(true);
         MailAttachmentToasterInfo info = this._toasterInfo as MailAttachmentToasterInfo;

@@ -219,7 +219,7 @@ public class MarchTeamProxy : Proxy
 						// 5) = "sword" with level 2. Only a single trailing digit is read, so
 						// levels are 0 to 9.
 						geneSoldierInfo.unitType = unitName.Substring (4, unitName.Length - 5);
-						geneSoldierInfo.unitLevel = (int)(int.Parse (unitName.Substring (unitName.Length - 1, 1)));
+						geneSoldierInfo.unitLevel = int.Parse (unitName.Substring (unitName.Length - 1, 1));
 				}
 
 				return queryTeam;
@@ -297,7 +297,7 @@ public class MarchTeamProxy : Proxy
 						// lookup needs the full name. It drops four leading characters and keeps
 						// the last one as a single-digit unit level.
 						geneSoldierInfo.unitType = unitName.Substring (4, unitName.Length - 5);
-						geneSoldierInfo.unitLevel = (int)(int.Parse (unitName.Substring (unitName.Length - 1, 1)));
+						geneSoldierInfo.unitLevel = int.Parse (unitName.Substring (unitName.Length - 1, 1));
 				}
 				return queryTeam;
 		}
@@ -343,7 +343,7 @@ public class MarchTeamProxy : Proxy
 						// lookup needs the full name. It drops four leading characters and keeps
 						// the last one as a single-digit unit level.
 						geneSoldierInfo.unitType = unitName.Substring (4, unitName.Length - 5);
-						geneSoldierInfo.unitLevel = (int)(int.Parse (unitName.Substring (unitName.Length - 1, 1)));
+						geneSoldierInfo.unitLevel = int.Parse (unitName.Substring (unitName.Length - 1, 1));
 				}
 
 				return queryTeam;

@@ -426,7 +426,7 @@ public class RequirementProxy : Proxy
 
             foreach (var require in requires)
             {
-                var building = cityProxy.MaxSelfBuildingLevel((string) Utils.GetField<string>(require, "name"),
+                var building = cityProxy.MaxSelfBuildingLevel(Utils.GetField<string>(require, "name"),
                     buildingIndex);
                 // A missing building counts as level 0.
                 var level = (building == null) ? 0 : Convert.ToInt32(building.level);

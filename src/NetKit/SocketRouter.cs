@@ -123,7 +123,7 @@ namespace NetKit {
 			// Stays null until OnNewDownLoadFinish runs, and until then no message reaches Lua.
 			// Lua gets the raw bytes, not the resolved object.
 			if(null != _luaNeedHandleResponse && _luaNeedHandleResponse.Contains(repHandleId)) {
-				var luaObj = (SLua.LuaFunction)LuaGameManager.instance().GetState().getFunction("OnProtobufCallBack");
+				var luaObj = LuaGameManager.instance().GetState().getFunction("OnProtobufCallBack");
 				if(null != luaObj) {
 					SLua.ByteArray data = new SLua.ByteArray(msgData.data.data);
 					luaObj.call((int)repHandleId, data);
