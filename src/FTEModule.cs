@@ -194,7 +194,7 @@ public class FTEModule : Module
             building.buildingName = App.GDSMgr.Getcity_block(FarmSlot).building[0];
             building.buildingLv = 1;
             // The building list after it: the farm built, as FakeBuildingList has it from BUILDFRAM on.
-            building.buildingLevels = new Dictionary<uint, uint> { { (uint)FarmSlot, 1 }, { 12, 1 } };
+            building.buildingLevels = new Dictionary<uint, uint> { { (uint)FarmSlot, 1 }, { (uint)InfantryCampSlot, 1 } };
             building.step_logId = BuildingLogId;
             steps.Add(building);
         }

@@ -245,7 +245,7 @@ public class MailRewardToaster : Toaster
     private IEnumerator MoveGeridView(int index)
     {
         // Eight columns per row, so index 16 falls on row 2, the first row that needs a scroll.
-        int row = index / 8;
+        int row = index / MailRewardToaster.colLimit;
         if (row - 2 >= 0)
         {
             float offsetY = 190;

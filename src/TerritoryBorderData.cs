@@ -34,7 +34,7 @@ public class TerritoryBorderData
         BorderData borderData = new BorderData();
         float hWidth = 0.8660254f;
         float hHeight = 1f;
-        float halfW = 1.7320508f;
+        float halfW = Sqrt3;
         float halfH = 1.5f;
         // Hex centre on a grid of radius-1 hexes, one column apart every √3 and one row apart
         // every 1.5. Cell (2,3) gives x = 4.330, z = 5.5.
