@@ -948,8 +948,7 @@ public class MarchProxy : Proxy, EventKit.IEventListener
             if (App.ProxyMgr.CityProxy.IsUnderProtection() && tileData != null && tileData.resourceData != null && tileData.resourceData.owner != null)
             {
                 var rel = TempRelationFunc.GetRelation(tileData.resourceData.owner.playerId, tileData.resourceData.owner.allianceId, tileData.resourceData.owner.playerCamp);
-                bool flag = (rel != RelationType.my && rel != RelationType.guild);
-                if (flag)
+                if (rel != RelationType.my && rel != RelationType.guild)
                 {
                     App.GUIMgr.OpenDialog(GUIDialogId.DoubleConfirm, new Tupple<string, System.Action>(DI18n.T("popup.cancel_protection"),
                         () => { DoRequestMiningMarch(src, dst, teamId, ty);

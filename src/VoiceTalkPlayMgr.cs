@@ -227,8 +227,7 @@ public class VoiceTalkPlayMgr : MonoBehaviour
 			this.voiceDic[fileid] = filepath;
 			int num = -1;
 			// A download for a stopped path only caches the file and never starts playback.
-			bool flag = this.CheckInStopList(filepath, ref num);
-			if (flag)
+			if (this.CheckInStopList(filepath, ref num))
 			{
 				this.stopPlayList.RemoveAt(num);
 				if (string.IsNullOrEmpty(this.currPlayFilePath) && !this.isPlayState)
@@ -246,8 +245,7 @@ public class VoiceTalkPlayMgr : MonoBehaviour
 	private void PlayFileComplete(gcloud_voice.IGCloudVoice.GCloudVoiceCompleteCode code, string path)
 	{
 		int num = -1;
-		bool flag = this.CheckInStopList(path, ref num);
-		if (flag)
+		if (this.CheckInStopList(path, ref num))
 		{
 			this.stopPlayList.RemoveAt(num);
 			if (string.IsNullOrEmpty(this.currPlayFilePath) && !this.isPlayState)
