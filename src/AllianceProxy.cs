@@ -276,11 +276,11 @@ public class AllianceProxy : Proxy
 			_nowDiaryPage = list.page;
 		}
 		foreach(AllianceDiary data in list.diaryList) {
-			bool flag = false;
+			bool known = false;
 			foreach(AllianceDiary old_data in diaryDataList) {
-				if (old_data.Id == data.Id) { flag = true;break;}
+				if (old_data.Id == data.Id) { known = true;break;}
 			}
-			if (!flag) diaryDataList.Add(data);
+			if (!known) diaryDataList.Add(data);
 		}
 		// Newest first. The stable sort keeps arrival order for equal timestamps.
 		Utils.StableSort(diaryDataList, (AllianceDiary data1, AllianceDiary data2) => { 
@@ -319,17 +319,17 @@ public class AllianceProxy : Proxy
 			}
 			
 			foreach (AllianceRaid data in list.raidList) {
-				bool flag = false;
+				bool known = false;
 				
 				foreach (AllianceRaid old_data in raidDataList) {
 					if (old_data.id == data.id) {
-						flag = true;
+						known = true;
 						
 						break;
 					}
 				}
 				
-				if (!flag) {
+				if (!known) {
 					raidDataList.Add (data);
 				}
 			}
@@ -354,17 +354,17 @@ public class AllianceProxy : Proxy
 		}
 
 		foreach (AllianceRaidHistory data in list.historyList) {
-			bool flag = false;
+			bool known = false;
 
 			foreach (AllianceRaidHistory old_data in raidHistroyDataList) {
 				if (old_data.id == data.id) {
-					flag = true;
+					known = true;
 					
 					break;
 				}
 			}
 			
-			if (!flag) {
+			if (!known) {
 				raidHistroyDataList.Add (data);
 			}
 		}

@@ -281,18 +281,18 @@ public class AllianceStrongHoldGarrisonDialog : GUIDialog
 	/// </summary>
 	public void OnToggleChange()
 	{
-		int num = -1;
+		int selectedIndex = -1;
 		for (int i = 0; i < this.tglArray.Length; i++)
 		{
 			if (this.tglArray[i].value)
 			{
-				num = i;
+				selectedIndex = i;
 				break;
 			}
 		}
-		if (num >= 0 && num != this.currShowIndex)
+		if (selectedIndex >= 0 && selectedIndex != this.currShowIndex)
 		{
-			this.currShowIndex = num;
+			this.currShowIndex = selectedIndex;
 			this.RefreshPage((PageType)this.currShowIndex);
 		}
 	}
@@ -395,18 +395,18 @@ public class AllianceStrongHoldGarrisonDialog : GUIDialog
 	private void SetArmyPoolInfoLabel()
 	{
 		int strongHoldGarrisonArmLimit = App.ProxyMgr.AllianceTerritoryProxy.GetStrongHoldGarrisonArmLimit();
-		int num = 0;
-		string text = string.Empty;
-		num = (int)this._stronghold.all;
-		if (num < strongHoldGarrisonArmLimit)
+		int armyCount = 0;
+		string label = string.Empty;
+		armyCount = (int)this._stronghold.all;
+		if (armyCount < strongHoldGarrisonArmLimit)
 		{
-			text = Utils.Color2NGUIPrefix(this.numberNotFullColor) + num.ToString() + "[-]" + Utils.Color2NGUIPrefix(this.numberFullColor) + "/" + strongHoldGarrisonArmLimit.ToString() + "[-]";
+			label = Utils.Color2NGUIPrefix(this.numberNotFullColor) + armyCount.ToString() + "[-]" + Utils.Color2NGUIPrefix(this.numberFullColor) + "/" + strongHoldGarrisonArmLimit.ToString() + "[-]";
 		}
 		else
 		{
-			text = Utils.Color2NGUIPrefix(this.numberFullColor) + num.ToString() + "/" + strongHoldGarrisonArmLimit.ToString() + "[-]";
+			label = Utils.Color2NGUIPrefix(this.numberFullColor) + armyCount.ToString() + "/" + strongHoldGarrisonArmLimit.ToString() + "[-]";
 		}
-		this.lbArmyPoolInfo.text = text;
+		this.lbArmyPoolInfo.text = label;
 	}
 
 	/// <summary>
@@ -481,8 +481,8 @@ public class AllianceStrongHoldGarrisonDialog : GUIDialog
 		else
 		{
 			this.garrison_list.ReloadData();
-			int num = (this.team_list == null) ? 0 : this.team_list.list.Count;
-			Utils.SetActive(this.lbNoTeam.gameObject, num <= 0);
+			int teamCount = (this.team_list == null) ? 0 : this.team_list.list.Count;
+			Utils.SetActive(this.lbNoTeam.gameObject, teamCount <= 0);
 		}
 	}
 
@@ -507,8 +507,8 @@ public class AllianceStrongHoldGarrisonDialog : GUIDialog
 		else
 		{
 			this.logList.ReloadData();
-			int num = (this.logListData == null) ? 0 : this.logListData.logList.Count;
-			Utils.SetActive(this.lbNoLog.gameObject, num <= 0);
+			int logCount = (this.logListData == null) ? 0 : this.logListData.logList.Count;
+			Utils.SetActive(this.lbNoLog.gameObject, logCount <= 0);
 		}
 	}
 

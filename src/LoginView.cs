@@ -92,32 +92,32 @@ public class LoginView : GUIDialog
 		App.ProxyMgr.LoginProxy.SkipFTE = this.tglSkipFTE.value;
 		// FTE popup entries must be FTEStepSavePoint names or Enum.Parse throws here.
 		App.ProxyMgr.LoginProxy.FteBeginSavePoint = (FTEStepSavePoint)((int)Enum.Parse(typeof(FTEStepSavePoint), this.popFteSteps.value));
-		string text = string.Empty;
+		string serverAddr = string.Empty;
 		if (this.hdlGetIPByKey != null)
 		{
-			text = this.hdlGetIPByKey(this.popServerAddr.value);
+			serverAddr = this.hdlGetIPByKey(this.popServerAddr.value);
 		}
 		if (this.tglUseDocker.value)
 		{
-			text = this.popDockerAddr.value;
-			if (text.Contains(":"))
+			serverAddr = this.popDockerAddr.value;
+			if (serverAddr.Contains(":"))
 			{
-				string[] array = text.Split(new char[]
+				string[] parts = serverAddr.Split(new char[]
 				{
 					':'
 				}, StringSplitOptions.RemoveEmptyEntries);
-				if (array.Length > 0)
+				if (parts.Length > 0)
 				{
-					text = array[array.Length - 1];
+					serverAddr = parts[parts.Length - 1];
 				}
 			}
 			// The full entry is stored so the next Start can preselect its branch and address.
 			App.ProxyMgr.ApplicationProxy.dockerUrl = this.popDockerAddr.value;
 		}
-		string text2 = this.inpDeviceId.value;
+		string deviceId = this.inpDeviceId.value;
 		if (this.hdlConnect != null)
 		{
-			this.hdlConnect(text, text2);
+			this.hdlConnect(serverAddr, deviceId);
 		}
 	}
 

@@ -225,11 +225,11 @@ public class VoiceTalkPlayMgr : MonoBehaviour
 		else
 		{
 			this.voiceDic[fileid] = filepath;
-			int num = -1;
+			int stopIndex = -1;
 			// A download for a stopped path only caches the file and never starts playback.
-			if (this.CheckInStopList(filepath, ref num))
+			if (this.CheckInStopList(filepath, ref stopIndex))
 			{
-				this.stopPlayList.RemoveAt(num);
+				this.stopPlayList.RemoveAt(stopIndex);
 				if (string.IsNullOrEmpty(this.currPlayFilePath) && !this.isPlayState)
 				{
 					this.OnPlayEnd();
@@ -244,10 +244,10 @@ public class VoiceTalkPlayMgr : MonoBehaviour
 
 	private void PlayFileComplete(gcloud_voice.IGCloudVoice.GCloudVoiceCompleteCode code, string path)
 	{
-		int num = -1;
-		if (this.CheckInStopList(path, ref num))
+		int stopIndex = -1;
+		if (this.CheckInStopList(path, ref stopIndex))
 		{
-			this.stopPlayList.RemoveAt(num);
+			this.stopPlayList.RemoveAt(stopIndex);
 			if (string.IsNullOrEmpty(this.currPlayFilePath) && !this.isPlayState)
 			{
 				this.OnPlayEnd();
