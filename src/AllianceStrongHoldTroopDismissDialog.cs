@@ -44,10 +44,8 @@ public class AllianceStrongHoldTroopDismissDialog : GUIDialog
 	public void Init(TroopVO vo, AllianceTerritory terr)
 	{
 		this.terrData = terr;
-		string text = vo.troopName;
-		int num = vo.troopLevel;
-		this.currentTroopName = text;
-		this.currentTroopLevel = num;
+		this.currentTroopName = vo.troopName;
+		this.currentTroopLevel = vo.troopLevel;
 		Dictionary<string, object> dictionary = new Dictionary<string, object>();
 		dictionary.Add("troop_name", App.ProxyMgr.TroopProxy.GetDi18nTroopName(this.currentTroopName, this.currentTroopLevel));
 		this.lblTitle.text = DI18n.T("dialog.dismiss.title", dictionary);
