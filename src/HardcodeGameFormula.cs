@@ -253,20 +253,20 @@ public class HardcodeGameFormula : IGameFormula
 	public double CalculateTroopFinalHitRate(float baseValue, int generalHitRateI, double generalSkillBoost, double buff)
 	{
 		// Tends towards 1 / 1.5 as the rating grows; a rating of 3525 gives 0.4.
-		var num = System.Math.Round(generalHitRateI / (generalHitRateI * 1.5 + 3525.0), 4);
-		return baseValue + num + generalSkillBoost + buff;
+		var hitRate = System.Math.Round(generalHitRateI / (generalHitRateI * 1.5 + 3525.0), 4);
+		return baseValue + hitRate + generalSkillBoost + buff;
 	}
 
 	public double CalculateTroopFinalDodge(float baseValue, int generalDodgeRateI, double generalSkillBoost, double buff)
 	{
-		var num = System.Math.Round(generalDodgeRateI / (generalDodgeRateI * 1.5 + 3525.0), 4);
-		return baseValue + num + generalSkillBoost + buff;
+		var dodgeRate = System.Math.Round(generalDodgeRateI / (generalDodgeRateI * 1.5 + 3525.0), 4);
+		return baseValue + dodgeRate + generalSkillBoost + buff;
 	}
 
 	public double CalculateTroopFinalCrit(float baseValue, int generalCritRateI, double generalSkillBoost, double buff)
 	{
-		var num = System.Math.Round(generalCritRateI / (generalCritRateI * 1.5 + 3525.0), 4);
-		return baseValue + num + generalSkillBoost + buff;
+		var critRate = System.Math.Round(generalCritRateI / (generalCritRateI * 1.5 + 3525.0), 4);
+		return baseValue + critRate + generalSkillBoost + buff;
 	}
 
 	public double CalculateTroopFinalImpale(float baseValue, int generalImpaleRateI, double generalSkillBoost, double buff)

@@ -104,16 +104,16 @@ public class ItemInfoDialog : GUIDialog
 		// bottom_gap 15: -40-60-10 = -110 places the how-to-get label, -110-30-15 = -155, so the
 		// height is 155.
 		if (!showSource) {
-			float num = localPosition.y;
-			num -= (float)this.lblDesc.height;
-			this.sprBackgroud.height = (int)Mathf.Abs (num - this.bottom_gap);
+			float curY = localPosition.y;
+			curY -= (float)this.lblDesc.height;
+			this.sprBackgroud.height = (int)Mathf.Abs (curY - this.bottom_gap);
 		} else {
-			float num = localPosition.y;
-			num -= (float)this.lblDesc.height;
-			num -= this.lbVertGap;
-			this.lblHowtoget.transform.SetLocalY (num);
-			num -= (float)this.lblHowtoget.height;
-			this.sprBackgroud.height = (int)Mathf.Abs (num - this.bottom_gap);
+			float curY = localPosition.y;
+			curY -= (float)this.lblDesc.height;
+			curY -= this.lbVertGap;
+			this.lblHowtoget.transform.SetLocalY (curY);
+			curY -= (float)this.lblHowtoget.height;
+			this.sprBackgroud.height = (int)Mathf.Abs (curY - this.bottom_gap);
 		}
 	}
 }

@@ -185,19 +185,19 @@ public class MapSuperResourceView : GUIView, ICityInfoView
             return;
 
         string allianceId = mapData.allianceId;
-        int num = App.ProxyMgr.SuperResourceProxy.GetResourceRemaindNum(mapData);
+        int remainNum = App.ProxyMgr.SuperResourceProxy.GetResourceRemaindNum(mapData);
         // Tiles not held by the player's alliance never show a personal progress bar. myMineteam
         // is cleared so UpdateProgress stops.
         if (!App.ProxyMgr.AllianceProxy.IsSameAlliance(allianceId))
         {
             myMineteam = null;
-            if (num <= 0)
+            if (remainNum <= 0)
             {
                 if (mapData.refreshAt > 0)
                 {
                     resourceSpeedGroup.SetActive(true);
                     resourceNumGroup.SetActive(false);
-                    resourceGather.SetResourceNum((int)mapData.resourceType, num);
+                    resourceGather.SetResourceNum((int)mapData.resourceType, remainNum);
 
                     // Clamped so a refresh time already past shows zero rather than a negative
                     // countdown.
@@ -210,7 +210,7 @@ public class MapSuperResourceView : GUIView, ICityInfoView
                 {
                     resourceSpeedGroup.SetActive(false);
                     resourceNumGroup.SetActive(true);
-                    resourceNum.SetResourceNum((int)mapData.resourceType, num);
+                    resourceNum.SetResourceNum((int)mapData.resourceType, remainNum);
                 }
             }
             else
@@ -221,14 +221,14 @@ public class MapSuperResourceView : GUIView, ICityInfoView
                 {
                     resourceSpeedGroup.SetActive(true);
                     resourceNumGroup.SetActive(false);
-                    resourceGather.SetResourceNum((int)mapData.resourceType, num);
+                    resourceGather.SetResourceNum((int)mapData.resourceType, remainNum);
                     SetSpeed(this.resourceSpeed, myMineteam, resourceConf);
                 }
                 else
                 {
                     resourceSpeedGroup.SetActive(false);
                     resourceNumGroup.SetActive(true);
-                    resourceNum.SetResourceNum((int)mapData.resourceType, num);
+                    resourceNum.SetResourceNum((int)mapData.resourceType, remainNum);
                 }
             }
             progressObj.SetActive(false);
@@ -239,7 +239,7 @@ public class MapSuperResourceView : GUIView, ICityInfoView
             SuperResourceTileOwner mineTeam = App.ProxyMgr.SuperResourceProxy.GetSelfMineTeam(mapData);
 
             // Progress is shown only while the player's own team is on the tile and stock remains.
-            if (mineTeam != null && num > 0)
+            if (mineTeam != null && remainNum > 0)
             {
                 progressObj.SetActive(true);
                 progressIsShow = true;
@@ -254,8 +254,8 @@ public class MapSuperResourceView : GUIView, ICityInfoView
 
             resourceSpeedGroup.SetActive(true);
             resourceNumGroup.SetActive(false);
-            resourceGather.SetResourceNum((int)mapData.resourceType, num);
-            if (num > 0)
+            resourceGather.SetResourceNum((int)mapData.resourceType, remainNum);
+            if (remainNum > 0)
             {
                 SetSpeed(this.resourceSpeed, myMineteam, resourceConf);
             }
@@ -267,7 +267,7 @@ public class MapSuperResourceView : GUIView, ICityInfoView
                 {
                     resourceSpeedGroup.SetActive(false);
                     resourceNumGroup.SetActive(true);
-                    resourceNum.SetResourceNum((int)mapData.resourceType, num);
+                    resourceNum.SetResourceNum((int)mapData.resourceType, remainNum);
                 }
                 else
                 {
@@ -424,8 +424,8 @@ public class MapSuperResourceView : GUIView, ICityInfoView
     {
         if (refreshInfoItem != null && mapData != null)
         {
-            int num = App.ProxyMgr.SuperResourceProxy.GetResourceRemaindNum(mapData);
-            refreshInfoItem.SetResourceNum((int)mapData.resourceType, num);
+            int remainNum = App.ProxyMgr.SuperResourceProxy.GetResourceRemaindNum(mapData);
+            refreshInfoItem.SetResourceNum((int)mapData.resourceType, remainNum);
         }
     }
 
@@ -465,9 +465,9 @@ public class MapSuperResourceView : GUIView, ICityInfoView
         if (mapData == null)
             return;
 
-        int num = App.ProxyMgr.SuperResourceProxy.GetResourceRemaindNum(mapData);
+        int remainNum = App.ProxyMgr.SuperResourceProxy.GetResourceRemaindNum(mapData);
         // The countdown is updated only while the tile is depleted and a refresh time is set.
-        if(num <= 0 && mapData.refreshAt > 0)
+        if(remainNum <= 0 && mapData.refreshAt > 0)
         {
             int recoverTime = (int)mapData.refreshAt - (int)App.ProxyMgr.ApplicationProxy.CurrentServerTime;
             if (recoverTime <= 0)

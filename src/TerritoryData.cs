@@ -146,9 +146,9 @@ public class TerritoryAllianceData
         refreshBuildingCoord = false;
 
         buildingCoordSet.Clear();
-        var num = buildingData.Count;
+        var buildingCount = buildingData.Count;
         var builtCoordList = GetBuiltCoordList();
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < buildingCount; i++)
         {
             var coordList = buildingData[i].GetCoordList();
             TerritoryBuildBase.ConsiderTerritoryAttachCoords(ref coordList);
