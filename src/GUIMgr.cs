@@ -726,6 +726,7 @@ public class GUIMgr : MonoBehaviour
             DebugLogger.LogError("OpenDialogCo " + dialogId + " load " + templateInfo.prefabName + " " + templateLoader.state, DebuggerType.Common);
 
             GameObject.Destroy(maskGo);
+            yield return TryToReleaseAnimLockCo();
             yield break;
         }
 
@@ -736,6 +737,7 @@ public class GUIMgr : MonoBehaviour
             DebugLogger.LogError("OpenDialogCo " + dialogId + " load " + dialogInfo.prefabName + " "+ dialogLoader.state, DebuggerType.Common);
 
             GameObject.Destroy(maskGo);
+            yield return TryToReleaseAnimLockCo();
             yield break;
         }
         

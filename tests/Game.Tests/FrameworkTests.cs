@@ -1,7 +1,11 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
 using Xunit;
 
-public class FrameworkTests
+public class FrameworkTests : IDisposable
 {
     // A start-up stage listening the way GStatusLoad does: its DepositLoadFinish handler posts
     // another event while it runs.
@@ -33,5 +37,100 @@ public class FrameworkTests
         App.EventMgr.Post(EventId.DepositLoadFinish, "ok");
 
         Assert.Equal(new[] { "finish ok", "finish handled", "progress 100" }, status.seen);
+    }
+
+    static GUIMgr made;
+    GUIMgr before;
+    bool swapped;
+
+    // Other tests' bare GUIMgr comes back after each test here.
+    public void Dispose()
+    {
+        if (swapped) App.GUIMgr = before;
+    }
+
+    // GUIMgr made once as the start-up makes it, in process; frames run on the test's thread.
+    GUIMgr Gui()
+    {
+        PlayerHost.Init();
+        before = App.GUIMgr;
+        swapped = true;
+        if (made == null)
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH")))
+                Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "framework-tests-" + Guid.NewGuid().ToString("N")));
+            if (App.EventMgr == null) App.EventMgr = new EventKit.EventMgr();
+            if (App.ProxyMgr == null)
+            {
+                App.Init();
+                App.FileDepInit();
+                Run(new InitGDSTask().Exec());
+            }
+            if (App.ResMgr == null) App.ResMgr = new GameObject("ResMgr").AddComponent<ResMgr>();
+            var init = new InitGUITask();
+            Run(init.InitGUIMgr());
+            Run(init.Exec());
+            made = App.GUIMgr;
+        }
+        App.GUIMgr = made;
+        return made;
+    }
+
+    // Runs the routine on TaskMgr and frames until it ends.
+    static void Run(IEnumerator routine)
+    {
+        bool done = false;
+        App.TaskMgr.Exec(routine, () => done = true);
+        for (int i = 0; i < 300 && !done; i++) PlayerHost.RunFrame();
+        Assert.True(done);
+    }
+
+    // Runs frames until done holds, for at most a few seconds.
+    static void Until(Func<bool> done)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < 5)
+        {
+            PlayerHost.RunFrame();
+            System.Threading.Thread.Sleep(10);
+        }
+    }
+
+    // Closes every dialog once no open or close is under way.
+    static void CloseAll(GUIMgr gui)
+    {
+        Until(() => !AnimLock(gui));
+        gui.CloseAllDialogs();
+        Until(() => !AnimLock(gui));
+    }
+
+    static bool AnimLock(GUIMgr gui)
+    {
+        return (bool)typeof(GUIMgr).GetProperty("AnimLock", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(gui);
+    }
+
+    static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++) PlayerHost.RunFrame();
+    }
+
+    // A dialog whose prefab does not load is not opened, and the dialog asked for next still opens.
+    [Fact]
+    public void ADialogThatDoesNotLoadLetsTheNextOneOpen()
+    {
+        GUIMgr gui = Gui();
+        var missing = new GUIMgr.GUIDialogInfo();
+        missing.dialogId = GUIDialogId.LuckyDraw;
+        missing.templateId = GUIDialogTemplateId.FadeInAndOut;
+        missing.mediatorType = typeof(ConfirmationMediator);
+        missing.prefabName = "LuckyDrawDialog";
+        gui.RegisterDialog(missing);
+        gui.OpenDialog(GUIDialogId.LuckyDraw);
+        Frames(10);
+        Assert.Null(gui.GetDialog(GUIDialogId.LuckyDraw));
+        gui.OpenDialog(GUIDialogId.Confirmation, "next");
+        Until(() => gui.GetDialog(GUIDialogId.Confirmation) != null);
+        Assert.NotNull(gui.GetDialog(GUIDialogId.Confirmation));
+        CloseAll(gui);
     }
 }
