@@ -845,9 +845,11 @@ public class GUIMgr : MonoBehaviour
             yield break;
         }
 
-        for(int index = 0; index < item.dialog.ChildrenViews.Count; index++)
+        // Copied because every removal takes the child out of ChildrenViews.
+        var childrenViews = item.dialog.ChildrenViews.ToArray();
+        for(int index = 0; index < childrenViews.Length; index++)
         {
-            var view = item.dialog.ChildrenViews[index];
+            var view = childrenViews[index];
             yield return RmvSubviewCo(item.dialog, view, null);
         }
 

@@ -133,4 +133,23 @@ public class FrameworkTests : IDisposable
         Assert.NotNull(gui.GetDialog(GUIDialogId.Confirmation));
         CloseAll(gui);
     }
+
+    // Closing a dialog removes every subview in it.
+    [Fact]
+    public void ClosingADialogRemovesEachOfItsSubviews()
+    {
+        GUIMgr gui = Gui();
+        gui.OpenDialog(GUIDialogId.Confirmation, "views");
+        Until(() => gui.GetDialog(GUIDialogId.Confirmation) != null);
+        GUIDialog dialog = gui.GetDialog(GUIDialogId.Confirmation).dialog;
+        gui.AddSubview(dialog, dialog.gameObject, GUIViewId.ActivityPlainTextView, Vector3.zero, null);
+        gui.AddSubview(dialog, dialog.gameObject, GUIViewId.AllianceBannerView, Vector3.zero, null);
+        Until(() => dialog.ChildrenViews.Count == 2);
+        Assert.Equal(2, dialog.ChildrenViews.Count);
+        Until(() => !AnimLock(gui));
+        gui.CloseDialog(GUIDialogId.Confirmation);
+        Until(() => gui.GetDialog(GUIDialogId.Confirmation) == null);
+        Assert.Null(gui.GetDialog(GUIDialogId.Confirmation));
+        Assert.Empty(dialog.ChildrenViews);
+    }
 }
