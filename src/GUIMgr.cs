@@ -97,11 +97,12 @@ public class GUIMgr : MonoBehaviour
         public GUIDialogId dialogId;
         public Action afterClosed;
         /// <summary>
-        /// ignoreCloseCallback skips the dialog's afterClosing, and playAnim false closes without
-        /// the closing animation.
+        /// ignoreCloseCallback skips the dialog's afterClosing, playAnim false closes without
+        /// the closing animation, and releaseAnimLock false leaves the anim lock to the caller.
         /// </summary>
         public bool ignoreCloseCallback = false;
         public bool playAnim = true;
+        public bool releaseAnimLock = true;
         public GUIDialogWaitOption waitOption = GUIDialogWaitOption.IfFailIgnore;
     }
 
@@ -469,6 +470,7 @@ public class GUIMgr : MonoBehaviour
             request.dialogId = _openedDialogs[index].dialogId;
             request.waitOption = GUIDialogWaitOption.WaitForAnimLockOnly;
             request.playAnim = false;
+            request.releaseAnimLock = false;
             task.AddSubTask(CloseDialogCo(request));
         }
 
@@ -838,10 +840,13 @@ public class GUIMgr : MonoBehaviour
     {
         var item = GetDialog(request.dialogId);
         // A dialog that is not open still goes through the release, so the lock taken by the
-        // caller is cleared or passed on.
+        // caller is cleared or passed on, unless the caller keeps it.
         if(item == null)
         {
-            yield return TryToReleaseAnimLockCo();
+            if(request.releaseAnimLock)
+            {
+                yield return TryToReleaseAnimLockCo();
+            }
             yield break;
         }
 
@@ -896,9 +901,12 @@ public class GUIMgr : MonoBehaviour
         // Matches the LoadSync of DialogMask done by each open.
         App.ResMgr.Unload("DialogMask", typeof(GameObject));
 
-        // Queued requests are chained before afterClosed runs, so afterClosed fires only after
-        // that whole chain has finished.
-        yield return TryToReleaseAnimLockCo();
+        // When this close releases the lock, queued requests are chained before afterClosed runs,
+        // so afterClosed fires only after that whole chain has finished.
+        if(request.releaseAnimLock)
+        {
+            yield return TryToReleaseAnimLockCo();
+        }
         
         if(request.afterClosed != null)
         {

@@ -114,6 +114,11 @@ public class FrameworkTests : IDisposable
         for (int i = 0; i < count; i++) PlayerHost.RunFrame();
     }
 
+    static IEnumerator OneFrame()
+    {
+        yield return null;
+    }
+
     // A dialog whose prefab does not load is not opened, and the dialog asked for next still opens.
     [Fact]
     public void ADialogThatDoesNotLoadLetsTheNextOneOpen()
@@ -151,5 +156,25 @@ public class FrameworkTests : IDisposable
         Until(() => gui.GetDialog(GUIDialogId.Confirmation) == null);
         Assert.Null(gui.GetDialog(GUIDialogId.Confirmation));
         Assert.Empty(dialog.ChildrenViews);
+    }
+
+    // While CloseAllDialogs is still closing (the first dialog's afterClosing takes a frame), an open that does not
+    // wait is dropped; once every dialog is closed, one opens.
+    [Fact]
+    public void CloseAllDialogsHoldsTheLockUntilEveryDialogIsClosed()
+    {
+        GUIMgr gui = Gui();
+        gui.OpenDialog(GUIDialogId.Confirmation, "first", null, OneFrame());
+        gui.OpenDialog(GUIDialogId.Confirmation, "second");
+        Until(() => gui.GetDialogs().Count == 2 && !AnimLock(gui));
+        Assert.Equal(2, gui.GetDialogs().Count);
+        gui.CloseAllDialogs();
+        gui.OpenDialog(GUIDialogId.Confirmation, "dropped", null, null, GUIMgr.GUIDialogWaitOption.IfFailIgnore);
+        Frames(10);
+        Assert.Empty(gui.GetDialogs());
+        gui.OpenDialog(GUIDialogId.Confirmation, "opened", null, null, GUIMgr.GUIDialogWaitOption.IfFailIgnore);
+        Until(() => gui.GetDialogs().Count == 1);
+        Assert.Single(gui.GetDialogs());
+        CloseAll(gui);
     }
 }
