@@ -1446,12 +1446,14 @@ public class GUIMgr : MonoBehaviour
         if (prefabName == null)
         {
             //If this toaster type is disabled, it's prefab name will be null
+            yield return HideQuestToaster(null, info);
             yield break;
         }
         var loader = new GoLoader(prefabName);
 		yield return loader.Load();
 		if (loader.state != GoLoader.State.LoadSuccess)
 		{
+			yield return HideQuestToaster(null, info);
 			yield break;
 		}
 
@@ -1481,7 +1483,11 @@ public class GUIMgr : MonoBehaviour
     {
         var toasterPnl = toasterReword.GetComponent<UIPanel>();
         yield return new UIPanelAlphaAnimation(toasterPnl, 1, 0, _toasterDur).DoAnimation();
-        toasterInst.SetActive(false);
+        // Null when the toaster could not be shown.
+        if (toasterInst != null)
+        {
+            toasterInst.SetActive(false);
+        }
         toasterReword.gameObject.SetActive(false);
         CityAndMapViewEnabled = true;
         

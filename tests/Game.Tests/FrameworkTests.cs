@@ -177,4 +177,17 @@ public class FrameworkTests : IDisposable
         Assert.Single(gui.GetDialogs());
         CloseAll(gui);
     }
+
+    // A reward toaster of a type without a prefab ends its chain: the reward layer goes and the next reward may show.
+    [Fact]
+    public void ARewardToasterOfATypeWithoutPrefabEndsItsChain()
+    {
+        GUIMgr gui = Gui();
+        var none = new Toaster.ToasterInfo();
+        none.toasterType = Toaster.ToasterType.MandAExpire;
+        gui.ShowQuestRewardToaster(none);
+        Until(() => !gui.IsShowQuestToaster());
+        Assert.False(gui.IsShowQuestToaster());
+        Assert.False(gui.toasterReword.activeSelf);
+    }
 }
