@@ -1572,13 +1572,17 @@ public class GUIMgr : MonoBehaviour
 
             var prefabName = Toaster.GetPrefabNameByType(_curInfo.toasterType);
             if (prefabName == null)
+            {
                 //If this toaster type is disabled, it's prefab name will be null
+                yield return HideToasterCo(null, blocked, toasterType);
                 yield break;
+            }
 
             var loader = new GoLoader(prefabName);
             yield return loader.Load();
             if (loader.state != GoLoader.State.LoadSuccess)
             {
+                yield return HideToasterCo(null, blocked, toasterType);
                 yield break;
             }
 
@@ -1614,7 +1618,11 @@ public class GUIMgr : MonoBehaviour
         var toasterPnl = toaster.GetComponent<UIPanel>();
         yield return new UIPanelAlphaAnimation(toasterPnl, 1, 0, _toasterDur).DoAnimation();
 
-        toasterInst.SetActive(false);
+        // Null when the toaster could not be shown.
+        if (toasterInst != null)
+        {
+            toasterInst.SetActive(false);
+        }
         _toasterShowing = false;
         
         // After a blocked toaster the blocked queue is served first; after a non-blocked one, the

@@ -178,6 +178,20 @@ public class FrameworkTests : IDisposable
         CloseAll(gui);
     }
 
+    // A toaster of a type without a prefab shows nothing, and the next toaster still shows.
+    [Fact]
+    public void AToasterOfATypeWithoutPrefabLetsTheNextOneShow()
+    {
+        GUIMgr gui = Gui();
+        var none = new Toaster.ToasterInfo();
+        none.toasterType = Toaster.ToasterType.MandAExpire;
+        gui.ShowToaster(none);
+        Frames(10);
+        gui.ShowTextToaster("next");
+        Until(() => Array.Exists(gui.toaster.GetComponentsInChildren<TextToaster>(), t => t.lblDesc.text == "next"));
+        Assert.Contains(gui.toaster.GetComponentsInChildren<TextToaster>(), t => t.lblDesc.text == "next");
+    }
+
     // A reward toaster of a type without a prefab ends its chain: the reward layer goes and the next reward may show.
     [Fact]
     public void ARewardToasterOfATypeWithoutPrefabEndsItsChain()
