@@ -17,7 +17,7 @@ public class BattleReportCityDefense : MonoBehaviour {
         {
             progressFore.color = Utils.GetProgressGreenColor();
         }
-        else if(barValue >= 0.7f)
+        else if(barValue >= 0.4f)
         {
             progressFore.color = Utils.GetProgressYellowColor();
         }

@@ -329,4 +329,21 @@ public class MailChatJobTests
         Assert.Equal(ActivityType.SevenGoal, Assert.Single(list.activityList).type);
         Assert.Equal(3, list.activityWholeList.Count);
     }
+
+    // A battle report's city defence bar is green from 70% of its max, yellow from 40%, red below.
+    [Fact]
+    public void ReportCityDefenseBarColoursByRatio()
+    {
+        var bar = new UnityEngine.GameObject("cityDefense").AddComponent<BattleReportCityDefense>();
+        bar.progressDefense = new UnityEngine.GameObject("progressDefense").AddComponent<UIProgressBar>();
+        bar.progressFore = new UnityEngine.GameObject("progressFore").AddComponent<UISprite>();
+        bar.labelValue = new UnityEngine.GameObject("labelValue").AddComponent<UILabel>();
+        bar.labelCut = new UnityEngine.GameObject("labelCut").AddComponent<UILabel>();
+        bar.SetData(800, 1000);
+        Assert.Equal(Utils.GetProgressGreenColor(), bar.progressFore.color);
+        bar.SetData(500, 1000);
+        Assert.Equal(Utils.GetProgressYellowColor(), bar.progressFore.color);
+        bar.SetData(300, 1000);
+        Assert.Equal(Utils.GetProgressRedColor(), bar.progressFore.color);
+    }
 }
