@@ -261,11 +261,10 @@ namespace BattleV3
         // 得到指向目标的单位向量，针对当前坐标点，不归一化的话是实际距离差
         public Offset GetOffset(SpaceInfo targetSpaceInfo)
         {
-            // Points from the target back to this position, so adding it unchanged moves away from
-            // the target.
+            // Points from this position to the target, so adding it unchanged moves onto the target.
             Offset offset;
-            offset.x = x - targetSpaceInfo.x;
-            offset.y = y - targetSpaceInfo.y;
+            offset.x = targetSpaceInfo.x - x;
+            offset.y = targetSpaceInfo.y - y;
             return offset;
         }
 
