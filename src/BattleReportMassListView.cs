@@ -80,14 +80,13 @@ public class BattleReportMassListView : GUIView
         spritePortrait.spriteName = App.ProxyMgr.PlayerInfoProxy.GetPlayerIconSpriteName(PlayerIconType.Head, sideInfo.playerIcon);
         spriteCamp.spriteName = RankListProxy.CampIcon[sideInfo.playerCamp];
 
-        // The coordinate widget is built and filled only on the first call. Later calls keep the
-        // first coordinate.
+        // The coordinate widget is built only on the first call, and filled on every call.
         if (coordItem == null)
         {
             coordItem = BattleReportCoord.CreateCoord(coordModel, coordAnchor);
-            coordItem.SetData(sideInfo.coord, colCoord);
             coordItem.SetFontSize(false);
         }
+        coordItem.SetData(sideInfo.coord, colCoord);
 
         listView.ReloadData();
         // Scrolls back to the first member once the new data is loaded.

@@ -346,4 +346,24 @@ public class MailChatJobTests
         bar.SetData(300, 1000);
         Assert.Equal(Utils.GetProgressRedColor(), bar.progressFore.color);
     }
+
+    // The report view's rally list, given one report and then another, shows the second report's coordinate.
+    [Fact]
+    public void RallyListShowsTheLatestReportsCoordinate()
+    {
+        var proxyMgrField = typeof(App).GetField("_proxyMgr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        object saved = proxyMgrField.GetValue(null);
+        var proxies = new UnityEngine.GameObject("ProxyMgr").AddComponent<ProxyMgr>();
+        proxies.CreateProxys();
+        proxyMgrField.SetValue(null, proxies);
+        var view = (UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.GameObject)UnityEngine.Resources.Load("UI/Views/BattleReportView", typeof(UnityEngine.GameObject)));
+        var rally = view.GetComponentInChildren<BattleReportMassListView>(true);
+        rally.Init();
+        foreach (var at in new[] { new Coord(10, 20), new Coord(30, 40) })
+            rally.SetData(new BattleReportSideInfo(proto_structs.BattleType.BATTLE_TYPE_CITY_MASS, "1", "Cao", 1, "", 1, 0, at, "", "", "", false, "", 0,
+                new proto_structs.TroopInfo(), new List<proto_structs.SimpleUnit>(), new List<proto_structs.UnitStatics>()),
+                new List<proto_structs.MassMarchMember>(), (UnityEngine.GameObject)UnityEngine.Resources.Load("UI/BattleReportCoord", typeof(UnityEngine.GameObject)));
+        proxyMgrField.SetValue(null, saved);
+        Assert.Equal("(30, 40)", rally.GetComponentInChildren<BattleReportCoord>(true).lblCoord.text);
+    }
 }
