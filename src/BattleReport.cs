@@ -273,14 +273,15 @@ public class BattleReport
                     startTeam.generalList.Add(general);
 
                     // Each world boss group is copied twice, once at its starting quantity and
-                    // once at what remained, so the two powers can be compared.
+                    // once at what remained, so the two powers can be compared. A group with no
+                    // remains entry has none left.
                     SimpleUnit soldier = battle.result.defender_remains.Find((SimpleUnit obj) => { return obj.pos == group.pos; });
                     General general2 = new General();
                     general2.name = group.hero_name;
                     general2.level = group.hero_level;
                     general2.unitType = group.unit_name;
                     general2.unitLevel = group.unit_level;
-                    general2.unitQty = (ulong)soldier.quantity;
+                    general2.unitQty = soldier != null ? (ulong)soldier.quantity : 0;
                     general2.teamPosition = group.pos;
                     restTeam.generalList.Add(general2);
                 }

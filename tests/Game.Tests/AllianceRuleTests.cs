@@ -202,4 +202,18 @@ public class AllianceRuleTests
             .Where(r => r != view.pfbListItem)
             .Select(r => r.lblPlayerName.text + " " + (r.sprRank.gameObject.activeSelf ? r.sprRank.spriteName : r.lblRank.text)));
     }
+
+    // A world boss report reads when a boss group was wiped out (no remains entry): that group counts as all lost.
+    [Fact]
+    public void WorldBossReportWithAWipedOutGroupReads()
+    {
+        Alliance(AllianceTitle.ALLIANCE_TITLE_NONE, 0);
+        App.SocketMgr.FakeDispatch(ResponseId.GENERAL_LIST, new RpGeneralList());
+        var boss = new proto_structs.TroopInfo { player_id = "boss" };
+        boss.groups.Add(new UnitGroupInfo { pos = 1, hero_name = "Sagard", hero_level = 5, unit_name = "pve_infantry1", unit_level = 1, unit_qty = 200 });
+        var content = new ReportContent { battleReportContent = new BattleReportContent() };
+        content.battleReportContent.battleList.Add(new Battle { type = BattleType.BATTLE_TYPE_PVE_BOSS, defender_name = "1", attacker = new proto_structs.TroopInfo { player_id = "100001" },
+            defender = boss, result = new BattleResultInfo { battleStatics = new BattleStatics() } });
+        Assert.Equal(200, new BattleReport(content).roundList[0].defender.hurtInfos[0].unit_qty);
+    }
 }
