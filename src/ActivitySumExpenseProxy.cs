@@ -124,9 +124,9 @@ public class ActivitySumExpenseProxy : Proxy, IActivityProxy
         title = activity.title;
         banner = activity.bgImg;
 
-        App.EventMgr.Post(EventId.ActivitySumExpenseUpdate, (object)null);
-
         infoReady = true;
+
+        App.EventMgr.Post(EventId.ActivitySumExpenseUpdate, (object)null);
     }
     #endregion
 

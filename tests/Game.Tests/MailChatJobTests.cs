@@ -366,4 +366,43 @@ public class MailChatJobTests
         proxyMgrField.SetValue(null, saved);
         Assert.Equal("(30, 40)", rally.GetComponentInChildren<BattleReportCoord>(true).lblCoord.text);
     }
+
+    // App started in process as the start-up starts it, for replies through SocketMgr.FakeDispatch.
+    static void InProcess()
+    {
+        if (App.ProxyMgr != null) return;
+        if (string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH")))
+            System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mail-rules-" + System.Guid.NewGuid().ToString("N")));
+        if (App.EventMgr == null) App.EventMgr = new EventKit.EventMgr();
+        App.Init();
+        App.FileDepInit();
+        var stack = new Stack<System.Collections.IEnumerator>();
+        stack.Push(new InitGDSTask().Exec());
+        while (stack.Count > 0)
+        {
+            if (!stack.Peek().MoveNext()) stack.Pop();
+            else if (stack.Peek().Current is System.Collections.IEnumerator inner) stack.Push(inner);
+        }
+    }
+
+    // The sum-consume list that comes after an empty one: the view, refreshed on its update, reads the tiers as the list
+    // has them (none claimed) and the time left.
+    [Fact]
+    public void SumExpenseUpdateReadsTheNewList()
+    {
+        InProcess();
+        ActivitySumExpenseProxy proxy = App.ProxyMgr.ActivitySumExpenseProxy;
+        var list = new proto_structs.RpSumConsumeActivityInfoList();
+        var activity = new proto_structs.SumConsumeActivityInfo { id = "spend1", end = (long)App.ProxyMgr.ApplicationProxy.CurrentServerTime + 600 };
+        activity.claimStatus.Add(0);
+        activity.rewardsInfoList.Add(new proto_structs.RewardsInfo { amount = 100 });
+        list.sumConsumeActivityInfoList.Add(activity);
+        string seen = null;
+        System.Action<EventId, object> onUpdate = (id, p) => { if (id == EventId.ActivitySumExpenseUpdate) seen = proxy.HasClaimed(0) + " " + (proxy.GetRemainingTime() > 0); };
+        App.EventMgr.PostHandler += onUpdate;
+        App.SocketMgr.FakeDispatch(common.ResponseId.SUM_CONSUME_ACTIVITY_LIST, new proto_structs.RpSumConsumeActivityInfoList());
+        App.SocketMgr.FakeDispatch(common.ResponseId.SUM_CONSUME_ACTIVITY_LIST, list);
+        App.EventMgr.PostHandler -= onUpdate;
+        Assert.Equal("False True", seen);
+    }
 }
