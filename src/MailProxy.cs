@@ -327,9 +327,9 @@ public class MailProxy : Proxy
         }
 
         // update last fetch time
-        ulong time = 0;
-        // The stored fetch time is the newest createdAt in this batch. An empty list leaves time
-        // at 0, which stores 0 and makes the next request start from the beginning.
+        ulong time = GetLastFetchTime(dr.category);
+        // The stored fetch time moves on to the newest createdAt in this batch. An empty list
+        // keeps the stored time, so the next request starts where this one did.
         foreach (var mail in dr.mailList)
         {
             if (time == 0 || time < mail.createdAt)

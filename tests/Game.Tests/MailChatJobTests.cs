@@ -367,10 +367,18 @@ public class MailChatJobTests
         Assert.Equal("(30, 40)", rally.GetComponentInChildren<BattleReportCoord>(true).lblCoord.text);
     }
 
-    // App started in process as the start-up starts it, for replies through SocketMgr.FakeDispatch.
+    static ProxyMgr loggedIn;
+
+    // App started in process as the start-up starts it, to the proxies that wait for the login, for replies through
+    // SocketMgr.FakeDispatch.
     static void InProcess()
     {
-        if (App.ProxyMgr != null) return;
+        if (App.ProxyMgr != null)
+        {
+            if (loggedIn != App.ProxyMgr) App.ProxyMgr.InitLoginDependentProxys();
+            loggedIn = App.ProxyMgr;
+            return;
+        }
         if (string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH")))
             System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mail-rules-" + System.Guid.NewGuid().ToString("N")));
         if (App.EventMgr == null) App.EventMgr = new EventKit.EventMgr();
@@ -383,6 +391,7 @@ public class MailChatJobTests
             if (!stack.Peek().MoveNext()) stack.Pop();
             else if (stack.Peek().Current is System.Collections.IEnumerator inner) stack.Push(inner);
         }
+        InProcess();
     }
 
     // The sum-consume list that comes after an empty one: the view, refreshed on its update, reads the tiers as the list
@@ -404,5 +413,17 @@ public class MailChatJobTests
         App.SocketMgr.FakeDispatch(common.ResponseId.SUM_CONSUME_ACTIVITY_LIST, list);
         App.EventMgr.PostHandler -= onUpdate;
         Assert.Equal("False True", seen);
+    }
+
+    // The mail list's newest mail is where the next fetch starts; a later empty list (no new mail) keeps that place.
+    [Fact]
+    public void AnEmptyMailListKeepsTheFetchTime()
+    {
+        InProcess();
+        var list = new proto_structs.RpMailList { category = proto_structs.MailCategory.MAIL_CATEGORY_MAILS };
+        list.mailList.Add(new proto_structs.MailSummary { id = "f1", mailType = proto_structs.MailType.SYSTEM_MAIL, createdAt = 1700000900, senderInfo = new proto_structs.RpPlayerInfo() });
+        App.SocketMgr.FakeDispatch(common.ResponseId.MAIL_LIST, list);
+        App.SocketMgr.FakeDispatch(common.ResponseId.MAIL_LIST, new proto_structs.RpMailList { category = proto_structs.MailCategory.MAIL_CATEGORY_MAILS });
+        Assert.Equal(1700000900UL, App.ProxyMgr.MailProxy.GetLastFetchTime(proto_structs.MailCategory.MAIL_CATEGORY_MAILS));
     }
 }
