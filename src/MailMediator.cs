@@ -11,7 +11,13 @@ public class MailMediator : Mediator<MailDialog>
 	{
 		base.OnRegister ();
 		AddButtonListener();
-		AddListener(EventId.MailContentReceived, OnMailContentReceived);
+		AddListener(EventId.MailContentReceived, param =>
+		{
+			// A reply for a mail left before it came stays off the mail shown now.
+			RpMailContent rp = param as RpMailContent;
+			if (rp.reportNotificationId == _mailVO.id)
+				OnMailContentReceived(rp.mailContent);
+		});
     }
 
 	public override void OnOpen (object param)
@@ -32,8 +38,8 @@ public class MailMediator : Mediator<MailDialog>
 		}
 		else
 		{
-			// Otherwise the content is requested; OnMailContentReceived, registered for
-			// MailContentReceived, shows it.
+			// Otherwise the content is requested; the MailContentReceived listener passes the
+			// reply for this mail to OnMailContentReceived, which shows it.
 			App.ProxyMgr.MailProxy.GetMailContent(_mailVO.id);
 		}
 	}

@@ -350,7 +350,7 @@ public class MailProxy : Proxy
             DbInstance().ExecuteNonQuery(sql);
             DbInstance().CloseSqlConnection();
         }
-        App.EventMgr.Post(EventId.MailContentReceived, dr.mailContent);
+        App.EventMgr.Post(EventId.MailContentReceived, dr);
     }
 
     private void OnReportContentUpdated(object rp)

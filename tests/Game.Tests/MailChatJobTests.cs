@@ -426,4 +426,27 @@ public class MailChatJobTests
         App.SocketMgr.FakeDispatch(common.ResponseId.MAIL_LIST, new proto_structs.RpMailList { category = proto_structs.MailCategory.MAIL_CATEGORY_MAILS });
         Assert.Equal(1700000900UL, App.ProxyMgr.MailProxy.GetLastFetchTime(proto_structs.MailCategory.MAIL_CATEGORY_MAILS));
     }
+
+    // A mail's content that comes after the reader has gone on to the next mail stays off that mail; its own shows.
+    [Fact]
+    public void LateMailContentStaysWithItsMail()
+    {
+        InProcess();
+        MailList box = Page(30, 20);
+        foreach (MailVo m in box.GetMailList())
+        {
+            m.mailType = proto_structs.MailType.SYSTEM_MAIL;
+            m.senderInfo = new proto_structs.RpPlayerInfo();
+            m.subjectTrans = new TranslateHelper(App.ProxyMgr.ApplicationProxy.ApplicationLocale, null, "", false);
+        }
+        if (App.ResMgr == null) App.ResMgr = new UnityEngine.GameObject("ResMgr").AddComponent<ResMgr>();
+        var dialog = UnityEngine.Object.Instantiate(App.ResMgr.LoadSync<UnityEngine.GameObject>("MailDialog"));
+        App.Game.AttachMediator<MailMediator>(dialog, new Tupple<MailList, string>(box, "m30"));
+        var view = dialog.GetComponent<MailDialog>();
+        UIEventListener.Get(view.btnNext.gameObject).onClick(view.btnNext.gameObject);
+        App.SocketMgr.FakeDispatch(common.ResponseId.MAIL_CONTENT, new proto_structs.RpMailContent { reportNotificationId = "m30", mailContent = new proto_structs.MailContent { text = "first" } });
+        Assert.Null(box.GetMailVoById("m20").MailContent);
+        App.SocketMgr.FakeDispatch(common.ResponseId.MAIL_CONTENT, new proto_structs.RpMailContent { reportNotificationId = "m20", mailContent = new proto_structs.MailContent { text = "second" } });
+        Assert.Equal("second", view.lblMailContent.text);
+    }
 }
