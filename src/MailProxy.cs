@@ -369,7 +369,7 @@ public class MailProxy : Proxy
                 DbInstance().ExecuteNonQuery(sql);
                 DbInstance().CloseSqlConnection();
             }
-            App.EventMgr.Post(EventId.ReportContentReceived, dr.reportContent);
+            App.EventMgr.Post(EventId.ReportContentReceived, dr);
 
             // While spying, the report dialog opens on the first report page, with this report's
             // id passed alongside it.

@@ -98,8 +98,10 @@ public class ReportMediator : Mediator<ReportDialog>
 
     void OnReportContentReceived(object param)
     {
-        var content = param as ReportContent;
-        if (content == null || _mailVO == null || _mailVO.ReportContent != null)
+        // A reply for a report left before it came stays off the report shown now.
+        var rp = param as RpReportContent;
+        var content = rp.reportContent;
+        if (content == null || _mailVO == null || _mailVO.ReportContent != null || rp.reportNotificationId != _mailVO.id)
         {
             return;
         }

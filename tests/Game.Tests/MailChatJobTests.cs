@@ -449,4 +449,19 @@ public class MailChatJobTests
         App.SocketMgr.FakeDispatch(common.ResponseId.MAIL_CONTENT, new proto_structs.RpMailContent { reportNotificationId = "m20", mailContent = new proto_structs.MailContent { text = "second" } });
         Assert.Equal("second", view.lblMailContent.text);
     }
+
+    // A report's content that comes after the reader has gone on to the next report stays off that report.
+    [Fact]
+    public void LateReportContentStaysWithItsReport()
+    {
+        InProcess();
+        MailList box = Page(30, 20);
+        if (App.ResMgr == null) App.ResMgr = new UnityEngine.GameObject("ResMgr").AddComponent<ResMgr>();
+        var dialog = UnityEngine.Object.Instantiate(App.ResMgr.LoadSync<UnityEngine.GameObject>("ReportDialog"));
+        App.Game.AttachMediator<ReportMediator>(dialog, new Tupple<MailList, string>(box, "m30"));
+        var view = dialog.GetComponent<ReportDialog>();
+        UIEventListener.Get(view.btnNext.gameObject).onClick(view.btnNext.gameObject);
+        App.SocketMgr.FakeDispatch(common.ResponseId.REPORT_CONTENT, new proto_structs.RpReportContent { reportNotificationId = "m30", reportContent = new proto_structs.ReportContent() });
+        Assert.Null(box.GetMailVoById("m20").ReportContent);
+    }
 }
