@@ -66,11 +66,12 @@ public class MapTileShellPVE : MapTileShellBase
         coolDowning = true;
         lblCooldown.gameObject.SetActive(true);
         InvokeRepeating("UpdateCooldown", 0, 1);
-        // Calling this directly fills the label at once instead of waiting for the repeating
-        // invoke.
-        UpdateCooldown();
 
         ShowRuinEffect();
+
+        // Calling this directly fills the label at once instead of waiting for the repeating
+        // invoke; an end already past brings the camp back alive here, after the dead look.
+        UpdateCooldown();
     }
 
     public void HideCooldown()
