@@ -15,8 +15,11 @@ public class MapTileHighlightEffect : MonoBehaviour
 		// Nothing is tinted when no renderer is assigned.
 		if(effectRender)
 		{
-			// Reading .material gives this renderer its own material instance.
-			effectRender.material.color = westColor;
+			// The colour of the tile's camp, indexed by camp value; a tile off the map (null) or of
+			// another camp value is neutral. Reading .material gives this renderer its own material instance.
+			Color[] campColors = { northColor, westColor, southColor, eastColor, neutralColor };
+			int camp = tileVO != null ? tileVO.camp : (int)proto_structs.CampType.CAMP_TYPE_NEUTRAL;
+			effectRender.material.color = camp >= 0 && camp < campColors.Length ? campColors[camp] : neutralColor;
 		}
 	}
 

@@ -236,4 +236,15 @@ public class MapRuleTests : IDisposable
         Assert.Null(replay.GetAvailableInstruction(2f));
         Assert.True(replay.NoMoreInstruction);
     }
+
+    // A tile's highlight takes the colour of the tile's camp (the prefab's east green); a tile off the map, neutral.
+    [Fact]
+    public void HighlightTakesTheTilesCampColour()
+    {
+        var fx = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Map/MapHighlight", typeof(GameObject)))).GetComponent<MapTileHighlightEffect>();
+        fx.SetColorByTile(new MapTileVO { camp = (int)CampType.CAMP_TYPE_E });
+        Assert.Equal(new Color(0, 1, 0, 1), fx.effectRender.material.color);
+        fx.SetColorByTile(null);
+        Assert.Equal(fx.neutralColor, fx.effectRender.material.color);
+    }
 }
