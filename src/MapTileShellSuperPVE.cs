@@ -77,11 +77,11 @@ public class MapTileShellSuperPVE : MapTileShellBase
 
         InvokeRepeating("UpdateCooldown", 0, 1);
 
-        // The repeating invoke first fires on a later frame, so this direct call fills the label
-        // at once.
-        UpdateCooldown();
-
         ShowRuinEffect();
+
+        // The repeating invoke first fires on a later frame, so this direct call fills the label
+        // at once; an end already past brings the camp back alive here, after the dead look.
+        UpdateCooldown();
     }
 
     public void HideCooldown()
