@@ -102,6 +102,7 @@ public class PolygonSprite : TriangleSprite
         // is.
         while (IsReflexAngle(polygon[idx1], polygon[idx2], polygon[idx3]))
         {
+            startIdx++;
             idx1 = GetNextIndex(indices, startIdx + 0);
             idx2 = GetNextIndex(indices, startIdx + 1);
             idx3 = GetNextIndex(indices, startIdx + 2);
@@ -110,7 +111,6 @@ public class PolygonSprite : TriangleSprite
             {
                 break;
             }
-            startIdx++;
         }
 
         idx4 = GetNextIndex(indices, startIdx + 3);

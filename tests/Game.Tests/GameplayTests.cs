@@ -54,4 +54,19 @@ public class GameplayTests
         Assert.Null(manager.GetFighter(20002));
         Assert.NotNull(manager.GetFighter(1));
     }
+
+    // A polygon (the troop's HP mask is one) is cut into quads of neighbouring corners, also when its first corner is
+    // concave: the arrow (1,0),(.5,.5),(0,0),(0,1),(1,1) into the quad from (.5,.5) to (1,1) and the triangle left.
+    [Fact]
+    public void PolygonWithAConcaveFirstCornerIsCutAtNeighbouringCorners()
+    {
+        var sprite = new GameObject("polygon").AddComponent<PolygonSprite>();
+        sprite.pivot = UIWidget.Pivot.BottomLeft;
+        sprite.width = sprite.height = 100;
+        sprite.AddPolygon(new System.Collections.Generic.List<Vector2> { new Vector2(1, 0), new Vector2(0.5f, 0.5f), new Vector2(0, 0), new Vector2(0, 1), new Vector2(1, 1) });
+        var verts = new BetterList<Vector3>();
+        sprite.FillTriangles(verts, new BetterList<Vector2>(), new BetterList<Color32>());
+        Assert.Equal(new[] { new Vector3(50, 50), new Vector3(0, 0), new Vector3(0, 100), new Vector3(100, 100),
+            new Vector3(100, 0), new Vector3(50, 50), new Vector3(50, 50), new Vector3(100, 100) }, verts);
+    }
 }
