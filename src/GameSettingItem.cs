@@ -110,8 +110,6 @@ public class GameSettingItem : MonoBehaviour
         // the set width is kept.
         lblName.overflowMethod = UILabel.Overflow.ResizeFreely;
         lblDesc.overflowMethod = UILabel.Overflow.ResizeFreely;
-        nameAnchor.useWidgetSize = false;
-        descAnchor.useWidgetSize = false;
 
         // Waits for both this row's and the other row's anchors; the other row's Start may not
         // have run yet, so its anchors can still be null.
@@ -119,6 +117,8 @@ public class GameSettingItem : MonoBehaviour
         {
             yield return null;
         }
+        nameAnchor.useWidgetSize = false;
+        descAnchor.useWidgetSize = false;
         // Both rows take the wider of the two widths, so a name 120 wide against 90 becomes 120
         // and the labels line up.
         nameAnchor.Width = Mathf.Max(other.nameAnchor.Width, nameAnchor.Width);

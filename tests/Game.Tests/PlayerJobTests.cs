@@ -471,4 +471,31 @@ public class PlayerJobTests
         Assert.Equal(25f, equipment.GetEquipmentPercent(1, 1, EquipmentPostion.HELMET), 3);
         Assert.Equal(2.5f, equipment.GetStonePercent(1, 1, EquipmentPostion.HELMET), 3);
     }
+
+    // A settings row aligned against another before either row's Start has set its anchors waits for them, then
+    // both take the wider name.
+    [Fact]
+    public void SettingRowAlignmentWaitsForItsAnchors()
+    {
+        GameSettingItem row = SettingRow(), other = SettingRow();
+        IEnumerator align = row.AdjustSelfToBenchmarckCo(other);
+        Assert.True(align.MoveNext());
+        foreach (GameSettingItem item in new[] { row, other })
+        {
+            item.nameAnchor = item.lblName.gameObject.AddComponent<GUIAnchor>();
+            item.descAnchor = item.lblDesc.gameObject.AddComponent<GUIAnchor>();
+        }
+        row.nameAnchor.Width = 90;
+        other.nameAnchor.Width = 120;
+        align.MoveNext();
+        Assert.Equal(120f, row.nameAnchor.Width);
+    }
+
+    static GameSettingItem SettingRow()
+    {
+        var row = new UnityEngine.GameObject("GameSettingItem").AddComponent<GameSettingItem>();
+        row.lblName = new UnityEngine.GameObject("lblName").AddComponent<UILabel>();
+        row.lblDesc = new UnityEngine.GameObject("lblDesc").AddComponent<UILabel>();
+        return row;
+    }
 }
