@@ -335,12 +335,14 @@ internal class LocalNotification
 	}
 
 	/// <summary>
-	/// Each scheduler checks its own preconditions and settings, so one failing or skipped check
-	/// does not stop the others.
+	/// Each scheduler checks its own preconditions and its setting, if it has one, so one failing
+	/// or skipped check does not stop the others.
 	/// </summary>
 	public static void SetAllNotification()
 	{
 		SetJobLN();
+		SetStaminaRefullLN();
+		SetLoginRemindLN();
 		SetBorderwarLN();
 		SetStoreLN();
 		SetLuckyDrawLN();
