@@ -236,25 +236,25 @@ public class DragDropController
 		// 현재 커서 프로퍼티가 존재하면 그걸 반환함.
 		if (cursor != null)
 		{
-			// Once a cursor is cached it is reused for every later draggable, so the handler runs
-			// only until it first returns a cursor.
+			// A cursor set on the controller is used for every draggable; otherwise the handler
+			// makes one for each drag.
 			return cursor;
 		}
 
 		if (getCustomCursorHandler != null)
         {
-            cursor = getCustomCursorHandler(draggable);
+            var customCursor = getCustomCursorHandler(draggable);
 
-            if (cursor == null)
+            if (customCursor == null)
             {
                 return null;
             }
             
-            var pnl = cursor.GetOrAddComponent<UIPanel>();
+            var pnl = customCursor.GetOrAddComponent<UIPanel>();
             // The panel sorting order puts the dragged cursor above the other UI panels.
             pnl.sortingOrder = 6000;
 
-            return cursor;
+            return customCursor;
         }
 
         return null;

@@ -413,4 +413,27 @@ public class CityJobTests : System.IDisposable
         Assert.False(open(Proxies(0, 0).ResearchProxy));
         Assert.True(open(Proxies(1, 0).ResearchProxy));
     }
+
+    // A general let go while the squad turned uneditable (the drag locked) leaves its head; once editable again, the
+    // next general dragged shows its own head.
+    [Fact]
+    public void NextGeneralDraggedAfterALockedDropShowsItsOwnHead()
+    {
+        if (App.GUIMgr == null) App.GUIMgr = new UnityEngine.GameObject("GUIMgr").AddComponent<GUIMgr>();
+        if (App.GUIMgr.cursorRoot == null) App.GUIMgr.cursorRoot = new UnityEngine.GameObject("cursorRoot");
+        var drags = new DragDropController { getCustomCursorHandler = d => new UnityEngine.GameObject(((HeldGeneral)d).name + "Head") };
+        HeldGeneral first = new UnityEngine.GameObject("Brienne").AddComponent<HeldGeneral>(), second = new UnityEngine.GameObject("Sagard").AddComponent<HeldGeneral>();
+        drags.AddDraggable(first);
+        drags.AddDraggable(second);
+        first.OnDrag(UnityEngine.Vector2.one);
+        drags.Lock();
+        first.OnPress(false);
+        drags.Unlock();
+        second.OnDrag(UnityEngine.Vector2.one);
+        Assert.Equal("SagardHead", App.GUIMgr.cursorRoot.transform.GetChild(0).name);
+    }
+
+    class HeldGeneral : Draggable
+    {
+    }
 }
