@@ -351,11 +351,7 @@ public class MailChatJobTests
     [Fact]
     public void RallyListShowsTheLatestReportsCoordinate()
     {
-        var proxyMgrField = typeof(App).GetField("_proxyMgr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-        object saved = proxyMgrField.GetValue(null);
-        var proxies = new UnityEngine.GameObject("ProxyMgr").AddComponent<ProxyMgr>();
-        proxies.CreateProxys();
-        proxyMgrField.SetValue(null, proxies);
+        InProcess();
         var view = (UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.GameObject)UnityEngine.Resources.Load("UI/Views/BattleReportView", typeof(UnityEngine.GameObject)));
         var rally = view.GetComponentInChildren<BattleReportMassListView>(true);
         rally.Init();
@@ -363,7 +359,6 @@ public class MailChatJobTests
             rally.SetData(new BattleReportSideInfo(proto_structs.BattleType.BATTLE_TYPE_CITY_MASS, "1", "Cao", 1, "", 1, 0, at, "", "", "", false, "", 0,
                 new proto_structs.TroopInfo(), new List<proto_structs.SimpleUnit>(), new List<proto_structs.UnitStatics>()),
                 new List<proto_structs.MassMarchMember>(), (UnityEngine.GameObject)UnityEngine.Resources.Load("UI/BattleReportCoord", typeof(UnityEngine.GameObject)));
-        proxyMgrField.SetValue(null, saved);
         Assert.Equal("(30, 40)", rally.GetComponentInChildren<BattleReportCoord>(true).lblCoord.text);
     }
 
