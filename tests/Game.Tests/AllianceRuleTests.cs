@@ -10,7 +10,7 @@ using Xunit;
 // process: App started as the start-up starts it, the tables loaded by InitGDSTask, replies through SocketMgr.FakeDispatch.
 public class AllianceRuleTests
 {
-    static void Drain(IEnumerator routine)
+    internal static void Drain(IEnumerator routine)
     {
         while (routine.MoveNext()) if (routine.Current is IEnumerator inner) Drain(inner);
     }

@@ -379,13 +379,7 @@ public class MailChatJobTests
         if (App.EventMgr == null) App.EventMgr = new EventKit.EventMgr();
         App.Init();
         App.FileDepInit();
-        var stack = new Stack<System.Collections.IEnumerator>();
-        stack.Push(new InitGDSTask().Exec());
-        while (stack.Count > 0)
-        {
-            if (!stack.Peek().MoveNext()) stack.Pop();
-            else if (stack.Peek().Current is System.Collections.IEnumerator inner) stack.Push(inner);
-        }
+        AllianceRuleTests.Drain(new InitGDSTask().Exec());
         InProcess();
     }
 
